@@ -1,0 +1,10 @@
+namespace Common
+{
+    /// <summary>
+    /// Uses EmptyClassesHandler, declared elsewhere in Common.
+    /// </summary>
+    public interface IUserCollection
+    {
+        event EmptyClassesHandler EmptyClassesWarning;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Common
+{
+    public interface IUserCollectionController
+    {
+        /// <summary>
+        /// Called to show the warning that the collection's EmptyClassesWarning event signals.
+        /// </summary>
+        void EmptyClassesWarning();
+    }
+}

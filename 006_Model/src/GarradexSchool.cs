@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Model
+{
+    [Serializable]
+    [DataContract]
+    public class GarradexSchool : Common.ModelBase
+    {
+        [DataMember(Name = "SchoolID")]
+        public int SchoolID { get; set; } = int.MinValue;
+        public string NSID { get; set; } = "";
+
+    }
+}

@@ -1,0 +1,5 @@
+namespace StoreAndroid;
+
+public class Resource : _Microsoft.Android.Resource.Designer.Resource
+{
+}

@@ -1,0 +1,6 @@
+namespace ViewModel.Controls
+{
+    class AudioStripViewModel
+    {
+    }
+}

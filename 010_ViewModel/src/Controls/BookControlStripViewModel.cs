@@ -1,0 +1,6 @@
+namespace ViewModel.Controls
+{
+    public class BookControlStripViewModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ViewModel
+{
+    public interface IPostInitViewModel
+    {
+        System.Threading.Tasks.Task<bool> InitDataAsync();
+    }
+}

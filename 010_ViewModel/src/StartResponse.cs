@@ -1,0 +1,15 @@
+using Common;
+using Common.Enums;
+using MobileDAL;
+
+namespace ViewModel
+{
+    public enum StartResponse
+    {
+        Terms,
+        Login,
+        UserList,
+        Profile,
+        SignUp
+    }
+}

@@ -1,0 +1,7 @@
+namespace ViewModel
+{
+    public class ZipperVM
+    {
+        public static  ZipperVM Instance { get; set; }
+    }
+}
