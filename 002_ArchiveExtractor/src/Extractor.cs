@@ -27,7 +27,7 @@ namespace ArchiveExtractor
         /// <returns>If an error occurs, return false.</returns>
         public bool ExtractFilesFromZip(
             IFile file,
-            Language lng,
+            Common.Enums.Language lng,
             string zipPath,
             ref string txtFilePath,
             ref string mp3FilePath,

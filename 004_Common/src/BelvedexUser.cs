@@ -34,6 +34,7 @@ namespace Common
         void Remove(int key);
         Dictionary<int, IBelvedexUser>.ValueCollection Values { get; }
         bool ContainsKey(int key);
+        Dictionary<int, IBelvedexUser>.KeyCollection Keys { get; }
         /// <summary>
         /// As with IMemberList, the concrete Dictionary enumerator type ties implementations to
         /// Dictionary&lt;int, IBelvedexUser&gt;.

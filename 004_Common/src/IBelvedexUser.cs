@@ -8,6 +8,12 @@ namespace Common {
     /// while CurrentLanguageID stores the selected language as an int.
     /// </summary>
     public interface IBelvedexUser {
+        /// <summary>
+        /// A teacher's Status. The numbers are those the user list labels: 1 no label, -1
+        /// invited, -2 pending.
+        /// </summary>
+        public enum TeacherStatus { ACTIVE = 1, PENDING = -1, INVITED = -2, DEACTIVATED = -3 }
+
 		event UserDetailsChangedHandler UserDetailsChanged;
 
         int ID { get; set; }

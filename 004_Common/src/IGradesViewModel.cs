@@ -1,5 +1,7 @@
 namespace Common
 {
+    public delegate void GradeChangedHandler();
+
     /// <summary>
     /// Raises GradeChanged when Grade is set, so listeners do not need to poll.
     /// </summary>

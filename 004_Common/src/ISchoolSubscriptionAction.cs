@@ -18,7 +18,14 @@ namespace Common
         Cancel = 3,   //teacher requested cancel, no further actions will be taken given plans renews
         Disable = 4,  //school administator disables service
         Enable = 5,   //school administator enables service
-        Alter = 6     //school administrator makes change to start/expiry
+        Alter = 6,    //school administrator makes change to start/expiry
+        // The action names SchoolSubscription replays; Activate starts a subscription as Initiate
+        // does, and Invalid stands for a negative ActionTypeID.
+        Activate = Initiate,
+        Refund = 7,
+        Recover = 8,
+        PartnerUpdate = 9,
+        Invalid = -1
     }
 
     /// <summary>

@@ -1,5 +1,7 @@
 namespace Common
 {
+    public delegate void EmptyClassesHandler();
+
     public interface IUserCollectionController
     {
         /// <summary>

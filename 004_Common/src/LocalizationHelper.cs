@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using System;
 using System.Collections.Generic;
 
 namespace Common
@@ -19,8 +20,27 @@ namespace Common
         public static Dictionary<string, Dictionary<int, string>> GetDictionary(Enums.Language lang)
         {
             // The table is parsed again on every call, so each caller gets its own new dictionary.
-            // The shared field holds whichever call finished last.
-            _localDict = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<int, string>>>(jsondict);
+            // The shared field holds whichever call finished last. The inner keys are language
+            // codes ("en", "ruRU"); each is stored under the id of the language whose culture it
+            // names, and codes of no app language are left out.
+            Dictionary<string, Dictionary<int, string>> dict = new Dictionary<string, Dictionary<int, string>>();
+            foreach (var text in JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, string>>>(jsondict))
+            {
+                dict[text.Key] = new Dictionary<int, string>();
+                foreach (Language language in LocalizationHelperWebStatic.AvailableLanguages)
+                {
+                    string culture = LocalizationHelperWebStatic.LanguageIdToCulture(language.ID);
+                    foreach (var entry in text.Value)
+                    {
+                        if (string.Equals(entry.Key, culture.Substring(0, 2), StringComparison.OrdinalIgnoreCase)
+                            || string.Equals(entry.Key, culture.Replace("-", ""), StringComparison.OrdinalIgnoreCase))
+                        {
+                            dict[text.Key][language.ID] = entry.Value;
+                        }
+                    }
+                }
+            }
+            _localDict = dict;
             return _localDict;
         }
     }

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using Enums = Common.Enums;
-using Common.Helper;
 using System.Diagnostics.CodeAnalysis;
 using Newtonsoft.Json;
 

@@ -8,6 +8,9 @@ namespace Common
     public delegate void OKGenericNotificationHandler();
     public delegate void OKAcceptUserHandler();
     public delegate void ResendAcceptUserHandler();
+    public delegate void CancelInviteUserHandler();
+    public delegate void CancelGenericNotificationHandler();
+    public delegate void CancelAcceptUserHandler();
     public interface ISession
     {
         /// <summary>

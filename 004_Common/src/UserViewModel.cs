@@ -15,7 +15,11 @@ namespace Common
         badYearOfBirth,
         disabledLanguages,
         badEmail,
-        none
+        none,
+        // Names the view models of other editions use for the same results.
+        OK = success, Ok = success, Error = badAngryMobCall, BadFirstname = badFirstname, BadLastname = badLastname,
+        WrongGender = badGender, BadYearOfBirth = badYearOfBirth, RegisterNoLanguage = disabledLanguages,
+        WrongPassword = disabledLanguages
     }
     /// <summary>
     /// Here too success is 0 and none is last, so an uninitialised value reports success.

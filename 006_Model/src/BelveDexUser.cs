@@ -120,7 +120,7 @@ namespace Model
         /// Returns null rather than throwing when the language is absent or its numeric value is
         /// zero or below.
         /// </summary>
-        public IUserLanguage GetLanguage(Language lang)
+        public IUserLanguage GetLanguage(Common.Enums.Language lang)
         {
             if (Languages.Count > 0 && ((int)lang) > 0)
             {
@@ -140,7 +140,7 @@ namespace Model
         /// </summary>
         /// <param name="lang"></param>
         /// <returns></returns>
-        public int GetReadingLevelForLanguage(Language lang)
+        public int GetReadingLevelForLanguage(Common.Enums.Language lang)
         {
             // Checks Languages for null before use, but the lookup below still dereferences it, so
             // Languages must not be null here.
@@ -548,7 +548,7 @@ namespace Model
         /// Toggles an existing language's enabled flag; an unknown language is added enabled at
         /// level 1. Always returns true.
         /// </summary>
-        public bool EnableDisableLanguage(Language lang, bool isLevelUp)
+        public bool EnableDisableLanguage(Common.Enums.Language lang, bool isLevelUp)
         {
             foreach (UserLanguage lang2 in Languages)
             {
@@ -571,7 +571,7 @@ namespace Model
             return true;
         }
 
-        public bool SetReadingLevelForLanguage(Language lang, int readingLevel)
+        public bool SetReadingLevelForLanguage(Common.Enums.Language lang, int readingLevel)
         {
             foreach (UserLanguage lang2 in Languages)
             {
@@ -590,7 +590,7 @@ namespace Model
             return true;
         }
 
-        public bool SetAssesmentTestForLanguage(Language lang, int assessedLevel, DateTime assessedDT, bool isAssessmentTestNeeded = false)
+        public bool SetAssesmentTestForLanguage(Common.Enums.Language lang, int assessedLevel, DateTime assessedDT, bool isAssessmentTestNeeded = false)
         {
             foreach (UserLanguage lang2 in Languages)
             {
@@ -609,7 +609,7 @@ namespace Model
             return true;
         }
 
-        public bool SetIsAssessmentTestNeeded(Language lang, bool isAssessmentTestNeeded)
+        public bool SetIsAssessmentTestNeeded(Common.Enums.Language lang, bool isAssessmentTestNeeded)
         {
             foreach (UserLanguage lang2 in Languages)
             {
@@ -625,7 +625,7 @@ namespace Model
             return true;
         }
 
-        public bool SetFontForLanguage(Language lang, Font font)
+        public bool SetFontForLanguage(Common.Enums.Language lang, Font font)
         {
             // Negative enum values are rejected before any lookup or insertion.
             if ((int)font < 0)
@@ -645,7 +645,7 @@ namespace Model
             UserDetailsChanged?.Invoke();
             return true;
         }
-        public bool SetSyllablesColorTypeForLanguage(Language lang, SyllablesColorType syllablesColorType)
+        public bool SetSyllablesColorTypeForLanguage(Common.Enums.Language lang, SyllablesColorType syllablesColorType)
         {
             if ((int)syllablesColorType < 0)
             {

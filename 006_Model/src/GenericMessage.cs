@@ -206,9 +206,9 @@ namespace  Model
             {
                 if (CannotHandleUkr)
                 {
-                    if(value != null && value.InstructionLanguageID == (int)BelvedexWSUtility.LanguageID.Ukrainian)
+                    if(value != null && value.InstructionLanguageID == (int)Common.Enums.Language.Ukrainian)
                     {
-                        value.InstructionLanguageID = (int)BelvedexWSUtility.LanguageID.English;
+                        value.InstructionLanguageID = (int)Common.Enums.Language.English;
                     }
                 }
                 LockableDict.Add(key, value);
@@ -231,9 +231,9 @@ namespace  Model
                     // A null list throws here and the catch then stores the null unchanged.
                     foreach (IBelvedexUser item in value)
                     {
-                        if (item != null && item.InstructionLanguageID == (int)BelvedexWSUtility.LanguageID.Ukrainian)
+                        if (item != null && item.InstructionLanguageID == (int)Common.Enums.Language.Ukrainian)
                         {
-                            item.InstructionLanguageID = (int)BelvedexWSUtility.LanguageID.English;
+                            item.InstructionLanguageID = (int)Common.Enums.Language.English;
                         }
                         value2.Add(item);
                     }
@@ -257,9 +257,9 @@ namespace  Model
                     List<BelveDexUser> value2 = new List<BelveDexUser>();
                     foreach(BelveDexUser item in value)
                     {
-                        if (item != null && item.InstructionLanguageID == (int)BelvedexWSUtility.LanguageID.Ukrainian)
+                        if (item != null && item.InstructionLanguageID == (int)Common.Enums.Language.Ukrainian)
                         {
-                            item.InstructionLanguageID = (int)BelvedexWSUtility.LanguageID.English;
+                            item.InstructionLanguageID = (int)Common.Enums.Language.English;
                         }
                         value2.Add(item);
                     }
@@ -284,9 +284,9 @@ namespace  Model
                     Dictionary<int, BelveDexUser> value2 = new Dictionary<int, BelveDexUser>();
                     foreach(KeyValuePair<int, BelveDexUser> item in value)
                     {
-                        if (item.Value != null && item.Value.InstructionLanguageID == (int)BelvedexWSUtility.LanguageID.Ukrainian)
+                        if (item.Value != null && item.Value.InstructionLanguageID == (int)Common.Enums.Language.Ukrainian)
                         {
-                            item.Value.InstructionLanguageID = (int)BelvedexWSUtility.LanguageID.English;
+                            item.Value.InstructionLanguageID = (int)Common.Enums.Language.English;
                         }
                         value2.Add(item.Key, item.Value);
                     }
@@ -298,6 +298,16 @@ namespace  Model
             {
                 LockableDict.Add(key, value);
             }
+        }
+
+        /// <summary>
+        /// The named content as JSON, or null when there is none. Content read from the wire holds
+        /// JSON tokens, which GetObject turns into the type the caller asks for.
+        /// </summary>
+        public string GetJson(string name)
+        {
+            object value = LockableDict.GetValue(name);
+            return value == null ? null : JsonConvert.SerializeObject(value);
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Common;
 using System.Runtime.Serialization;
-using static Common.Enums;
+using Common.Enums;
 
 namespace Model
 {
@@ -31,7 +31,7 @@ namespace Model
         /// <summary>
         /// Defaults to German; change it before reading the getters to get another language.
         /// </summary>
-        public Language Language { get; set; } = Language.German;
+        public Common.Enums.Language Language { get; set; } = Common.Enums.Language.German;
 
         public string Url1
         {

@@ -134,13 +134,13 @@ namespace Model
         /// Font.Default resolves through GetFontType for the language. The School font depends on
         /// language, and Android receives an asset path instead of a family name.
         /// </summary>
-        public string GetItalicFont(Language lang = Language.German, Font userFont = Font.Default)
+        public string GetItalicFont(Common.Enums.Language lang = Common.Enums.Language.German, Font userFont = Font.Default)
         {
             Font fontType = (userFont == Font.Default) ? GetFontType(lang) : userFont;
             switch (fontType)
             {
                 case Font.School:
-                    if (lang == Language.German)
+                    if (lang == Common.Enums.Language.German)
                     {
                         if (CurrentPlatform == Platform.Android)
                             return "Fonts/Bienchen SAS OpenType.ttf";
@@ -166,13 +166,13 @@ namespace Model
         /// For ABeeZee the bold variant returns the regular face; School has the same face in every
         /// style.
         /// </summary>
-        public string GetBoldFont(Language lang = Language.German, Font userFont = Font.Default)
+        public string GetBoldFont(Common.Enums.Language lang = Common.Enums.Language.German, Font userFont = Font.Default)
         {
             Font fontType = (userFont == Font.Default) ? GetFontType(lang) : userFont;
             switch (fontType)
             {
                 case Font.School:
-                    if (lang == Language.German)
+                    if (lang == Common.Enums.Language.German)
                     {
                         if (CurrentPlatform == Platform.Android)
                             return "Fonts/Bienchen SAS OpenType.ttf";
@@ -194,13 +194,13 @@ namespace Model
             }
         }
 
-        public string GetBoldItalicFont(Language lang = Language.German, Font userFont = Font.Default)
+        public string GetBoldItalicFont(Common.Enums.Language lang = Common.Enums.Language.German, Font userFont = Font.Default)
         {
             Font fontType = (userFont == Font.Default) ? GetFontType(lang) : userFont;
             switch (fontType)
             {
                 case Font.School:
-                    if (lang == Language.German)
+                    if (lang == Common.Enums.Language.German)
                     {
                         if (CurrentPlatform == Platform.Android)
                             return "Fonts/Bienchen SAS OpenType.ttf";
@@ -226,13 +226,13 @@ namespace Model
         /// Static, so callers can use it without an instance. It keeps the same mapping as the
         /// style variants above.
         /// </summary>
-        public static string GetFont(Language lang, Font userFont = Font.Default)
+        public static string GetFont(Common.Enums.Language lang, Font userFont = Font.Default)
         {
             Font fontType = (userFont == Font.Default) ? GetFontType(lang) : userFont;
             switch (fontType)
             {
                 case Font.School:
-                    if (lang == Language.German)
+                    if (lang == Common.Enums.Language.German)
                     {
                         if (CurrentPlatform == Platform.Android)
                             return "Fonts/Bienchen SAS OpenType.ttf";
@@ -257,9 +257,9 @@ namespace Model
         /// <summary>
         /// English defaults to the School font; every other language uses ABeeZee.
         /// </summary>
-        public static Font GetFontType(Language lang = Language.German)
+        public static Font GetFontType(Common.Enums.Language lang = Common.Enums.Language.German)
         {
-            if (lang == Language.English)
+            if (lang == Common.Enums.Language.English)
                 return Font.School;
             return Font.ABeeZee;
         }
