@@ -82,6 +82,10 @@ namespace Com.Callenia.Androidsvg {
 						JniHandleOwnership.TransferLocalRef);
 				JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor_I, __args);
 			}
+
+			static IntPtr BLACK_jfieldId;
+			static IntPtr Current_jfieldId;
+			static IntPtr id_ctor_I;
 		}
 	}
 }
