@@ -1273,7 +1273,7 @@ namespace MobileDAL
             }
             finally
             {
-                AngryMobClient.ResetTokens();
+                EvdeLixClient.ResetTokens();
             }
         }
 
@@ -2621,13 +2621,13 @@ namespace MobileDAL
         {
             Model.CreativeBook book = new Model.CreativeBook();
             string qry = "select * from CreativeBookSQLite WHERE  UserID=" + userId.ToString() + " AND BookID=" + bookId.ToString();
-            List<Common.CreativeBookSQLite> list = Connection.Query<Common.CreativeBookSQLite>(qry);
+            List<CreativeBookSQLite> list = Connection.Query<CreativeBookSQLite>(qry);
             if (list.Count > 0)
             {
                 book = SQLiteTable.ReadRow(book, list[0]) as Model.CreativeBook;
 
 
-                List<Common.CreativePageSQLite> pgs = Connection.Query<Common.CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + ((book.ID > -1) ? book.ID : book.ID64).ToString());
+                List<CreativePageSQLite> pgs = Connection.Query<CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + ((book.ID > -1) ? book.ID : book.ID64).ToString());
                 for (int i = 0; i < pgs.Count; i++)
                 {
                     Model.CreativePage page = new Model.CreativePage();
@@ -2643,13 +2643,13 @@ namespace MobileDAL
         public static List<CreativeBook> ReadCreativeBooks(int userId)
         {
             string qry = "select * from CreativeBookSQLite WHERE  UserID=" + userId.ToString();
-            List<Common.CreativeBookSQLite> list = Connection.Query<Common.CreativeBookSQLite>(qry);
+            List<CreativeBookSQLite> list = Connection.Query<CreativeBookSQLite>(qry);
             List<Model.CreativeBook> books = new List<CreativeBook> ();
             foreach (var book in list)
             {
                 Model.CreativeBook creativeBook = new Model.CreativeBook();
                 creativeBook = SQLiteTable.ReadRow(creativeBook, book) as Model.CreativeBook;
-                List<Common.CreativePageSQLite> pgs = Connection.Query<Common.CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + creativeBook.ID.ToString());
+                List<CreativePageSQLite> pgs = Connection.Query<CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + creativeBook.ID.ToString());
                 for (int i = 0; i < pgs.Count; i++)
                 {
                     Model.CreativePage page = new Model.CreativePage();
@@ -2666,13 +2666,13 @@ namespace MobileDAL
         public static List<CreativeBook> ReadNotUploadedCreativeBooks(int userId = -1)
         {
             string qry = "select * from CreativeBookSQLite WHERE  IsUpdatedOnServer= 0" + (userId > -1 ? " AND UserID=" + userId.ToString():"");
-            List<Common.CreativeBookSQLite> list = Connection.Query<Common.CreativeBookSQLite>(qry);
+            List<CreativeBookSQLite> list = Connection.Query<CreativeBookSQLite>(qry);
             List<Model.CreativeBook> books = new List<CreativeBook>();
             foreach (var book in list)
             {
                 Model.CreativeBook creativeBook = new Model.CreativeBook();
                 creativeBook = SQLiteTable.ReadRow(creativeBook, book) as Model.CreativeBook;
-                List<Common.CreativePageSQLite> pgs = Connection.Query<Common.CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + creativeBook.ID.ToString());
+                List<CreativePageSQLite> pgs = Connection.Query<CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + creativeBook.ID.ToString());
                 for (int i = 0; i < pgs.Count; i++)
                 {
                     Model.CreativePage page = new Model.CreativePage();
@@ -2691,13 +2691,13 @@ namespace MobileDAL
             try
             {
 
-                Common.CreativeBookSQLite sqlBook = new Common.CreativeBookSQLite();
+                CreativeBookSQLite sqlBook = new CreativeBookSQLite();
 
-                sqlBook = SQLiteTable.SyncRow(creativeBook, sqlBook) as Common.CreativeBookSQLite;
+                sqlBook = SQLiteTable.SyncRow(creativeBook, sqlBook) as CreativeBookSQLite;
                 sqlBook.ModifiedBy = creativeBook.ModifiedByID;
                 sqlBook.ModifiedDT = creativeBook.ModifiedDT;
                 sqlBook.IsUpdatedOnServer = creativeBook.IsUpdatedOnServer;
-                List<Common.CreativeBookSQLite> list = Connection.Query<Common.CreativeBookSQLite>("select *  from CreativeBookSQLite WHERE userID=" + creativeBook.UserID.ToString() + " AND BookID=" + creativeBook.BookID.ToString());
+                List<CreativeBookSQLite> list = Connection.Query<CreativeBookSQLite>("select *  from CreativeBookSQLite WHERE userID=" + creativeBook.UserID.ToString() + " AND BookID=" + creativeBook.BookID.ToString());
                 if (list.Count > 0)
                 {
                     var sqlLoaded = new CreativeBook();
@@ -2713,12 +2713,12 @@ namespace MobileDAL
 
                 foreach (CreativePage page in creativeBook.Pages.Values)
                 {
-                    Common.CreativePageSQLite sqlPage = new Common.CreativePageSQLite();
-                    sqlPage = SQLiteTable.SyncRow(page, sqlPage) as Common.CreativePageSQLite;
+                    CreativePageSQLite sqlPage = new CreativePageSQLite();
+                    sqlPage = SQLiteTable.SyncRow(page, sqlPage) as CreativePageSQLite;
                     sqlPage.CreatedBy = creativeBook.ModifiedByID;
                     sqlPage.CreatedDT = creativeBook.ModifiedDate;
 
-                    List<Common.CreativePageSQLite> pgs = Connection.Query<Common.CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + page.CreativeGroupID.ToString() + " AND PageIndex=" + page.PageIndex.ToString());
+                    List<CreativePageSQLite> pgs = Connection.Query<CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + page.CreativeGroupID.ToString() + " AND PageIndex=" + page.PageIndex.ToString());
                     if (pgs.Count > 0)
                     {
                         page.FormattedText = page.FormattedText.Replace("'", "''");
@@ -2761,7 +2761,7 @@ namespace MobileDAL
             Model.DictionaryJSON language = new Model.DictionaryJSON();
             language.LanguageID = languageId;
             string qry = "select * from DictionaryJSONSQLite WHERE  LanguageID=" + languageId.ToString();
-            Common.DictionaryJSONSQLite list = Connection.Query<Common.DictionaryJSONSQLite>(qry).FirstOrDefault();
+            DictionaryJSONSQLite list = Connection.Query<DictionaryJSONSQLite>(qry).FirstOrDefault();
             if (list != null)
             {
                 language = SQLiteTable.ReadRow(language, list) as Model.DictionaryJSON;
@@ -2774,14 +2774,14 @@ namespace MobileDAL
             if(dictionaryJson==null) return false;
             try
             {
-                Common.DictionaryJSONSQLite sqlLanguage = new Common.DictionaryJSONSQLite();
-                sqlLanguage = SQLiteTable.SyncRow(dictionaryJson, sqlLanguage) as Common.DictionaryJSONSQLite;
+                DictionaryJSONSQLite sqlLanguage = new DictionaryJSONSQLite();
+                sqlLanguage = SQLiteTable.SyncRow(dictionaryJson, sqlLanguage) as DictionaryJSONSQLite;
                 sqlLanguage.LanguageID = dictionaryJson.LanguageID;
                 sqlLanguage.MappingsJSONDTTicks = dictionaryJson.MappingsJSONDTTicks;
                 sqlLanguage.BookJSONDTTicks = dictionaryJson.BookJSONDTTicks;
                 sqlLanguage.DictionaryJSONDTTicks = dictionaryJson.DictionaryJSONDTTicks;
                
-                if (Connection.Query<Common.DictionaryJSONSQLite>("select *  from DictionaryJSONSQLite WHERE LanguageID=" + sqlLanguage.LanguageID.ToString()).FirstOrDefault() != null)
+                if (Connection.Query<DictionaryJSONSQLite>("select *  from DictionaryJSONSQLite WHERE LanguageID=" + sqlLanguage.LanguageID.ToString()).FirstOrDefault() != null)
                 {
                     string qry = "update DictionaryJSONSQLite SET MappingsJSONDTTicks = " + sqlLanguage.MappingsJSONDTTicks.ToString() + ", BookJSONDTTicks= " + sqlLanguage.BookJSONDTTicks.ToString() + ", DictionaryJSONDTTicks=" + sqlLanguage.DictionaryJSONDTTicks.ToString() + " WHERE LanguageID=" + sqlLanguage.LanguageID.ToString();
                     Connection.Execute(qry);

@@ -91,7 +91,7 @@ namespace ViewModel
         {
             Recorder = rec;
         }
-        public static IAVRecorderManager GetAVMgr(string baseDir, IAVRecorder rec, IReachability reach, IBelvedexUser user, IFile file, BookViewModel bvm)
+        public static IAVRecorderManager GetAVMgr(string baseDir, IAVRecorder rec, IReachability reach, IBelvedexUser user, IFile file, BookViewModel bvm = null)
         {
             lock (_avMgrLock)
             {

@@ -81,7 +81,7 @@ namespace ViewModel
         {
             get
             {
-                List<RecMetaData> list = AngryMobRecordingClient.GetPendingFiles();
+                List<RecMetaData> list = EvdeLixRecordingClient.GetPendingFiles();
                 foreach (RecMetaData rec in list)
                 {
                     rec.IsLocal = File.FileExists(AVManager.PathForRecMetaData(rec));
@@ -244,7 +244,7 @@ namespace ViewModel
                 if (!_initUploadsLock && Reachability.IsOnline())
                 {
                         _initUploadsLock = true;
-                        AngryMobRecordingClient client = new AngryMobRecordingClient();
+                        EvdeLixRecordingClient client = new EvdeLixRecordingClient();
                         GenericMessage response = client.InitUploads(pending);
                         ProcessResponse(response, false);
                         _initUploadsLock = false;
@@ -495,7 +495,7 @@ namespace ViewModel
                 string[] filesplit = file.Split('i');
                 if (filesplit != null && filesplit.Length > 0 && !chunks.ContainsKey(filesplit[0]))
                 {
-                    RecMetaData recmeta = AngryMobRecordingClient.GetRecMetaData(filesplit[0]);
+                    RecMetaData recmeta = EvdeLixRecordingClient.GetRecMetaData(filesplit[0]);
                     if (recmeta != null)
                     {
                         chunks.Add(filesplit[0], recmeta);
@@ -547,7 +547,7 @@ namespace ViewModel
             TitleChunking = file.Title;
             LogWriter.LogMessage("AVSynchingProcess ChunkFile", LogVerbosity.All);
 
-            AngryMobRecordingClient client = new AngryMobRecordingClient();
+            EvdeLixRecordingClient client = new EvdeLixRecordingClient();
             // A record without a server ID or chunk size gets SaveChunkMaxSize (250000 by default)
             // and is saved before chunking.
             if (file.ID64 < 1 || file.ChunkSize < 1)
@@ -671,11 +671,11 @@ namespace ViewModel
                     {
                         byte[] data = File.ReadAllBytes(chunk);
                         LogWriter.LogMessage("Buffer size: "+ data.Length.ToString(), LogVerbosity.All);
-                        AngryMobRecordingClient client = new AngryMobRecordingClient();
+                        EvdeLixRecordingClient client = new EvdeLixRecordingClient();
                         file = client.UploadChunk(file, data, i);
                         if (file != null)
                         {
-                            new AngryMobRecordingClient().WriteRecMetaData(file);
+                            new EvdeLixRecordingClient().WriteRecMetaData(file);
                         }
                     }
                     // Also runs when the lock was never taken, which can release a lock held

@@ -37,7 +37,7 @@ namespace ViewModel
                 }).Start();
 
                 this.User.InstructionLanguageID = CurrentUser.InstructionLanguageID;
-                this.User.AddLanguage(new UserLanguage() { LanguageID=(int)LanguageID.Arabic, ReadingLevel = 1 });
+                this.User.AddLanguage(new UserLanguage() { LanguageID=(int)Language.Arabic, ReadingLevel = 1 });
 
                 this.User.CurrentLanguageID = (int)CurrentLanguage;
             }

@@ -7,11 +7,8 @@ using System.Threading;
 using System.Windows.Input;
 using Common;
 using Common.Enums;
-using Common.Xml;
 using Model;
 using MobileDAL;
-using MobileDAL.FileAccess;
-using ViewModel.i18n;
 using System.Threading.Tasks;
 
 namespace ViewModel

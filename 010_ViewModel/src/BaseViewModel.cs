@@ -10,7 +10,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
-using Language = Common.Enums.Language;
 
 namespace ViewModel
 {
@@ -927,7 +926,7 @@ namespace ViewModel
                 if (_languages == null)
                 {
                     _languages = new List<ILanguage>();
-                    foreach (Language lang in Enum.GetValues(typeof(Language)))
+                    foreach (Language lang in Enum.GetValues(typeof(Language)).Cast<Language>().Distinct())
                     {
                         _languages.Add(new global::Model.Language() { ID = (int)lang, Title = lang.ToString() });
                     }
@@ -1394,7 +1393,7 @@ namespace ViewModel
                     Dictionary<Language, List<int>> languageLevels = new Dictionary<Language, List<int>>();
 
                     ConcurrentDictionary<Language, ConcurrentDictionary<int, ConcurrentDictionary<int, BookChoiceViewModel>>> dict = BookChooserViewModel.BookChoiceViewModelDictionary;
-                    foreach (Language lang in Enum.GetValues(typeof(Language)))
+                    foreach (Language lang in Enum.GetValues(typeof(Language)).Cast<Language>().Distinct())
                     {
                         if (dict.ContainsKey(lang))
                         {

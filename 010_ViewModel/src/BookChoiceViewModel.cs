@@ -78,7 +78,7 @@ namespace ViewModel
             {
                 // This is the client's shared dictionary, so progress written by downloads shows
                 // up here without copying.
-                return AngryMobClient.DownloadProgress;
+                return EvdeLixClient.DownloadProgress;
             }
         }
 
@@ -580,7 +580,7 @@ namespace ViewModel
                 {
                     LogMessage("get svg for book");
 
-                    AngryMobClient mc = new AngryMobClient();
+                    EvdeLixClient mc = new EvdeLixClient();
                     SVGContent = mc.GetBookSVGWithTokens(CurrentUserViewModel.User as BelveDexUser, BookLanguage.ToString(),
                                                          _bookChoice.ID, this._bookChoice.DirectoryName);
                     // An empty response is neither cached nor reported.

@@ -1353,7 +1353,7 @@ namespace ViewModel
                     }
                 }
 
-                BookData bookData = new EvdeLixClient().GetBookData(book.ReadingLevel, BaseViewModel.CurrentUserViewModel.User as BelveDexUser, BaseViewModel.SurrogateUser as BelveDexUser, ((Language)book.LanguageID).ToString().ToLower(), book.ID, book.DirectoryName);
+                Book bookData = new EvdeLixClient().GetBookData(book.ReadingLevel, BaseViewModel.CurrentUserViewModel.User as BelveDexUser, BaseViewModel.SurrogateUser as BelveDexUser, ((Language)book.LanguageID).ToString().ToLower(), book.ID, book.DirectoryName);
                 if (bookData == null)
                 {
                     return false;

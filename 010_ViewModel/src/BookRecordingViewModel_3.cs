@@ -930,7 +930,7 @@ namespace ViewModel
             {
                 // A logged-in current user always records as themselves; UserViewModel only
                 // matters for other user types.
-                IUser user = UserViewModel == null || CurrentUser.UserEnumType == Common.Enums.UserType.LoggedInUser ? BaseViewModel.CurrentUser : UserViewModel.User;
+                IBelvedexUser user = UserViewModel == null || CurrentUser.UserEnumType == Common.Enums.UserType.LoggedInUser ? BaseViewModel.CurrentUser : UserViewModel.User;
                 return user as BelveDexUser;
             }
         }

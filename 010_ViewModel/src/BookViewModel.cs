@@ -340,7 +340,7 @@ namespace ViewModel
                         InstallationID = InstallationVM.InstallationID
                     };
 
-                    var client = new AngryMobClient();
+                    var client = new EvdeLixClient();
                     _isTaskListened = client.SaveActivity(_bookOwner, userActivity, _reachability.IsOnline(), InstallationVM.InstallationID);
 
                     if (_isTaskListened)
@@ -395,7 +395,7 @@ namespace ViewModel
                         InstallationID = InstallationVM.InstallationID
                     };
 
-                    var client = new AngryMobClient();
+                    var client = new EvdeLixClient();
                     _isTaskListened = client.SaveActivity(_bookOwner, userActivity, _reachability.IsOnline(), InstallationVM.InstallationID);
 
                     if (_isTaskListened)
@@ -803,7 +803,7 @@ namespace ViewModel
                             InstallationID = InstallationVM.InstallationID
                         };
 
-                        var client = new AngryMobClient();
+                        var client = new EvdeLixClient();
                         _isPageListened = client.SaveActivity(CurrentUser, userActivity, _reachability.IsOnline(), InstallationVM.InstallationID);
 
                         // Local progress is updated only when SaveActivity reports success, so a
@@ -983,7 +983,7 @@ namespace ViewModel
 
                         }
 
-                        var client = new AngryMobClient();
+                        var client = new EvdeLixClient();
                         client.SaveActivity(CurrentUser, userActivity, _reachability.IsOnline(), InstallationVM.InstallationID);
                         LogMessage("PAGE OPENED: " + pageNum.ToString());
                     });
@@ -1049,7 +1049,7 @@ namespace ViewModel
                                     InstallationID = InstallationVM.InstallationID
                                 };
 
-                                var client = new AngryMobClient();
+                                var client = new EvdeLixClient();
                                 // The flag is written from the background task, so a call made
                                 // before the save finishes still returns false.
                                 _isPageRead = client.SaveActivity(CurrentUser, userActivity, _reachability.IsOnline(), InstallationVM.InstallationID);
@@ -1163,7 +1163,9 @@ namespace ViewModel
         public enum BookState
         {
             Reading = 1, Questions = 2, Writing = 3, Listening = 4, QuestionsListening = 5,
-            Recording = 6
+            Recording = 6,
+            Read = Reading, Question = Questions, Write = Writing, Listen = Listening, Record = Recording,
+            Tasks, Taskbar, Book, MainPanel, Assess, WritingTask, WritingResult, BStateReadyToRecord, BStatePlayingRecordAI
         };
 
         public void Listen()
@@ -1374,7 +1376,7 @@ namespace ViewModel
 
             new Thread(() =>
             {
-                var aws = new AngryMobClient();
+                var aws = new EvdeLixClient();
                 var token = aws.SaveTS((BelveDexUser)CurrentUserViewModel.User, json);
                 if (token != DateTime.MaxValue)
                 {

@@ -1,6 +1,5 @@
 using Common;
 using Common.Enums;
-using ViewModel.ExtPoints;
 using Model;
 using System;
 using System.Collections.Generic;

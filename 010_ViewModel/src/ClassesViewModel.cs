@@ -4,7 +4,6 @@ using System.Linq;
 using Common;
 using Model;
 using Common.Enums;
-using ViewModel.ExtPoints;
 using MobileDAL;
 
 namespace ViewModel

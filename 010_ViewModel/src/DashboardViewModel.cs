@@ -52,13 +52,13 @@ namespace ViewModel
             // login; no stored user goes to sign-up.
             if (SQLiteDAC.IsExistingUserWithToken())
             {
-                return StartResponse.UserList;
+                return StartResponse.BookChooser;
             }
             else
             {
                 if (SQLiteDAC.IsExistingUser())
                 {
-                    return StartResponse.Login;
+                    return StartResponse.ParentDashBoard;
                 }
                 else
                 {

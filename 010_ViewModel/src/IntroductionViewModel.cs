@@ -34,7 +34,7 @@ namespace ViewModel
         /// </summary>
         public static void Init()
         {
-            _hasChildren = ((MentorNotificationViewModel.NotificationStatus) != NotificationStatusConstants.NoChildren);
+            _hasChildren = ((MentorNotificationViewModel.NotificationStatus) != Enums.MentorNotificationResult.No_Child);
             string intro4Txt = "";
             if (IsPrivateAccount)
             {

@@ -821,6 +821,7 @@ namespace ViewModel
 
         #region Instructions
         public int InstructionState { get; set; } = 0;
+        public enum InstructionsState { AnswerGesture, QuestionGesture }
         public string InstructionImagePath
         {
             get

@@ -216,4 +216,6 @@ namespace ViewModel
             }
         }
     }
+
+    public enum RegisterResponse { Succes, Exists, OtherError }
 }

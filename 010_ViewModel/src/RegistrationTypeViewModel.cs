@@ -3,7 +3,7 @@ using Model;
 using MobileDAL;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using static Common.Enums;
+using Common.Enums;
 
 namespace ViewModel
 {

@@ -42,7 +42,7 @@ namespace ViewModel
             minutesActive,
             tasksCompleted
         }
-        public enum ReportPeriodEnum { Week, Month }
+        public enum ReportPeriodEnum { Week, Month, OneWeek = Week, Seven = Week, Weekly = Week, OneMonth = Month, CurrentLanguage }
         /// <summary>
         /// -1 means no language has been chosen yet. SelectedLanguageID then falls back to the
         /// user's state language.
@@ -208,6 +208,7 @@ namespace ViewModel
         }
 
         public IUserViewModel UserViewModel { get; set; }
+        public IBelvedexUser User { get { return UserViewModel.User; } }
 
         /// <summary>
         /// Students always fetch from the server. Other users fetch only when their progress is
@@ -256,7 +257,7 @@ namespace ViewModel
             Str12mo = LocalizedString("reportVM_12mo");
             // The date is fixed when the strings are built, in the base culture, for example "05
             // Mar 2024". It does not move on while the screen stays open.
-            StrDate = DateTime.Now.ToString("dd MMM yyyy", base.CurrentCulture);
+            StrDate = DateTime.Now.ToString("dd MMM yyyy", BaseViewModel.CurrentCulture);
         }
 
         Dictionary<Controls, VMRectangle> _frames;

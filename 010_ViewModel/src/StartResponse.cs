@@ -10,6 +10,7 @@ namespace ViewModel
         Login,
         UserList,
         Profile,
-        SignUp
+        SignUp,
+        BookChooser, ParentDashBoard, ParentSignIn, ActiveProfileChooser, Switch, NoAccount, Logout
     }
 }

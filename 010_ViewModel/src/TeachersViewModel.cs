@@ -99,7 +99,7 @@ public class TeachersViewModel : UserCollectionViewModel
     {
         if (checkServer && !Reachability.IsOnline()) { checkServer = false; }
 
-        AngryMobClient amc = new();
+        EvdeLixClient amc = new();
         // Class is null when there is no current class view model, so the request then covers the
         // whole school.
         List<IBelvedexUser> tList = amc.GetAdults(CurrentClassViewModel?.Class, CurrentSchool, GetClassesFilters());

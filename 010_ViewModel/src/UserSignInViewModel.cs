@@ -95,10 +95,10 @@ namespace ViewModel
             StrColorChildErrorMessage = Common.Colors.ChildSignInErrorMessage;
             StrColorAdultErrorMessage = Common.Colors.highlightWhite;
             StrColorUserNameText = Common.Colors.UsernameGreen;
-            StrColorCancelButton = Common.Colors.CancelBlue;
-            StrColorEnterButton = Common.Colors.EnterRed;
-            StrColorCancelText = Common.Colors.White;
-            StrColorEnterText = Common.Colors.White;
+            StrColorCancelButton = ViewModel.Colors.CancelBlue;
+            StrColorEnterButton = ViewModel.Colors.EnterRed;
+            StrColorCancelText = ViewModel.Colors.White;
+            StrColorEnterText = ViewModel.Colors.White;
             StrCancelText = LocalizedString("baseVM_cancelalert");
             StrEnterText = LocalizedString("startVM_signin");
             StrResetPWButton = LocalizedString("startVM_reset");

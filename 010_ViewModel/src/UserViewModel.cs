@@ -6,13 +6,13 @@ using System.Threading.Tasks;
 using Model;
 using Common;
 using MobileDAL;
-using static Common.Enums;
+using Common.Enums;
 
 namespace ViewModel
 {
     /// <summary>
     /// View model for a single user profile. Avatars are cached per process, while language
-    /// settings are written through AngryMobClient and then mirrored into User.
+    /// settings are written through EvdeLixClient and then mirrored into User.
     /// </summary>
     public class UserViewModel : BaseViewModel, IUserViewModel, IGradesViewModel, ILanguageViewModel
     {
@@ -484,7 +484,7 @@ namespace ViewModel
 
         public string GetChildPassword()
         {
-            AngryMobClient client = new AngryMobClient();
+            EvdeLixClient client = new EvdeLixClient();
             string password = client.GetChildPassword(User.InstructionLanguageID);
             // An empty string from the server means no new password was issued, so the password
             // already stored on the user is returned.
@@ -551,7 +551,7 @@ namespace ViewModel
                 {
                     return saveUserResult;
                 }
-                AngryMobClient proxy = new AngryMobClient();
+                EvdeLixClient proxy = new EvdeLixClient();
                 IBelvedexUser returnedUser = null;
 
                 // Children outside home access are saved through the surrogate account. A new
@@ -630,7 +630,7 @@ namespace ViewModel
                 return StrDeleteUserError;
             }           
 
-            AngryMobClient proxy = new AngryMobClient();
+            EvdeLixClient proxy = new EvdeLixClient();
             // don't delete the last admin user
             if (IsUserLastAdmin())
             {
@@ -720,7 +720,7 @@ namespace ViewModel
             if (reachability.IsOnline()) // получаем данные с сервера
             {
                 IBelvedexUser belvedexUserServer = null;
-                AngryMobClient proxy = new AngryMobClient();
+                EvdeLixClient proxy = new EvdeLixClient();
                 for (int i = 0; i < tryCount; i++)
                 {
                     try
@@ -938,7 +938,7 @@ namespace ViewModel
         }
        
         /// <summary>
-        /// The record is written through AngryMobClient before User is updated. The return value
+        /// The record is written through EvdeLixClient before User is updated. The return value
         /// reflects User.SetReadingLevelForLanguage, not the write.
         /// </summary>
         public bool SetReadingLevelForLanguage(Language lang, int readingLevel, bool isInvokeBooksChanged = true)
@@ -948,7 +948,7 @@ namespace ViewModel
                 if (lan.LanguageID == (int)lang)
                 {
                     lan.ReadingLevel = readingLevel;
-                    AngryMobClient client = new AngryMobClient();
+                    EvdeLixClient client = new EvdeLixClient();
                     client.WriteUserLanguage((UserLanguage)lan);
                     if (User.SetReadingLevelForLanguage(lang, readingLevel))
                     {
@@ -972,7 +972,7 @@ namespace ViewModel
                 IsListeningRequired = true,
                 IsRecordingRequired = false
             };
-            AngryMobClient clientNew = new AngryMobClient();
+            EvdeLixClient clientNew = new EvdeLixClient();
             clientNew.WriteUserLanguage(lra);
             User.AddLanguage(lra);
             if (User.SetReadingLevelForLanguage(lang, readingLevel))
@@ -1001,7 +1001,7 @@ namespace ViewModel
                     lan.AssessedDT = assessedDT;
                     lan.IsAssessmentTestNeeded = isAssessmentTestNeeded;
 
-                    AngryMobClient client = new AngryMobClient();
+                    EvdeLixClient client = new EvdeLixClient();
                     client.WriteUserLanguage((UserLanguage)lan);
                     if (User.SetAssesmentTestForLanguage(lang, assessedLevel, assessedDT, isAssessmentTestNeeded))
                     {
@@ -1024,7 +1024,7 @@ namespace ViewModel
                 AssessedDT = assessedDT,
                 IsAssessmentTestNeeded = isAssessmentTestNeeded
             };
-            AngryMobClient clientNew = new AngryMobClient();
+            EvdeLixClient clientNew = new EvdeLixClient();
             clientNew.WriteUserLanguage(lra);
             User.AddLanguage(lra);
             if (User.SetAssesmentTestForLanguage(lang, assessedLevel, assessedDT, isAssessmentTestNeeded))
@@ -1050,7 +1050,7 @@ namespace ViewModel
                 {
                     lan.IsAssessmentTestNeeded = isAssessmentTestNeeded;
 
-                    AngryMobClient client = new AngryMobClient();
+                    EvdeLixClient client = new EvdeLixClient();
                     client.WriteUserLanguage((UserLanguage)lan);
                     if (User.SetIsAssessmentTestNeeded(lang, isAssessmentTestNeeded))
                     {
@@ -1071,7 +1071,7 @@ namespace ViewModel
                 IsRecordingRequired = false,
                 IsAssessmentTestNeeded = isAssessmentTestNeeded
             };
-            AngryMobClient clientNew = new AngryMobClient();
+            EvdeLixClient clientNew = new EvdeLixClient();
             clientNew.WriteUserLanguage(lra);
             User.AddLanguage(lra);
             if (User.SetIsAssessmentTestNeeded(lang, isAssessmentTestNeeded))
@@ -1103,7 +1103,7 @@ namespace ViewModel
                         readingLevel = ul.ReadingLevel;
                         ul.FontID = (int)font;
 
-                        AngryMobClient client = new AngryMobClient();
+                        EvdeLixClient client = new EvdeLixClient();
                         client.WriteUserLanguage((UserLanguage)ul);
                         if (User.SetFontForLanguage(lang, font))
                         {
@@ -1126,7 +1126,7 @@ namespace ViewModel
                         IsListeningRequired = true,
                         IsRecordingRequired = false
                     };
-                    AngryMobClient client = new AngryMobClient();
+                    EvdeLixClient client = new EvdeLixClient();
                     client.WriteUserLanguage(nul);
                     User.AddLanguage(nul);
                     if (User.SetFontForLanguage(lang, font))
@@ -1208,7 +1208,7 @@ namespace ViewModel
                         readingLevel = ul.ReadingLevel;
                         ul.SyllablesColorTypeID = (int)syllablesColorType;
 
-                        AngryMobClient client = new AngryMobClient();
+                        EvdeLixClient client = new EvdeLixClient();
                         client.WriteUserLanguage((UserLanguage)ul);
 
                         if (User.SetSyllablesColorTypeForLanguage(lang, syllablesColorType))
@@ -1232,7 +1232,7 @@ namespace ViewModel
                         IsListeningRequired = true,
                         IsRecordingRequired = false
                     };
-                    AngryMobClient client = new AngryMobClient();
+                    EvdeLixClient client = new EvdeLixClient();
                     client.WriteUserLanguage(nul);
                     User.AddLanguage(nul);
                     if (User.SetSyllablesColorTypeForLanguage(lang, syllablesColorType))
@@ -1307,7 +1307,7 @@ namespace ViewModel
 
         public bool IsStudentInTeacherClasses(int teacherId, int studentId)
         {
-            return AngryMobClient.ReferenceDictionaries.IsStudentInTeacherClass(teacherId, studentId);
+            return EvdeLixClient.ReferenceDictionaries.IsStudentInTeacherClass(teacherId, studentId);
         }
 
         public string CurrentLanguageClassName
@@ -1325,19 +1325,19 @@ namespace ViewModel
 
         public ISchoolClass LanguageClass(Language lang)
         {
-            ISchoolClass schoolClass = AngryMobClient.ReferenceDictionaries.GetStudentClassByLanguage(lang, User.ID);
+            ISchoolClass schoolClass = EvdeLixClient.ReferenceDictionaries.GetStudentClassByLanguage(lang, User.ID);
             return schoolClass;
         }
 
         public static ISchoolClass LanguageClass(Language lang, int userID)
         {
-            ISchoolClass schoolClass = AngryMobClient.ReferenceDictionaries.GetStudentClassByLanguage(lang, userID);
+            ISchoolClass schoolClass = EvdeLixClient.ReferenceDictionaries.GetStudentClassByLanguage(lang, userID);
             return schoolClass;
         }
 
         public static ISchoolClass LanguageClassByUser(Language lang, IBelvedexUser user)
         {
-            ISchoolClass schoolClass = AngryMobClient.ReferenceDictionaries.GetStudentClassByLanguage(lang, user.ID);
+            ISchoolClass schoolClass = EvdeLixClient.ReferenceDictionaries.GetStudentClassByLanguage(lang, user.ID);
             return schoolClass;
         }
 
@@ -1357,7 +1357,7 @@ namespace ViewModel
         {
             List<ISchoolClass> schoolClasses = new List<ISchoolClass>();
             // This collects at most one class per defined Language value, in enum order.
-            foreach (var lang in Enum.GetValues(typeof(Language)))
+            foreach (var lang in Enum.GetValues(typeof(Language)).Cast<Language>().Distinct())
             {
                 ISchoolClass schoolClass = LanguageClassByUser((Language) lang, user);
                 if (schoolClass != null)
@@ -1383,7 +1383,7 @@ namespace ViewModel
         {
             if (!IsUserLastAdmin())
             {
-                AngryMobClient proxy = new AngryMobClient();
+                EvdeLixClient proxy = new EvdeLixClient();
                 return proxy.AdminBlockUser(CurrentUser, User);
             }
             return false;
@@ -1393,7 +1393,7 @@ namespace ViewModel
         {
             if (!IsUserLastAdmin())
             {
-                AngryMobClient proxy = new AngryMobClient();
+                EvdeLixClient proxy = new EvdeLixClient();
                 return proxy.AdminUnblockUser(CurrentUser, User);
             }
             return false;
@@ -1403,7 +1403,7 @@ namespace ViewModel
         {
             if (!IsUserLastAdmin())
             {
-                AngryMobClient proxy = new AngryMobClient();
+                EvdeLixClient proxy = new EvdeLixClient();
                 return proxy.AdminAcceptUser(CurrentUser, User);
             }
             return false;
