@@ -174,9 +174,15 @@ namespace MobileDAL
             school.Subscriptions.ForEach(s => SQLiteDAC.InsertSchoolSubscription((SchoolSubscription)s));
         }
 
+        /// <summary>
+        /// The device's row for a class member: its own row ID, else the next free one (the
+        /// server names members by user only).
+        /// </summary>
         private static ClassMember Member(IBelvedexUser user, ISchoolClass schoolClass)
         {
-            return new ClassMember { UserID = user.ID, SchoolClassID = schoolClass.ID, SchoolID = schoolClass.SchoolID, UserType = (int)user.UserEnumType };
+            var rows = SQLiteDAC.ReadClassMembers();
+            int id = rows.FirstOrDefault(m => m.UserID == user.ID && m.SchoolClassID == schoolClass.ID)?.ID ?? rows.Select(m => m.ID).DefaultIfEmpty(0).Max() + 1;
+            return new ClassMember { ID = id, UserID = user.ID, SchoolClassID = schoolClass.ID, SchoolID = schoolClass.SchoolID, UserType = (int)user.UserEnumType };
         }
 
         private static void SaveClass(ISchoolClass schoolClass)
