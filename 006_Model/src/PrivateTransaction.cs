@@ -10,6 +10,7 @@ namespace Model
     [DataContract]
     public class PrivateTransaction : ModelBase
     {
+        public enum ActionTypes { STORE_PURCHASE = 1, STORE_RESTORE = 2 }
         [DataMember(Name = "ID")] public new int ID { get { return base.ID; } set { base.ID = value; } }
         [DataMember(Name = "PlanID")] public int PlanID { get; set; } = Int32.MinValue;
         string _privplanidentifier = "";

@@ -41,6 +41,18 @@ namespace Android.Runtime
 		public object DoNotGenerateAcw { get; set; }
 	}
 
+	public static class Extensions
+	{
+		// Java's own cast; each peer here is already its .NET type.
+		public static TResult JavaCast<TResult> (this IJavaObject instance) where TResult : class, IJavaObject => (TResult) instance;
+	}
+
+	// Marks a parameter that takes one of Android's int constants as an enum.
+	[AttributeUsage (AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
+	public sealed class GeneratedEnumAttribute : Attribute
+	{
+	}
+
 	public struct JValue
 	{
 		readonly long value;

@@ -24,6 +24,14 @@ namespace Java.Lang
 
 		protected virtual Type ThresholdType => typeof (Object);
 
+		// Java boxes the values that a Tag or an extra holds; the box prints as Java prints the value.
+		public static implicit operator Object (string value) => value == null ? null : new Value (value);
+		public static implicit operator Object (int value) => new Value (value);
+		public static implicit operator Object (long value) => new Value (value);
+		public static implicit operator Object (bool value) => new Value (value);
+		public static implicit operator Object (double value) => new Value (value);
+		public static explicit operator string (Object value) => value?.ToString ();
+
 		protected void SetHandle (IntPtr value, JniHandleOwnership transfer)
 		{
 			Handle = value;
@@ -52,6 +60,21 @@ namespace Java.Lang
 		}
 	}
 
+	// A .NET value as Java holds it.
+	sealed class Value : Object, Java.IO.ISerializable
+	{
+		internal readonly object Held;
+
+		internal Value (object held)
+		{
+			Held = held;
+		}
+
+		public override string ToString () => Held is bool b ? (b ? "true" : "false") : Convert.ToString (Held, System.Globalization.CultureInfo.InvariantCulture);
+		public override bool Equals (object obj) => obj is Value v && Equals (Held, v.Held);
+		public override int GetHashCode () => Held.GetHashCode ();
+	}
+
 	public class Class : Object
 	{
 		Type type;
@@ -62,6 +85,47 @@ namespace Java.Lang
 		}
 
 		public string Name => type.FullName;
+
+		// The private fields of Android's own classes are Java's; there is no Java VM to hold them.
+		public Reflect.Field GetDeclaredField (string name) => throw new NoSuchFieldException (name);
+	}
+
+	public interface IRunnable : IJavaObject
+	{
+		void Run ();
+	}
+
+	public sealed class Runnable : Object, IRunnable
+	{
+		readonly Action handler;
+
+		public Runnable (Action handler)
+		{
+			this.handler = handler;
+		}
+
+		public void Run () => handler ();
+	}
+
+	public class Runtime : Object
+	{
+		public static Runtime GetRuntime () => new Runtime ();
+		public long MaxMemory () => GC.GetGCMemoryInfo ().TotalAvailableMemoryBytes;
+	}
+
+	public class IllegalArgumentException : System.Exception
+	{
+	}
+
+	public class IllegalAccessException : System.Exception
+	{
+	}
+
+	public class NoSuchFieldException : System.Exception
+	{
+		public NoSuchFieldException (string message) : base (message)
+		{
+		}
 	}
 
 	public abstract class Enum : Object
@@ -85,5 +149,18 @@ namespace Java.Lang
 
 	public interface ICloneable : IJavaObject
 	{
+	}
+}
+
+namespace Java.Lang.Reflect
+{
+	public sealed class Field : Java.Lang.Object
+	{
+		Field ()
+		{
+		}
+
+		public bool Accessible { get; set; }
+		public Java.Lang.Object Get (Java.Lang.Object obj) => null;
 	}
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Threading.Tasks;
 using Android.App;
+using Android.OS;
 
 namespace Plugin.CurrentActivity
 {
@@ -11,7 +12,8 @@ namespace Plugin.CurrentActivity
 		public static CurrentActivityImplementation Current { get; } = new CurrentActivityImplementation ();
 	}
 
-	public class CurrentActivityImplementation
+	// Follows the application's activities: the one last created or resumed is current.
+	public class CurrentActivityImplementation : Java.Lang.Object, Application.IActivityLifecycleCallbacks
 	{
 		public Activity Activity { get; set; }
 
@@ -19,7 +21,24 @@ namespace Plugin.CurrentActivity
 
 		public void Init (Application application)
 		{
+			application.UnregisterActivityLifecycleCallbacks (this);
+			application.RegisterActivityLifecycleCallbacks (this);
 		}
+
+		void Changed (Activity activity, bool current)
+		{
+			if (current)
+				Activity = activity;
+			ActivityStateChanged?.Invoke (this, new ActivityEventArgs (activity));
+		}
+
+		public void OnActivityCreated (Activity activity, Bundle savedInstanceState) => Changed (activity, true);
+		public void OnActivityResumed (Activity activity) => Changed (activity, true);
+		public void OnActivityStarted (Activity activity) => Changed (activity, false);
+		public void OnActivityPaused (Activity activity) => Changed (activity, false);
+		public void OnActivityStopped (Activity activity) => Changed (activity, false);
+		public void OnActivityDestroyed (Activity activity) => Changed (activity, false);
+		public void OnActivitySaveInstanceState (Activity activity, Bundle outState) { }
 	}
 
 	public class ActivityEventArgs : EventArgs
