@@ -14,6 +14,8 @@ namespace ViewModel
     /// </summary>
     public class Settings : BaseViewModel
     {
+        // Image resource ids of the side menu's buttons, set by the platform layer; 0 shows no image.
+        public static int User, MenuSwichtUsers_Icon, MenuManagement_Icon, MenuInfo_Icon, MenuSubs_Icon;
         #region Enums
         public enum Controls
         {

@@ -124,7 +124,7 @@ namespace belveDex.Android.Activities
                 if (HomeAccessViewModel.IsHAActive && !Settings.LoginSettings.IsKeepInLogin)
                 {
                     Settings.Logout2();
-                    MainActivity.Self.AttemptSignIn(isResume: false, isInactive: false, faceRecongintion: false, isLogOut: true, StartResponse.ParentSignIn);
+                    MainActivity.Self.AttemptSignIn(false, false, false, true, StartResponse.ParentSignIn);
                 }
                 else if (!HomeAccessViewModel.IsHAActive)
                 {

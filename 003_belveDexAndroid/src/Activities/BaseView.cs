@@ -8,7 +8,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Media;
 using Android.OS;
-using Android.Speech.Tts;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -17,6 +16,7 @@ using belveDex.Android.UIHelpers;
 using ViewModel;
 using Color = Android.Graphics.Color;
 using Common;
+using Colors = ViewModel.Colors;
 using Model; 
 
 
@@ -129,7 +129,7 @@ namespace belveDex.Android.Activities
                         // dropped.
                         IsSignOut = true;
                         Settings.Logout2();
-                        MainActivity.Self.AttemptSignIn(isResume: false, isInactive: false, faceRecongintion: false, isLogOut: true, StartResponse.ParentSignIn);
+                        MainActivity.Self.AttemptSignIn(false, false, false, true, StartResponse.ParentSignIn);
                     }
                     else if (IsSignOut)
                         return;
@@ -344,9 +344,9 @@ namespace belveDex.Android.Activities
                                     {
                                         ft.Show(fragment);
                                         if (id >= 0 && id == (fragment as BookChoiceView).GetBookID)
-                                            ((fragment as BookChoiceView).Refresh(true));
+                                            (fragment as BookChoiceView).Refresh(true);
                                         else
-                                            ((fragment as BookChoiceView).Refresh(false));
+                                            (fragment as BookChoiceView).Refresh(false);
 
                                     }
                                 }

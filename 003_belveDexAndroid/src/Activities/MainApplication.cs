@@ -14,9 +14,15 @@ namespace belveDex.Android.Activities
     {
         public MainApplication(IntPtr handle, JniHandleOwnership transer) : base(handle, transer) { }
 
+        /// <summary>
+        /// The screen's display density (pixels per dp), read when the application starts.
+        /// </summary>
+        public static float ScreenDensity { get; private set; } = 1f;
+
         public override void OnCreate()
         {
             base.OnCreate();
+            ScreenDensity = Resources.DisplayMetrics.Density;
             // Init must run before subscribing so the plugin already tracks this application.
             CrossCurrentActivity.Current.Init(this);
             CrossCurrentActivity.Current.ActivityStateChanged += ActivityStateChanged;

@@ -1,18 +1,12 @@
-using AndroidX.Core.View;
 using System.Net.Http;
 using Android.Content;
-using Android.Accounts;
 using Android.App;
-using Android.App.Job;
 using Android.Content.Res;
-using Android.Gestures;
 using Android.Graphics.Drawables;
-using Android.Icu.Util;
 using Android.Media;
 using Android.Net;
 using Android.Runtime;
 using Android.Util;
-using Android.Views.Accessibility;
 using Android.Views.InputMethods;
 using Android.Widget;
 

@@ -1,36 +1,26 @@
 using Android.App;
 using System.Linq;
-using Android.Accounts;
 using AndroidX.Core.Content;
 using Android.Content;
 using Android.Content.Res;
 using Android.Database;
-using Android.Gestures;
 using Android.Graphics.Drawables;
 using Android.Hardware;
-using Android.Hardware.Input;
-using Android.Icu.Util;
 using Android.Media;
 using Android.Net;
-using Android.Net.Wifi;
 using Android.OS;
 using Android.Runtime;
 using Android.Text;
-using Android.Telephony;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using Android.Widget.Inline;
-using Android.App.Job;
 using Com.Callenia.Androidsvg;
 using System;
 using System.Text;
 using System.IO;
 using System.Xml;
 using Common;
-using static Android.App.ActionBar;
 using Environment = Android.OS.Environment;
-using Image = Android.Media.Image;
 using Uri = Android.Net.Uri;
 
 namespace belveDex.Android.Helpers

@@ -18,7 +18,7 @@ using Android.App;
 using Android.OS;
 using belveDex.Android.Activities.AccountManagement.Controls;
 using belveDex.Android.Activities.SignIn;
-using static Common.Enums;
+using Common.Enums;
 
 namespace belveDex.Android.Activities.AccountManagement
 {
@@ -120,9 +120,9 @@ namespace belveDex.Android.Activities.AccountManagement
             LinearLayout.LayoutParams LP_Tablelayer0 = new LinearLayout.LayoutParams(LP.MM)
             {
                 Weight = 1,
-                LeftMargin = (int)(12 * BaseView.lu),
-                RightMargin = (int)(12 * BaseView.lu),
-                BottomMargin = (int)(12 * BaseView.lu),
+                LeftMargin = (int)(12 * lu),
+                RightMargin = (int)(12 * lu),
+                BottomMargin = (int)(12 * lu),
                 TopMargin = distxml2 + distxml3 * 2
             };
             // Arguments are passed as given; the view model is built before any tab because
@@ -132,7 +132,7 @@ namespace belveDex.Android.Activities.AccountManagement
 
                 _btnBack = new ImageView(Context);
                 _btnBack.SetScaleType(ImageView.ScaleType.CenterInside);
-                _btnBack.SetPadding((int)(2 * BaseView.lu), (int)(2 * BaseView.lu), (int)(2 * BaseView.lu), (int)(2 * BaseView.lu));
+                _btnBack.SetPadding((int)(2 * lu), (int)(2 * lu), (int)(2 * lu), (int)(2 * lu));
                 var resName = BaseViewModel.GetIcon(ThemesKeys.BookView_booksBTN, "V1");
 
                 int resid = Context.Resources.GetIdentifier(resName, "drawable", Context.PackageName);
@@ -151,7 +151,7 @@ namespace belveDex.Android.Activities.AccountManagement
                         Orientation = Orientation.Vertical
                     };
                     LinearLayout.LayoutParams LP_Txt1 = new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.Center };
-                    LP_Txt1.SetMargins((int)(100 * BaseView.lu), 0, (int)(100 * BaseView.lu), 0);
+                    LP_Txt1.SetMargins((int)(100 * lu), 0, (int)(100 * lu), 0);
                     var schoolTxt1 = new TextView(Context)
                     {
                         Text = BaseViewModel.CurrentSchool.SchoolName.Trim(),
@@ -211,9 +211,9 @@ namespace belveDex.Android.Activities.AccountManagement
                     splitter.SetBackgroundColor(Color.White.SetAlpha(50));
                     tabContainer.AddView(splitter, new LinearLayout.LayoutParams(LP.WM)
                     {
-                        Width = (int)(2 * BaseView.lu),
-                        BottomMargin = (int)(12 * BaseView.lu),
-                        TopMargin = distxml2 + distxml3 * 2 + (int)(40 * BaseView.lu)
+                        Width = (int)(2 * lu),
+                        BottomMargin = (int)(12 * lu),
+                        TopMargin = distxml2 + distxml3 * 2 + (int)(40 * lu)
                     });
                 }
 
@@ -430,7 +430,7 @@ namespace belveDex.Android.Activities.AccountManagement
                 plus.SetScaleType(ImageView.ScaleType.FitStart);
                 plus.SetAdjustViewBounds(true);
                 plus.SetImageResource(Resource.Drawable.ic_plus_circle);
-                addButton.AddView(plus, new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.CenterVertical, Height = (int)(  30 * BaseView.lu) });
+                addButton.AddView(plus, new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.CenterVertical, Height = (int)(  30 * lu) });
                 // Hidden and disabled when the view model disallows adding; SetAddButtonVisibility
                 // may later override only visibility.
                 addButton.Visibility = (!data.AddUserEnabled) ? ViewStates.Invisible : ViewStates.Visible;
@@ -463,7 +463,7 @@ namespace belveDex.Android.Activities.AccountManagement
                 });
                 RelativeLayout.LayoutParams LP_lp2 = new RelativeLayout.LayoutParams(LP.WW);
                 LP_lp2.AddRule(LayoutRules.AlignParentRight);
-                LP_lp2.BottomMargin = (int)(3 * BaseView.lu);
+                LP_lp2.BottomMargin = (int)(3 * lu);
                 mainButtons.AddView(addButton, LP_lp2);
 
                 mainContainer.AddView(mainButtons, LP.MW);
@@ -480,7 +480,7 @@ namespace belveDex.Android.Activities.AccountManagement
                 plus.SetScaleType(ImageView.ScaleType.FitStart);
                 plus.SetAdjustViewBounds(true);
                 plus.SetImageResource(Resource.Drawable.ic_plus_circle); 
-                mainTile.AddView(plus, new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.CenterVertical, Height = (int)(30 * BaseView.lu )});
+                mainTile.AddView(plus, new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.CenterVertical, Height = (int)(30 * lu )});
                 mainTile.Visibility = ViewStates.Invisible;
 
                 var centerContainer = new RelativeLayout(Context);

@@ -509,10 +509,10 @@ namespace belveDex.Android.Activities.AccountManagement
             // same view model.
             _uvL = new UsersView(isTeachers ? _classVM.TeachersViewModel : _classVM.ChildrenVM,
                 this, true);
-            this.StartFragmentActivity(_uvL, assigneduser.Id);
+            StartFragmentActivity(this, _uvL, assigneduser.Id);
             _uvR = new UsersView(isTeachers? _classVM.TeachersViewModel : _classVM.ChildrenVM,
                 this, false);
-            this.StartFragmentActivity(_uvR, unassignedusers.Id);
+            StartFragmentActivity(this, _uvR, unassignedusers.Id);
         }
         public void InviteUser()
         {

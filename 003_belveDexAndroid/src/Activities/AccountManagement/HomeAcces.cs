@@ -24,9 +24,7 @@ using belveDex.Android.Helpers;
 using belveDex.Android.UIHelpers;
 using Model;
 using ViewModel;
-using ZXing.Mobile;
 using ZXing.Common;
-using belveDex.Android.Services.Alert;
 using ZXing;
 
 namespace belveDex.Android.Activities.AccountManagement
@@ -39,6 +37,7 @@ namespace belveDex.Android.Activities.AccountManagement
         private ImageView _avatar;
         private HomeAccessViewModel _havm;
         public IUserViewModel _viewModel;
+        float _В => lu;
 
         public HomeAcces(IBelvedexUser user)
         {

@@ -15,7 +15,6 @@ using Xamarin.Essentials;
 using Common;
 using Common.Enums;
 using ViewModel;
-using ViewModel.Models;
 using MobileDAL;
 using belveDex.Android.Extensions;
 
@@ -32,7 +31,7 @@ namespace belveDex.Android.Activities.AccountManagement
         /// </summary>
         private void OnETL(object s, EventArgs e)
         {
-            _curLng = Language.ENGLISH;
+            _curLng = (int)Language.ENGLISH;
             _curLngRec = _curLng;
             _curLngW = _curLng;
             SetClassInfo(tvClassName, tvClassInfo, Language.ENGLISH);
@@ -144,7 +143,7 @@ namespace belveDex.Android.Activities.AccountManagement
         /// </summary>
         private void OnSPA(object s, EventArgs e)
         {
-            _curLng = Language.SPANISH;
+            _curLng = (int)Language.SPANISH;
             _curLngRec = _curLng;
             _curLngW = _curLng;
             SetClassInfo(tvClassName, tvClassInfo, Language.SPANISH);
@@ -440,7 +439,7 @@ namespace belveDex.Android.Activities.AccountManagement
             int level =
                 _reportViewModel != null ?
                 _reportViewModel.UserViewModel.User.GetReadingLevelForLanguage(ln) :
-                (FindViewById(Resource.Id.f_lang_level_txt) as TextView).Text.ToInt() - 2;
+                (View.FindViewById(Resource.Id.f_lang_level_txt) as TextView).Text.ToInt() - 2;
             if (level < 0)
             {
                 var entries = new List<string>();
@@ -460,7 +459,7 @@ namespace belveDex.Android.Activities.AccountManagement
                                         // language. Otherwise the screen just switches to ln, and
                                         // any language other than Spanish falls through to
                                         // English.
-                                        if (_curLng == ln)
+                                        if (_curLng == (int)ln)
                                         {
                                             SetReadingLevel(ln, level, layout);
                                         }

@@ -306,7 +306,7 @@ namespace belveDex.Android.Activities.AccountManagement
                     layout.RemoveAllViews();
                     // With no current school and a level chosen, a disabled language turns on
                     // automatic level-up, while an enabled one is just kept enabled.
-                    if (ViewModel.BaseViewModel.CurrentSchool == null && _viewModel.User.User != null && level >= 0)
+                    if (ViewModel.BaseViewModel.CurrentSchool == null && _viewModel.User != null && level >= 0)
                     {
                         var ls = _viewModel.User.GetLanguages().FirstOrDefault(x => x.LanguageID == (int)ln);
                         // This path still reads ls when no entry was found, so it relies on

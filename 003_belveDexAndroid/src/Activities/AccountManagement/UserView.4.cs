@@ -9,7 +9,6 @@ using Android.Graphics.Drawables;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
-using belveDex.Android.Activities.AccountManagement.Adapters;
 using belveDex.Android.Activities.AccountManagement.Controls;
 using static Android.Views.View;
 using static Android.Widget.TextView;
@@ -20,10 +19,8 @@ using Common.Enums;
 using Android.Views.Animations;
 using belveDex.Android.Extensions;
 using static Android.Widget.AdapterView;
-using static com.google.zxing.qrcode.detector.FinderPatternFinder;
 using belveDex.Android.Activities.Books;
 using belveDex.Android.Activities.SignIn;
-using AndroidX.RecyclerView.Widget;
 
 namespace belveDex.Android.Activities.AccountManagement
 {

@@ -6,11 +6,8 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Common;
-using Common.Interfaces;
 using Common.Enums;
-using Common.Models;
 using ViewModel;
-using ViewModel.AccountManagement;
 using belveDex.Android.Activities.AccountManagement.Controls;
 using belveDex.Android.Activities.Reports;
 using System.ComponentModel.Design;
@@ -160,18 +157,11 @@ namespace belveDex.Android.Activities.AccountManagement
         bool _byLevelW = true;
         bool _byDateW = true;
         bool _byDateActiveW = true;
-        int _fontSizeBig = 10;
 
         public UserView() {}
-
-        public static int _currentTab = -1;
 
         int _curLng = -1;
         int _curLngRec = -1;
         int _curLngW = -1;
-
-        static List<IUserLanguage> _lstPrevLangs = new List<IUserLanguage>();
-        
-        public static bool _neededRefreshData = false;
     }
 }

@@ -14,14 +14,11 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Common;
 using Common.Enums;
-using belveDex.Android.Activities.Help;
 using belveDex.Android.Extensions;
-using LanguageManager;
 using ViewModel;
 
 namespace belveDex.Android.Activities.AccountManagement
 {
-    [Activity(Label = "UserView")]
     public partial class UserView : BaseView
     {
         /// <summary>
@@ -29,6 +26,22 @@ namespace belveDex.Android.Activities.AccountManagement
         /// that level's progress record, or 0 when there is none.
         /// </summary>
         int nPercentAnswered;
+
+        // The progress tab's views and the figures they show (GetData fills the counters).
+        TextView tvLevel, tvLevelTxt, tvDate, tvClassName, tvClassInfo, tv1, tv2, tvVal1, tvVal2, tvVal3, tvVal4, tvVal5, tvVal6,
+            tvReadPercent, tvListenPercent, tvRecordPercent, tvTaskPercent, tvQuestionsPercent, tvTCPercent, tvQAPercent;
+        ImageView imvL, imvR, im_ReadPercent, im_ListenPercent, im_RecPercent, im4, im5, im6;
+        LinearLayout llTCP, llTCPEmpty, llQAP, llQAPEmpty;
+        List<View> btnsTime;
+        string sDTText;
+        int nPercentRead, nPercentListened, nPercentRecorded, nPercentTasks, nPercentTaskCompleted, percentQuestionsCorrectlyAnswered,
+            percentTasksCompleted, daysActive, minutesActive, allTasks, readDays, listenDays, recordDays;
+        float fTaskCompletted, fQuestionsAnswered;
+
+        // The tab and field labels that OnInstructionalLan renames in the new language.
+        TextView tvComboI, tvProfileBtn, tvLanguagesBtn, tvProgressBtn, tvRecordingsBtn, tvWritingBtn, lblTitle, tvFN, tvLN, tvG, tvCombo,
+            tvIL, tvP, tvB, tvE, tvActivate, tvLanG, tvLanE, tvLanS, tvLanU, tvCAP;
+        Button btnOut;
 
         private void ImvL_Click(object s, EventArgs e)
         {

@@ -10,36 +10,22 @@ using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
+using belveDex.Android.UIHelpers;
 using belveDex.Android.Activities.AccountManagement.Controls;
-using belveDex.Android.Activities.BookComponents;
-using belveDex.Android.Activities.BookComponents.Controls;
-using belveDex.Android.Activities.BookComponents.Playback;
 using belveDex.Android.Activities.Books;
-using belveDex.Android.Activities.Components;
-using belveDex.Android.Activities.Components.Controls;
-using belveDex.Android.Activities.Components.Listeners;
 using belveDex.Android.Activities.Subscriptions;
-using belveDex.Android.Helpers.Translate;
-using belveDex.Android.Helpers.Util;
 using Common;
 using Common.Enums;
 using Model;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using Xamarin.Essentials;
-using belveDex.Android.Components.Controls;
 using Android.Graphics.Drawables;
 
 using Android.Graphics.Drawables.Shapes;
-using Common.Api;
-using belveDex.Android.Activities.BookComponents.Controls.BookSelector;
 using belveDex.Android.Helpers;
-using belveDex.Android.Helpers.Customization;
-using belveDex.Android.Helpers.Popup;
 using ViewModel;
-using static Xamarin.Essentials.Platform;
 
 
 #endregion
@@ -156,6 +142,63 @@ namespace belveDex.Android.Activities.AccountManagement
             // pixels gives 1080 / 35 = 30.
             _fontSizeBig = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 35;
         } 
+
+        /// <summary>
+        /// Builds the screen: on the left the back button, the avatar and the user's settings; on
+        /// the right the panel that the chosen setting fills through its Set…Layout method.
+        /// </summary>
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var v = base.OnCreateView(inflater, container, savedInstanceState);
+
+            var main = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Horizontal };
+            _lLeft = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Vertical };
+            _lRight = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Vertical };
+            main.AddView(_lLeft, new LinearLayout.LayoutParams(0, LP.MP) { Weight = 1 });
+            main.AddView(_lRight, new LinearLayout.LayoutParams(0, LP.MP) { Weight = 1 });
+            Layout.AddView(main, LP.MM);
+
+            _btnBack = new ImageView(Context);
+            _btnBack.SetImageResource(Resource.Drawable.back);
+            _avatar = new ImageView(Context);
+            _tbxFirstname = new EditText(Context) { Text = _viewModel.User.Firstname, Enabled = HasRightsToChange() };
+            _tbxLastname = new EditText(Context) { Text = _viewModel.User.Lastname, Enabled = HasRightsToChange() };
+            _btnGender = new Button(Context);
+            _btnPassword = new Button(Context);
+            _btnInstructionLang = new Button(Context);
+            _btnYearOfBirth = new Button(Context);
+            _btnTargetLangG = new Button(Context);
+            _btnClass = new Button(Context);
+            _btnProgress = new Button(Context);
+            _switchAdmin = new Switch(Context) { Checked = _viewModel.User.IsAdmin, Enabled = _viewModel.AdminSwitchEnabled };
+            _btnSave = new Button(Context);
+            foreach (var c in new View[] { _btnBack, _avatar, _tbxFirstname, _tbxLastname, _btnGender, _btnPassword, _btnInstructionLang,
+                _btnYearOfBirth, _btnTargetLangG, _btnClass, _btnProgress, _switchAdmin, _btnSave })
+                _lLeft.AddView(c, LP.MW);
+            SetButtonsText();
+            CurrentAvatarId = _viewModel.User.AvatarID;
+            SetAvatar();
+
+            _tbxFirstname.TextChanged += (s, e) => { _viewModel.User.Firstname = _tbxFirstname.Text; _NamenChanged = true; };
+            _tbxLastname.TextChanged += (s, e) => { _viewModel.User.Lastname = _tbxLastname.Text; _NamenChanged = true; };
+            _btnGender.Click += BtnGender_Click;
+            void OnSetting(Button btn, Action<LinearLayout> fill) => btn.Click += (s, e) => { HideKeyboard(); SetButtonsSelection(btn); fill(_lRight); };
+            OnSetting(_btnPassword, SetPasswordLayout);
+            OnSetting(_btnInstructionLang, SetInstructionLangLayout);
+            OnSetting(_btnYearOfBirth, SetYearOfBirthLayout);
+            OnSetting(_btnTargetLangG, l => SetTargetLangLayout(l, Language.Global));
+            _switchAdmin.CheckedChange += (s, e) => _viewModel.AdminValueChanged(e.IsChecked);
+            _btnSave.Click += (s, e) =>
+            {
+                HideKeyboard();
+                ShowLoadingOverlay();
+                new System.Threading.Thread(Save).Start();
+            };
+
+            ViewModel.BaseViewModel.PublishUser += BaseViewModel_PublishUser;
+            _viewModel.User.UserDetailsChanged += UserChangeData;
+            return v;
+        }
 
         public override void OnDestroyView()
         {

@@ -680,7 +680,7 @@ namespace belveDex.Android.Activities.Assessment
                     // and OpenBookMode "1" marks this opening mode.
                     data.Add("OpenBookMode", "1");
 
-                    SetBookView(null, null, false);
+                    SetBookView(null, null, false, false);
                     // The flag is set before the activity starts so the book chooser can see a
                     // book view is already opening.
                     Books.BookChooser._isBookViewOpening = true;

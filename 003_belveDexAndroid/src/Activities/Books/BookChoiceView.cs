@@ -10,9 +10,6 @@ using Android.Widget;
 using Android.Webkit;
 using Common;
 using Common.Enums;
-using Common.DB;
-using belveDex.Android.Activities.Controls;
-using belveDex.Android.Activities.Controls.Buttons;
 using belveDex.Android.Activities.Books.Controls;
 using belveDex.Android.Extensions;
 using belveDex.Android.Helpers;
@@ -1289,7 +1286,7 @@ namespace belveDex.Android.Activities.Books
                 _bookName.SetMaxLines(2);
                 _bookName.SetLines(2);
                 _bookName.Ellipsize = TextUtils.TruncateAt.End;
-                _root.AddView(_bookName, LP.MW).BottomMargin = (int)(5 * lu);
+                _root.AddView(_bookName, new LinearLayout.LayoutParams(LP.MW) { BottomMargin = (int)(5 * lu) });
 
 
                 /* Progress Book */

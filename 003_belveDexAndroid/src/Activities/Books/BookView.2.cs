@@ -24,6 +24,7 @@ using static ViewModel.BookChooserViewModel;
 
 using Color = Android.Graphics.Color;
 using Font = Common.Enums.Font;
+using Colors = Common.Colors;
 
 namespace belveDex.Android.Activities.Books
 {

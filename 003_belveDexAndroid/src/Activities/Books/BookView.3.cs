@@ -17,22 +17,13 @@ using Com.Callenia.Androidsvg;
 using Common;
 using Common.Enums;
 using belveDex.Android.Activities.Feedback;
-using belveDex.Android.Activities.Styles;
 using belveDex.Android.Extensions;
-using belveDex.Android.Helper;
 using belveDex.Android.Helpers;
 using belveDex.Android.UIHelpers;
-using belveDex.Android.UserRegion;
-using belveDex.Android.Views;
 using Java.Util;
-using Model.Connectors;
-using Model.Entities;
 using System.Timers;
 using ViewModel;
 using ZXing.Common;
-using static Android.Graphics.ColorSpace;
-using static Android.Renderscripts.ScriptGroup;
-using static AndroidX.Lifecycle.Lifecycle;
 using static ViewModel.BaseViewModel;
 using static ViewModel.Settings;
 using AUri = Android.Net.Uri;
@@ -40,8 +31,6 @@ using AView = Android.Views.View;
 using Timer = System.Timers.Timer;
 using Color = Android.Graphics.Color;
 using GravityFlags = Android.Views.GravityFlags;
-using static belveDex.Android.Helpers.BaseViewHelper;
-using Android.Icu.Util;
 using static belveDex.Android.Activities.Books.BookView;
 
 namespace belveDex.Android.Activities.Books
@@ -394,7 +383,7 @@ namespace belveDex.Android.Activities.Books
                 sendForFeedbackButtonIV.SetAdjustViewBounds(true);
                 // A different icon is shown once a feedback task in the "Different" mode is
                 // complete.
-                if (_aiResultsViewModel is not null && _aiResultsViewModel.IsTaskForFeedbackComplited && _aiResultsViewModel.FeedbackMode == Common.Enums.FeedbackMode.Different)
+                if (_aiResultsViewModel is not null && _aiResultsViewModel.IsTaskForFeedbackComplited && _aiResultsViewModel.FeedbackMode == (int)Common.Enums.FeedbackMode.Different)
                 {
                     sendForFeedbackButtonIV.SetImageResource(Resource.Drawable.sendfeedback3);
                 }
@@ -679,6 +668,127 @@ namespace belveDex.Android.Activities.Books
                         }
                     }
                 };
+            }
+        }
+
+        /// <summary>
+        /// Runs once the page is laid out and its font sizes are known. A test book then loads its
+        /// AI results, which also takes down the loading overlay kept up for it.
+        /// </summary>
+        void PostProcessView()
+        {
+            if (BookVM != null && IsTestBook() && !IsMH() && _aiResultsViewModel == null)
+                InitAIResults1();
+        }
+
+        /// <summary>
+        /// First load of the AI results, without showing them: the pager marks and the results
+        /// button read _aiResultsViewModel once it is filled.
+        /// </summary>
+        void InitAIResults1()
+        {
+            var vm = new AiResultsViewModel(BookVM);
+            _aiResultsViewModel = vm;
+            Task.Run(async () =>
+            {
+                await vm.InitDataAsync();
+                Activity?.RunOnUiThread(() =>
+                {
+                    HideLoadingOverlay();
+                    ClearPagesStates();
+                });
+            });
+        }
+
+        /// <summary>
+        /// Shows the results card: Waiting while the results are fetched again, then the state they
+        /// come back in. Skip (_llSkipAi) cancels _cts and leaves the card.
+        /// </summary>
+        void InitAIResults()
+        {
+            if (BookVM == null || _rlTestResults == null)
+                return;
+
+            _isAIResult = true;
+            SetControlsVisibility();
+            CreateTestResultView(_rlTestResults, ResultViewState.Waiting);
+            _llSkipAi.Visibility = ViewStates.Visible;
+
+            _cts = new System.Threading.CancellationTokenSource();
+            var token = _cts.Token;
+            var vm = _aiResultsViewModel ?? new AiResultsViewModel(BookVM);
+            _aiResultsViewModel = vm;
+            Task.Run(async () =>
+            {
+                await vm.InitDataAsync();
+                Activity?.RunOnUiThread(() =>
+                {
+                    _llSkipAi.Visibility = ViewStates.Invisible;
+                    if (!token.IsCancellationRequested && _isAIResult)
+                        InitResultView();
+                });
+            });
+        }
+
+        /// <summary>
+        /// Draws the results card for the state the loaded results are in: still queued or
+        /// uploading, not understood, the results, or not uploaded at all.
+        /// </summary>
+        void InitResultView()
+        {
+            var vm = _aiResultsViewModel;
+            if (vm == null || _rlTestResults == null)
+                return;
+
+            if (vm.RecordInQuery.Any() || vm.RecordsNotComplite.Any() || vm.RecordsCount > vm.AsrCount)
+                CreateTestResultView(_rlTestResults, ResultViewState.InQueue);
+            else if (vm.BestAsrModel != null)
+                CreateTestResultView(_rlTestResults, ResultViewState.Results);
+            else if (vm.RecordsCount > 0 && vm.CannotRecognizedBook)
+                CreateTestResultView(_rlTestResults, ResultViewState.NotUnderstood);
+            else
+                CreateTestResultView(_rlTestResults, ResultViewState.Error);
+        }
+
+        public void ShowAIResults()
+        {
+            InitAIResults();
+        }
+
+        /// <summary>
+        /// After a recording in an assessment: opens the next of the chosen pages (_pagesShowen),
+        /// when there is one after the current page.
+        /// </summary>
+        public void NextAssessmentPage()
+        {
+            if (BookVM == null || _tabsLayout == null || _tsc == null)
+                return;
+
+            var pos = GetPagePosByIndex(BookVM.CurrentPageIndex);
+            if (pos == int.MaxValue || !_pagesShowen.ContainsKey(pos + 1))
+                return;
+
+            var page = _tabsLayout.FindViewWithTag("Page_" + _pagesShowen[pos + 1]);
+            if (page != null)
+                _tsc.Post(() => page.CallOnClick());
+        }
+
+        /// <summary>
+        /// Opens the first assessment page whose recording was not recognized and starts recording it.
+        /// </summary>
+        void RecordFirstNotRecognizedAssessmentPage()
+        {
+            if (_aiResultsViewModel == null || !_aiResultsViewModel.ProblemPages.Any() || _tabsLayout == null || _tsc == null)
+                return;
+
+            var page = _tabsLayout.FindViewWithTag("Page_" + _aiResultsViewModel.ProblemPages.First());
+            if (page != null)
+            {
+                _tsc.Post(() =>
+                {
+                    page.CallOnClick();
+                    _tsc.ClickOnRecords();
+                });
             }
         }
     }

@@ -3,40 +3,27 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Media;
 using Android.Net;
-using Android.Net.Wifi;
 using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
-using ApexAndroid.Activities;
 using Common;
 using Common.AV;
 using Common.Enums;
-using Common.Exceptions;
-using Common.Extensions;
 using belveDex.Android.Activities.Books;
 using belveDex.Android.Activities.Books.Controls;
 using belveDex.Android.Extensions;
-using belveDex.Android.Fragments;
 using belveDex.Android.UIHelpers;
-using Belvedex.Android.Video;
 using Java.IO;
 using Model;
-using MoreLinq;
-using SVG;
 using ViewModel;
-using static Belvedex.Android.Video.VideoServer;
 using static System.Net.Mime.MediaTypeNames;
 using Font = Common.Enums.Font;
 using Math = System.Math;
-using Size = Common.Size;
-using Path = Android.Graphics.Path;
-using static Android.Webkit.WebStorage;
 using Activity = Android.App.Activity;
 using System.Collections.Concurrent;
-using Microsoft.Maui.ApplicationModel;
 
 namespace belveDex.Android.Activities.Books
 {
@@ -447,7 +434,7 @@ namespace belveDex.Android.Activities.Books
 					if (BookVM.CurrentPageIndex == 0)
 						BookVM.CurrentPageIndex = _pagesShowen[0];
 
-					BookVM.ChangePage(_pagesShowen[0], saveChanges: true, isSelected: true);
+					BookVM.ChangePage(_pagesShowen[0], true, true);
 				}
 			}
 			else
@@ -528,7 +515,7 @@ namespace belveDex.Android.Activities.Books
 								BookVM.AudioCancelled();
 							ClearPagesStates();
 							SetCurrentPage();
-							BookVM.ChangePage(Int32.Parse(dmy), saveChanges: true, isSelected: true);
+							BookVM.ChangePage(Int32.Parse(dmy), true, true);
 							RedrawTestBookToolStrip();
 						}
 					}

@@ -14,9 +14,7 @@ using Android.Util;
 using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Text;
-using Android.Graphics.Text;
 using Android.Runtime;
-using AndroidSVG;
 using AudioAndroid;
 using belveDex.Android.Activities.Books.Controls;
 using belveDex.Android.Helpers;
@@ -27,12 +25,7 @@ using belveDex.Android.Activities.AccountManagement.Controls;
 using belveDex.Android.Activities.Questions;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using belveDex.Android.Activities.Dialogs;
 using Font = Android.Graphics.Typeface;
-using belveDex.Android.Activities.Evendience;
-using belveDex.Android.Activities.CallBack;
-using Size = Common.Size;
-using static ViewModel.BookViewModel;
 using Java.Util;
 using MobileDAL;
 using Android.Net;
@@ -224,7 +217,7 @@ namespace belveDex.Android.Activities.Books
                                     // Assessments always reopen at the first shown page, forcing a
                                     // redraw so the page content matches the rebuilt view model.
                                     BookVM.CurrentPageIndex = _pagesShowen[0];
-                                    BookVM.ChangePage(_pagesShowen[0], isForceUpdate: true, isForceRedraw: true);
+                                    BookVM.ChangePage(_pagesShowen[0], true, true);
                                 }
                                 curI = BookVM.CurrentPageIndex;
                             }

@@ -18,7 +18,6 @@ using ViewModel;
 
 using Common;
 using Common.Enums;
-using belveDex.Android.Activities.HistoryList;
 using belveDex.Android.Activities.Books.Controls;
 using Java.Lang;
 using Java.Interop;
@@ -469,7 +468,7 @@ namespace belveDex.Android.Activities.Books
 				}
 				else
 				{
-					_tsc.ShowRecordingView(IsPageRecorded() ? ToolStripControl.RecordingViewType.Recorded : ToolStripControl.RecordingViewType.None, _tsc.IsVideo, false);
+					_tsc.ShowRecordingView(IsPageRecorded() ? ToolStripControl.RecordingViewType.Play : ToolStripControl.RecordingViewType.None, _tsc.IsVideo, false);
 				}
 			}
 			else
@@ -705,7 +704,7 @@ namespace belveDex.Android.Activities.Books
 							{
 								AVManager.StopRecording(false);
 								StopRecording();
-								_tsc.ShowRecordingView(_tsc.IsPlaying ? ToolStripControl.RecordingViewType.Playing : ToolStripControl.RecordingViewType.Recorded, _tsc.IsVideo, (NarrationMgr as AudioAndroid.NarrationMgr).IsPlayingComplette);
+								_tsc.ShowRecordingView(_tsc.IsPlaying ? ToolStripControl.RecordingViewType.Pause : ToolStripControl.RecordingViewType.Play, _tsc.IsVideo, (NarrationMgr as AudioAndroid.NarrationMgr).IsPlayingComplette);
 							}
 							else
 							{

@@ -20,18 +20,13 @@ using Android.Media;
 using Java.Util;
 using Common;
 using Common.Enums;
-using belveDex.Android.Fragments;
 using ViewModel;
 using Model;
 using Android.Graphics.Drawables;
 using belveDex.Android.Activities.Subscriptions;
-using Android.Media.Session;
 using Android.Hardware;
 using belveDex.Android.Activities.Books.Controls;
-using belveDex.Android.Dialogs;
-using belveDex.Android.Activities.Profile;
 using Xamarin.Essentials;
-using ViewModel.Util;
 using Color = Android.Graphics.Color;
 using Plugin.CurrentActivity;
 using Android.Text;
@@ -294,7 +289,7 @@ namespace belveDex.Android.Activities.Books
             { 
 				GradientDrawable shape = new GradientDrawable();
 				shape.SetColor(Color.ParseColor(Settings.TextBGColor));
-				shape.SetCornerRadius(20 * belveDex.Android.MainApplication.ScreenDensity);
+				shape.SetCornerRadius(20 * MainApplication.ScreenDensity);
                 foreach (var layer in _layers)
                     layer.Value.Background = shape;
             }
@@ -499,7 +494,7 @@ namespace belveDex.Android.Activities.Books
             int size = 72;
             if (IsAssessment())
                 return 40;
-            switch (BookChooserViewModel.CurrentDisplayLevel)
+            switch ((LPLevel)BookChooserViewModel.CurrentDisplayLevel)
             {
                 case LPLevel.Level0:
                 case LPLevel.Level1:
@@ -533,18 +528,18 @@ namespace belveDex.Android.Activities.Books
             // The space available is based on the shorter screen side, so portrait and landscape
             // give the same size. For example, with 1080 px and density 2.625: ha = 43, hf = 54,
             // padding = 13, so heightspace = 1080 − (43 + 26 + 54 + 105) = 852 px.
-            var paddingv = (int)(5 * belveDex.Android.MainApplication.ScreenDensity);
+            var paddingv = (int)(5 * MainApplication.ScreenDensity);
             //1/25 of the height of the screen
             var ha = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 25;
             var hf = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 20;
-            var heightspace = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) - (ha + (paddingv * 2) + hf + (40 * belveDex.Android.MainApplication.ScreenDensity));
+            var heightspace = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) - (ha + (paddingv * 2) + hf + (40 * MainApplication.ScreenDensity));
             var bigsize = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 2f;
             var smallsize = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 3f;
 
             // Continuing the example: 852 − 78.75 = 773.25 px. Half of that divided by the density
             // gives about 147.3 as the starting size.
-            var wd = (heightspace - (10 * belveDex.Android.MainApplication.ScreenDensity) * 3);
-            fontSize = wd / 2 / belveDex.Android.MainApplication.ScreenDensity;
+            var wd = (heightspace - (10 * MainApplication.ScreenDensity) * 3);
+            fontSize = wd / 2 / MainApplication.ScreenDensity;
             // The reading level shrinks the size by 68 / (number of levels) per level. With 13
             // levels at level 4 that is 100 − 20.92 = 79.08 %, which is the fixed factor used for
             // assessments. The result is about 116.5 here, which is then capped by `GetMaxSize`.
@@ -578,7 +573,7 @@ namespace belveDex.Android.Activities.Books
             BookViewModel.CurrentIsSetBigSize = USE_BigView;
             // If text beside the image would fall under 7 × density, the view switches to the
             // big-text layout and uses the two-thirds size instead.
-            if (fontSize < (7 * belveDex.Android.MainApplication.ScreenDensity))
+            if (fontSize < (7 * MainApplication.ScreenDensity))
             {
                 USE_BigView = true;
                 BookViewModel.CurrentIsSetBigSize = USE_BigView;
@@ -637,16 +632,16 @@ namespace belveDex.Android.Activities.Books
         {
             var fontSize = 0f; 
 
-            var paddingv = (int)(5 * belveDex.Android.MainApplication.ScreenDensity);
+            var paddingv = (int)(5 * MainApplication.ScreenDensity);
             //1/25 of the height of the screen
             var ha = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 25;
             var hf = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 20;
-            var heightspace = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) - (ha + (paddingv * 2) + hf + (40 * belveDex.Android.MainApplication.ScreenDensity));
+            var heightspace = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) - (ha + (paddingv * 2) + hf + (40 * MainApplication.ScreenDensity));
             var bigsize = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 2f;
             var smallsize = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 3f;
 
-            var wd = ( heightspace  - (10 * belveDex.Android.MainApplication.ScreenDensity) * 3);
-            fontSize = wd / 2 / belveDex.Android.MainApplication.ScreenDensity;
+            var wd = ( heightspace  - (10 * MainApplication.ScreenDensity) * 3);
+            fontSize = wd / 2 / MainApplication.ScreenDensity;
             if (IsAssessment())
                 fontSize = 79.07692f * fontSize / 100;
             else
@@ -673,15 +668,15 @@ namespace belveDex.Android.Activities.Books
         {
             var fontSize = 0f; 
 
-            var paddingv = (int)(5 * belveDex.Android.MainApplication.ScreenDensity);
+            var paddingv = (int)(5 * MainApplication.ScreenDensity);
             //1/25 of the height of the screen
             var ha = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 25;
             var hf = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 20;
-            var heightspace = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) - (ha + (paddingv * 2) + hf + (40 * belveDex.Android.MainApplication.ScreenDensity));
+            var heightspace = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) - (ha + (paddingv * 2) + hf + (40 * MainApplication.ScreenDensity));
             var smallsize = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 3f;
 
-            var wd = (smallsize - (10 * belveDex.Android.MainApplication.ScreenDensity) * 3);
-            fontSize = wd / 2 / belveDex.Android.MainApplication.ScreenDensity;
+            var wd = (smallsize - (10 * MainApplication.ScreenDensity) * 3);
+            fontSize = wd / 2 / MainApplication.ScreenDensity;
                 fontSize = (100 - (68f / BaseViewModel.LevelsForLanguage((Common.Enums.Language)_booklanguage).Count * 1)) * fontSize / 100;
 
             fontSize = fontSize> 72 ? 72 : fontSize; //can not be bigger than 72 for title
@@ -707,15 +702,15 @@ namespace belveDex.Android.Activities.Books
 
             var fontSize = 0f; 
 
-            var paddingv = (int)(5 * belveDex.Android.MainApplication.ScreenDensity);
+            var paddingv = (int)(5 * MainApplication.ScreenDensity);
             //1/25 of the height of the screen
             var ha = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 25;
             var hf = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 20;
-            var heightspace = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) - (ha + (paddingv * 2) + hf + (40 * belveDex.Android.MainApplication.ScreenDensity));
+            var heightspace = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) - (ha + (paddingv * 2) + hf + (40 * MainApplication.ScreenDensity));
             var smallsize = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 3f;
 
-            var wd = (smallsize - (10 * belveDex.Android.MainApplication.ScreenDensity) * 3);
-            fontSize = wd / 2 / belveDex.Android.MainApplication.ScreenDensity;
+            var wd = (smallsize - (10 * MainApplication.ScreenDensity) * 3);
+            fontSize = wd / 2 / MainApplication.ScreenDensity;
             fontSize = (100 - (68f / BaseViewModel.LevelsForLanguage((Common.Enums.Language)_booklanguage).Count * 1)) * fontSize / 100;
 
             fontSize = fontSize > GetMaxSize() ? GetMaxSize() : fontSize; //can not be bigger than the max size for title
@@ -804,7 +799,7 @@ namespace belveDex.Android.Activities.Books
 
         private int populateText( WordView w, List<IWord> words, float fontSize, int nMaxHeight)
         {
-            var padding = 10 * belveDex.Android.MainApplication.ScreenDensity;
+            var padding = 10 * MainApplication.ScreenDensity;
             var area = Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 10; 
             // The line width is the longer screen side minus a tenth of the shorter side on each
             // side and four paddings.

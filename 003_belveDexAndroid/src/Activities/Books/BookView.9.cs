@@ -3,8 +3,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
-using Android.Gms.Common.Apis;
-using Android.Gms.Common.Images;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Text;
@@ -17,8 +15,6 @@ using Common.Enums;
 using belveDex.Android.Activities.Books.Controls;
 using belveDex.Android.Helpers;
 using belveDex.Android.UIHelpers;
-using belveDex.Android.UIHelpers.Images;
-using MediaRecorderAndroid.Controls;
 using Model;
 using Plugin.CurrentActivity;
 using System;
@@ -29,15 +25,15 @@ using System.Runtime.CompilerServices;
 using ViewModel;
 using File = System.IO.File;
 using Font = Common.Enums.Font;
+using Colors = Common.Colors;
 using Object = Java.Lang.Object;
 using Path = System.IO.Path;
 using Point = Android.Graphics.Point;
 using Stream = System.IO.Stream;
-using ICursor = Android.Database.ICursor;
 
 namespace belveDex.Android.Activities.Books
 {
-	public partial class BookView : BaseView, IAudioController, IRecorderController,ICaptionContainerView
+	public partial class BookView : BaseView, IAudioController, IRecorderController,ICaptionContainerView, IWordView
 	{
 		public static IAVRecorder Recorder
 		{
@@ -217,12 +213,12 @@ namespace belveDex.Android.Activities.Books
 					color2.A = 255;
 
 					var objectAnimator = ObjectAnimator.OfArgb(layer, "backgroundColor", color2, color); //changed
-					objectAnimator.SetDuration(Settings.FadeOutTime);
+					objectAnimator.SetDuration((long)Settings.FadeOutTime);
 					objectAnimator.SetAutoCancel(true);
 					objectAnimator.StartDelay = 0;
 
 					var objectAnimator2 = ObjectAnimator.OfArgb(layer, "backgroundColor", color, color2); //changed
-					objectAnimator2.SetDuration(Settings.FadeInTime);
+					objectAnimator2.SetDuration((long)Settings.FadeInTime);
 					objectAnimator2.SetAutoCancel(true);
 					objectAnimator2.StartDelay = 0;
 

@@ -15,23 +15,19 @@ using Android.OS;
 using Common;
 using Common.Enums;
 using belveDex.Android.Activities.Books.Controls;
-using belveDex.Android.Activities.Shared;
-using belveDex.Android.Adapters;
 using belveDex.Android.Helpers;
 using ViewModel;
 using Log = Android.Util.Log;
 using LinearLayout = Android.Widget.LinearLayout;
-using Rectangle = Common.Rectangle;
 using Android.Content.Res;
 using Android.Media;
-using belveDex.Android.Activities.TakeTaskPhoto;
 using File = System.IO.File;
-using belveDex.Android.Activities.Shop;
+using Colors = Common.Colors;
 using belveDex.Android.Activities.SignIn;
 
 namespace belveDex.Android.Activities.Books
 {
-    public partial class BookView : Activities.Shared.BaseView, IAudioController, IRecorderController, ICaptionContainerView
+    public partial class BookView : BaseView, IAudioController, IRecorderController, ICaptionContainerView
     {
         private UserCell _userView;
 
@@ -609,7 +605,7 @@ namespace belveDex.Android.Activities.Books
                     parent.AddView(_trp);
                 }
             }
-            else if (_tsc != null && _tsc.CurrentView == ToolStripControl.CurrentViewType.Read)
+            else if (_tsc != null && _tsc.CurrentView == ToolStripControl.CurrentViewType.Base)
             {
                 if (BookVM != null && BookVM.CurrentState != BookViewModel.BookState.Read)
                 {

@@ -8,7 +8,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using belveDex.Android.Helpers;
-using belveDex.Android.Provider;
 using ViewModel;
 using Common;
 using static Android.Graphics.Typeface;
@@ -19,8 +18,6 @@ using Android.Media;
 using Android.Graphics.Drawables;
 using Orientation = Android.Widget.Orientation;
 using Color = Android.Graphics.Color;
-using belveDex.Store.Store;
-using belveDex.Store.SubscriptionAdapters;
 
 namespace belveDex.Android.Activities.Books
 {

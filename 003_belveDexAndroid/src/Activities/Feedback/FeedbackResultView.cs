@@ -14,14 +14,11 @@ using Android.Content.Res;
 using Android.Graphics.Drawables;
 using System.Text;
 using ViewModel;
-using ViewModel.Helpers;
 using Android.Graphics.Drawables.Shapes;
-using ViewModel.Constants;
 using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
 
 using Bitmap = Android.Graphics.Bitmap;
-using ViewModel.EventsManager;
 
 namespace belveDex.Android.Activities.Feedback
 {

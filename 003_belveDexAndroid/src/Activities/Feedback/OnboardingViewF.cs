@@ -19,7 +19,6 @@ using Model;
 using ViewModel;
 using Math = System.Math;
 using BaseViewModel = ViewModel.BaseViewModel;
-using Orientation = Android.Content.Res.Orientation;
 using StringBuilder = System.Text.StringBuilder;
 using Uri = Android.Net.Uri;
 using Android.Webkit;

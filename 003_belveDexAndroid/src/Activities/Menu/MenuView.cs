@@ -9,7 +9,6 @@ using Android.Widget;
 using ViewModel;
 using Common;
 using Model;
-using belveDex.Android.Extended.Controls;
 using AndroidMenu;
 using belveDex.Android.UIHelpers;
 using Java.Util;

@@ -5,7 +5,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Graphics.Fonts;
 using Android.OS;
 using Android.Text.Method;
 using Android.Util;

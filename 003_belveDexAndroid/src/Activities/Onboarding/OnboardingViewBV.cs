@@ -14,7 +14,6 @@ using Android.Graphics;
 using Android.Webkit;
 using Java.IO;
 using Java.Nio.Charset;
-using ModelBV;
 using belveDex.Android.Extensions;
 
 namespace belveDex.Android.Activities.Onboarding

@@ -7,8 +7,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Common;
-using Fragment = AndroidX.Fragment.App.Fragment;
-using TaskStackBuilder = AndroidX.Core.App.TaskStackBuilder;
 using Resource = belveDex.Android.Resource;
 using ViewModel;
 using belveDex.Android.UIHelpers;

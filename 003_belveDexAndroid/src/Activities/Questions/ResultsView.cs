@@ -28,6 +28,7 @@ namespace belveDex.Android.Activities.Questions
         private static ViewModel.ResultsViewModel ResultsVM { get => ViewModel.BaseViewModel.CurrentBookVM.CurrentQuestionsVM.ResultsVM; set => ViewModel.BaseViewModel.CurrentBookVM.CurrentQuestionsVM.ResultsVM = value; } 
         private static ViewModel.QuestionsViewModel _questionsVM { get => ViewModel.BaseViewModel.CurrentBookVM.CurrentQuestionsVM; set => ViewModel.BaseViewModel.CurrentBookVM.CurrentQuestionsVM = value; }
         ImageView _btnClose, _btnReview;
+        float DeviceScale => lu;
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);

@@ -1,9 +1,6 @@
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using AndroidX.Fragment.App;
-using AndroidX.RecyclerView.Widget;
-using belveDex.Android.Activities.Competitions;
 using ViewModel;
 using Color = Android.Graphics.Color;
 using Typeface = Android.Graphics.Typeface;

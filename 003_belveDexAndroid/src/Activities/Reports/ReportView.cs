@@ -7,10 +7,8 @@ using Android.Views;
 using Android.Widget;
 using ViewModel;
 using Java.Util;
-using belveDex.Android.ExceptionHandling;
 using Android.Graphics.Drawables;
 using Common;
-using belveDex.Android.Activities.Controls;
 using belveDex.Android.Activities.Books;
 using belveDex.Android.Activities.Books.Controls;
 using belveDex.Android.Activities.SignIn;
@@ -75,9 +73,9 @@ namespace belveDex.Android.Activities.Reports
             _reportViewModel = new ReportViewModel(viewModelLu, su, internetLayer, SelectedUserVM == null ? ViewModel.BaseViewModel.CurrentUserViewModel : SelectedUserVM, null);
             // The refresh is repeated after ChangeLanguage, so every value and string read below
             // comes from the state left by the language change.
-            _reportViewModel.RefreshProgress(refresh: true);
+            _reportViewModel.RefreshProgress(true);
             _reportViewModel.ChangeLanguage((int)BaseViewModel.CurrentLanguage, true);
-            _reportViewModel.RefreshProgress(refresh: true);
+            _reportViewModel.RefreshProgress(true);
 
             int startColor = Android.Graphics.Color.ParseColor(BaseViewModel.GetColor(ThemesKeys.ReportingView_colorTopLeft, "V1")).ToArgb();
             int endColor = Android.Graphics.Color.ParseColor(BaseViewModel.GetColor(ThemesKeys.ReportingView_colorBottomRight, "V1")).ToArgb();
@@ -426,7 +424,7 @@ namespace belveDex.Android.Activities.Reports
         {
             // The refresh must come before the reads below, otherwise they would show the previous
             // period or language.
-            this._reportViewModel.RefreshProgress(refresh: true);
+            this._reportViewModel.RefreshProgress(true);
             this._btn7.Background = (this._reportViewModel.ReportPeriod == ReportViewModel.ReportPeriodEnum.OneWeek) ? _gdActive : _gd;
             this._btn28.Background = (this._reportViewModel.ReportPeriod == ReportViewModel.ReportPeriodEnum.OneWeek) ? _gd : _gdActive;
 

@@ -2,12 +2,10 @@ using System;
 using System.IO;
 using Android.Widget;
 using Android.Views;
-using Android.Transitions;
 using ViewModel;
 using Common;
 using Common.Enums;
 using Android.Graphics;
-using belveDex.Android.Views;
 using belveDex.Android.Extensions;
 using Android.Graphics.Drawables;
 

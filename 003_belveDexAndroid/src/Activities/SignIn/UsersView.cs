@@ -24,7 +24,6 @@ using ViewModel;
 using Plugin.CurrentActivity;
 using belveDex.Android.Activities.AccountManagement.Controls;
 using belveDex.Android.Activities.AccountManagement;
-using belveDex.Android.Activities.SignIn.Forgot;
 using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
 
@@ -1068,7 +1067,7 @@ namespace belveDex.Android.Activities.SignIn
                                             // ClassViewModel, so every row shows a number.
                                             if (string.IsNullOrEmpty(row.ClassUsersCount))
                                             {
-                                                ClassViewModel classModel = new ClassViewModel(0.0, 0.0, item2, addEmptySubject: false);
+                                                ClassViewModel classModel = new ClassViewModel(0.0, 0.0, item2);
                                                 int numberOfStudents = classModel.NumberOfStudents;
                                                 row.ClassUsersCount = numberOfStudents.ToString();
                                             }

@@ -18,7 +18,6 @@ using belveDex.Android.Activities.AccountManagement.Controls;
 using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
 using ViewModel;
-using ViewModel.Utils;
 using Xamarin.Essentials;
 using ColorExtensions = belveDex.Android.Extensions.ColorExtensions;
 namespace belveDex.Android.Activities.UserSettings

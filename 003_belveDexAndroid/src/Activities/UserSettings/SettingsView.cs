@@ -20,6 +20,7 @@ using Android.Views.InputMethods;
 using ViewModel;
 using belveDex.Android.UIHelpers;
 using Common;
+using Colors = ViewModel.Colors;
 using Model;
 
 namespace belveDex.Android.Activities.UserSettings

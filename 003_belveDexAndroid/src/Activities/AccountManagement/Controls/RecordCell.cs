@@ -10,7 +10,6 @@ using Common.AV;
 using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
 using ViewModel;
-using ViewModel.InterfaceHelpers;
 
 namespace belveDex.Android.Activities.AccountManagement.Controls
 {

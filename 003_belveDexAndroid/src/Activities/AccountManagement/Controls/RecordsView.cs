@@ -342,7 +342,7 @@ namespace belveDex.Android.Activities.AccountManagement.Controls
                         var offlineOK = _reportViewModel.AddBookForImmediateDownload((s as RecordCell)._vm.ID);
                         BookChooserViewModel.CurrentDisplayLevel = actualLevel;
                         BookView.SetBookView((s as RecordCell)._user, (s as RecordCell)._vm, true, false);
-                        ((_bv as UserView).OpenBookView());
+                        (_bv as UserView).OpenBookView();
                     };
                 }                     
 

@@ -11,7 +11,6 @@ using Android.Graphics;
 using belveDex.Android.Extensions;
 using Common.Enums;
 using Android.Views.InputMethods;
-using ZXing.Mobile;
 using Plugin.CurrentActivity;
 using belveDex.Android.Activities.AccountManagement.Controls;
 

@@ -7,11 +7,8 @@ using Android.Views;
 using Android.Widget;
 using Common.AV;
 using Common.Enums;
-using Common.Util;
 using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
-using belveDex.Android.UIHelpers.Extensions;
-using belveDex.Android.UIHelpers.Helpers;
 using Model;
 using ViewModel;
 

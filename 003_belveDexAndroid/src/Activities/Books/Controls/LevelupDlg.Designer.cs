@@ -9,12 +9,9 @@ using Android.Util;
 using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
-using belveDex.Android.Adapters;
 using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
-using belveDex.Android.Views;
 using Java.Interop;
-using Model.Enums;
 using static Android.Views.ViewTreeObserver;
 
 namespace belveDex.Android.Activities.Books.Controls

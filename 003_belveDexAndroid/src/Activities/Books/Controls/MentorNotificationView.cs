@@ -7,7 +7,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using belveDex.Android.Extensions;
-using Model.Enums;
 using ViewModel;
 using static Android.Views.View;
 

@@ -32,7 +32,7 @@ namespace belveDex.Android.Activities.Books.Controls
 			}
 			else if (MO._lastClickCount == 1)
 			{
-				MO.PlayRecording();
+				MO.PlayRecording(false);
 			}
 		}
 

@@ -16,10 +16,8 @@ using Common;
 using Common.Enums;
 
 using belveDex.Android.UIHelpers;
-using belveDex.Android.ExtensionInterfaces;
 using belveDex.Android.Helpers;
 using belveDex.Android.Extensions;
-using belveDex.Android.Activities.Books.Common;
 using belveDex.Android.Activities.SignIn;
 using belveDex.Android.Activities.AccountManagement.Controls;
 
@@ -39,6 +37,7 @@ namespace belveDex.Android.Activities.Books.CreativeTask
 
         // Var
         int _width;
+        float Scale => lu;
         bool _isChildAndOwner;
         public CreativeBookViewModel _bookViewModel;
 

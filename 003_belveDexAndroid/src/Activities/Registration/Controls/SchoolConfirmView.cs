@@ -13,8 +13,6 @@ using Android.Views;
 using Android.Widget;
 using Common;
 using Common.Enums;
-using Fragment = AndroidX.Fragment.App.Fragment;
-using TaskStackBuilder = AndroidX.Core.App.TaskStackBuilder;
 using belveDex.Android.UIHelpers;
 using ViewModel;
 using Android.Content.PM;

@@ -8,6 +8,7 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Common;
+using Colors = Common.Colors;
 using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
 using ViewModel;
@@ -106,7 +107,7 @@ namespace belveDex.Android.Activities.Subscriptions.Controls
         {
             SetResult(Result.Ok);
             Finish();
-            var intent = new Intent(this, typeof(Controls.AssignmentView));
+            var intent = new Intent(this, typeof(AssignmentView));
             // PlanID is still int.MinValue here when the dialog was started without the plan
             // extra, and that value is passed on unchanged.
             intent.PutExtra(AssignmentView.PARAM_PLANID, this.PlanID);
