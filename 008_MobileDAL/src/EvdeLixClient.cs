@@ -199,6 +199,7 @@ namespace MobileDAL
         #region account and sign-in
         public IBelvedexUser Login(IBelvedexUser user, bool loadObjects, Enums.PartnerRegistration partnerRegistration, out string error, out bool isSchoolProgressNeeded, out bool isAssessmentNeeded)
         {
+            _privateUsers = null;
             var message = Post(EvdeLixServers.BaseURL, nameof(Login), new { user, password = user.EncryptedPassword, loadObjects, partnerRegistration });
             error = Read(message, "error", "");
             isSchoolProgressNeeded = Read(message, "isSchoolProgressNeeded", false);
@@ -226,8 +227,8 @@ namespace MobileDAL
 
         public IBelvedexUser SolmevikPartnerLogin(SolmevikUser user, string password)
         {
-            var loggedIn = Call<BelveDexUser>(new { user, password }, new BelveDexUser(), EvdeLixServers.PartnersURL);
-            if (loggedIn.ID > 0)
+            var loggedIn = Call<BelveDexUser>(new { user, password }, null, EvdeLixServers.PartnersURL);
+            if (loggedIn != null)
             {
                 SQLiteDAC.WriteUser(loggedIn);
             }

@@ -55,13 +55,14 @@ namespace MobileDAL
         }
 
         /// <summary>
-        /// Deletes the recording here and, unless only a local delete is asked for, on the server;
-        /// offline or refused, its ID waits in the device store for GetProfileRecordings.
+        /// Deletes the recording here and, for a delete the user asked for on this device
+        /// (isLocalCMD), on the server; offline or refused, its ID waits in the device store for
+        /// GetProfileRecordings.
         /// </summary>
         public bool DeleteRecMetaData(BelveDexUser user, RecMetaData rec, bool isOnline, bool isLocalCMD)
         {
             bool deleted = SQLiteDAC.DeleteRecMetaData(rec);
-            if (!isLocalCMD && !(isOnline && EvdeLixClient.Call(new { user, rec }, false, EvdeLixServers.AVURL)))
+            if (isLocalCMD && !(isOnline && EvdeLixClient.Call(new { user, rec }, false, EvdeLixServers.AVURL)))
             {
                 SQLiteDAC.AddDeletedRecord(rec.ID64);
             }

@@ -387,7 +387,7 @@ namespace ViewModel
         }
 
         /// <summary>
-        /// Whole-number percentage of questions whose IsCorrect is set; integer division truncates,
+        /// Whole-number percentage of questions answered correctly; integer division truncates,
         /// so 2 of 3 gives 66. Returns 0 for a book without questions.
         /// </summary>
         public double PercentageCorrect
@@ -397,7 +397,7 @@ namespace ViewModel
                 var max = 0;
                 foreach (var q in _book.Questions)
                 {
-                    if (q.IsCorrect)
+                    if (q.UserAnsweredCorrectly)
                     {
                         max += 1;
                     }
@@ -439,7 +439,7 @@ namespace ViewModel
                         return Common.Enums.QuestionStatus.Unknown;
                     }
 
-                    if (!q.IsCorrect)
+                    if (!q.UserAnsweredCorrectly)
                     {
                         incorrect++;
                     }

@@ -50,6 +50,8 @@ namespace Server
                 Store.Put("PrivateUsers", Store.Users.Where(u => u.PrivateAccountID == account.User.PrivateAccountID && u.ID != account.User.ID).ToList());
             }
             var signedIn = Store.SignedIn(account.User);
+            // A user with school accounts chooses which one (or its private one) to use next.
+            signedIn.IsAmbiguous = signedIn.Schools.Count > 0;
             if (loadObjects)
             {
                 signedIn.Classes = Store.Classes.Values.Where(c => c.Members.ContainsKey(account.User.ID)).Select(Store.ClassOut).ToList();

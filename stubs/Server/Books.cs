@@ -167,7 +167,7 @@ namespace Server
 
         /// <summary>
         /// Keeps the answers under server IDs; after a book's last question the book counts as
-        /// answered and the app is asked for a store review.
+        /// answered, well or not as the app graded it, and the app is asked for a store review.
         /// </summary>
         public static List<UserAnswer> SaveUserAnswer(BelveDexUser user, List<UserAnswer> answers, bool isLastQuestion)
         {
@@ -183,7 +183,7 @@ namespace Server
                 var progress = Store.ProgressFor(answers[0].UserID, answers[0].BookID);
                 if (progress != null)
                 {
-                    progress.QuestionsStatus = (int)Enums.QuestionStatus.AllAnswered;
+                    progress.QuestionsStatus = answers[answers.Count - 1].QuestionsStatus;
                 }
                 Store.Put("StoreReviewAction", new Widget { DateTimeVal = DateTime.UtcNow });
             }

@@ -22,7 +22,6 @@ namespace Server
         {
             var stored = Store.DeviceTokens.FirstOrDefault(t => t.Token == token.Token || (token.OldToken != "" && t.Token == token.OldToken));
             token.ID = stored?.ID ?? Store.NewID();
-            token.AccountID = Store.Caller.ID;
             Store.DeviceTokens.Remove(stored);
             Store.DeviceTokens.Add(token);
             return token;

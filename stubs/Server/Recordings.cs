@@ -35,8 +35,9 @@ namespace Server
         public static List<RecMetaData> InitUploads(List<RecMetaData> pending) => (pending ?? new List<RecMetaData>()).Select(Find).Where(r => r != null).ToList();
 
         /// <summary>
-        /// Keeps one chunk of a recording, which gets its server ID and its own key with the first;
-        /// once all ChunkCount chunks are in the recording is complete and its page recorded.
+        /// Keeps one chunk of a recording, which gets its server ID, its own key and its book's
+        /// language with the first; once all ChunkCount chunks are in the recording is complete
+        /// and its page recorded.
         /// </summary>
         public static RecMetaData UploadChunk(RecMetaData file, byte[] data, int chunkIndex)
         {
@@ -50,6 +51,7 @@ namespace Server
                 rec = Store.Clone(file);
                 rec.ID64 = file.ID64 > 0 ? file.ID64 : Store.NewID();
                 rec.EncryptionKey = Guid.NewGuid().ToString("N");
+                rec.LanguageID = Store.Books.TryGetValue(rec.BookID, out var book) ? book.LanguageID : rec.LanguageID;
                 rec.UpChunks = "";
                 rec.IsComplete = false;
                 Store.Recordings[rec.ID64] = rec;

@@ -166,12 +166,18 @@ namespace Server
         }
 
         /// <summary>
-        /// An adult as a school's list shows it: Status is its status in that school.
+        /// An adult as a school's list shows it: Status is its status in that school, and it is
+        /// that school's user, not a private account's (the device keeps one account's users).
         /// </summary>
         public static BelveDexUser AsMember(BelveDexUser user, int schoolID)
         {
             var copy = Clone(user);
             copy.Status = user.Schools.FirstOrDefault(s => s.SchoolID == schoolID)?.Status ?? user.Status;
+            if (schoolID > 0)
+            {
+                copy.InstitutionID = schoolID;
+                copy.PrivateAccountID = int.MinValue;
+            }
             return copy;
         }
 

@@ -29,7 +29,8 @@ namespace Server
         }
 
         /// <summary>
-        /// Keeps the private account's app-store transactions (each once) under server IDs.
+        /// Keeps the private account's app-store transactions of known plans (each once) under
+        /// server IDs, with what their plan buys.
         /// </summary>
         public static List<PrivateTransaction> SavePrivateTransactions(List<PrivateTransaction> transactions, BelveDexUser user)
         {
@@ -37,14 +38,20 @@ namespace Server
             foreach (var transaction in transactions)
             {
                 var stored = Store.Transactions.FirstOrDefault(t => t.TransactionID == transaction.TransactionID && t.StoreName == transaction.StoreName);
-                if (stored == null)
+                var plan = Store.Reference.Plans.FirstOrDefault(p => Store.Same(p.Identifier, transaction.PlanIdentifier));
+                if (stored == null && plan != null)
                 {
+                    (transaction.PlanID, transaction.LanguageID, transaction.SubscriptionGroupID) = (plan.ID, plan.LanguageID, plan.SubscriptionGroupID);
+                    (transaction.NumberOfUsers, transaction.DurationInMonths, transaction.AppStoreID) = (plan.NumberOfUsers, plan.DurationInMonths, plan.AppStoreID);
                     transaction.ID = Store.NewID();
                     transaction.PrivateAccountID = Store.Caller.PrivateAccountID;
                     transaction.ActionDT = DateTime.UtcNow;
                     Store.Transactions.Add(stored = transaction);
                 }
-                saved.Add(stored);
+                if (stored != null)
+                {
+                    saved.Add(stored);
+                }
             }
             return saved;
         }

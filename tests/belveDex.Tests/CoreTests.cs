@@ -18,8 +18,8 @@ namespace belveDex.Tests
     /// </summary>
     internal class DiskFile : IFile
     {
-        public long AvailableSpace(string dirPath) => new DriveInfo(Path.GetPathRoot(Path.GetFullPath(dirPath))).AvailableFreeSpace;
-        public string[] GetFiles(string dirPath) => Directory.GetFiles(dirPath);
+        public long AvailableSpace(string dirPath) => new DriveInfo(Path.GetPathRoot(Path.GetTempPath())).AvailableFreeSpace;
+        public string[] GetFiles(string dirPath) => Directory.CreateDirectory(dirPath).GetFiles().Select(f => f.FullName).ToArray();
         public string[] GetDirectories(string dirPath) => Directory.GetDirectories(dirPath);
         public string ReadAllText(string filePath) => File.ReadAllText(filePath);
         public byte[] ReadAllBytes(string filePath) => File.ReadAllBytes(filePath);
@@ -28,9 +28,9 @@ namespace belveDex.Tests
         public void CreateDirectory(string filePath) => Directory.CreateDirectory(filePath);
         public void WriteAllBytes(string filePath, byte[] bytes) => File.WriteAllBytes(filePath, bytes);
         public bool MoveFile(string from, string to) { File.Move(from, to, true); return true; }
-        public void DeleteFile(string filePath) => File.Delete(filePath);
+        public void DeleteFile(string filePath) { if (File.Exists(filePath)) File.Delete(filePath); }
         public void WriteAllText(string filePath, string content) => File.WriteAllText(filePath, content);
-        public long SizeinBytes(string filePath) => new FileInfo(filePath).Length;
+        public long SizeinBytes(string filePath) => File.Exists(filePath) ? new FileInfo(filePath).Length : 0;
         public string XMLDocumentToString(System.Xml.XmlDocument xmlDoc) => xmlDoc.OuterXml;
         public void CreateFile(string path) => File.Create(path).Dispose();
         public string ReadFirstLine(string path) => File.ReadLines(path).FirstOrDefault();
