@@ -338,10 +338,15 @@ namespace belveDex.Tests
             // With no purchase nothing is his; then the store reports the purchase of this plan
             // (the test's own call), which the app sends to the server.
             Assert.False(BaseViewModel.IsUserSubscribedByLanguage(Language.German));
-            Android.BillingClient.Api.BillingClient.ReportPurchaseForTest(plan.Identifier, "4,99 €", "EUR", 4990000);
             new Android.App.Application();
-            // MainActivity's store, on its activity.
+            // MainActivity's store, on its activity. Unpaid, the purchase ends with nothing sent.
             BaseViewModel.AppStore = new StoreAndroid.StoreAndroid(new Android.App.Activity());
+            bool ended = false;
+            SubscriptionChooserVM.PurchaseEnded += () => ended = true;
+            BaseViewModel.AppStore.PurchaseProduct(plan.Identifier);
+            Assert.True(WaitFor(() => ended));
+            Assert.Empty(BaseViewModel.PrivateTransactions);
+            Android.BillingClient.Api.BillingClient.ReportPurchaseForTest(plan.Identifier, "4,99 €", "EUR", 4990000);
             BaseViewModel.AppStore.RequestProductData(SubscriptionChooserVM.Identifiers);
             Assert.True(WaitFor(() => plan.AppStorePrice == 4.99));
             BaseViewModel.AppStore.PurchaseProduct(plan.Identifier);
