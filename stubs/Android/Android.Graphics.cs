@@ -130,11 +130,15 @@ namespace Android.Graphics
 
 	public class Canvas : Java.Lang.Object
 	{
+		readonly Bitmap bitmap;
+
 		public Canvas (Bitmap bitmap)
 		{
+			this.bitmap = bitmap;
 		}
 
-		public void DrawText (string text, float x, float y, Paint paint) { }
+		// Nothing is rendered: the bitmap keeps the text, which the host prints.
+		public void DrawText (string text, float x, float y, Paint paint) => bitmap.Text += text;
 		public void DrawArc (RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
 	}
 
@@ -178,6 +182,8 @@ namespace Android.Graphics
 	{
 		int[] pixels;
 
+		// The text drawn on it by a Canvas.
+		public string Text { get; internal set; }
 		public int Width { get; private set; }
 		public int Height { get; private set; }
 

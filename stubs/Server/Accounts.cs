@@ -100,7 +100,7 @@ namespace Server
             {
                 var account = Store.Accounts.Values.FirstOrDefault(a => a.User.PartnerID == IxnoFenID);
                 account.Code = Guid.NewGuid().ToString("N").Substring(0, 12);
-                return "https://www.learning.example/ixnofen/?code=" + account.Code;
+                return "http://webapp-eu.example/ixnofen/?code=" + account.Code;
             }
         }
 

@@ -332,21 +332,23 @@ namespace belveDex.Tests
             Assert.Equal(LoginResponse.OK, new UserSignInViewModel(1920, 1080, new BelveDexUser { Email = "pat.parent@home.example", Username = "pat.parent@home.example" }, Net).SignInAttempt("Family2024"));
             BaseViewModel.CurrentLanguage = Language.German;
             SubscriptionChooserVM.GetSubscriptionPlans();
+            // As MainActivity.GetSubscriptionOptions: the options are built again for his language.
+            SubscriptionChooserVM.SetAppStorePlans();
             var plan = Assert.Single(SubscriptionChooserVM.SubscriptionOptions).Plan;
             Assert.Equal(("belvedex_familie_1monat", 1), (plan.Identifier, plan.NumberOfUsers));
 
             // With no purchase nothing is his; then the store reports the purchase of this plan
             // (the test's own call), which the app sends to the server.
             Assert.False(BaseViewModel.IsUserSubscribedByLanguage(Language.German));
-            new Android.App.Application();
+            new global::Android.App.Application();
             // MainActivity's store, on its activity. Unpaid, the purchase ends with nothing sent.
-            BaseViewModel.AppStore = new StoreAndroid.StoreAndroid(new Android.App.Activity());
+            BaseViewModel.AppStore = new StoreAndroid.StoreAndroid(new global::Android.App.Activity());
             bool ended = false;
             SubscriptionChooserVM.PurchaseEnded += () => ended = true;
             BaseViewModel.AppStore.PurchaseProduct(plan.Identifier);
             Assert.True(WaitFor(() => ended));
             Assert.Empty(BaseViewModel.PrivateTransactions);
-            Android.BillingClient.Api.BillingClient.ReportPurchaseForTest(plan.Identifier, "4,99 €", "EUR", 4990000);
+            global::Android.BillingClient.Api.BillingClient.ReportPurchaseForTest(plan.Identifier, "4,99 €", "EUR", 4990000);
             BaseViewModel.AppStore.RequestProductData(SubscriptionChooserVM.Identifiers);
             Assert.True(WaitFor(() => plan.AppStorePrice == 4.99));
             BaseViewModel.AppStore.PurchaseProduct(plan.Identifier);

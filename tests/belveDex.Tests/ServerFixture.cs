@@ -9,7 +9,7 @@ namespace belveDex.Tests
 {
     /// <summary>
     /// Starts the server stand-in in-process on a free port once, points the clients at it
-    /// through BELVEDEX_SERVER, and gives the device store a fresh database in a temp folder.
+    /// through BELVEDEX_SERVER, and gives the device a fresh home and store in a temp folder.
     /// </summary>
     public class ServerFixture : IDisposable
     {
@@ -18,7 +18,10 @@ namespace belveDex.Tests
 
         public ServerFixture()
         {
-            SQLiteDAC.Filepath = Directory.CreateTempSubdirectory("bdx").FullName;
+            // The device's home; its documents folder holds the store, as the app's own path does.
+            string home = Directory.CreateTempSubdirectory("bdx").FullName;
+            Environment.SetEnvironmentVariable("HOME", home);
+            SQLiteDAC.Filepath = Directory.CreateDirectory(Path.Combine(home, "Documents")).FullName;
             SQLiteDAC.CreateDB();
             App = global::Server.Program.Start("--urls", "http://127.0.0.1:0");
             Url = App.Urls.First() + "/";

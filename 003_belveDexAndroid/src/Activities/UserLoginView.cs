@@ -91,6 +91,34 @@ namespace belveDex.Android.Activities
           
         }
 
+        // The chosen user's avatar and name, the password field, OK, cancel and the password
+        // reset and show-password buttons.
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            View v = base.OnCreateView(inflater, container, savedInstanceState);
+            var content = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+            _avatar = new ImageView(Context);
+            SetAvatar();
+            content.AddView(_avatar);
+            content.AddView(new TextView(Context) { Text = _viewModel.User.DisplayName });
+            _passwordView = new EditText(Context) { Hint = _viewModel.StrPassword };
+            _passwordView.HidePassword();
+            content.AddView(_passwordView);
+            _btnShowPassword = new ImageView(Context);
+            _btnShowPassword.SetImageResource(Resource.Drawable.glasses);
+            content.AddView(_btnShowPassword);
+            _btnOk = new ImageView(Context);
+            _btnOk.SetImageResource(Resource.Drawable.ok);
+            content.AddView(_btnOk);
+            _btnCancel = new Button(Context) { Text = _viewModel.StrCancelText };
+            _btnCancel.Click += BtnCancel_Click;
+            content.AddView(_btnCancel);
+            _btnResetPassword = new TextView(Context) { Text = _viewModel.StrResetPWButton };
+            content.AddView(_btnResetPassword);
+            Layout.AddView(content);
+            return v;
+        }
+
         private void SetAvatar()
         {
             // Built-in avatars are used only when the user has an avatar ID and no photo; other

@@ -86,7 +86,7 @@ namespace belveDex.Android.Activities.Registration
                 try
                 {
                     ISchool school = _viewModel.CheckAddress(name, address, city, state, BaseViewModel.CurrentCountry);
-                    if (school == null || school.ID <= 0)
+                    if (school == null)
                     {
                         error = _viewModel.StrBadAddress;
                     }

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading;
+using AndroidHost;
+using MobileDAL;
+using ViewModel;
+using Xunit;
+using Store = Server.Store;
+
+namespace belveDex.Tests
+{
+    /// <summary>
+    /// The start jobs as a user tries them in the host (stubs/AndroidHost): the app starts from its
+    /// launcher activity (or a link) on the device store and the server stand-in, and each step is
+    /// a host command and the screen that it prints.
+    /// </summary>
+    [Collection("Server")]
+    public class StartTests
+    {
+        private readonly ServerFixture _server;
+        private readonly Host _host = new Host();
+
+        public StartTests(ServerFixture server)
+        {
+            _server = server;
+            BaseViewModel.File = new belveDex.Android.Helpers.File();
+        }
+
+        private string NewDevice(string link = null)
+        {
+            Settings.Logout2();
+            return _host.Start(link);
+        }
+
+        private string SignIn(string email, string password)
+        {
+            NewDevice();
+            _host.Execute("type startVM_email " + email);
+            _host.Execute("type startVM_PW " + password);
+            return _host.Execute("tap startVM_signin");
+        }
+
+        /// <summary>
+        /// Emma signs in and chooses her school on the account screen.
+        /// </summary>
+        private string SchoolAdmin()
+        {
+            Assert.StartsWith("== AccountSelectView ==", SignIn("emma.teacher@hillside.example", "Reading2024"));
+            _host.Execute("tap Hillside Primary");
+            return _host.Execute("tap @btnOk");
+        }
+
+        [Fact]
+        public void NewDevice_StartsOnTheSignInScreen_WithItsStore_AndRegistersTheInstallation()
+        {
+            Assert.StartsWith("== LoginView ==", NewDevice());
+            Assert.True(File.Exists(SQLiteDAC.DatabasePath));
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Installations.Any(n => n.ID == InstallationVM.InstallationID && n.PlatformID == (int)Common.Enums.Platform.Android); }, 10000));
+        }
+
+        [Fact]
+        public void AdultSignIn_WrongPasswordStays_SchoolAdminReachesBookChooser_ParentItsAccounts()
+        {
+            string screen = SignIn("emma.teacher@hillside.example", "Reading2025");
+            Assert.StartsWith("== LoginView ==", screen);
+            Assert.Contains("\"userSignInVM_adulterr\"", screen);
+
+            screen = SchoolAdmin();
+            Assert.StartsWith("== GenericActivity BookChooser ==", screen);
+            Assert.Contains("\"The Red Hen\"", screen);
+
+            Assert.StartsWith("== AccountManagementPrivateView ==", SignIn("pat.parent@home.example", "Family2024"));
+        }
+
+        [Fact]
+        public void SecondStart_ShowsTheSchoolsChildren_AChildSignsInWithItsPicturePassword_AndSignsOut()
+        {
+            SchoolAdmin();
+            string screen = _host.Start();
+            Assert.StartsWith("== GenericActivity UserChooserView ==", screen);
+            Assert.Contains("\"Noah Stone\"", screen);
+
+            _host.Execute("tap Mia Brook");
+            _host.Execute("type startVM_PW WARMCHEESE");
+            screen = _host.Execute("tap image ok");
+            Assert.StartsWith("== GenericActivity BookChooser ==", screen);
+            Assert.Contains("\"Mia\"", screen);
+
+            // A pupil's menu button signs out, back to the chooser.
+            Assert.StartsWith("== GenericActivity UserChooserView ==", _host.Execute("tap @770000001"));
+        }
+
+        [Fact]
+        public void AdultSwitchesUser_BackToTheSignInScreen()
+        {
+            SchoolAdmin();
+            _host.Execute("tap @770000001");
+            Assert.StartsWith("== LoginView ==", _host.Execute("tap SIDEBARVM_SWITHCHUSER"));
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task DeepLink_FromThePartnersSignInPage_SignsInItsUser()
+        {
+            using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+            string link = (await http.GetAsync(_server.Url + "ixnofen/authorize")).Headers.Location.ToString();
+            Assert.StartsWith("http://webapp-eu.example/ixnofen/?code=", link);
+
+            string screen = NewDevice(link);
+            Assert.StartsWith("== AccountManagementPrivateView ==", screen);
+            Assert.Contains("\"Ida Ixnofen\"", screen);
+        }
+    }
+}
