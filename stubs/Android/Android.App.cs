@@ -192,7 +192,6 @@ namespace Android.App
 					foreach (Activity above in Screen.Activities.SkipWhile (a => a != existing).Skip (reuse ? 1 : 0).Reverse ().ToList ())
 						above.Destroy ();
 					if (reuse) {
-						existing.Intent = intent;
 						existing.OnNewIntent (intent);
 						existing.Resume ();
 						return;

@@ -43,6 +43,19 @@ namespace belveDex.Tests
         }
 
         /// <summary>
+        /// The screen, looked at again until it shows what a list brings from the server in the
+        /// background.
+        /// </summary>
+        private string Until(string shown, string screen)
+        {
+            for (int i = 0; i < 10 && !screen.Contains(shown); i++)
+            {
+                screen = _host.Execute("screen");
+            }
+            return screen;
+        }
+
+        /// <summary>
         /// Emma signs in and chooses her school on the account screen.
         /// </summary>
         private string SchoolAdmin()
@@ -78,7 +91,7 @@ namespace belveDex.Tests
         public void SecondStart_ShowsTheSchoolsChildren_AChildSignsInWithItsPicturePassword_AndSignsOut()
         {
             SchoolAdmin();
-            string screen = _host.Start();
+            string screen = Until("\"Noah Stone\"", _host.Start());
             Assert.StartsWith("== GenericActivity UserChooserView ==", screen);
             Assert.Contains("\"Noah Stone\"", screen);
 
