@@ -9,6 +9,7 @@ using Android.OS;
 using Android.Views;
 using belveDex.Android.Activities.AccountManagement;
 using belveDex.Android.Activities.Registration;
+using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
 using Java.Util;
 using StoreAndroid;
@@ -161,6 +162,23 @@ namespace belveDex.Android.Activities
         protected string LocalizedString(string key)
         {
             return BaseViewModel.LocalizedString(key);
+        }
+
+        /// <summary>
+        /// The blue, centred column of the sign-in and registration screens, headed by its title.
+        /// </summary>
+        protected global::Android.Widget.LinearLayout TitledColumn(string title)
+        {
+            var dp = new Dp(ApplicationContext, 1f);
+            var root = new global::Android.Widget.LinearLayout(this) { Orientation = global::Android.Widget.Orientation.Vertical };
+            root.SetGravity(GravityFlags.Center);
+            root.SetBackgroundColor(Resource.Color.BelvedexBlue.ToColor(this));
+            root.SetPadding((int)(40 * dp), (int)(20 * dp), (int)(40 * dp), (int)(20 * dp));
+            var titleView = new global::Android.Widget.TextView(this) { Text = title, Gravity = GravityFlags.Center };
+            titleView.SetTextColor(Color.White);
+            titleView.SetTextSize(global::Android.Util.ComplexUnitType.Sp, 24);
+            root.AddView(titleView, LP.MW);
+            return root;
         }
 
         /// <summary>

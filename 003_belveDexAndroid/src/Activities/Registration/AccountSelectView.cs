@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using belveDex.Android.Activities.AccountManagement.Controls;
 using belveDex.Android.Activities.Registration.Controls;
-using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
 using Common;
 using Common.Enums;
@@ -34,18 +33,9 @@ namespace belveDex.Android.Activities.Registration
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            var dp = new Dp(ApplicationContext, 1f);
             _viewModel = new AccountSelectViewModel(1920, 1080, 100, 100);
 
-            var root = new LinearLayout(this) { Orientation = Orientation.Vertical };
-            root.SetGravity(GravityFlags.Center);
-            root.SetBackgroundColor(Resource.Color.BelvedexBlue.ToColor(this));
-            root.SetPadding((int)(40 * dp), (int)(20 * dp), (int)(40 * dp), (int)(20 * dp));
-
-            var title = new TextView(this) { Text = _viewModel.StrTitle, Gravity = GravityFlags.Center };
-            title.SetTextColor(Color.White);
-            title.SetTextSize(global::Android.Util.ComplexUnitType.Sp, 24);
-            root.AddView(title, LP.MW);
+            var root = TitledColumn(_viewModel.StrTitle);
             var prompt = new TextView(this) { Text = _viewModel.StrPrompt };
             prompt.SetTextColor(Color.White);
             root.AddView(prompt, LP.MW);

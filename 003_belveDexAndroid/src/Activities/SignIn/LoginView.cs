@@ -10,7 +10,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using belveDex.Android.Activities.Registration;
-using belveDex.Android.Extensions;
 using belveDex.Android.UIHelpers;
 using Common.Enums;
 using Model;
@@ -34,17 +33,8 @@ namespace belveDex.Android.Activities.SignIn
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            var dp = new Dp(ApplicationContext, 1f);
 
-            var root = new LinearLayout(this) { Orientation = Orientation.Vertical };
-            root.SetGravity(GravityFlags.Center);
-            root.SetBackgroundColor(Resource.Color.BelvedexBlue.ToColor(this));
-            root.SetPadding((int)(40 * dp), (int)(20 * dp), (int)(40 * dp), (int)(20 * dp));
-
-            var title = new TextView(this) { Text = LocalizedString("startVM_title"), Gravity = GravityFlags.Center };
-            title.SetTextColor(Color.White);
-            title.SetTextSize(global::Android.Util.ComplexUnitType.Sp, 24);
-            root.AddView(title, LP.MW);
+            var root = TitledColumn(LocalizedString("startVM_title"));
 
             _tbxEmail = new EditText(this) { Hint = LocalizedString("startVM_email"), InputType = InputTypes.ClassText };
             root.AddView(_tbxEmail, LP.MW);
