@@ -104,6 +104,17 @@ namespace belveDex.Android.Activities
         }
 
         /// <summary>
+        /// Pages are started with SingleTop, so a page asked for from this page arrives here; it
+        /// opens in its own activity over this one, and back returns to this page.
+        /// </summary>
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            if (intent.GetStringExtra("fragmentName") != Intent.GetStringExtra("fragmentName"))
+                StartActivity(intent.SetFlags(intent.Flags & ~ActivityFlags.SingleTop));
+        }
+
+        /// <summary>
         /// Back is handled in four stages. First it is ignored entirely on screens that must not be
         /// left. Then it goes to the first active child view under a paused host. Then it goes to
         /// the root fragment's own CloseView. Only when nothing consumed it does the activity's
