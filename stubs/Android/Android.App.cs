@@ -314,7 +314,9 @@ namespace Android.App
 		public string Tag { get; internal set; }
 		public Bundle Arguments { get; set; }
 		public bool IsHidden { get; internal set; }
-		public bool IsVisible => manager != null && !IsHidden && View != null && View.Visibility == ViewStates.Visible;
+		// As on Android, its view must also be in a window, which it is from its first resume on.
+		public bool IsVisible => manager != null && !IsHidden && View != null && View.Visibility == ViewStates.Visible && inWindow;
+		bool inWindow;
 		public Android.Content.Res.Resources Resources => Activity.Resources;
 
 		public void StartActivity (Intent intent) => Activity.StartActivity (intent);
@@ -361,6 +363,7 @@ namespace Android.App
 				case 4:
 					OnResume ();
 					child?.Dispatch (4);
+					inWindow = View != null;
 					break;
 				}
 			}
@@ -379,6 +382,7 @@ namespace Android.App
 					OnDestroyView ();
 					(View?.Parent as ViewGroup)?.RemoveView (View);
 					View = null;
+					inWindow = false;
 					break;
 				case 1:
 					child?.Dispatch (0);
@@ -439,6 +443,13 @@ namespace Android.App
 			f.Tag = tag ?? f.Tag;
 			added.Add (f);
 			f.MoveTo (state);
+		}
+
+		// Taken off onto the back stack: the instance stays, created, and only loses its view.
+		internal void Detach (Fragment f)
+		{
+			f.MoveTo (Math.Min (state, 1));
+			added.Remove (f);
 		}
 
 		internal void Remove (Fragment f)
@@ -516,7 +527,10 @@ namespace Android.App
 				manager.Add (f, id, tag);
 				break;
 			case 'd':
-				manager.Remove (f);
+				if (toBackStack)
+					manager.Detach (f);
+				else
+					manager.Remove (f);
 				break;
 			default:
 				SetHidden (f, op == 'h');

@@ -175,8 +175,10 @@ namespace Android.Views
 		// No layout pass: the size the layout params give, match_parent taking the parent's; the window is the screen.
 		public int Width => Size (LayoutParameters?.Width, p => p.Width, Resources.DisplayMetrics.WidthPixels);
 		public int Height => Size (LayoutParameters?.Height, p => p.Height, Resources.DisplayMetrics.HeightPixels);
-		public int MeasuredWidth => Width;
-		public int MeasuredHeight => Height;
+		// What the last measure pass set (OnMeasure's SetMeasuredDimension); before one, the size above.
+		public int MeasuredWidth => measuredWidth ?? Width;
+		public int MeasuredHeight => measuredHeight ?? Height;
+		int? measuredWidth, measuredHeight;
 
 		int Size (int? given, Func<View, int> ofParent, int screen)
 		{
@@ -225,6 +227,14 @@ namespace Android.Views
 		}
 
 		public bool CallOnClick () => PerformClick ();
+
+		// A long press: the long-click listeners run, and say whether they took it.
+		public bool PerformLongClick ()
+		{
+			var args = new LongClickEventArgs (true);
+			LongClick?.Invoke (this, args);
+			return LongClick != null && args.Handled;
+		}
 
 		// A touch (the host's tap is a press and a release): as on Android, an enabled view's touch listeners see it
 		// first, and a release that they do not take is a click.
@@ -285,7 +295,7 @@ namespace Android.Views
 		public void SetMinimumWidth (int minWidth) { }
 		public void SetMinimumHeight (int minHeight) { }
 		public void SetLayerType (LayerType layerType, Paint paint) { }
-		public void Measure (int widthMeasureSpec, int heightMeasureSpec) { }
+		public void Measure (int widthMeasureSpec, int heightMeasureSpec) => OnMeasure (widthMeasureSpec, heightMeasureSpec);
 		public void Invalidate () { }
 		public void PostInvalidate () { }
 		public void RequestLayout () { }
@@ -295,7 +305,7 @@ namespace Android.Views
 		protected virtual void OnMeasure (int widthMeasureSpec, int heightMeasureSpec) { }
 		protected virtual void OnAttachedToWindow () { }
 		protected virtual void OnDetachedFromWindow () { }
-		protected void SetMeasuredDimension (int measuredWidth, int measuredHeight) { }
+		protected void SetMeasuredDimension (int measuredWidth, int measuredHeight) => (this.measuredWidth, this.measuredHeight) = (measuredWidth, measuredHeight);
 
 		internal void Attached (bool attached)
 		{

@@ -111,6 +111,10 @@ namespace Android.Widget
 		public void SetLineSpacing (float add, float mult) { }
 		public void SetShadowLayer (float radius, float dx, float dy, Color color) { }
 
+		// Wrapped round its text: the longest line wide, a line 1.2 text sizes high, with the paddings.
+		protected override void OnMeasure (int widthMeasureSpec, int heightMeasureSpec) =>
+			SetMeasuredDimension ((int) Enumerable.Range (0, LineCount).Max (Layout.GetLineWidth) + PaddingLeft + PaddingRight, (int) (LineCount * Paint.TextSize * 1.2f) + PaddingTop + PaddingBottom);
+
 		public enum BufferType
 		{
 			Normal = 0,
@@ -262,7 +266,7 @@ namespace Android.Widget
 		public virtual int Progress { get; set; }
 		public int Max { get; set; } = 100;
 		public bool Indeterminate { get; set; }
-		public Drawable ProgressDrawable { get; set; }
+		public Drawable ProgressDrawable { get; set; } = new Drawable ();
 		public ColorStateList ProgressTintList { get; set; }
 	}
 
@@ -284,7 +288,7 @@ namespace Android.Widget
 			}
 		}
 
-		public Drawable Thumb { get; set; }
+		public Drawable Thumb { get; set; } = new Drawable ();
 		public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
 		public void SetOnSeekBarChangeListener (IOnSeekBarChangeListener l) => listener = l;
 
@@ -323,14 +327,19 @@ namespace Android.Widget
 		public bool WrapSelectorWheel { get; set; }
 		public void SetDisplayedValues (string[] displayedValues) { }
 
+		// Kept within MinValue..MaxValue; set in code, as on Android, it tells no listener.
 		public int Value {
-			get => value;
-			set {
-				int old = this.value;
-				this.value = value;
-				if (old != value)
-					ValueChanged?.Invoke (this, new ValueChangeEventArgs ());
-			}
+			get => Math.Max (MinValue, Math.Min (MaxValue, value));
+			set => this.value = Math.Max (MinValue, Math.Min (MaxValue, value));
+		}
+
+		// The user turns the wheel to a value; the listeners hear of a change.
+		public void Turn (int to)
+		{
+			int old = Value;
+			Value = to;
+			if (Value != old)
+				ValueChanged?.Invoke (this, new ValueChangeEventArgs ());
 		}
 
 		public event EventHandler<ValueChangeEventArgs> ValueChanged;

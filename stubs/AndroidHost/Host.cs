@@ -1,7 +1,8 @@
 // Stand-in for the Android host, the system that starts an installed app and shows it: it creates the app's
 // [Application] class and its launcher activity as Android does (intent MAIN, or VIEW with a link, as a deep link
 // arrives), runs the UI loop, prints the screen as text and reads a user's commands from stdin: tap <text|@id>,
-// type <@id|hint> <text>, back, screen, quit. The device's documents folder is $HOME/Documents.
+// longtap <text|@id>, type <@id|hint> <text>, pick [@id] <number> (turns a number picker), back, screen, quit (ends the
+// process, as the app's does). The device's documents folder is $HOME/Documents.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -38,7 +39,7 @@ namespace AndroidHost
 			while (true) {
 				if (lines.TryTake (out string line)) {
 					if (line.Trim () == "quit")
-						return;
+						Environment.Exit (0);
 					Console.WriteLine ("> " + line);
 					Console.WriteLine (host.Execute (line));
 				} else if (UiLoop.RunDue () > 0 && host.Print (false) != shown)
@@ -93,7 +94,7 @@ namespace AndroidHost
 			string rest = words.Length > 1 ? words [1].Trim () : "";
 			switch (words [0]) {
 			case "tap":
-				View view = Views ().FirstOrDefault (v => Names (v, rest)) ?? Views ().FirstOrDefault (v => (v as TextView)?.Text.Contains (rest, StringComparison.OrdinalIgnoreCase) == true);
+				View view = Find (rest);
 				if (view == null)
 					return "nothing to tap: " + rest;
 				// As on Android, a touch that the view does not take goes to the views around it.
@@ -104,10 +105,26 @@ namespace AndroidHost
 						taken |= view.DispatchTouchEvent (ev);
 					}
 				break;
+			case "longtap":
+				// As with a tap, a long press that the view does not take goes to the views around it.
+				View held = Find (rest);
+				while (held != null && !held.PerformLongClick ())
+					held = held.Parent as View;
+				if (held == null)
+					return "nothing takes a long press: " + rest;
+				break;
+			case "pick":
+				// The picker named by @id, else the first on screen whose range holds the number.
+				string[] pick = rest.Split (' ');
+				NumberPicker picker = Views ().OfType<NumberPicker> ().FirstOrDefault (p => pick.Length > 1 ? pick [0] == "@" + IdName (p) : p.MinValue <= int.Parse (pick [0]) && int.Parse (pick [0]) <= p.MaxValue);
+				if (picker == null)
+					return "no number picker: " + rest;
+				picker.Turn (int.Parse (pick.Last ()));
+				break;
 			case "type":
 				// The field is named by @id, or by its hint (the longest that starts the rest); the text follows.
-				EditText field = Views ().OfType<EditText> ().Where (e => rest.StartsWith (e.Hint ?? "\0") || rest.StartsWith ("@" + IdName (e) + " "))
-					.OrderByDescending (e => rest.StartsWith ("@") ? 0 : e.Hint.Length).FirstOrDefault ();
+				EditText field = Views ().OfType<EditText> ().Where (e => rest.StartsWith ("@") ? rest.StartsWith ("@" + IdName (e) + " ") : !string.IsNullOrEmpty (e.Hint) && rest.StartsWith (e.Hint))
+					.OrderByDescending (e => e.Hint?.Length ?? 0).FirstOrDefault ();
 				if (field == null)
 					return "no field: " + rest;
 				field.Text = rest.StartsWith ("@") ? rest.Split (' ', 2) [1] : rest.Substring (field.Hint.Length).Trim ();
@@ -121,7 +138,7 @@ namespace AndroidHost
 			case "screen":
 				break;
 			default:
-				return "commands: tap <text|@id|image name>, type <@id|hint> <text>, back, screen, quit";
+				return "commands: tap <text|@id|image name>, longtap <text|@id>, type <@id|hint> <text>, pick [@id] <number>, back, screen, quit";
 			}
 			Settle ();
 			return Print ();
@@ -168,7 +185,7 @@ namespace AndroidHost
 			if (view.Visibility != ViewStates.Visible)
 				return;
 			string id = IdName (view);
-			string shows = view is EditText e && e.Text == "" ? "[" + e.Hint + "]" : view is TextView t ? "\"" + t.Text + "\""
+			string shows = view is EditText e && e.Text == "" ? "[" + e.Hint + "]" : view is TextView t ? "\"" + t.Text + "\"" : view is NumberPicker n ? "\"" + n.Value + "\""
 				: view is ImageView i && i.ImageResource != 0 ? "image " + Name (i.ImageResource) : Drawn (view) != null ? "\"" + Drawn (view) + "\"" : "";
 			text.AppendLine ((new string (' ', 2 * depth) + view.GetType ().Name + (id == null ? "" : " @" + id) + " " + shows).TrimEnd ());
 			for (int c = 0; view is ViewGroup g && c < g.ChildCount; c++)
@@ -190,6 +207,8 @@ namespace AndroidHost
 					open.Push (((ViewGroup) view).GetChildAt (c));
 			}
 		}
+
+		static View Find (string what) => Views ().FirstOrDefault (v => Names (v, what)) ?? Views ().FirstOrDefault (v => (v as TextView)?.Text.Contains (what, StringComparison.OrdinalIgnoreCase) == true);
 
 		static bool Names (View view, string what) => what.StartsWith ("@") ? IdName (view) == what.Substring (1) : string.Equals (((view as TextView)?.Text ?? Drawn (view))?.Trim (), what, StringComparison.OrdinalIgnoreCase)
 			|| view is ImageView i && i.ImageResource != 0 && what == "image " + Name (i.ImageResource);

@@ -56,13 +56,16 @@ namespace belveDex.Tests
         }
 
         /// <summary>
-        /// Emma signs in and chooses her school on the account screen.
+        /// Emma signs in and chooses her school on the account screen; the first sign-in's
+        /// introduction, once the books are in, is skipped to its end and closed.
         /// </summary>
         private string SchoolAdmin()
         {
             Assert.StartsWith("== AccountSelectView ==", SignIn("emma.teacher@hillside.example", "Reading2024"));
             _host.Execute("tap Hillside Primary");
-            return _host.Execute("tap @btnOk");
+            Assert.StartsWith("== IntroductionDlg ==", Until("== IntroductionDlg ==", _host.Execute("tap @btnOk")));
+            _host.Execute("tap introduction_skip");
+            return _host.Execute("tap @Ok");
         }
 
         [Fact]
@@ -88,7 +91,7 @@ namespace belveDex.Tests
         }
 
         [Fact]
-        public void SecondStart_ShowsTheSchoolsChildren_AChildSignsInWithItsPicturePassword_AndSignsOut()
+        public void SecondStart_ShowsTheSchoolsChildren_AChildSignsInWithItsPicturePassword_OpensABook_AndSignsOut()
         {
             SchoolAdmin();
             string screen = Until("\"Noah Stone\"", _host.Start());
@@ -97,9 +100,18 @@ namespace belveDex.Tests
 
             _host.Execute("tap Mia Brook");
             _host.Execute("type startVM_PW WARMCHEESE");
-            screen = _host.Execute("tap image ok");
+            // The first sign-in's onboarding, skipped to its last page and closed.
+            Assert.StartsWith("== OnboardingView ==", Until("== OnboardingView ==", _host.Execute("tap image ok")));
+            _host.Execute("tap introduction_skip");
+            screen = _host.Execute("tap @LblTitle");
             Assert.StartsWith("== GenericActivity BookChooser ==", screen);
             Assert.Contains("\"Mia\"", screen);
+
+            // A downloaded book opens on its title page over the shelf, and back returns to the shelf.
+            screen = _host.Execute("tap The Red Hen");
+            Assert.StartsWith("== GenericActivity BookView ==", screen);
+            Assert.Contains("WordView \"Red \"", screen);
+            Assert.StartsWith("== GenericActivity BookChooser ==", _host.Execute("back"));
 
             // A pupil's menu button signs out, back to the chooser.
             Assert.StartsWith("== GenericActivity UserChooserView ==", _host.Execute("tap @770000001"));
