@@ -52,13 +52,13 @@ namespace ViewModel
             // login; no stored user goes to sign-up.
             if (SQLiteDAC.IsExistingUserWithToken())
             {
-                return StartResponse.BookChooser;
+                return StartResponse.UserList;
             }
             else
             {
                 if (SQLiteDAC.IsExistingUser())
                 {
-                    return StartResponse.ParentDashBoard;
+                    return StartResponse.Login;
                 }
                 else
                 {

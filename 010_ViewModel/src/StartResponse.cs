@@ -11,6 +11,8 @@ namespace ViewModel
         UserList,
         Profile,
         SignUp,
-        BookChooser, ParentDashBoard, ParentSignIn, ActiveProfileChooser, Switch, NoAccount, Logout
+        ParentSignIn, ActiveProfileChooser, Switch, NoAccount, Logout,
+        // The start's names for the screens that UserList and Login lead to.
+        BookChooser = UserList, ParentDashBoard = Login
     }
 }

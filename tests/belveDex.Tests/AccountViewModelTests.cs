@@ -38,7 +38,7 @@ namespace belveDex.Tests
 
         public AccountViewModelTests()
         {
-            BaseViewModel.File = new DiskFile();
+            BaseViewModel.File = new belveDex.Android.Helpers.File();
             BaseViewModel.Reachability = Net;
             Net.Online = true;
         }

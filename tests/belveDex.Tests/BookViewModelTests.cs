@@ -15,23 +15,14 @@ using Store = Server.Store;
 namespace belveDex.Tests
 {
     /// <summary>
-    /// The book screen's speaker, as BookView hands it to the view models: it says whether it plays
-    /// and keeps the file it was asked to play.
+    /// The book screen's audio, as BookView hands it to the view models: it says whether it plays,
+    /// and its narration manager is the app's player.
     /// </summary>
-    internal class Speaker : IAudioController, INarrationManager
+    internal class Speaker : IAudioController
     {
         public bool IsPlaying { get; set; }
-        public string Played { get; private set; }
-        public INarrationManager NarrationMgr => this;
+        public INarrationManager NarrationMgr => AudioAndroid.NarrationMgr.GetNarrationMgr(BaseViewModel.File, BaseViewModel.CurrentBookVM);
         public void StopAudio() => IsPlaying = false;
-        public void PlayFile(string path) => Played = path;
-        public IFile Filesystem { get; set; }
-        public ICaptionContainer CaptionContainer { get; set; }
-        public double CurrentTime => 0;
-        public double Volume { get; set; }
-        public void InvokeAudio(bool shouldPlay, double PlaybackPosition) { }
-        public void btnPlayClick(AudioControllerType type = AudioControllerType.Book, bool isForcePLay = true) { }
-        public void Stopnarration() { }
     }
 
     /// <summary>
@@ -63,7 +54,7 @@ namespace belveDex.Tests
         public BookViewModelTests()
         {
             Dispose();
-            BaseViewModel.File = new DiskFile();
+            BaseViewModel.File = new belveDex.Android.Helpers.File();
             BaseViewModel.Reachability = Net;
             Net.Online = true;
         }
@@ -134,7 +125,7 @@ namespace belveDex.Tests
         private static BookChooserViewModel Chooser()
         {
             BaseViewModel.CurrentLanguage = Language.English;
-            var chooser = new BookChooserViewModel(BaseViewModel.FilePath, new DiskFile(), 1920, 1080, Net);
+            var chooser = new BookChooserViewModel(BaseViewModel.FilePath, new belveDex.Android.Helpers.File(), 1920, 1080, Net);
             Assert.True(WaitFor(() => chooser.GetBookChoiceVMListForLevel(1).Count == 2));
             return chooser;
         }
@@ -145,7 +136,7 @@ namespace belveDex.Tests
         private BookViewModel OpenHen(IBelvedexUser owner)
         {
             Assert.True(WaitFor(() => BookChooserViewModel.GetBookChoiceVMsForBookID(101).IsDownloaded));
-            var book = new BookViewModel(false, new DiskFile(), BookChooserViewModel.GetBookChoiceVMsForBookID(101), _speaker, Net, owner);
+            var book = new BookViewModel(false, new belveDex.Android.Helpers.File(), BookChooserViewModel.GetBookChoiceVMsForBookID(101), _speaker, Net, owner);
             BaseViewModel.CurrentBookVM = book;
             return book;
         }
@@ -162,7 +153,7 @@ namespace belveDex.Tests
         private static IAVRecorderManager RecordPage1(BookViewModel book)
         {
             book.ChangePage(1);
-            var manager = AVManager.GetAVMgr(BaseViewModel.FilePath, Recorder, Net, BaseViewModel.CurrentUser, new DiskFile(), book);
+            var manager = AVManager.GetAVMgr(BaseViewModel.FilePath, Recorder, Net, BaseViewModel.CurrentUser, new belveDex.Android.Helpers.File(), book);
             Assert.True(manager.InitRecording());
             manager.StartRecording();
             Assert.Equal(RecordingStatus.Recording, manager.RecordingStatus);
@@ -220,7 +211,10 @@ namespace belveDex.Tests
             var held = OnServer(() => Store.Recordings[rec.ID64]);
             Assert.Equal((true, new FileInfo(AVManager.PathForRecMetaData(rec)).Length), (held.IsComplete, held.ByteSize));
             manager.SwitchRecording();
-            Assert.True(WaitFor(() => _speaker.Played == AVManager.PathForRecMetaData(rec)));
+            // The app's player plays the 2.5-second recording.
+            var player = (AudioAndroid.NarrationMgr)_speaker.NarrationMgr;
+            Assert.True(WaitFor(() => player.IsPlaying));
+            Assert.InRange(player.Duration, 2400, 2700);
 
             // Emma opens Mia's book on the same device and gives the recording an award; Mia's
             // report lists it with the award.
@@ -235,7 +229,7 @@ namespace belveDex.Tests
             Assert.Equal(LoginResponse.Granted, new UserSignInViewModel(1920, 1080, mia, Net).SignInAttempt("WARMCHEESE"));
             book = OpenHen(BaseViewModel.CurrentUser);
             book.ChangePage(1);
-            manager = AVManager.GetAVMgr(BaseViewModel.FilePath, Recorder, Net, BaseViewModel.CurrentUser, new DiskFile(), book);
+            manager = AVManager.GetAVMgr(BaseViewModel.FilePath, Recorder, Net, BaseViewModel.CurrentUser, new belveDex.Android.Helpers.File(), book);
             Assert.True(manager.DeletePageRecording());
             Assert.False(book.IsPageRecorded(1));
             Assert.True(WaitFor(() => { report.ResetUserRecordings(); return report.GetUserRecordingsByLanguageID((int)Language.English).Count == 0; }));
@@ -424,7 +418,7 @@ namespace belveDex.Tests
 
             Net.Online = true;
             book = OpenHen(BaseViewModel.CurrentUser);
-            AVManager.GetAVMgr(BaseViewModel.FilePath, Recorder, Net, BaseViewModel.CurrentUser, new DiskFile(), book);
+            AVManager.GetAVMgr(BaseViewModel.FilePath, Recorder, Net, BaseViewModel.CurrentUser, new belveDex.Android.Helpers.File(), book);
             Assert.True(WaitFor(() => OnServer(() => Store.Recordings.Values.Any(r => r.UserID == 11 && r.PageIndex == 1 && r.IsComplete))));
         }
     }

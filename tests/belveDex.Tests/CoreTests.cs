@@ -13,32 +13,6 @@ using Language = Common.Enums.Language;
 
 namespace belveDex.Tests
 {
-    /// <summary>
-    /// IFile on the machine's disk, for code that takes the app's file access.
-    /// </summary>
-    internal class DiskFile : IFile
-    {
-        public long AvailableSpace(string dirPath) => new DriveInfo(Path.GetPathRoot(Path.GetTempPath())).AvailableFreeSpace;
-        public string[] GetFiles(string dirPath) => Directory.CreateDirectory(dirPath).GetFiles().Select(f => f.FullName).ToArray();
-        public string[] GetDirectories(string dirPath) => Directory.GetDirectories(dirPath);
-        public string ReadAllText(string filePath) => File.ReadAllText(filePath);
-        public byte[] ReadAllBytes(string filePath) => File.ReadAllBytes(filePath);
-        public bool FileExists(string filePath) => File.Exists(filePath);
-        public bool DirectoryExists(string filePath) => Directory.Exists(filePath);
-        public void CreateDirectory(string filePath) => Directory.CreateDirectory(filePath);
-        public void WriteAllBytes(string filePath, byte[] bytes) => File.WriteAllBytes(filePath, bytes);
-        public bool MoveFile(string from, string to) { File.Move(from, to, true); return true; }
-        public void DeleteFile(string filePath) { if (File.Exists(filePath)) File.Delete(filePath); }
-        public void WriteAllText(string filePath, string content) => File.WriteAllText(filePath, content);
-        public long SizeinBytes(string filePath) => File.Exists(filePath) ? new FileInfo(filePath).Length : 0;
-        public string XMLDocumentToString(System.Xml.XmlDocument xmlDoc) => xmlDoc.OuterXml;
-        public void CreateFile(string path) => File.Create(path).Dispose();
-        public string ReadFirstLine(string path) => File.ReadLines(path).FirstOrDefault();
-        public FileStream OpenFile(string filePath) => File.OpenRead(filePath);
-        public FileStream CreateFileStream(string path) => File.Create(path);
-        public long DirectorySizeinBytes(string path) => new DirectoryInfo(path).EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length);
-    }
-
     public class CoreTests
     {
         [Fact]
@@ -70,7 +44,7 @@ namespace belveDex.Tests
             string txt = null, mp3 = null, svg = null;
 
             IZipper zipper = new Extractor();
-            Assert.True(zipper.ExtractFilesFromZip(new DiskFile(), Language.German, zipPath, ref txt, ref mp3, ref svg));
+            Assert.True(zipper.ExtractFilesFromZip(new belveDex.Android.Helpers.File(), Language.German, zipPath, ref txt, ref mp3, ref svg));
 
             string books = dir + "/books/german/";
             Assert.Equal(books + "x/story.txt", txt);
