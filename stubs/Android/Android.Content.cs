@@ -380,7 +380,8 @@ namespace Android.Content.Res
 			string dir = Path.Combine (AppContext.BaseDirectory, "Resources", "values");
 			foreach (string file in Directory.Exists (dir) ? Directory.GetFiles (dir, "*.xml") : Array.Empty<string> ())
 				foreach (XElement e in XDocument.Load (file).Root.Elements ())
-					if (e.Attribute ("name") != null)
+					// public.xml's entries fix ids, which the build step has put in ResourceConstant.
+					if (e.Attribute ("name") != null && e.Name.LocalName != "public")
 						values [((string) e.Attribute ("type") ?? e.Name.LocalName, ((string) e.Attribute ("name")).Replace ('.', '_'))] = e.Value.Trim ();
 		}
 
