@@ -126,14 +126,15 @@ namespace Common.Enums
     }
 
     /// <summary>
-    /// The book layout. Each generation of the book screen names the same three layouts: text only,
-    /// text with picture, picture only.
+    /// The book layout. Each generation of the book screen names the same three layouts: text only
+    /// (the picture hidden, the text area full screen), text with picture, picture only (the text
+    /// area folded away, BookView.10); a swipe up steps from the picture to the text.
     /// </summary>
     public enum BookViewState
     {
-        TextOnly = 1, Text = 1, Words = 1, AllBookView = 1, Full = 1,
+        TextOnly = 1, Text = 1, Illustrations = 1, FullScreen = 1, Hidden = 1, ImagePanelOnly = 1,
         TextImageView = 2, ImageMiddleText = 2, Both = 2, Standard = 2, Small = 2, Cover = 2, TextAndImage = 2, BookView = 2,
-        ImageOnly = 3, Image = 3, Illustrations = 3, FullScreen = 3, Hidden = 3, ImagePanelOnly = 3,
+        ImageOnly = 3, Image = 3, Words = 3, AllBookView = 3, Full = 3,
         BigText = 4,
         Edit = 5
     }

@@ -737,7 +737,22 @@ namespace ViewModel
         }
         #endregion
         #region Book Download Stuff
+        private static readonly object _checkDownloadsLock = new object();
+
+        /// <summary>
+        /// The chooser's start, its language selector and a subscription refresh each ask for a
+        /// check on threads of their own; the checks run one at a time, so that one book is not
+        /// written twice and the worker thread is started once.
+        /// </summary>
         private void CheckForBookDownloads(Language language, bool isOnline)
+        {
+            lock (_checkDownloadsLock)
+            {
+                CheckForBookDownloadsNow(language, isOnline);
+            }
+        }
+
+        private void CheckForBookDownloadsNow(Language language, bool isOnline)
         {
             // Reachability is read directly here, so this method assumes it is not null. The
             // isOnline argument only decides whether the server sync below runs.

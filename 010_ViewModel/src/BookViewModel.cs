@@ -1165,7 +1165,8 @@ namespace ViewModel
             Reading = 1, Questions = 2, Writing = 3, Listening = 4, QuestionsListening = 5,
             Recording = 6,
             Read = Reading, Question = Questions, Write = Writing, Listen = Listening, Record = Recording,
-            Tasks, Taskbar, Book, MainPanel, Assess, WritingTask, WritingResult, BStateReadyToRecord, BStatePlayingRecordAI
+            Book = Reading, MainPanel = Reading, BStateReadyToRecord = Reading, Taskbar = Recording, Tasks = Listening,
+            Assess = 7, WritingTask, WritingResult, BStatePlayingRecordAI
         };
 
         public void Listen()
