@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Android.StandIn;
+using Android.Views;
+using AndroidHost;
+using belveDex.Android.Activities.Books;
+using MobileDAL;
+using ViewModel;
+using Xunit;
+using Store = Server.Store;
+
+namespace belveDex.Tests
+{
+    /// <summary>
+    /// The book jobs as a user tries them in the host (stubs/AndroidHost): the shelf, reading,
+    /// recording and awards, questions, writing and the assessment, from a school device.
+    /// </summary>
+    [Collection("Server")]
+    public class BookTests
+    {
+        private readonly Host _host = new Host();
+
+        public BookTests(ServerFixture server)
+        {
+            BaseViewModel.File = new belveDex.Android.Helpers.File();
+        }
+
+        /// <summary>
+        /// The screen, looked at again until it shows what comes in the background.
+        /// </summary>
+        private string Until(string shown, string screen)
+        {
+            for (int i = 0; i < 15 && !screen.Contains(shown); i++)
+            {
+                screen = _host.Execute("screen");
+            }
+            return screen;
+        }
+
+        /// <summary>
+        /// A first sign-in's introduction or a child's onboarding, skipped to its end and closed.
+        /// </summary>
+        private string Skip(string screen)
+        {
+            if (screen.StartsWith("== IntroductionDlg =="))
+            {
+                _host.Execute("tap introduction_skip");
+                return _host.Execute("tap @Ok");
+            }
+            if (screen.StartsWith("== OnboardingView =="))
+            {
+                _host.Execute("tap introduction_skip");
+                return _host.Execute("tap @LblTitle");
+            }
+            return screen;
+        }
+
+        /// <summary>
+        /// A teacher signs in on a new device and chooses the school: its book chooser.
+        /// </summary>
+        private string Teacher(string email, string school)
+        {
+            Settings.Logout2();
+            _host.Start();
+            _host.Execute("type startVM_email " + email);
+            _host.Execute("type startVM_PW Reading2024");
+            _host.Execute("tap startVM_signin");
+            _host.Execute("tap " + school);
+            return Skip(Until("== IntroductionDlg ==", _host.Execute("tap @btnOk")));
+        }
+
+        /// <summary>
+        /// The device started again shows the school's children; the child signs in with its
+        /// picture password: its shelf.
+        /// </summary>
+        private string Child(string email, string school, string name, string password)
+        {
+            Teacher(email, school);
+            Until("\"" + name + "\"", _host.Start());
+            _host.Execute("tap " + name);
+            _host.Execute("type startVM_PW " + password);
+            return Skip(_host.Execute("tap image ok"));
+        }
+
+        private static IEnumerable<View> Views(View view) => new[] { view }.Concat(view is ViewGroup g ? Enumerable.Range(0, g.ChildCount).SelectMany(i => Views(g.GetChildAt(i))) : new View[0]);
+
+        private static List<WordView> Words() => Views(Screen.Top.Window.DecorView).OfType<WordView>().Where(w => w.Visibility == ViewStates.Visible).ToList();
+
+        [Fact]
+        public void MiasShelf_LevelsAndLocksFromTheEndedSubscription_BooksDownloadAndUnpack_ABookOpens()
+        {
+            string screen = Child("emma.teacher@hillside.example", "Hillside Primary", "Mia Brook", "WARMCHEESE");
+            Assert.StartsWith("== GenericActivity BookChooser ==", screen);
+            Assert.Contains("TextView \"1\"", screen);
+            Assert.Contains("TextView \"3\"", screen);
+            // The school's subscription has ended: only the first book of a level is open.
+            string locked = screen.Substring(screen.IndexOf("\"The Red Hen\""));
+            Assert.Contains("image svgLock", locked.Substring(0, locked.IndexOf("\"Sam and the Cat\"")));
+            Assert.DoesNotContain("image svgLock", screen.Substring(0, screen.IndexOf("\"The Red Hen\"")));
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(SQLiteDAC.Filepath, "books", "english", "101", "101.txt")), 10000));
+
+            // A locked book stays shut; the open one opens on its title page.
+            Assert.StartsWith("== GenericActivity BookChooser ==", _host.Execute("tap Sam and the Cat"));
+            screen = _host.Execute("tap The Red Hen");
+            Assert.StartsWith("== GenericActivity BookView ==", screen);
+            Assert.Contains("WordView \"Hen \"", screen);
+
+            // Level 3's first book is open too.
+            _host.Execute("back");
+            Assert.Contains("\"The Long Walk\"", _host.Execute("tap 3"));
+        }
+    }
+}
