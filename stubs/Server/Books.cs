@@ -60,7 +60,7 @@ namespace Server
                     entry.Write(data);
                 }
                 Add(book.ID + ".txt", Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(book)));
-                Add(book.ID + ".mp3", Store.Mp3);
+                Add(book.ID + ".mp3", Narration(book));
                 Add("book" + book.ID + ".svg", Encoding.UTF8.GetBytes(Store.Svg));
                 zip.CreateEntry("SVG/");
                 foreach (string image in book.Pages.Select(p => p.ImageFile).Where(f => f != "").Distinct())
@@ -70,6 +70,17 @@ namespace Server
             }
             _zips[book.ID] = stream.ToArray();
             book.ZipFileSizeInBytes = _zips[book.ID].Length;
+        }
+
+        /// <summary>
+        /// The book's narration, silent and as long as its word timings: blank.mp3, whose frames are
+        /// at 128 kbit/s (16000 bytes a second, as a player reckons its length), repeated until it
+        /// outlasts the last word.
+        /// </summary>
+        private static byte[] Narration(Book book)
+        {
+            double end = book.Pages.SelectMany(p => p.Words).Select(w => w.End).DefaultIfEmpty(0).Max();
+            return Enumerable.Repeat(Store.Mp3, (int)(end * 16000 / Store.Mp3.Length) + 1).SelectMany(b => b).ToArray();
         }
 
         private static string Clean(string spelling) => new string(spelling.Where(char.IsLetter).ToArray()).ToLower();
@@ -141,7 +152,7 @@ namespace Server
             return data;
         }
 
-        public static byte[] GetBookMP3(BelveDexUser user, BelveDexUser surrogate, string language, int bookID, string directory) => Find(bookID, language) != null ? Store.Mp3 : Store.Fail<byte[]>("unknown book");
+        public static byte[] GetBookMP3(BelveDexUser user, BelveDexUser surrogate, string language, int bookID, string directory) => Find(bookID, language) is Book book ? Narration(book) : Store.Fail<byte[]>("unknown book");
 
         public static string GetBookSVGWithTokens(BelveDexUser user, string language, int bookID, string directory) => Find(bookID, language) != null ? Store.Svg : Store.Fail<string>("unknown book");
 
