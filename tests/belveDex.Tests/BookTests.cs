@@ -111,5 +111,32 @@ namespace belveDex.Tests
             _host.Execute("back");
             Assert.Contains("\"The Long Walk\"", _host.Execute("tap 3"));
         }
+
+        [Fact]
+        public void Read_PagesTurnBothWays_InTheChildsFontAndSyllableColours_NarrationFromThePagesStartHighlightsAndCounts_BackToTheShelf()
+        {
+            Child("tara.teacher@brookside.example", "Brookside Primary", "Zoe Reed", "REDKITE");
+            _host.Execute("tap Tim and the Kite");
+            Assert.All(Words(), w => Assert.EndsWith("OpenDyslexic-Regular.otf", w.Typeface.Name));
+
+            string screen = _host.Execute("tap image btn_next");
+            Assert.Contains("WordView \"kite. \"", screen);
+            Assert.Contains("image btn_back", screen);
+            Assert.DoesNotContain("image btn_next", screen);
+            // Her blue-red syllable colours are drawn as coloured spans, not by the word view.
+            Assert.Equal(Common.Enums.SyllablesColorType.BlueRed, BaseViewModel.CurrentUserViewModel.GetSyllablesColorTypeForLanguage(Common.Enums.Language.English));
+            Assert.All(Words(), w => Assert.False(w._isOwnerDraw));
+
+            // Listening plays the narration from the page's first word and highlights each word.
+            _host.Execute("tap image quani_bottomtoolbar_speaker1found_on_outd_child_nm");
+            var narration = BookViewModel.AudioController.NarrationMgr;
+            Assert.InRange(narration.CurrentTime, 2.0, 4.5);
+            // The word being read has a background of its own.
+            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); return Words().Select(w => w.Background).Distinct().Count() == 2; }, 5000));
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Activities.Any(a => a.UserID == 301 && a.BookID == 301 && a.ListenedPageNumber == 1); }, 10000));
+
+            Assert.Contains("WordView \"Kite \"", _host.Execute("tap image btn_back"));
+            Assert.StartsWith("== GenericActivity BookChooser ==", _host.Execute("back"));
+        }
     }
 }

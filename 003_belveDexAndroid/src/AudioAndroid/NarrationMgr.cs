@@ -54,10 +54,16 @@ namespace AudioAndroid
 
         public double CurrentTime => _isPrepared ? _player.CurrentPosition / 1000.0 : 0;
 
+        private int _seekPos;
+
+        /// <summary>
+        /// Where the next file (a recording) plays from, and while something plays, where it is.
+        /// The record strip's timer sets it; it does not move the book's narration.
+        /// </summary>
         public int SeekPosMilisec
         {
-            get { return _isPrepared ? _player.CurrentPosition : 0; }
-            set { if (_isPrepared) _player.SeekTo(value); }
+            get { return IsPlaying ? _player.CurrentPosition : _seekPos; }
+            set { _seekPos = value; }
         }
 
         public int Duration => _isPrepared ? _player.Duration : 0;
@@ -73,19 +79,24 @@ namespace AudioAndroid
         }
 
         /// <summary>
-        /// Plays the book's narration from PlaybackPosition, or stops it.
+        /// Plays the book's narration from PlaybackPosition, or stops it. The book screen asks
+        /// from its UI thread and the view model's play loop from its own, so one call runs at a
+        /// time.
         /// </summary>
         public void InvokeAudio(bool shouldPlay, double PlaybackPosition)
         {
-            if (!shouldPlay)
+            lock (_player)
             {
-                Stopnarration();
-                return;
+                if (!shouldPlay)
+                {
+                    Stopnarration();
+                    return;
+                }
+                if (_bookVM == null || !Open(_bookVM.AudioPath))
+                    return;
+                _player.SeekTo((int)(PlaybackPosition * 1000));
+                Start();
             }
-            if (_bookVM == null || !Open(_bookVM.AudioPath))
-                return;
-            _player.SeekTo((int)(PlaybackPosition * 1000));
-            Start();
         }
 
         /// <summary>
@@ -110,13 +121,13 @@ namespace AudioAndroid
         }
 
         /// <summary>
-        /// Plays a file, such as a recording, from its start.
+        /// Plays a file, such as a recording, from SeekPosMilisec.
         /// </summary>
         public void PlayFile(string path)
         {
             if (Open(path))
             {
-                _player.SeekTo(0);
+                _player.SeekTo(_seekPos);
                 Start();
             }
         }
