@@ -53,9 +53,8 @@ namespace Common.Enums
         adultuser = 0,
         Teacher = 1, Instructor = 1,
         Parent = 2, ParentMentor = 2,
-        Child = 3, Student = 3, STUDENT = 3, Member = 3,
+        Child = 3, Student = 3, STUDENT = 3, Member = 3, OutsideUser = 3,
         Guest = 4,
-        OutsideUser = 5,
         LoggedInUser = 6
     }
 

@@ -138,5 +138,31 @@ namespace belveDex.Tests
             Assert.Contains("WordView \"Kite \"", _host.Execute("tap image btn_back"));
             Assert.StartsWith("== GenericActivity BookChooser ==", _host.Execute("back"));
         }
+
+        [Fact]
+        public void Record_APageStopPlayBack_TheUploadReachesTheServer()
+        {
+            Child("tara.teacher@brookside.example", "Brookside Primary", "Leo Hart", "FASTBEE");
+            _host.Execute("tap Tim and the Kite");
+            _host.Execute("tap image btn_next");
+            _host.Execute("tap image quani_bottomtoolbar_recordas1start_on_outd_child_nm");
+            // Record, the "this page only" warning the first time, then 3-2-1 and the recording.
+            string screen = _host.Execute("tap image quani_bottomtoolbar_stopas1after_on_on_child_nm");
+            if (screen.StartsWith("== ConfirmChildDlg =="))
+            {
+                screen = _host.Execute("tap baseVM_OKAlert");
+            }
+            Assert.Contains("TextView \"3\"", screen);
+            Assert.Contains("TextView \"0:0", Until("image quani_bottomtoolbar_nextas1a_nm", screen));
+            Assert.Contains("TextView \"0:02\"", Until("TextView \"0:02\"", screen));
+            _host.Execute("tap image quani_bottomtoolbar_nextas1a_nm");
+            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.BookID == 301 && r.PageIndex == 1 && r.IsComplete); }, 10000));
+
+            // Playing it back shows pause until it has played, then play again.
+            screen = _host.Execute("tap image quani_bottomtoolbar_replayas1found_on_on_child_nm");
+            Assert.Contains("image quani_bottomtoolbar_replayas1found_on_outd_child_nm", screen);
+            Assert.Contains("image quani_bottomtoolbar_replayas1found_on_on_child_nm", Until("image quani_bottomtoolbar_replayas1found_on_on_child_nm", screen));
+        }
+
     }
 }
