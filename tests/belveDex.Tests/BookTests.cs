@@ -164,5 +164,36 @@ namespace belveDex.Tests
             Assert.Contains("image quani_bottomtoolbar_replayas1found_on_on_child_nm", Until("image quani_bottomtoolbar_replayas1found_on_on_child_nm", screen));
         }
 
+
+        [Fact]
+        public void Questions_OnceReadAndListenedAsRequired_ARightAndAWrongAnswer_TheResults_TheAnswersOnTheServer()
+        {
+            Child("tara.teacher@brookside.example", "Brookside Primary", "Kim Moss", "NICEMARS");
+            _host.Execute("tap Tim and the Kite");
+            // Kim must read and listen to the book. The picture and text layout, held by a long
+            // press, stays for the next page, where reading counts after two seconds.
+            _host.Execute("longtap image BTN_BookViewMiddle");
+            _host.Execute("tap image btn_next");
+            Thread.Sleep(3500);
+            _host.Execute("tap image quani_bottomtoolbar_speaker1found_on_outd_child_nm");
+            // The narration ends on the last page, and the book goes back to its title.
+            string screen = Until("image btn_next", _host.Execute("screen"));
+
+            screen = _host.Execute("tap image quani_bottomtoolbar_activetests_on_nm");
+            Assert.StartsWith("== GenericActivity QuestionView ==", screen);
+            Assert.Contains("WordView \"What does Tim have?\"", screen);
+            _host.Execute("tap a cat");
+            Assert.Contains("WordView \"What colour is the kite?\"", _host.Execute("tap image icon_arrow_next"));
+            _host.Execute("tap red");
+            screen = _host.Execute("tap image icon_arrow_next");
+            Assert.StartsWith("== GenericActivity ResultsView ==", screen);
+            Assert.Contains("\"resultsVM_keepGoing\"", screen);
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 305 && a.BookID == 301) == 2; }, 10000));
+            lock (Store.Lock)
+            {
+                Assert.Equal(new[] { false, true }, Store.Answers.Where(a => a.UserID == 305 && a.BookID == 301).OrderBy(a => a.QuestionID).Select(a => a.IsCorrect).ToArray());
+            }
+        }
+
     }
 }
