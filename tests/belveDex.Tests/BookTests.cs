@@ -195,5 +195,19 @@ namespace belveDex.Tests
             }
         }
 
+
+        [Fact]
+        public void CreativeWriting_ATeacherWritesToTheTask_SendsIt_TheTextIsOnTheServer()
+        {
+            Teacher("tara.teacher@brookside.example", "Brookside Primary");
+            _host.Execute("tap Tim and the Kite");
+            string screen = _host.Execute("tap image video_icon");
+            Assert.Contains("WordView \"windy \"", screen);
+            Assert.StartsWith("== GenericActivity CreativeTaskView ==", _host.Execute("tap image btnWriteTask"));
+            _host.Execute("type bookVM_Writing_AddText The wind took my hat.");
+            Assert.StartsWith("== AccessRequestDlg ==", _host.Execute("tap image cross_icon"));
+            _host.Execute("tap subWarningVM_Yes");
+            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.CreativeBooks.Values.Any(b => b.UserID == 300 && b.BookID == 301 && b.Pages.Values.Any(p => p.FormattedText == "The wind took my hat.")); }, 10000));
+        }
     }
 }
