@@ -209,5 +209,33 @@ namespace belveDex.Tests
             _host.Execute("tap subWarningVM_Yes");
             Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.CreativeBooks.Values.Any(b => b.UserID == 300 && b.BookID == 301 && b.Pages.Values.Any(p => p.FormattedText == "The wind took my hat.")); }, 10000));
         }
+
+        [Fact]
+        public void Assessment_ItsIntroductionsPages_TheTestBookRecorded_GiveTheChildsAssessedLevel()
+        {
+            Teacher("tara.teacher@brookside.example", "Brookside Primary");
+            Until("\"Max Fox\"", _host.Start());
+            _host.Execute("tap Max Fox");
+            _host.Execute("type startVM_PW WARMCHEESE");
+            string screen = _host.Execute("tap image ok");
+            Assert.StartsWith("== OnboardingViewA ==", screen);
+            Assert.Contains("\"testbookintroVM_FindYourLevel\"", screen);
+            Assert.Contains("\"testbookintroVM_QuietPlace\"", _host.Execute("tap @imgNext"));
+            Assert.Contains("\"testbookintroVM_FindYourLevel\"", _host.Execute("tap @imgBack"));
+            Assert.Contains("\"testbookintroVM_StartRecording\"", _host.Execute("tap @tvSkip"));
+
+            // The test book opens on a page it has chosen and records it after 3-2-1.
+            screen = _host.Execute("tap @lblTitle");
+            Assert.StartsWith("== GenericActivity BookView ==", screen);
+            Assert.Contains("hill", Until("hill", screen));
+            Assert.Contains("TextView \"0:02\"", Until("TextView \"0:02\"", screen));
+            _host.Execute("tap image quani_bottomtoolbar_nextas1a_nm");
+            _host.Execute("tap image icon_arrow");
+            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 304 && r.BookID == 304 && r.IsComplete); }, 10000));
+            lock (Store.Lock)
+            {
+                Assert.Contains(Store.User(304).Languages, l => l.LanguageID == 1 && l.AssessedLevel == 2 && !l.IsAssessmentTestNeeded);
+            }
+        }
     }
 }

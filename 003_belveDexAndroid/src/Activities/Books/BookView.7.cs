@@ -610,6 +610,10 @@ public partial class BookView : BaseView, IAudioController, IRecorderController,
             if (IsAssessment())
             {
                 BookChooser._AfterAssessmentTest = true;
+                // Once each of its chosen pages is recorded, the test book's level is the level
+                // assessed, and the test is no longer needed.
+                if (_pagesShowen.Values.All(p => BookVM.IsPageRecorded(p)))
+                    BaseViewModel.CurrentUserViewModel.SetAssesmentTestForLanguage(BookVM.Language, BookVM.ReadingLevel, DateTime.UtcNow);
             }
             
             Activity.OnBackPressed();
