@@ -18,13 +18,26 @@ namespace belveDex.Tests
     /// recording and awards, questions, writing and the assessment, from a school device.
     /// </summary>
     [Collection("Server")]
-    public class BookTests
+    public class BookTests : System.IDisposable
     {
         private readonly Host _host = new Host();
 
         public BookTests(ServerFixture server)
         {
             BaseViewModel.File = new belveDex.Android.Helpers.File();
+        }
+
+        /// <summary>
+        /// The screens close, as the app's process would end, and the device is new again.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (var activity in Screen.Activities.Reverse().ToList())
+            {
+                activity.Finish();
+            }
+            _host.Settle();
+            Settings.Logout2();
         }
 
         /// <summary>
@@ -62,7 +75,7 @@ namespace belveDex.Tests
         /// </summary>
         private string Teacher(string email, string school)
         {
-            Settings.Logout2();
+            Dispose();
             _host.Start();
             _host.Execute("type startVM_email " + email);
             _host.Execute("type startVM_PW Reading2024");
