@@ -15,7 +15,7 @@ namespace ViewModel
     public class Settings : BaseViewModel
     {
         // Image resource ids of the side menu's buttons, set by the platform layer; 0 shows no image.
-        public static int User, MenuSwichtUsers_Icon, MenuManagement_Icon, MenuInfo_Icon, MenuSubs_Icon;
+        public static int User, MenuSwichtUsers_Icon, MenuManagement_Icon, MenuInfo_Icon, MenuSubs_Icon, MenuSettings_Icon;
         #region Enums
         public enum Controls
         {

@@ -23,7 +23,7 @@ namespace belveDex.Android.Activities.AccountManagement
     /// <summary>
     /// A parent's (private) account: the parent's own profile and the children, each opened in
     /// UserView, and a child added. The books button goes back to the book chooser, or opens it
-    /// after a sign-in. Back does nothing here (BaseActivity).
+    /// after a sign-in; the settings button opens SettingsView. Back does nothing here (BaseActivity).
     /// </summary>
     [Activity(Label = "AccountManagementPrivateView", ScreenOrientation = ScreenOrientation.Sensor, WindowSoftInputMode = SoftInput.AdjustPan)]
     public class AccountManagementPrivateView : BaseActivity
@@ -44,6 +44,7 @@ namespace belveDex.Android.Activities.AccountManagement
         private ImageView _btnBooks;
         private ImageView _btnAddChild;
         private Button _btnAccount;
+        private Button _btnSettings;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -65,6 +66,8 @@ namespace belveDex.Android.Activities.AccountManagement
             title.SetTextColor(Color.White);
             title.SetTextSize(global::Android.Util.ComplexUnitType.Sp, 22);
             header.AddView(title, new LinearLayout.LayoutParams(LP.WW) { Weight = 1 });
+            _btnSettings = new Button(this) { Text = LocalizedString("sidebarVM_Settings") };
+            header.AddView(_btnSettings, LP.WW);
             root.AddView(header, LP.MW);
 
             _btnAccount = new Button(this) { Text = BaseViewModel.CurrentUser.FullName };
@@ -104,6 +107,7 @@ namespace belveDex.Android.Activities.AccountManagement
             _btnBooks.Click += BtnBooks_Click;
             _btnAddChild.Click += BtnAddChild_Click;
             _btnAccount.Click += BtnAccount_Click;
+            _btnSettings.Click += BtnSettings_Click;
         }
 
         protected override void UnregisterEvents()
@@ -111,6 +115,7 @@ namespace belveDex.Android.Activities.AccountManagement
             _btnBooks.Click -= BtnBooks_Click;
             _btnAddChild.Click -= BtnAddChild_Click;
             _btnAccount.Click -= BtnAccount_Click;
+            _btnSettings.Click -= BtnSettings_Click;
         }
 
         private void BtnBooks_Click(object sender, EventArgs e)
@@ -136,6 +141,11 @@ namespace belveDex.Android.Activities.AccountManagement
         {
             UserView.SetUserView(BaseViewModel.CurrentUser.UserEnumType, BaseViewModel.CurrentUser);
             StartFragmentActivity<UserView>();
+        }
+
+        private void BtnSettings_Click(object sender, EventArgs e)
+        {
+            StartActivity(new Intent(this, typeof(UserSettings.SettingsView)));
         }
 
         private void AddChild()

@@ -22,7 +22,7 @@ namespace belveDex.Android.Activities.Menu
 {
 	/// <summary>
 	/// Side menu fragment whose entries depend on the current user's type. A child gets profile and
-	/// switch user; anyone else gets account, help, subscription or access, and switch user.
+	/// switch user; anyone else gets account, help, subscription or access, settings, and switch user.
 	/// </summary>
 	public class MenuView : BaseView
 	{
@@ -204,6 +204,29 @@ namespace belveDex.Android.Activities.Menu
 
                 menuLayout.AddView(ll5, lpTextView);
 
+                var ll6 = new LinearLayout(Context);
+                ll6.Orientation = Orientation.Vertical;
+                ll6.SetGravity(GravityFlags.Center);
+
+                tvSettings = new TextView(Context);
+                tvSettings.SetTextColor(Color.White);
+                tvSettings.Typeface = Typeface.CreateFromAsset(Activity.Assets, Settings.InstructionsFont);
+                tvSettings.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSize);
+                tvSettings.Gravity = GravityFlags.Top | GravityFlags.CenterHorizontal;
+                tvSettings.Text = BaseViewModel.LocalizedString("sidebarVM_Settings").ToUpper();
+
+                _btnSettings = new ImageButton(Context);
+                _btnSettings.SetScaleType(ImageView.ScaleType.CenterInside);
+                _btnSettings.SetAdjustViewBounds(true);
+                _btnSettings.SetImageResource(Settings.MenuSettings_Icon);
+                _btnSettings.SetPadding(0, 0, 0, (int)(paddingTop * lu));
+                _btnSettings.SetBackgroundColor(Color.Transparent);
+
+                ll6.AddView(_btnSettings, lp);
+                ll6.AddView(tvSettings);
+
+                menuLayout.AddView(ll6, lpTextView);
+
                 var llSW = new LinearLayout(Context);
                 llSW.Orientation = Orientation.Vertical;
                 llSW.SetGravity(GravityFlags.Center);
@@ -232,6 +255,7 @@ namespace belveDex.Android.Activities.Menu
                 ll.Click += (object s, EventArgs e) => AccountManagement_Click(null, null);
                 ll4.Click += (object s, EventArgs e) => Information_Click(null, null);
                 ll5.Click += (object s, EventArgs e) => SubscriptionChooser_Click(null, null);
+                ll6.Click += (object s, EventArgs e) => Settings_Click(null, null);
 
                 llSW.Click += (object s, EventArgs e) => SwitchAccount_Click(null, null);
             }
