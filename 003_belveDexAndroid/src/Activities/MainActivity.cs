@@ -54,6 +54,15 @@ namespace belveDex.Android.Activities
        DataPathPrefix = "/ixnofen",
        DataScheme = "http",
        Categories = new[] { Intent.CategoryBrowsable, Intent.CategoryDefault })]
+
+    // The home-access link (/mobile/?code=...) that DeepLinkProcessor reads, on the host of the
+    // links HomeAccessViewModel builds.
+    [IntentFilter(new[] { Intent.ActionView },
+       AutoVerify = true,
+       DataHost = "www.learning.example",
+       DataPathPrefix = "/mobile",
+       DataScheme = "https",
+       Categories = new[] { Intent.CategoryBrowsable, Intent.CategoryDefault })]
     
     public class MainActivity : Activity, IStoreReview
 	{
@@ -71,6 +80,7 @@ namespace belveDex.Android.Activities
 		private string _msgText;
 		private UIHelpers.Reachability _reachability;
         private string _filePath;
+        private bool _isFirstSigninHA;
         #endregion
 
         #region Public Members
@@ -142,12 +152,14 @@ namespace belveDex.Android.Activities
         protected override void OnDestroy()
         {
             UnregisterReceiver(this._sr);
+            HomeAccessViewModel.HASignedIn -= HomeAccessViewModel_HASignedIn;
             base.OnDestroy();
         }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            HomeAccessViewModel.HASignedIn += HomeAccessViewModel_HASignedIn;
 
             this.RunApp(this.Intent, true);
         }
@@ -159,6 +171,12 @@ namespace belveDex.Android.Activities
             // not read here.
             private void RunApp(Intent intent, bool fromCreate)
         {
+            // A link's home-access sign-in below writes the device's store and login settings.
+            if (BaseViewModel.File == null)
+                BaseViewModel.File = new File();
+            SQLiteDAC.CreateDB();
+            _isFirstSigninHA = false;
+
             // Clear the previous deep link first, so a plain launch does not reuse the last
             // referral URL.
             DeepLinkProcessor.ClearAll();
@@ -196,8 +214,7 @@ namespace belveDex.Android.Activities
             Self = this;
 
             Settings.Platform = Common.Enums.Platform.Android;
-
-            SQLiteDAC.CreateDB();
+            BaseViewModel.Reachability = Reachability;
 
             var displayMetrics = new DisplayMetrics();
             WindowManager.DefaultDisplay.GetMetrics(displayMetrics);
@@ -208,7 +225,7 @@ namespace belveDex.Android.Activities
             // Navigation starts before the device details and logger below are set up. With the
             // default isFromStartUp=true, the sr passed here is overwritten by
             // DashboardViewModel.Start.
-            AttemptSignIn(sr: StartResponse.BookChooser);
+            AttemptSignIn(isFirstSignin: _isFirstSigninHA, sr: StartResponse.BookChooser);
 
             // Failures reading device info are swallowed, so startup continues with whatever
             // values were set.
@@ -596,6 +613,14 @@ namespace belveDex.Android.Activities
                         AttemptSignIn(false, false, false, false, StartResponse.BookChooser);
                     }
                 }));
+        }
+        // A child signed in with the home-access code of a link: the device keeps the child signed
+        // in, and the chooser that the start opens takes it as the child's first sign-in.
+        void HomeAccessViewModel_HASignedIn()
+        {
+            Settings.LoginSettings.IsKeepInLogin = true;
+            Settings.LoginSettings.SaveToJSON();
+            _isFirstSigninHA = true;
         }
         protected override void OnResume()
         {
