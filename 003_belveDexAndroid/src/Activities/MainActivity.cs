@@ -443,10 +443,10 @@ namespace belveDex.Android.Activities
 
             Intent specificBookToOpen;
 
-            if (BaseViewModel.CurrentUser.UserEnumType != Common.Enums.UserType.Guest && BaseViewModel.CurrentSchool == null)
+            if (BaseViewModel.CurrentUser.UserEnumType != Common.Enums.UserType.Guest && BaseViewModel.CurrentUser.UserEnumType != Common.Enums.UserType.Child && BaseViewModel.CurrentSchool == null)
             {
-                // Non-guest, non-school users who are not partner 1001 go to account management
-                // and return early. Everyone else goes to the book chooser.
+                // Adults without a school who are not partner 1001 go to account management and
+                // return early. Everyone else, a family's child too, goes to the book chooser.
                 if ((BaseViewModel.CurrentUser as BelveDexUser).PartnerID <= 0 ||
                     ((BaseViewModel.CurrentUser as BelveDexUser).PartnerID > 0 &&
                      (BaseViewModel.CurrentUser as BelveDexUser).PartnerID != 1001))

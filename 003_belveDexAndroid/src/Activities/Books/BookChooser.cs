@@ -391,6 +391,9 @@ namespace belveDex.Android.Activities.Books
 			}
 			BaseViewModel.RefreshUserSubscriptionsByLanguage(MainActivity.Self.Reachability.IsOnline());
 			BaseViewModel.Reachability = MainActivity.Self.Reachability;
+			// A family's child reads in one of its own languages, as a pupil does in its class's.
+			if (BaseViewModel.CurrentSchool == null)
+				BookChooserViewModel.SetLanguageForChildUser();
 			// The view model always receives a fixed 1920x1080 size, whatever the real screen size
 			// is.
 			_viewModel = new BookChooserViewModel(MainActivity.Self.DocumentsFilePath, new belveDex.Android.Helpers.File(), 1920, 1080, MainActivity.Self.Reachability);
