@@ -964,6 +964,7 @@ namespace ViewModel
             // Не нашли язык, создаём
             UserLanguage lra = new UserLanguage()
             {
+                UserID = User.ID,
                 LanguageID = (int)lang,
                 ReadingLevel = readingLevel,
                 IsEnabled = CurrentUser.InstitutionID < 1,

@@ -355,7 +355,8 @@ namespace Server
         }
 
         /// <summary>
-        /// The user with its progress in the books of one language.
+        /// The user with its progress in the books of one language, and the days it was active on
+        /// (any activity: a sign-in, a page) in the last 7 and 28 days.
         /// </summary>
         public static BelveDexUser GetUserProgress(BelveDexUser user, BelveDexUser surrogate, Enums.Language language)
         {
@@ -363,6 +364,8 @@ namespace Server
             if (copy != null)
             {
                 copy.BooksProgress = Store.Progress.Where(p => p.UserID == user.ID && Store.Books[p.BookID].LanguageID == (int)language).ToDictionary(p => p.BookID);
+                int Days(int days) => Store.Activities.Where(a => a.UserID == user.ID && a.StartTime > DateTime.UtcNow.AddDays(-days)).Select(a => a.StartTime.Date).Distinct().Count();
+                copy.ProgressByLanguage[(int)language] = new UserProgressTotal { UserID = user.ID, LanguageID = (int)language, DaysLoggedInSevenDays = Days(7), DaysLoggedInTwentyEightDays = Days(28) };
             }
             return copy;
         }

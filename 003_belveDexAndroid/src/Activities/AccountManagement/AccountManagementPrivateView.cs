@@ -67,7 +67,7 @@ namespace belveDex.Android.Activities.AccountManagement
             header.AddView(title, new LinearLayout.LayoutParams(LP.WW) { Weight = 1 });
             root.AddView(header, LP.MW);
 
-            _btnAccount = new Button(this) { Text = BaseViewModel.CurrentUser.FullName };
+            _btnAccount = new Button(this);
             root.AddView(_btnAccount, LP.MW);
 
             var childrenHeader = new LinearLayout(this) { Orientation = Orientation.Horizontal };
@@ -94,6 +94,8 @@ namespace belveDex.Android.Activities.AccountManagement
         protected override void OnResume()
         {
             base.OnResume();
+            // The parent's name as the profile left it.
+            _btnAccount.Text = BaseViewModel.CurrentUser.FullName;
             ReloadChildren();
             if (SelectedUser != null)
                 OfferSubscription();

@@ -576,7 +576,8 @@ namespace belveDex.Android.Activities.AccountManagement
             // OKClicked may be raised off the UI thread, so the reload is marshalled back to it.
             Activity.RunOnUiThread(() =>
             {
-                if (_teachersView != null) _teachersView.ReloadUsers(true); // force reload
+                // The invitee is a teacher in a school, else a parent or mentor.
+                (_teachersView ?? _parentView)?.ReloadUsers(true); // force reload
             });
         }
 

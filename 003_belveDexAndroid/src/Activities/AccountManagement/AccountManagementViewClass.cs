@@ -20,8 +20,9 @@ namespace belveDex.Android.Activities.AccountManagement
     /// <summary>
     /// A school's account management: its teachers, classes and pupils side by side. Tapping a
     /// class lists its teachers and pupils, a class is edited (ClassViewEdit, which opens
-    /// ClassListView and ClassSetup) or added, and a pupil is added through UserView. A pending
-    /// teacher is accepted or blocked here, an invited one is sent the invitation again.
+    /// ClassListView and ClassSetup) or added, its results shown (ClassResultsView), and a pupil is
+    /// added through UserView. A pending teacher is accepted or blocked here, an invited one is
+    /// sent the invitation again.
     /// </summary>
     public class AccountManagementViewClass : BaseView
     {
@@ -38,6 +39,7 @@ namespace belveDex.Android.Activities.AccountManagement
         private LinearLayout _searchRow;
         private bool _showSearch = true;
         private ImageView _btnBack;
+        private Button _btnResults;
         private IBelvedexUser _selUser;
         private IBelvedexUser _pendingUser;
 
@@ -70,6 +72,9 @@ namespace belveDex.Android.Activities.AccountManagement
             school.SetTextColor(global::Android.Graphics.Color.White);
             school.SetTextSize(global::Android.Util.ComplexUnitType.Sp, 22);
             header.AddView(school, new LinearLayout.LayoutParams(LP.WW) { Weight = 1 });
+            _btnResults = new Button(Context) { Text = BaseViewModel.LocalizedString("classResultsVM_ClassResults"), Visibility = ViewStates.Gone };
+            _btnResults.Click += (s, e) => StartFragmentActivity(this, new ClassResultsView(BaseViewModel.CurrentClassViewModel, this));
+            header.AddView(_btnResults, LP.WW);
             root.AddView(header, LP.MW);
 
             _searchRow = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
@@ -187,6 +192,8 @@ namespace belveDex.Android.Activities.AccountManagement
 
         private async Task ReloadClassMembers()
         {
+            // The results of the class that is tapped (ClassResultsView).
+            _btnResults.Visibility = BaseViewModel.CurrentClassViewModel != null ? ViewStates.Visible : ViewStates.Gone;
             _inProcess = true;
             try
             {

@@ -55,6 +55,53 @@ namespace belveDex.Android.Activities.AccountManagement
 		{
 			base.OnCreate(bundle);
 		}
+
+		/// <summary>
+		/// The class's roster: the back button, the class name and the home-access button over the
+		/// column titles, and the pupils' rows with the level popup over them.
+		/// </summary>
+		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, global::Android.OS.Bundle savedInstanceState)
+		{
+			var v = base.OnCreateView(inflater, container, savedInstanceState);
+			Layout.RemoveAllViews();
+			var root = new LinearLayout(Context) { Orientation = Orientation.Vertical, Background = Gradient(null, null) };
+			Layout.AddView(root, LP.MM);
+
+			var header = new LinearLayout(Context);
+			_btnBack = new ImageView(Context);
+			_btnBack.SetImageResource(Resource.Drawable.back);
+			header.AddView(_btnBack, new LinearLayout.LayoutParams((int)(50 * lu), (int)(50 * lu)));
+			var title = new TextView(Context) { Text = _viewModel.ClassName };
+			title.Click += HidePopup1_Click;
+			header.AddView(title, new LinearLayout.LayoutParams(LP.WW) { Weight = 1 });
+			var btnHomeAccess = new ImageView(Context);
+			btnHomeAccess.SetImageResource(Resource.Drawable.ic_print);
+			btnHomeAccess.Click += BtnHomeAccess_Click;
+			header.AddView(btnHomeAccess, new LinearLayout.LayoutParams((int)(50 * lu), (int)(50 * lu)));
+			root.AddView(header, LP.MW);
+
+			var columns = new LinearLayout(Context) { WeightSum = 5f };
+			var titles = new[] { ("homeAccessVM_Name", 2, (EventHandler)HidePopup2_Click), ("level", 1, HidePopup3_Click), ("startVM_scanCodePlaceholder", 2, HidePopup4_Click) };
+			foreach (var (key, weight, hide) in titles)
+			{
+				var tv = new TextView(Context) { Text = BaseViewModel.LocalizedString(key), Gravity = GravityFlags.Center };
+				tv.Click += hide;
+				columns.AddView(tv, new LinearLayout.LayoutParams(0, LP.WC) { Weight = weight });
+			}
+			root.AddView(columns, LP.MW);
+
+			var rows = new FrameLayout(Context);
+			var scroll = new ScrollView(Context);
+			var llData = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+			llData.Click += HidePopup5_Click;
+			scroll.AddView(llData, LP.MW);
+			rows.AddView(scroll, LP.MM);
+			_lPopup = CreatePopup();
+			rows.AddView(_lPopup, LP.MW);
+			root.AddView(rows, new LinearLayout.LayoutParams(LP.MW) { Height = 0, Weight = 1 });
+			BindData(llData);
+			return v;
+		}
 		
 		public override void OnDestroyView()
 		{

@@ -153,6 +153,75 @@ namespace belveDex.Android.Activities.AccountManagement
             base.OnCreate(bundle);
         }
 
+        /// <summary>
+        /// The class's results: the back button and the class name, the period (7 or 28 days) and
+        /// what the columns show (0 activity, 1 the required tasks), the column titles with their
+        /// sort arrows and option icons, and the pupils' rows (OnStart binds them) with the level
+        /// popup over them.
+        /// </summary>
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var v = base.OnCreateView(inflater, container, savedInstanceState);
+            Layout.RemoveAllViews();
+            var root = new LinearLayout(Context) { Orientation = Orientation.Vertical, Background = Gradient(null, null) };
+            Layout.AddView(root, UIHelpers.LP.MM);
+
+            var header = new LinearLayout(Context);
+            _btnBack = new ImageView(Context);
+            _btnBack.SetImageResource(Resource.Drawable.back);
+            header.AddView(_btnBack, new LinearLayout.LayoutParams((int)(50 * lu), (int)(50 * lu)));
+            header.AddView(new TextView(Context) { Text = _viewModel.ClassName }, new LinearLayout.LayoutParams(UIHelpers.LP.WW) { Weight = 1 });
+            root.AddView(header, UIHelpers.LP.MW);
+
+            var periods = new List<View>();
+            root.AddView(CreateHorizontalTabControl(new List<string> { BaseViewModel.LocalizedString("reportVM_7days"), BaseViewModel.LocalizedString("reportVM_28days") },
+                Color.Black, Color.White, (int)(34 * lu), (int)(30 * lu), 0, ref periods), UIHelpers.LP.MW);
+            var types = new List<View>();
+            root.AddView(CreateHorizontalTabControl(new List<string> { BaseViewModel.LocalizedString("classResultsVM_Results"), BaseViewModel.LocalizedString("classResultsVM_Goals") },
+                Color.Black, Color.White, (int)(34 * lu), (int)(30 * lu), 0, ref types), UIHelpers.LP.MW);
+            for (int i = 0; i < 2; i++)
+            {
+                var period = i == 0 ? ReportViewModel.ReportPeriodEnum.Seven : ReportViewModel.ReportPeriodEnum.Month;
+                int type = i;
+                periods[i].Click += (s, e) => { _currentPeriod = period; BindData(llData, _currentPeriod, true, _currentType != 0); };
+                types[i].Click += (s, e) => { _currentType = type; SetIconsByType(); BindData(llData, _currentPeriod, false, _currentType != 0); };
+            }
+
+            var titles = new[] { "homeAccessVM_Name", "classResultsVM_CurrentLevel", "classResultsVM_CompletedTasks", "classResultsVM_QuestionsAnswered", "classResultsVM_AILegend",
+                "classResultsVM_ActiveDays", "classResultsVM_ActiveMins", "classResultsVM_AllCompletedTasks", "classResultsVM_BooksRead", "classResultsVM_BooksListened", "classResultsVM_BooksRecorded" };
+            var columns = new LinearLayout(Context) { WeightSum = 13 };
+            var orders = new ImageView[titles.Length];
+            var icons = new ImageView[titles.Length];
+            for (int i = 0; i < titles.Length; i++)
+            {
+                int col = i;
+                var cell = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+                cell.AddView(new TextView(Context) { Text = BaseViewModel.LocalizedString(titles[i]) }, UIHelpers.LP.WW);
+                cell.AddView(icons[i] = new ImageView(Context), UIHelpers.LP.WW);
+                cell.AddView(orders[i] = new ImageView(Context), UIHelpers.LP.WW);
+                cell.Click += (s, e) => { SetOrderCol(col); BindData(llData, _currentPeriod, true, _currentType != 0); };
+                columns.AddView(cell, new LinearLayout.LayoutParams(0, UIHelpers.LP.WC) { Weight = i == 0 ? 3 : 1 });
+            }
+            root.AddView(columns, UIHelpers.LP.MW);
+            (_imOrder1, _imOrder2, _imOrder3, _imOrder4, _imOrder5, _imOrder6, _imOrder7, _imOrder8, _imOrder9, _imOrder10, _imOrder11) =
+                (orders[0], orders[1], orders[2], orders[3], orders[4], orders[5], orders[6], orders[7], orders[8], orders[9], orders[10]);
+            // The option icons: level-up over the level, the test book over its score, and over
+            // the first three activity columns reading, listening and recording (SetIconsByType).
+            (_im1b, _imAiNum, _im1, _im2, _im3) = (icons[1], icons[4], icons[5], icons[6], icons[7]);
+            _im1b.SetImageResource(Resource.Drawable.level_up);
+            _imAiNum.SetImageResource(Resource.Drawable.test_book_en);
+
+            var rows = new FrameLayout(Context);
+            var scroll = new ScrollView(Context);
+            llData = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+            scroll.AddView(llData, UIHelpers.LP.MW);
+            rows.AddView(scroll, UIHelpers.LP.MM);
+            _lPopup = CreatePopup();
+            rows.AddView(_lPopup, UIHelpers.LP.MW);
+            root.AddView(rows, new LinearLayout.LayoutParams(UIHelpers.LP.MW) { Height = 0, Weight = 1 });
+            return v;
+        }
+
         public override void OnDestroyView()
         {
             base.OnDestroyView();

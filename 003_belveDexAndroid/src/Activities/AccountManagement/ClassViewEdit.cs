@@ -120,6 +120,8 @@ namespace belveDex.Android.Activities.AccountManagement
             ivBG.SetImageResource(Resource.Drawable.bg_gradient);
             rl.AddView(ivBG, new RelativeLayout.LayoutParams(LP.MM));
 
+            // The view is built anew when the screen comes back from the back stack.
+            Layout.RemoveAllViews();
             Layout.AddView(rl);
 
             LinearLayout border = new LinearLayout(Context);
@@ -574,6 +576,19 @@ namespace belveDex.Android.Activities.AccountManagement
             paramlblCheck.AddRule(LayoutRules.CenterVertical);
             rlIsCapitalized.AddView(lblCheck, paramlblCheck);
             content.AddView(rlIsCapitalized, new LinearLayout.LayoutParams(LP.MW) { BottomMargin = (int)(10 * lu) });
+
+            // A saved class's teachers and pupils, each list shown below its button.
+            LinearLayout llUsers = new LinearLayout(Context);
+            llUsers.Visibility = _classVM.Class.ID > 0 ? ViewStates.Visible : ViewStates.Gone;
+            this._btnTeachers = new Button(Context) { Text = _classVM.StrTeachers };
+            this._btnChildren = new Button(Context) { Text = _classVM.StrChildren };
+            this._lRight = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+            this._btnTeachers.Click += (s, e) => { this._currentSelection = 1; SetButtonsSelection(this._btnTeachers); SetUsersLayout(this._lRight, true); };
+            this._btnChildren.Click += (s, e) => { this._currentSelection = 2; SetButtonsSelection(this._btnChildren); SetUsersLayout(this._lRight, false); };
+            llUsers.AddView(this._btnTeachers, new LinearLayout.LayoutParams(LP.WW) { Weight = 1 });
+            llUsers.AddView(this._btnChildren, new LinearLayout.LayoutParams(LP.WW) { Weight = 1 });
+            content.AddView(llUsers, LP.MW);
+            content.AddView(this._lRight, LP.MW);
             rlIsCapitalized.Click += (object s, EventArgs e) =>
             {
                 this._classVM.Class.IsCapitalizedText = !this._classVM.Class.IsCapitalizedText;
@@ -1320,6 +1335,14 @@ namespace belveDex.Android.Activities.AccountManagement
 
         public void InviteUser()
         {
+            var fragment = Controls.InviteUserView.NewInstance(null, null, this);
+            var transaction = FragmentManager.BeginTransaction();
+            var prev = FragmentManager.FindFragmentByTag("InviteUserView");
+            if (prev != null)
+                transaction.Remove(prev);
+            transaction.AddToBackStack(null);
+            fragment.Cancelable = false;
+            fragment.Show(transaction, "InviteUserView");
         }
 
         #endregion
@@ -1409,8 +1432,8 @@ namespace belveDex.Android.Activities.AccountManagement
         {
             base.OnStart();
 
-            // Restores the teachers or children panel for _currentSelection 1 or 2. No code shown
-            // ever sets that field, so it stays 0 and neither panel is built.
+            // Restores the teachers or children panel for _currentSelection 1 or 2, the list last
+            // opened by its button.
             if (base.IsVisible)
             {
                 if (_currentSelection == 1)

@@ -263,7 +263,7 @@ namespace belveDex.Android.Activities.AccountManagement
             layout.RemoveAllViews();
             layout.SetGravity(GravityFlags.Top);
 
-            foreach (var level in ViewModel.BaseViewModel.LanguageLevels[ln])
+            foreach (var level in ViewModel.BaseViewModel.LevelsForLanguage(ln))
             {
                 var tv = new TextView(this.Context);
 

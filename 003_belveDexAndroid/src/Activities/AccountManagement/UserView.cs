@@ -144,19 +144,39 @@ namespace belveDex.Android.Activities.AccountManagement
         } 
 
         /// <summary>
-        /// Builds the screen: on the left the back button, the avatar and the user's settings; on
-        /// the right the panel that the chosen setting fills through its Set…Layout method.
+        /// Builds the screen: the tabs (profile, languages, progress, and for a child its recordings
+        /// and writings) over their panels, and the bottom buttons. The profile has the back button,
+        /// the avatar and the user's settings on the left, and on the right the panel that the
+        /// chosen setting fills through its Set…Layout method. The view is built anew each time the
+        /// fragment comes back from the back stack.
         /// </summary>
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var v = base.OnCreateView(inflater, container, savedInstanceState);
+            Layout.RemoveAllViews();
+            if (_reportViewModel == null)
+                _reportViewModel = new ReportViewModel(1, 1, MainActivity.Self.Reachability, new ChildViewModel(10, 10, _viewModel.User));
+
+            var root = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Vertical };
+            Layout.AddView(root, LP.MM);
+            var tabs = new List<string> { "userVM_Profile", "userVM_Languages", "userVM_Progress" };
+            if (_viewModel.User.UserEnumType == UserType.Child)
+                tabs.AddRange(new[] { "userVM_Recordings", "userVM_Writings" });
+            _btns = new List<View>();
+            root.AddView(CreateHorizontalTabControl(tabs.Select(t => BaseViewModel.LocalizedString(t)).ToList(), Color.Black, Color.White, (int)(40 * lu), (int)(34 * lu), 0, ref _btns), LP.MW);
+            var panels = new FrameLayout(Context);
+            root.AddView(panels, new LinearLayout.LayoutParams(LP.MW) { Height = 0, Weight = 1 });
 
             var main = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Horizontal };
             _lLeft = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Vertical };
             _lRight = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Vertical };
             main.AddView(_lLeft, new LinearLayout.LayoutParams(0, LP.MP) { Weight = 1 });
             main.AddView(_lRight, new LinearLayout.LayoutParams(0, LP.MP) { Weight = 1 });
-            Layout.AddView(main, LP.MM);
+            var records = new FrameLayout(Context) { Id = _recordsId };
+            var writings = new FrameLayout(Context) { Id = _writingsId };
+            var shown = new View[] { main, main, CreateProgressPanel(), records, writings };
+            foreach (var panel in shown.Distinct())
+                panels.AddView(panel, LP.MM);
 
             _btnBack = new ImageView(Context);
             _btnBack.SetImageResource(Resource.Drawable.back);
@@ -169,13 +189,31 @@ namespace belveDex.Android.Activities.AccountManagement
             _btnYearOfBirth = new Button(Context);
             _btnTargetLangG = new Button(Context);
             _btnClass = new Button(Context);
-            _btnProgress = new Button(Context);
             _switchAdmin = new Switch(Context) { Checked = _viewModel.User.IsAdmin, Enabled = _viewModel.AdminSwitchEnabled };
-            _btnSave = new Button(Context);
             foreach (var c in new View[] { _btnBack, _avatar, _tbxFirstname, _tbxLastname, _btnGender, _btnPassword, _btnInstructionLang,
-                _btnYearOfBirth, _btnTargetLangG, _btnClass, _btnProgress, _switchAdmin, _btnSave })
+                _btnYearOfBirth, _btnClass, _switchAdmin })
                 _lLeft.AddView(c, LP.MW);
+
+            // The bottom buttons: save for a new user, delete for a saved one (the view model's
+            // label), and accept and block for a teacher whose access is pending.
+            var bottom = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Horizontal };
+            root.AddView(bottom, LP.MW);
+            _btnSave = new Button(Context) { Visibility = _viewModel.User.ID > 0 && _viewModel.IsDeleteButtonHidden ? ViewStates.Gone : ViewStates.Visible };
+            bottom.AddView(_btnSave, LP.WW);
+            if (_viewModel.User.ID > 0 && _viewModel.User.Status < 0 && BaseViewModel.CurrentUser.IsAdmin)
+            {
+                var btnAccept = new Button(Context) { Text = BaseViewModel.LocalizedString("accountsVM_Accept") };
+                btnAccept.Click += (s, e) => { ShowLoadingOverlay(); Accept(); };
+                var btnBlock = new Button(Context) { Text = BaseViewModel.LocalizedString("accountsVM_Block") };
+                btnBlock.Click += (s, e) => Block(BaseViewModel.LocalizedString("accountsVM_Block") + " " + _viewModel.User.FullName + " ?");
+                bottom.AddView(btnAccept, LP.WW);
+                bottom.AddView(btnBlock, LP.WW);
+            }
             SetButtonsText();
+            // Back from AvatarsView: the avatar chosen for a saved user is saved.
+            if (_onceInited && _viewModel.User.ID > 0 && _viewModel.User.AvatarID != CurrentAvatarId)
+                SaveVievModel();
+            _onceInited = true;
             CurrentAvatarId = _viewModel.User.AvatarID;
             SetAvatar();
 
@@ -186,18 +224,165 @@ namespace belveDex.Android.Activities.AccountManagement
             OnSetting(_btnPassword, SetPasswordLayout);
             OnSetting(_btnInstructionLang, SetInstructionLangLayout);
             OnSetting(_btnYearOfBirth, SetYearOfBirthLayout);
-            OnSetting(_btnTargetLangG, l => SetTargetLangLayout(l, Language.Global));
+            OnSetting(_btnClass, SetClassLayout);
             _switchAdmin.CheckedChange += (s, e) => _viewModel.AdminValueChanged(e.IsChecked);
             _btnSave.Click += (s, e) =>
             {
                 HideKeyboard();
+                if (_viewModel.User.ID > 0)
+                {
+                    Delete();
+                    return;
+                }
                 ShowLoadingOverlay();
                 new System.Threading.Thread(Save).Start();
             };
 
+            for (int i = 0; i < _btns.Count; i++)
+            {
+                int tab = i;
+                _btns[i].Click += (s, e) =>
+                {
+                    _currentTab = tab;
+                    HideKeyboard();
+                    foreach (var panel in shown)
+                        panel.Visibility = panel == shown[tab] ? ViewStates.Visible : ViewStates.Gone;
+                    _lRight.RemoveAllViews();
+                    if (tab == 1)
+                        SetTargetLangLayout(_lRight, OwnLanguage);
+                    else if (tab == 2)
+                        ShowProgress();
+                    else if (tab == 3)
+                        _rv = ShowList(_rv ?? new RecordsView(this, _viewModel.User, _reportViewModel), _recordsId, (r, l) => r.RecordLanguage = l, r => r.ReloadData());
+                    else if (tab == 4)
+                        _wv = ShowList(_wv ?? new WritingsView(this, _viewModel.User, _reportViewModel), _writingsId, (w, l) => w.RecordLanguage = l, w => w.ReloadData());
+                };
+            }
+            // ClassResultsView may ask for a tab (_currentTab) before the screen opens.
+            v.Post(() => _btns[Math.Max(0, Math.Min(_currentTab, _btns.Count - 1))].CallOnClick());
+
             ViewModel.BaseViewModel.PublishUser += BaseViewModel_PublishUser;
             _viewModel.User.UserDetailsChanged += UserChangeData;
             return v;
+        }
+
+        private readonly int _recordsId = View.GenerateViewId(), _writingsId = View.GenerateViewId();
+
+        /// <summary>
+        /// The language the user reads in: the current one, else the first the user has.
+        /// </summary>
+        private Language OwnLanguage => _viewModel.User.CurrentLanguageID > 0 ? (Language)_viewModel.User.CurrentLanguageID
+            : (Language)(_viewModel.User.GetLanguages().FirstOrDefault()?.LanguageID ?? (int)BaseViewModel.CurrentLanguage);
+
+        /// <summary>
+        /// The recordings or writings of the user in its language, in their tab; the list is added
+        /// to the tab the first time.
+        /// </summary>
+        private T ShowList<T>(T list, int containerId, Action<T, Language> setLanguage, Action<T> reload) where T : BaseView
+        {
+            if (list.FragmentManager == null)
+                StartFragmentActivityChild(this, list, containerId, true);
+            setLanguage(list, OwnLanguage);
+            if (_viewModel.User.ID > 0)
+                reload(list);
+            return list;
+        }
+
+        /// <summary>
+        /// The classes the user is in, one for each language.
+        /// </summary>
+        private void SetClassLayout(LinearLayout layout)
+        {
+            layout.RemoveAllViews();
+            foreach (var cls in UserViewModel.GetClasses(_viewModel.User))
+            {
+                TextView tvName = new TextView(Context), tvInfo = new TextView(Context);
+                SetClassInfo(tvName, tvInfo, (Language)cls.LanguageID);
+                layout.AddView(tvName, LP.MW);
+                layout.AddView(tvInfo, LP.MW);
+            }
+        }
+
+        /// <summary>
+        /// The progress tab: the level with its arrows (ImvL_Click, ImvR_Click), its dates and
+        /// class, the week and month buttons (OnWeek, OnMonth) over the figures they show, and the
+        /// button that opens the whole report (ReportView).
+        /// </summary>
+        private View CreateProgressPanel()
+        {
+            var panel = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Vertical };
+            var scroll = new ScrollView(Context);
+            scroll.AddView(panel, LP.MW);
+            LinearLayout Row(params View[] views)
+            {
+                var row = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Horizontal };
+                foreach (var view in views)
+                    row.AddView(view, LP.WW);
+                panel.AddView(row, LP.MW);
+                return row;
+            }
+            TextView Text(string text = "") => new TextView(Context) { Text = text };
+            ImageView Icon(int resource)
+            {
+                var icon = new ImageView(Context);
+                icon.SetImageResource(resource);
+                return icon;
+            }
+            LinearLayout Bar(out LinearLayout filled, out LinearLayout empty)
+            {
+                var bar = new LinearLayout(Context) { WeightSum = 1 };
+                bar.AddView(filled = new LinearLayout(Context), new LinearLayout.LayoutParams(0, (int)(10 * lu)) { Weight = 0 });
+                bar.AddView(empty = new LinearLayout(Context), new LinearLayout.LayoutParams(0, (int)(10 * lu)) { Weight = 1 });
+                return bar;
+            }
+
+            imvL = Icon(Resource.Drawable.page_decrease);
+            imvR = Icon(Resource.Drawable.page_increase);
+            imvL.Click += ImvL_Click;
+            imvR.Click += ImvR_Click;
+            Row(imvL, tvLevel = Text(_reportViewModel.StrLevel), tvLevelTxt = Text(), imvR);
+            Row(tvDate = Text());
+            Row(tvClassName = Text(), tvClassInfo = Text());
+            btnsTime = new List<View>();
+            panel.AddView(CreateHorizontalTabControl(new List<string> { _reportViewModel.StrBtnWeek, _reportViewModel.StrBtnMonth }, Color.Black, Color.White, (int)(34 * lu), (int)(30 * lu), 0, ref btnsTime), LP.MW);
+            btnsTime[0].Click += OnWeek;
+            btnsTime[1].Click += OnMonth;
+            Row(Text(_reportViewModel.StrDaysActive2), tvVal1 = Text());
+            Row(Text(_reportViewModel.StrMinutesActive), tvVal2 = Text());
+            Row(Text(_reportViewModel.StrAllTasks), tvVal3 = Text());
+            Row(im4 = Icon(Resource.Drawable.flag_en), tvVal4 = Text(), im5 = Icon(Resource.Drawable.flag2_en), tvVal5 = Text(), im6 = Icon(Resource.Drawable.recordings), tvVal6 = Text());
+            Row(im_ReadPercent = Icon(Resource.Drawable.flag_en), tvReadPercent = Text(), im_ListenPercent = Icon(Resource.Drawable.flag2_en), tvListenPercent = Text(),
+                im_RecPercent = Icon(Resource.Drawable.recordings), tvRecordPercent = Text());
+            Row(tv1 = Text(_reportViewModel.StrLevelTasks), tvTaskPercent = Text(), tvTCPercent = Text());
+            panel.AddView(Bar(out llTCP, out llTCPEmpty), LP.MW);
+            Row(tv2 = Text(_reportViewModel.StrQuestionsProgress), tvQuestionsPercent = Text(), tvQAPercent = Text());
+            panel.AddView(Bar(out llQAP, out llQAPEmpty), LP.MW);
+            _btnProgress = new Button(Context);
+            _btnProgress.Click += (s, e) =>
+            {
+                SelectedUserVM = new ChildViewModel(10, 10, _viewModel.User);
+                StartFragmentActivity<Reports.ReportView>();
+            };
+            panel.AddView(_btnProgress, LP.WW);
+            return scroll;
+        }
+
+        /// <summary>
+        /// Fills the progress tab with the user's progress in its language, as the server has it.
+        /// </summary>
+        private void ShowProgress()
+        {
+            var language = OwnLanguage;
+            _curLng = (int)language;
+            if (_viewModel.User.ID > 0)
+            {
+                _reportViewModel.ChangeLanguage(_curLng, true);
+                _reportViewModel.RefreshProgress();
+            }
+            int level = _reportViewModel.UserViewModel.User.GetReadingLevelForLanguage(language);
+            tvLevelTxt.Text = level == 0 ? "*" : level.ToString();
+            SetClassInfo(tvClassName, tvClassInfo, language);
+            (_reportViewModel.ReportPeriod == ReportViewModel.ReportPeriodEnum.Month ? btnsTime[1] : btnsTime[0]).CallOnClick();
         }
 
         public override void OnDestroyView()

@@ -21,8 +21,9 @@ using Android.Graphics.Drawables;
 namespace belveDex.Android.Activities.Menu
 {
 	/// <summary>
-	/// Side menu fragment whose entries depend on the current user's type. A child gets profile and
-	/// switch user; anyone else gets account, help, subscription or access, and switch user.
+	/// Side menu fragment whose entries depend on the current user's type. A child gets profile,
+	/// progress and switch user; anyone else gets account, help, subscription or access, and switch
+	/// user.
 	/// </summary>
 	public class MenuView : BaseView
 	{
@@ -101,6 +102,16 @@ namespace belveDex.Android.Activities.Menu
                 ll2.AddView(tvProfile);
 
                 menuLayout.AddView(ll2, lpTextView);
+
+                // The child's progress report.
+                var llProgress = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+                llProgress.SetGravity(GravityFlags.Center);
+                var tvProgress = new TextView(Context) { Text = BaseViewModel.LocalizedString("userVM_Progress").ToUpper(), Gravity = GravityFlags.Top | GravityFlags.CenterHorizontal };
+                tvProgress.SetTextColor(Color.White);
+                tvProgress.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSize);
+                llProgress.AddView(tvProgress);
+                llProgress.Click += ChildProgress_Click;
+                menuLayout.AddView(llProgress, lpTextView);
 
                 var ll3 = new LinearLayout(Context);
                 ll3.Orientation = Orientation.Vertical;

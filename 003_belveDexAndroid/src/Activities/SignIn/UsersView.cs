@@ -814,13 +814,14 @@ namespace belveDex.Android.Activities.SignIn
                             return;
                         }
 
-                        if (this._bv is ClassView)
+                        if (this._bv is ClassView || this._bv is ClassViewEdit)
                         {
                             // In a class view a tap toggles membership, then both member and
                             // non-member lists reload.
                             BaseViewModel.CurrentClassViewModel.SwitchUserMembership(_viewModel.Users, _viewModel);
                             ReloadUsers(false, onlyLoad: true);
-                            (_bv as ClassView).ReloadDependanceUsersView(!this.ShowMembers);
+                            (_bv as ClassView)?.ReloadDependanceUsersView(!this.ShowMembers);
+                            (_bv as ClassViewEdit)?.ReloadDependanceUsersView(!this.ShowMembers);
                             return;
                         }
                     }
@@ -843,11 +844,12 @@ namespace belveDex.Android.Activities.SignIn
                         (_bv as AccountManagementViewClass).InvitedUserClick(this, user);
                         return;
                     }
-                    if (_bv is ClassView)
+                    if (_bv is ClassView || _bv is ClassViewEdit)
                     {
                         BaseViewModel.CurrentClassViewModel.SwitchUserMembership(_viewModel.Users, _viewModel);
                         ReloadUsers(false, onlyLoad: true);
-                        (_bv as ClassView).ReloadDependanceUsersView(!this.ShowMembers);
+                        (_bv as ClassView)?.ReloadDependanceUsersView(!this.ShowMembers);
+                        (_bv as ClassViewEdit)?.ReloadDependanceUsersView(!this.ShowMembers);
                         return;
                     }
                 }

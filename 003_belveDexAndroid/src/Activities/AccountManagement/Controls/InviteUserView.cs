@@ -23,14 +23,16 @@ namespace belveDex.Android.Activities.AccountManagement.Controls
         private EditText _tbxEmail;
         private TextView _lblError;
 
-        public static InviteUserView NewInstance(Bundle bundle, AccountManagementView accountView, ClassView classView, bool isAdmin = false)
+        public static InviteUserView NewInstance(Bundle bundle, AccountManagementView accountView, BaseView classView, bool isAdmin = false)
         {
             var fragment = new InviteUserView { Arguments = bundle, _isAdmin = isAdmin };
             fragment._viewModel = new InviteUserViewModel(1, 1, MainActivity.Self.Reachability);
             if (accountView != null)
                 fragment._viewModel.OKClicked += accountView.Avm_OKClicked;
-            if (classView != null)
-                fragment._viewModel.OKClicked += classView.Avm_OKClicked;
+            if (classView is ClassView view)
+                fragment._viewModel.OKClicked += view.Avm_OKClicked;
+            if (classView is ClassViewEdit edit)
+                fragment._viewModel.OKClicked += edit.Avm_OKClicked;
             return fragment;
         }
 
