@@ -12,7 +12,7 @@ namespace Common {
         /// A teacher's Status. The numbers are those the user list labels: 1 no label, -1
         /// invited, -2 pending.
         /// </summary>
-        public enum TeacherStatus { ACTIVE = 1, PENDING = -1, INVITED = -2, DEACTIVATED = -3 }
+        public enum TeacherStatus { ACTIVE = 1, INVITED = -1, PENDING = -2, DEACTIVATED = -3 }
 
 		event UserDetailsChangedHandler UserDetailsChanged;
 

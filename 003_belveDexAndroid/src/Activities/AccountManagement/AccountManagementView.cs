@@ -203,7 +203,7 @@ namespace belveDex.Android.Activities.AccountManagement
                     mainView.AddView(_lblTitle, LP_Txt);
 
                     // Tab Parents
-                    tabContainer.AddView(CreateTab(_viewModel.ParentsViewModel, false), LP_Tablelayer0);
+                    tabContainer.AddView(CreateTab(_viewModel.ParentsViewModel, true), LP_Tablelayer0);
 
                     // The splitter's top margin adds 40 units so it starts below the tab header
                     // row.
@@ -444,16 +444,15 @@ namespace belveDex.Android.Activities.AccountManagement
                     }
                     else
                     {
-                        // Teachers are invited through a dialog instead of the user form, hence
-                        // the early return; children and parents set the form type before it
-                        // opens.
+                        // Teachers, and without a school parents and mentors, are invited through
+                        // a dialog instead of the user form, hence the early return; children set
+                        // the form type before it opens.
                         if (data is ChildrenViewModel)
                         {
                             UserView.SetUserView(UserType.Child);
                             UserView._bvSingle = this;
                         }
-                        if (data is ParentsViewModel) UserView.SetUserView(UserType.Parent);
-                        if (data is TeachersViewModel)
+                        if (data is TeachersViewModel || data is ParentsViewModel)
                         {
                             InviteUser();
                             return;

@@ -136,10 +136,11 @@ namespace belveDex.Android.Activities.AccountManagement
         public override void OnResume()
         {
             base.OnResume();
-            // A screen opened from here (class, pupil, setup) changed the school's data.
-            if (_neededRefreshData)
+            // A screen opened from here (class, pupil, setup) changed the school's data; a profile
+            // (UserView) says so in its own flag.
+            if (_neededRefreshData || UserView._neededRefreshData)
             {
-                _neededRefreshData = false;
+                _neededRefreshData = UserView._neededRefreshData = false;
                 foreach (var list in Lists)
                     list.ReloadUsers(true);
             }

@@ -1324,12 +1324,11 @@ namespace belveDex.Android.Activities.AccountManagement
             unitLsUN.AddView(v1, lParms);
             unitLsAS.AddView(v2, lParms);
 
-            // The left list is built with the extra true argument and the right list without it,
-            // both from the same teachers or children model. They are shown as the Assigned and
-            // Unassigned columns.
+            // The left list shows the members and the right list the others, both from the same
+            // teachers or children model: the Assigned and Unassigned columns.
             this._uvL = new UsersView(isTeachers ? _classVM.TeachersViewModel : _classVM.ChildrenVM, this, true);
             StartFragmentActivity(this, this._uvL, v1.Id, true);
-            this._uvR = new UsersView(isTeachers ? _classVM.TeachersViewModel : _classVM.ChildrenVM, this);
+            this._uvR = new UsersView(isTeachers ? _classVM.TeachersViewModel : _classVM.ChildrenVM, this, false);
             StartFragmentActivity(this, this._uvR, v2.Id, true);
         }
 
