@@ -180,7 +180,7 @@ namespace belveDex.Android.Activities.AccountManagement
 
             _btnBack = new ImageView(Context);
             _btnBack.SetImageResource(Resource.Drawable.back);
-            _avatar = new ImageView(Context);
+            _avatar = new ImageView(Context) { Id = Resource.Id.imgAvatar };
             _tbxFirstname = new EditText(Context) { Text = _viewModel.User.Firstname, Enabled = HasRightsToChange() };
             _tbxLastname = new EditText(Context) { Text = _viewModel.User.Lastname, Enabled = HasRightsToChange() };
             _btnGender = new Button(Context);
