@@ -104,6 +104,8 @@ namespace Android.App
 		Intent resultData;
 		// 0 none (or destroyed), 1 stopped, 2 created, 3 started, 4 resumed; its fragments follow it.
 		int stage;
+		// Its window is attached once it has first resumed (the views added later attach at once).
+		internal bool inWindow;
 
 		public Application Application => Application.Current;
 		public Intent Intent { get; set; }
@@ -242,6 +244,7 @@ namespace Android.App
 			}
 			OnResume ();
 			Callbacks (c => c.OnActivityResumed (this));
+			inWindow = true;
 			Move (4);
 		}
 
@@ -349,6 +352,7 @@ namespace Android.App
 					View = OnCreateView (LayoutInflater.From (Activity), container, null);
 					if (View != null) {
 						container?.AddView (View);
+						inWindow = Activity?.inWindow == true;
 						if (IsHidden)
 							View.Visibility = ViewStates.Gone;
 						OnViewCreated (View, null);

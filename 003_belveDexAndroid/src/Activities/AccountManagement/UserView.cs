@@ -357,7 +357,7 @@ namespace belveDex.Android.Activities.AccountManagement
             panel.AddView(Bar(out llTCP, out llTCPEmpty), LP.MW);
             Row(tv2 = Text(_reportViewModel.StrQuestionsProgress), tvQuestionsPercent = Text(), tvQAPercent = Text());
             panel.AddView(Bar(out llQAP, out llQAPEmpty), LP.MW);
-            _btnProgress = new Button(Context);
+            _btnProgress = new Button(Context) { Id = Resource.Id.btnProgress };
             _btnProgress.Click += (s, e) =>
             {
                 SelectedUserVM = new ChildViewModel(10, 10, _viewModel.User);

@@ -21,9 +21,9 @@ using Android.Graphics.Drawables;
 namespace belveDex.Android.Activities.Menu
 {
 	/// <summary>
-	/// Side menu fragment whose entries depend on the current user's type. A child gets profile,
-	/// progress and switch user; anyone else gets account, help, subscription or access, settings,
-	/// and switch user.
+	/// Side menu fragment whose entries depend on the current user's type. A child gets profile and
+	/// switch user; anyone else gets account, help, subscription or access, settings, progress and
+	/// switch user.
 	/// </summary>
 	public class MenuView : BaseView
 	{
@@ -102,16 +102,6 @@ namespace belveDex.Android.Activities.Menu
                 ll2.AddView(tvProfile);
 
                 menuLayout.AddView(ll2, lpTextView);
-
-                // The child's progress report.
-                var llProgress = new LinearLayout(Context) { Orientation = Orientation.Vertical };
-                llProgress.SetGravity(GravityFlags.Center);
-                var tvProgress = new TextView(Context) { Text = BaseViewModel.LocalizedString("userVM_Progress").ToUpper(), Gravity = GravityFlags.Top | GravityFlags.CenterHorizontal };
-                tvProgress.SetTextColor(Color.White);
-                tvProgress.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSize);
-                llProgress.AddView(tvProgress);
-                llProgress.Click += ChildProgress_Click;
-                menuLayout.AddView(llProgress, lpTextView);
 
                 var ll3 = new LinearLayout(Context);
                 ll3.Orientation = Orientation.Vertical;
@@ -237,6 +227,16 @@ namespace belveDex.Android.Activities.Menu
                 ll6.AddView(tvSettings);
 
                 menuLayout.AddView(ll6, lpTextView);
+
+                // The signed-in user's progress report (children sign out with the menu button).
+                var llProgress = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+                llProgress.SetGravity(GravityFlags.Center);
+                var tvProgress = new TextView(Context) { Text = BaseViewModel.LocalizedString("userVM_Progress").ToUpper(), Gravity = GravityFlags.Top | GravityFlags.CenterHorizontal };
+                tvProgress.SetTextColor(Color.White);
+                tvProgress.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSize);
+                llProgress.AddView(tvProgress);
+                llProgress.Click += ChildProgress_Click;
+                menuLayout.AddView(llProgress, lpTextView);
 
                 var llSW = new LinearLayout(Context);
                 llSW.Orientation = Orientation.Vertical;
