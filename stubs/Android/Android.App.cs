@@ -104,7 +104,7 @@ namespace Android.App
 		Intent resultData;
 		// 0 none (or destroyed), 1 stopped, 2 created, 3 started, 4 resumed; its fragments follow it.
 		int stage;
-		// Its window is attached once it has first resumed (the views added later attach at once).
+		// Its window is attached once it has first resumed.
 		internal bool inWindow;
 
 		public Application Application => Application.Current;
@@ -320,6 +320,9 @@ namespace Android.App
 		// As on Android, its view must also be in a window, which it is from its first resume on.
 		public bool IsVisible => manager != null && !IsHidden && View != null && View.Visibility == ViewStates.Visible && inWindow;
 		bool inWindow;
+		// Added by a transaction committed once its activity's window was shown: its view is in the
+		// window as soon as it is made (one committed before runs with the activity's start).
+		internal bool addedShown;
 		public Android.Content.Res.Resources Resources => Activity.Resources;
 
 		public void StartActivity (Intent intent) => Activity.StartActivity (intent);
@@ -352,7 +355,7 @@ namespace Android.App
 					View = OnCreateView (LayoutInflater.From (Activity), container, null);
 					if (View != null) {
 						container?.AddView (View);
-						inWindow = Activity?.inWindow == true;
+						inWindow = addedShown;
 						if (IsHidden)
 							View.Visibility = ViewStates.Gone;
 						OnViewCreated (View, null);
@@ -409,6 +412,8 @@ namespace Android.App
 		{
 			this.activity = activity;
 			this.parent = parent;
+			// A child manager made later is at once where its fragment is.
+			state = parent?.state ?? 0;
 		}
 
 		public IList<Fragment> Fragments => added.ToList ();
@@ -465,6 +470,13 @@ namespace Android.App
 
 		internal List<Fragment> In (int containerId) => added.Where (f => f.containerId == containerId).ToList ();
 		internal void Push (FragmentTransaction t) => backStack.Add (t);
+		internal bool Stacked (FragmentTransaction t) => backStack.Contains (t);
+
+		internal void PopTo (FragmentTransaction t)
+		{
+			while (backStack.Contains (t))
+				PopBackStackImmediate ();
+		}
 	}
 
 	public class FragmentTransaction : Java.Lang.Object
@@ -503,11 +515,18 @@ namespace Android.App
 
 		public int Commit ()
 		{
+			shown = manager.activity?.inWindow == true;
 			UiLoop.Post (Run);
 			return 0;
 		}
 
-		public void CommitNow () => Run ();
+		public void CommitNow ()
+		{
+			shown = manager.activity?.inWindow == true;
+			Run ();
+		}
+
+		bool shown;
 
 		void Run ()
 		{
@@ -528,6 +547,7 @@ namespace Android.App
 			done.Add ((op, f, id, tag));
 			switch (op) {
 			case 'a':
+				f.addedShown = shown;
 				manager.Add (f, id, tag);
 				break;
 			case 'd':
@@ -557,8 +577,10 @@ namespace Android.App
 				var (op, f, id, tag) = done [i];
 				if (op == 'a')
 					manager.Remove (f);
-				else if (op == 'd')
+				else if (op == 'd') {
+					f.addedShown = manager.activity?.inWindow == true;
 					manager.Add (f, id, tag);
+				}
 				else
 					SetHidden (f, op != 'h');
 			}
@@ -573,7 +595,15 @@ namespace Android.App
 		public virtual Dialog OnCreateDialog (Bundle savedInstanceState) => new Dialog (Activity);
 		public void SetStyle (DialogFragmentStyle style, int theme) { }
 		public void Show (FragmentManager manager, string tag) => manager.BeginTransaction ().Add (this, tag).Commit ();
-		public int Show (FragmentTransaction transaction, string tag) => transaction.Add (this, tag).Commit ();
+		public int Show (FragmentTransaction transaction, string tag)
+		{
+			shownBy = transaction;
+			return transaction.Add (this, tag).Commit ();
+		}
+
+		// The transaction that showed it; when that went onto the back stack, dismissing pops it (and
+		// what is above it), as on Android.
+		FragmentTransaction shownBy;
 
 		public virtual void Dismiss ()
 		{
@@ -585,8 +615,11 @@ namespace Android.App
 
 		public virtual void OnDismiss (IDialogInterface dialog)
 		{
-			if (FragmentManager != null)
-				FragmentManager.BeginTransaction ().Remove (this).Commit ();
+			FragmentManager manager = FragmentManager;
+			if (manager != null && shownBy != null && manager.Stacked (shownBy))
+				UiLoop.Post (() => manager.PopTo (shownBy));
+			else if (manager != null)
+				manager.BeginTransaction ().Remove (this).Commit ();
 		}
 
 		internal override void BeforeView ()

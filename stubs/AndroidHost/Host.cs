@@ -2,7 +2,8 @@
 // [Application] class and its launcher activity as Android does (intent MAIN, or VIEW with a link, as a deep link
 // arrives), runs the UI loop, prints the screen as text and reads a user's commands from stdin: tap <text|@id>,
 // longtap <text|@id>, type <@id|hint> <text>, pick [@id] <number> (turns a number picker), back, screen, quit (ends the
-// process, as the app's does). The device's documents folder is $HOME/Documents.
+// process, as the app's does); a name followed by " #n" is the n-th view of that name. The device's documents folder
+// is $HOME/Documents.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -208,7 +209,9 @@ namespace AndroidHost
 			}
 		}
 
-		static View Find (string what) => Views ().FirstOrDefault (v => Names (v, what)) ?? Views ().FirstOrDefault (v => (v as TextView)?.Text.Contains (what, StringComparison.OrdinalIgnoreCase) == true);
+		// "<name> #n" is the n-th view of that name on the screen.
+		static View Find (string what) => what.Split (" #") is [var name, var n] && int.TryParse (n, out int nth) ? Views ().Where (v => Names (v, name)).ElementAtOrDefault (nth - 1)
+			: Views ().FirstOrDefault (v => Names (v, what)) ?? Views ().FirstOrDefault (v => (v as TextView)?.Text.Contains (what, StringComparison.OrdinalIgnoreCase) == true);
 
 		static bool Names (View view, string what) => what.StartsWith ("@") ? IdName (view) == what.Substring (1) : string.Equals (((view as TextView)?.Text ?? Drawn (view))?.Trim (), what, StringComparison.OrdinalIgnoreCase)
 			|| view is ImageView i && i.ImageResource != 0 && what == "image " + Name (i.ImageResource);

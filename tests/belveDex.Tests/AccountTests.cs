@@ -1,0 +1,277 @@
+using System;
+using System.IO;
+using System.Linq;
+using AndroidHost;
+using Common.Enums;
+using Model;
+using Language = Common.Enums.Language;
+using ViewModel;
+using Xunit;
+using Store = Server.Store;
+
+namespace belveDex.Tests
+{
+    /// <summary>
+    /// The account jobs as a user does them in the host (stubs/AndroidHost): children, classes,
+    /// a partner's users, pending teachers, the profile and the progress reports. Their seed is
+    /// Riverside Primary (Rita its admin, Pete and Bill asking to join, Class R1 with Ava and Leo,
+    /// Class R2 with Zoe), Paul a parent and Paula a home-delivery partner.
+    /// </summary>
+    [Collection("Server")]
+    public class AccountTests
+    {
+        private readonly Host _host = new Host();
+
+        public AccountTests(ServerFixture server)
+        {
+            BaseViewModel.File = new belveDex.Android.Helpers.File();
+        }
+
+        private static T OnServer<T>(Func<T> read)
+        {
+            lock (Store.Lock)
+            {
+                return read();
+            }
+        }
+
+        private string SignIn(string email, string password)
+        {
+            Settings.Logout2();
+            _host.Start();
+            _host.Execute("type startVM_email " + email);
+            _host.Execute("type startVM_PW " + password);
+            return _host.Execute("tap startVM_signin");
+        }
+
+        /// <summary>
+        /// The screen, looked at again until it shows what comes in the background.
+        /// </summary>
+        private string Until(string shown, string screen)
+        {
+            for (int i = 0; i < 10 && !screen.Contains(shown); i++)
+            {
+                screen = _host.Execute("screen");
+            }
+            return screen;
+        }
+
+        private string Without(string hidden, string screen)
+        {
+            for (int i = 0; i < 10 && screen.Contains(hidden); i++)
+            {
+                screen = _host.Execute("screen");
+            }
+            return screen;
+        }
+
+        /// <summary>
+        /// The first sign-in's introduction, skipped to its end and closed: the book chooser.
+        /// </summary>
+        private string SkipIntroduction(string screen)
+        {
+            Assert.StartsWith("== IntroductionDlg ==", Until("== IntroductionDlg ==", screen));
+            _host.Execute("tap introduction_skip");
+            return _host.Execute("tap @Ok");
+        }
+
+        /// <summary>
+        /// Rita signs in to Riverside Primary and opens its accounts from the menu.
+        /// </summary>
+        private string Rita()
+        {
+            SignIn("rita.teacher@riverside.example", "Reading2024");
+            _host.Execute("tap Riverside Primary");
+            SkipIntroduction(_host.Execute("tap @btnOk"));
+            _host.Execute("tap @770000001");
+            return Until("Rita Rivers", _host.Execute("tap SIDEBARVM_ACCOUNT"));
+        }
+
+        private static BelveDexUser User(int id) => OnServer(() => Store.User(id));
+
+        [Fact]
+        public void Parent_AddsTwoChildren_RenamesOne_DeletesOne_AnEmptyNameIsRefused()
+        {
+            Assert.StartsWith("== AccountManagementPrivateView ==", SignIn("paul.parent@home.example", "Family2024"));
+            _host.Execute("tap image ic_plus_circle");
+            Assert.Contains("\"userVM_Badfirstname\"", _host.Execute("tap userVM_SaveChanges"));
+            _host.Execute("tap baseVM_OKAlert");
+            foreach (string name in new[] { "Anna", "Max" })
+            {
+                if (name == "Max")
+                    _host.Execute("tap image ic_plus_circle");
+                _host.Execute("type userVM_firstname " + name);
+                _host.Execute("tap userVM_yearofbirth");
+                _host.Execute("pick 2019");
+                _host.Execute("tap regCountryVM_Select");
+                // Saved, the child is offered a subscription.
+                Assert.Contains("subWarningVM_AdultPrompt", _host.Execute("tap userVM_SaveChanges"));
+                _host.Execute("tap introduction_skip");
+            }
+            // A child is listed by its first name (it has no last name).
+            Assert.Contains("\"Anna ", Until("\"Max ", _host.Execute("screen")));
+
+            _host.Execute("tap Anna");
+            _host.Execute("type userVM_firstname Hanna");
+            Assert.Contains("\"Hanna ", _host.Execute("tap image back"));
+            _host.Execute("tap Max");
+            _host.Execute("tap userVM_Delete");
+            Assert.Contains("\"Hanna ", Without("\"Max ", _host.Execute("tap baseVM_OKAlert")));
+            Assert.Equal(new[] { "Hanna" }, OnServer(() => Store.Users.Where(u => u.PrivateAccountID == 511 && u.UserEnumType == UserType.Child).Select(u => u.Firstname).ToArray()));
+        }
+
+        [Fact]
+        public void SchoolAdmin_ClassCreated_PupilsGenerated_Renamed_APupilMoved_ClassListWithCodes_TeacherInvited_ClassDeleted()
+        {
+            Rita();
+            _host.Execute("tap image ic_plus_circle");
+            _host.Execute("type classVM_ClassName Class R3");
+            Assert.Contains("accountVM_GenerateStudents", _host.Execute("tap userVM_SaveChangesShort"));
+            Assert.Contains("classVM_ClassSetup", Until("classVM_ClassSetup", _host.Execute("tap baseVM_OKAlert")));
+            _host.Execute("tap image sign_plus");
+            Assert.Contains("\"userVM_Student 1\"", Until("userVM_Student 1", _host.Execute("tap classVM_Generate")));
+            int id = OnServer(() => Store.Classes.Values.Single(c => c.ClassName == "Class R3").ID);
+
+            // The new class is the current one: a long press edits it.
+            _host.Execute("longtap Class R3");
+            _host.Execute("type classVM_ClassName Class R4");
+            Assert.Equal("Class R4", OnServer(() => Store.Classes[id].ClassName));
+            // Zoe, of Class R2, is taken into this class from its unassigned pupils.
+            Assert.Matches("classVM_Unassigned\"(\\s+\\S+)+?\\s+ImageView \"Zoe River\"", _host.Execute("tap classVM_Children"));
+            Assert.Matches("classVM_Assigned\"(\\s+\\S+)+?\\s+ImageView \"Zoe River\"(\\s+\\S+)+?\\s+TextView \"classVM_Unassigned", _host.Execute("tap Zoe River"));
+            Assert.True(OnServer(() => Store.Classes[id].Members.ContainsKey(532)));
+
+            // The class list: each pupil with its home-access code, and the QR codes printed.
+            string screen = _host.Execute("tap image backbtn");
+            Assert.Contains("\"GREENTREE\"", screen);
+            Assert.Contains("\"userVM_Student 1\"", screen);
+            _host.Execute("tap image ic_print");
+            var said = new StringWriter();
+            var error = Console.Error;
+            Console.SetError(said);
+            try
+            {
+                _host.Execute("tap homeAccessVM_PrintTable");
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+            Assert.Contains("asked to print \"QR-Code\"", said.ToString());
+            _host.Execute("back");
+
+            _host.Execute("tap classVM_Teachers");
+            _host.Execute("tap +");
+            _host.Execute("type regEmailVM_email ron.new@riverside.example");
+            Assert.Contains("\"ron.new@riverside.example\"", _host.Execute("tap baseVM_OKAlert"));
+            Assert.Equal((int)Common.IBelvedexUser.TeacherStatus.INVITED, OnServer(() => Store.ByEmail("ron.new@riverside.example").User.Schools.Single().Status));
+
+            _host.Execute("tap userVM_Delete");
+            Assert.Contains("Class R1", Without("Class R4", _host.Execute("tap baseVM_OKAlert")));
+            Assert.False(OnServer(() => Store.Classes.ContainsKey(id)));
+        }
+
+        [Fact]
+        public void Partner_InvitesAMentor_WhoAcceptsWithTheMailedCode_AWrongCodeIsRefused_AndAddsAChild()
+        {
+            SkipIntroduction(SignIn("paula.partner@home.example", "Family2024"));
+            _host.Execute("tap @770000001");
+            Assert.StartsWith("== GenericActivity AccountManagementView ==", _host.Execute("tap SIDEBARVM_ACCOUNT"));
+            _host.Execute("tap image ic_plus_circle");
+            _host.Execute("type regEmailVM_email mo.mentor@home.example");
+            Assert.Contains("ACCOUNTSELECTVM_INVITED", Until("ACCOUNTSELECTVM_INVITED", _host.Execute("tap baseVM_OKAlert")));
+
+            _host.Execute("tap mo.mentor@home.example");
+            _host.Execute("type confirmVM_confirmcode 000000");
+            _host.Execute("type userVM_Password Garden2024");
+            _host.Execute("type resetPWVM_confirmPW Garden2024");
+            Assert.Contains("acceptUserVM_incorrectcCodeOrEmail", _host.Execute("tap baseVM_OKAlert"));
+            _host.Execute("type confirmVM_confirmcode " + OnServer(() => Store.ByEmail("mo.mentor@home.example").Code));
+            Assert.DoesNotContain("ACCOUNTSELECTVM_INVITED", _host.Execute("tap baseVM_OKAlert"));
+            Assert.True(OnServer(() => Store.ByEmail("mo.mentor@home.example").User.IsConfirmed));
+
+            _host.Execute("tap image ic_plus_circle #2");
+            _host.Execute("type userVM_firstname Pia");
+            _host.Execute("tap userVM_yearofbirth");
+            _host.Execute("pick 2018");
+            _host.Execute("tap regCountryVM_Select");
+            _host.Execute("tap userVM_SaveChanges");
+            Assert.True(OnServer(() => Store.Users.Any(u => u.Firstname == "Pia" && u.PrivateAccountID == 510)));
+        }
+
+        [Fact]
+        public void Admin_AcceptsOneTeacherAskingToJoin_AndBlocksAnother()
+        {
+            Assert.Contains("ACCOUNTSELECTVM_PENDING", Rita());
+            _host.Execute("tap Pete Pending");
+            string screen = _host.Execute("tap accountsVM_Accept");
+            Assert.Contains("\"Pete Pending\"", screen);
+            Assert.Equal(1, User(521).Schools.Single().Status);
+
+            _host.Execute("tap Bill Asking");
+            Assert.Contains("\"accountsVM_Block Bill Asking ?\"", _host.Execute("tap accountsVM_Block"));
+            Assert.DoesNotContain("Bill Asking", _host.Execute("tap baseVM_OKAlert"));
+            Assert.Equal((int)Common.IBelvedexUser.TeacherStatus.DEACTIVATED, User(522).Schools.Single().Status);
+        }
+
+        [Fact]
+        public void Profile_EachSettingSavedOnTheServer_RecordingsAndWritingsListed()
+        {
+            OnServer(() =>
+            {
+                long recording = Store.NewID(), writing = Store.NewID();
+                Store.Recordings[recording] = new RecMetaData { ID64 = recording, Title = "Leo reads", UserID = 531, BookID = 101, LanguageID = 1, IsComplete = true };
+                return Store.CreativeBooks[writing] = new CreativeBook { ID64 = writing, Title = "Leo writes", UserID = 531, BookID = 102, LanguageID = 1, BookStatus = BookStatus.published };
+            });
+            Rita();
+            _host.Execute("tap Class R1");
+            _host.Execute("tap Leo River");
+            _host.Execute("tap regGenderVM_boy");
+            _host.Execute("tap userVM_Password");
+            _host.Execute("tap userVM_GenPW");
+            _host.Execute("tap OK");
+            _host.Execute("tap english");
+            _host.Execute("tap german");
+            _host.Execute("tap userVM_Languages");
+            _host.Execute("tap 2");
+            _host.Execute("tap @imgAvatar");
+            _host.Execute("tap image avatar_placeholder #2");
+            Assert.Contains("\"The Red Hen\"", Until("The Red Hen", _host.Execute("tap userVM_Recordings")));
+            Assert.Contains("\"Sam and the Cat\"", Until("Sam and the Cat", _host.Execute("tap userVM_Writings")));
+            _host.Execute("tap userVM_Profile");
+            _host.Execute("type userVM_firstname Leon");
+            _host.Execute("tap image back");
+
+            var leo = User(531);
+            Assert.Equal(("Leon", 0, (int)Language.German, 2, UserViewModel.ChildAvatars[1].ID), (leo.Firstname, leo.GenderID, leo.InstructionLanguageID, leo.GetReadingLevelForLanguage(Language.English), leo.AvatarID));
+            Assert.NotEqual("BLUESKY", leo.ChildPassword);
+        }
+
+        [Fact]
+        public void ProgressReports_OfAChildFromItsProfileAndOfTheSignedIn_AndOfAClass_CountTheDaysActive()
+        {
+            // Ava signs in on the school's device: a day active.
+            Rita();
+            Until("Ava River", _host.Start());
+            _host.Execute("tap Ava River");
+            _host.Execute("type startVM_PW REDSUN");
+            Assert.StartsWith("== OnboardingView ==", Until("== OnboardingView ==", _host.Execute("tap image ok")));
+
+            Rita();
+            _host.Execute("tap Class R1");
+            _host.Execute("tap Ava River");
+            Assert.Matches("\"reportVM_daysactive\"\\s+TextView \"1\"", _host.Execute("tap userVM_Progress"));
+            Assert.Contains("\"reportVM_daysactiveprefix 1 ", _host.Execute("tap @btnProgress"));
+            _host.Execute("back");
+            _host.Execute("back");
+
+            string screen = _host.Execute("tap classResultsVM_ClassResults");
+            Assert.Matches("\"Ava River\"(\\s+\\S+)+?\\s+TextView \"1\"", Until("Leo River", screen));
+
+            _host.Execute("back");
+            _host.Execute("back");
+            _host.Execute("tap @770000001");
+            Assert.StartsWith("== GenericActivity ReportView ==", _host.Execute("tap USERVM_PROGRESS"));
+        }
+    }
+}
