@@ -20,7 +20,9 @@ namespace belveDex.Tests
     [Collection("Server")]
     public class AccountTests
     {
-        private readonly Host _host = new Host();
+        // The screen counts as settled after a shorter quiet: the lists from the server are looked
+        // for again (Until, Without).
+        private readonly Host _host = new Host { QuietMillis = 300 };
 
         public AccountTests(ServerFixture server)
         {
@@ -37,8 +39,13 @@ namespace belveDex.Tests
 
         private string SignIn(string email, string password)
         {
-            Settings.Logout2();
-            _host.Start();
+            // A new device: the screens of a former run may still keep their users as they close.
+            string screen = "";
+            for (int i = 0; i < 3 && !screen.StartsWith("== LoginView =="); i++)
+            {
+                Settings.Logout2();
+                screen = _host.Start();
+            }
             _host.Execute("type startVM_email " + email);
             _host.Execute("type startVM_PW " + password);
             return _host.Execute("tap startVM_signin");
@@ -197,6 +204,8 @@ namespace belveDex.Tests
             _host.Execute("tap regCountryVM_Select");
             _host.Execute("tap userVM_SaveChanges");
             Assert.True(OnServer(() => Store.Users.Any(u => u.Firstname == "Pia" && u.PrivateAccountID == 510)));
+            // The partner's screens, closed as the app ends, keep its users on the device.
+            _host.Start();
         }
 
         [Fact]
