@@ -20,9 +20,7 @@ namespace belveDex.Tests
     [Collection("Server")]
     public class AccountTests
     {
-        // The screen counts as settled after a shorter quiet: the lists from the server are looked
-        // for again (Until, Without).
-        private readonly Host _host = new Host { QuietMillis = 300 };
+        private readonly Host _host = new Host();
 
         public AccountTests(ServerFixture server)
         {
