@@ -123,6 +123,11 @@ namespace belveDex.Tests
             _host.Execute("tap userVM_Delete");
             Assert.Contains("\"Hanna ", Without("\"Max ", _host.Execute("tap baseVM_OKAlert")));
             Assert.Equal(new[] { "Hanna" }, OnServer(() => Store.Users.Where(u => u.PrivateAccountID == 511 && u.UserEnumType == UserType.Child).Select(u => u.Firstname).ToArray()));
+
+            // The parent's own profile: its account button shows the new name.
+            _host.Execute("tap Paul Parent");
+            _host.Execute("type userVM_lastname Parents");
+            Assert.Contains("Button \"Paul Parents\"", _host.Execute("tap image back"));
         }
 
         [Fact]
@@ -163,7 +168,8 @@ namespace belveDex.Tests
                 Console.SetError(error);
             }
             Assert.Contains("asked to print \"QR-Code\"", said.ToString());
-            _host.Execute("back");
+            // Back on the class, its screen once.
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(_host.Execute("back"), "classVM_ClassProfile"));
 
             _host.Execute("tap classVM_Teachers");
             _host.Execute("tap +");
