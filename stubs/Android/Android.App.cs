@@ -317,11 +317,12 @@ namespace Android.App
 		public string Tag { get; internal set; }
 		public Bundle Arguments { get; set; }
 		public bool IsHidden { get; internal set; }
-		// As on Android, its view must also be in a window, which it is from its first resume on.
+		// As on Android, its view must also be in a window: at once when it is added to an activity
+		// already shown, else from its first resume on.
 		public bool IsVisible => manager != null && !IsHidden && View != null && View.Visibility == ViewStates.Visible && inWindow;
 		bool inWindow;
-		// Added by a transaction committed once its activity's window was shown: its view is in the
-		// window as soon as it is made (one committed before runs with the activity's start).
+		// Added by a transaction committed once its activity's window was shown (one committed before
+		// runs with the activity's start, before the window).
 		internal bool addedShown;
 		public Android.Content.Res.Resources Resources => Activity.Resources;
 

@@ -328,13 +328,6 @@ namespace belveDex.Android.Activities.AccountManagement
                 icon.SetImageResource(resource);
                 return icon;
             }
-            LinearLayout Bar(out LinearLayout filled, out LinearLayout empty)
-            {
-                var bar = new LinearLayout(Context) { WeightSum = 1 };
-                bar.AddView(filled = new LinearLayout(Context), new LinearLayout.LayoutParams(0, (int)(10 * lu)) { Weight = 0 });
-                bar.AddView(empty = new LinearLayout(Context), new LinearLayout.LayoutParams(0, (int)(10 * lu)) { Weight = 1 });
-                return bar;
-            }
 
             imvL = Icon(Resource.Drawable.page_decrease);
             imvR = Icon(Resource.Drawable.page_increase);
@@ -354,9 +347,7 @@ namespace belveDex.Android.Activities.AccountManagement
             Row(im_ReadPercent = Icon(Resource.Drawable.flag_en), tvReadPercent = Text(), im_ListenPercent = Icon(Resource.Drawable.flag2_en), tvListenPercent = Text(),
                 im_RecPercent = Icon(Resource.Drawable.recordings), tvRecordPercent = Text());
             Row(tv1 = Text(_reportViewModel.StrLevelTasks), tvTaskPercent = Text(), tvTCPercent = Text());
-            panel.AddView(Bar(out llTCP, out llTCPEmpty), LP.MW);
             Row(tv2 = Text(_reportViewModel.StrQuestionsProgress), tvQuestionsPercent = Text(), tvQAPercent = Text());
-            panel.AddView(Bar(out llQAP, out llQAPEmpty), LP.MW);
             _btnProgress = new Button(Context) { Id = Resource.Id.btnProgress };
             _btnProgress.Click += (s, e) =>
             {
