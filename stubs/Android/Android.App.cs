@@ -104,6 +104,8 @@ namespace Android.App
 		Intent resultData;
 		// 0 none (or destroyed), 1 stopped, 2 created, 3 started, 4 resumed; its fragments follow it.
 		int stage;
+		// Its window is attached once it has first resumed.
+		internal bool inWindow;
 
 		public Application Application => Application.Current;
 		public Intent Intent { get; set; }
@@ -242,6 +244,7 @@ namespace Android.App
 			}
 			OnResume ();
 			Callbacks (c => c.OnActivityResumed (this));
+			inWindow = true;
 			Move (4);
 		}
 
@@ -314,9 +317,13 @@ namespace Android.App
 		public string Tag { get; internal set; }
 		public Bundle Arguments { get; set; }
 		public bool IsHidden { get; internal set; }
-		// As on Android, its view must also be in a window, which it is from its first resume on.
+		// As on Android, its view must also be in a window: at once when it is added to an activity
+		// already shown, else from its first resume on.
 		public bool IsVisible => manager != null && !IsHidden && View != null && View.Visibility == ViewStates.Visible && inWindow;
 		bool inWindow;
+		// Added by a transaction committed once its activity's window was shown (one committed before
+		// runs with the activity's start, before the window).
+		internal bool addedShown;
 		public Android.Content.Res.Resources Resources => Activity.Resources;
 
 		public void StartActivity (Intent intent) => Activity.StartActivity (intent);
@@ -349,6 +356,7 @@ namespace Android.App
 					View = OnCreateView (LayoutInflater.From (Activity), container, null);
 					if (View != null) {
 						container?.AddView (View);
+						inWindow = addedShown;
 						if (IsHidden)
 							View.Visibility = ViewStates.Gone;
 						OnViewCreated (View, null);
@@ -405,6 +413,8 @@ namespace Android.App
 		{
 			this.activity = activity;
 			this.parent = parent;
+			// A child manager made later is at once where its fragment is.
+			state = parent?.state ?? 0;
 		}
 
 		public IList<Fragment> Fragments => added.ToList ();
@@ -461,6 +471,13 @@ namespace Android.App
 
 		internal List<Fragment> In (int containerId) => added.Where (f => f.containerId == containerId).ToList ();
 		internal void Push (FragmentTransaction t) => backStack.Add (t);
+		internal bool Stacked (FragmentTransaction t) => backStack.Contains (t);
+
+		internal void PopTo (FragmentTransaction t)
+		{
+			while (backStack.Contains (t))
+				PopBackStackImmediate ();
+		}
 	}
 
 	public class FragmentTransaction : Java.Lang.Object
@@ -499,11 +516,18 @@ namespace Android.App
 
 		public int Commit ()
 		{
+			shown = manager.activity?.inWindow == true;
 			UiLoop.Post (Run);
 			return 0;
 		}
 
-		public void CommitNow () => Run ();
+		public void CommitNow ()
+		{
+			shown = manager.activity?.inWindow == true;
+			Run ();
+		}
+
+		bool shown;
 
 		void Run ()
 		{
@@ -524,6 +548,7 @@ namespace Android.App
 			done.Add ((op, f, id, tag));
 			switch (op) {
 			case 'a':
+				f.addedShown = shown;
 				manager.Add (f, id, tag);
 				break;
 			case 'd':
@@ -553,8 +578,10 @@ namespace Android.App
 				var (op, f, id, tag) = done [i];
 				if (op == 'a')
 					manager.Remove (f);
-				else if (op == 'd')
+				else if (op == 'd') {
+					f.addedShown = manager.activity?.inWindow == true;
 					manager.Add (f, id, tag);
+				}
 				else
 					SetHidden (f, op != 'h');
 			}
@@ -569,7 +596,15 @@ namespace Android.App
 		public virtual Dialog OnCreateDialog (Bundle savedInstanceState) => new Dialog (Activity);
 		public void SetStyle (DialogFragmentStyle style, int theme) { }
 		public void Show (FragmentManager manager, string tag) => manager.BeginTransaction ().Add (this, tag).Commit ();
-		public int Show (FragmentTransaction transaction, string tag) => transaction.Add (this, tag).Commit ();
+		public int Show (FragmentTransaction transaction, string tag)
+		{
+			shownBy = transaction;
+			return transaction.Add (this, tag).Commit ();
+		}
+
+		// The transaction that showed it; when that went onto the back stack, dismissing pops it (and
+		// what is above it), as on Android.
+		FragmentTransaction shownBy;
 
 		public virtual void Dismiss ()
 		{
@@ -581,8 +616,11 @@ namespace Android.App
 
 		public virtual void OnDismiss (IDialogInterface dialog)
 		{
-			if (FragmentManager != null)
-				FragmentManager.BeginTransaction ().Remove (this).Commit ();
+			FragmentManager manager = FragmentManager;
+			if (manager != null && shownBy != null && manager.Stacked (shownBy))
+				UiLoop.Post (() => manager.PopTo (shownBy));
+			else if (manager != null)
+				manager.BeginTransaction ().Remove (this).Commit ();
 		}
 
 		internal override void BeforeView ()

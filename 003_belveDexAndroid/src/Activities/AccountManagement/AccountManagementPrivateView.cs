@@ -70,7 +70,7 @@ namespace belveDex.Android.Activities.AccountManagement
             header.AddView(_btnSettings, LP.WW);
             root.AddView(header, LP.MW);
 
-            _btnAccount = new Button(this) { Text = BaseViewModel.CurrentUser.FullName };
+            _btnAccount = new Button(this);
             root.AddView(_btnAccount, LP.MW);
 
             var childrenHeader = new LinearLayout(this) { Orientation = Orientation.Horizontal };
@@ -97,6 +97,8 @@ namespace belveDex.Android.Activities.AccountManagement
         protected override void OnResume()
         {
             base.OnResume();
+            // The parent's name as the profile left it.
+            _btnAccount.Text = BaseViewModel.CurrentUser.FullName;
             ReloadChildren();
             if (SelectedUser != null)
                 OfferSubscription();
