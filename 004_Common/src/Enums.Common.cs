@@ -6,19 +6,20 @@ namespace Common.Enums
     // ToString() looks names up in that order.
 
     /// <summary>
-    /// English=1 .. Ukrainian=5 as the culture ids of LocalizationHelperWebStatic; 0 (Any) and
+    /// English=1 .. Ukrainian=5 as the culture ids of LocalizationHelperWebStatic, whose numbers
+    /// SettingsChildView's tabs give SpanishAR, PortugueseBR and SpanishLA; 0 (Any) and
     /// negative values mean no language. ToString().ToLower() names book folders and text keys.
-    /// With more than 32 names ToString() finds a value by binary search, so the first name of a
+    /// With more than 32 names ToString() finds a value by binary search, so the printed name of a
     /// group is placed where that search lands.
     /// </summary>
     public enum Language
     {
         Any = 0,
         GB = 1, EN = 1, ENGLISH = 1, English = 1,
-        DE = 2, Deutch = 2, Deutsch = 2, GERMAN = 2, German = 2,
-        ES = 3, Spanish = 3, Espanol = 3, SPANISH = 3,
+        DE = 2, Deutch = 2, Deutsch = 2, GERMAN = 2, German = 2, SpanishAR = 2,
+        ES = 3, Espanol = 3, PortugueseBR = 3, Spanish = 3, SPANISH = 3,
         Russian = 4, RU = 4, Русский = 4,
-        UA = 5, Ukranian = 5, Ukrainian = 5,
+        Ukrainian = 5, UA = 5, Ukranian = 5, SpanishLA = 5,
         FR = 6, French = 6,
         English_UK = 7,
         Kurdish = 8,
@@ -33,9 +34,6 @@ namespace Common.Enums
         IsiZulu = 17,
         SeSotho = 18,
         SAsl = 19,
-        PortugueseBR = 20,
-        SpanishAR = 21,
-        SpanishLA = 22,
         Global = 23
     }
 

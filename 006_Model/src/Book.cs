@@ -356,6 +356,7 @@ namespace Model
                 LockLevel = (int)value;
             }
         }
+        [DataMember(Name = "TimestamperID")]
         public int TimestamperID { get; set; } = -2147483648;
         public int EditorID { get; set; } = -2147483648;
         /// <summary>

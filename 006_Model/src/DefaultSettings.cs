@@ -132,5 +132,11 @@ namespace Model
                 _volume = value;
             }
         }
+
+        /// <summary>
+        /// The font picked on the settings screen, by its name.
+        /// </summary>
+        [DataMember(Name = "Font")]
+        public string Font { get; set; }
     }
 }

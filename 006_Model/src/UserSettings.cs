@@ -83,16 +83,9 @@ namespace Model
         {
             get
             {
-                // While EqualFadeTimes is true, the fade-out follows the fade-in and the stored
-                // fade-out value is ignored but kept.
-                if (EqualFadeTimes)
-                {
-                    return FadeInTime;
-                }
-                else
-                {
-                    return _fadeOutTime;
-                }
+                // While EqualFadeTimes is true, the settings screen sets both times from either
+                // side; the stored fade-out is read as it is.
+                return _fadeOutTime;
             }
             set
             {

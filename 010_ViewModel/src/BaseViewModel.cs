@@ -1495,14 +1495,15 @@ namespace ViewModel
         } = ThemeHelper.GetDictionary();
 
         /// <summary>
-        /// Android uses the stored file name as is. iOS strips the extension and prefixes V1 icons.
+        /// Android names the drawable by the file's name without its folder and extension, in lower
+        /// case as Android's resource names are. iOS strips the extension and prefixes V1 icons.
         /// Any other platform throws, and an unknown key or theme throws as well.
         /// </summary>
         static public string GetIcon(string key, string theme = "V1")
         {
             if (Settings.Platform == Platform.Android)
             {
-                return ThemesDict[ThemeHelper.icons][key][theme];
+                return Path.GetFileNameWithoutExtension(ThemesDict[ThemeHelper.icons][key][theme]).ToLower();
             }
             else if (Settings.Platform == Platform.iOS)
             {

@@ -14,7 +14,7 @@ namespace ViewModel
     /// </summary>
     public class Settings : BaseViewModel
     {
-        // Image resource ids of the side menu's buttons, set by the platform layer; 0 shows no image.
+        // Image resource ids of the side menu's buttons, set by the platform layer from the theme's SideBar icons.
         public static int User, MenuSwichtUsers_Icon, MenuManagement_Icon, MenuInfo_Icon, MenuSubs_Icon;
         #region Enums
         public enum Controls
@@ -289,14 +289,18 @@ namespace ViewModel
         }
 
         /// <summary>
-        /// The book's language, if a book is open, picks the font choice, but the font is then
-        /// looked up in the current UI language. With no user set, the default font is used
-        /// instead.
+        /// The font picked on the settings screen, once one is stored. Else the book's language, if
+        /// a book is open, picks the font choice, but the font is then looked up in the current UI
+        /// language. With no user set, the default font is used instead.
         /// </summary>
         static public string Font
         {
             get
             {
+                if (!string.IsNullOrEmpty(DefaultSettings.Font))
+                {
+                    return DefaultSettings.Font;
+                }
                 Common.Enums.Language language = CurrentBookVM == null ? CurrentLanguage : CurrentBookVM.Language;
 
                 //just in case
@@ -307,9 +311,9 @@ namespace ViewModel
                 return UserSettings.GetFont(CurrentLanguage, CurrentUserViewModel.GetFontForLanguage(language));
             }
 
-            // Assignments are ignored.
             set
             {
+                DefaultSettings.Font = value;
             }
         }
 

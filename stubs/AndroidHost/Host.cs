@@ -83,6 +83,8 @@ namespace AndroidHost
 				intent = new Intent (app, viewer) { Action = Intent.ActionView, Data = Android.Net.Uri.Parse (link) };
 			}
 			app.StartActivity (intent);
+			// Firebase, started with the app's process, hands its messaging service the device's token.
+			Messaging.Start (app);
 			Settle ();
 			return Print ();
 		}

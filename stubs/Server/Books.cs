@@ -104,7 +104,8 @@ namespace Server
         {
             ID = book.ID, Title = book.Title, DirectoryName = book.DirectoryName, LanguageID = book.LanguageID, BookTypeID = book.BookTypeID, ReadingLevel = book.ReadingLevel,
             Level = book.ReadingLevel, BookNumber = book.BookNumber, BookOrder = book.BookOrder, ModifiedDate = book.ModifiedDate, ModifiedRecordDate = book.ModifiedDate,
-            WritingTask = book.WritingTask, WritingTaskStart = book.WritingTaskStart, WritingTaskEnd = book.WritingTaskEnd, ZipFileSizeInBytes = book.ZipFileSizeInBytes
+            WritingTask = book.WritingTask, WritingTaskStart = book.WritingTaskStart, WritingTaskEnd = book.WritingTaskEnd, ZipFileSizeInBytes = book.ZipFileSizeInBytes,
+            TimestamperID = book.TimestamperID
         };
 
         private static Book Find(int bookID, string language = null)
@@ -146,14 +147,14 @@ namespace Server
         public static string GetBookSVGWithTokens(BelveDexUser user, string language, int bookID, string directory) => Find(bookID, language) != null ? Store.Svg : Store.Fail<string>("unknown book");
 
         /// <summary>
-        /// An adult saves a book's word timings (the book's JSON as edited); the answer is the
-        /// book's new modification date.
+        /// The book's timestamper, unless a teacher, saves its word timings (the book's JSON as
+        /// edited), as the app lets them edit; the answer is the book's new modification date.
         /// </summary>
         public static DateTime? SaveTS(BelveDexUser user, string json)
         {
             var edited = JsonConvert.DeserializeObject<Book>(json);
             var book = Find(edited?.ID ?? -1);
-            if (book == null || Store.Caller.UserEnumType == Enums.UserType.Child)
+            if (book == null || Store.Caller.ID != book.TimestamperID || Store.Caller.UserEnumType == Enums.UserType.Teacher)
             {
                 return Store.Fail<DateTime?>("unknown book");
             }

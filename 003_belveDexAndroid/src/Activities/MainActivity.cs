@@ -196,6 +196,12 @@ namespace belveDex.Android.Activities
             Self = this;
 
             Settings.Platform = Common.Enums.Platform.Android;
+            // The side menu's icons, as the theme names them.
+            Settings.User = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_ChildProgress), "drawable", PackageName);
+            Settings.MenuSwichtUsers_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_Switch), "drawable", PackageName);
+            Settings.MenuManagement_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_accounts), "drawable", PackageName);
+            Settings.MenuInfo_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_FAQs), "drawable", PackageName);
+            Settings.MenuSubs_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_Subs), "drawable", PackageName);
 
             SQLiteDAC.CreateDB();
 

@@ -759,6 +759,8 @@ namespace belveDex.Android.Activities.UserSettings
             // The right column has weight 2 against 1 for each of the other two columns, so it
             // takes half of the WeightSum of 4.
             _contentContainer.AddView(formContainer, new LinearLayout.LayoutParams(LP.MW) { Weight = 2, Width = 0 });
+            // The three columns sit under the colour rows.
+            contentContainer.AddView(_contentContainer, LP.MW);
 
 
 
