@@ -202,6 +202,7 @@ namespace belveDex.Android.Activities
             Settings.MenuManagement_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_accounts), "drawable", PackageName);
             Settings.MenuInfo_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_FAQs), "drawable", PackageName);
             Settings.MenuSubs_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_Subs), "drawable", PackageName);
+            Settings.MenuSettings_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_Settings), "drawable", PackageName);
 
             SQLiteDAC.CreateDB();
 
