@@ -1,0 +1,240 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Android.BillingClient.Api;
+using Android.StandIn;
+using Android.Views;
+using AndroidHost;
+using Model;
+using MobileDAL;
+using ViewModel;
+using Xunit;
+using Store = Server.Store;
+
+namespace belveDex.Tests
+{
+    /// <summary>
+    /// Settings, the timestamp editor, subscriptions, the push token and sync as a user tries them
+    /// in the host, from a new device.
+    /// </summary>
+    [Collection("Server")]
+    public class SettingsTests
+    {
+        private readonly Host _host = new Host();
+
+        public SettingsTests(ServerFixture server)
+        {
+            BaseViewModel.File = new belveDex.Android.Helpers.File();
+        }
+
+        private string SignIn(string email, string password)
+        {
+            // A new device, once the former run's work in the background has ended.
+            Settings.Logout2();
+            if (!_host.Start().StartsWith("== LoginView =="))
+            {
+                Settings.Logout2();
+                _host.Start();
+            }
+            _host.Execute("type startVM_email " + email);
+            _host.Execute("type startVM_PW " + password);
+            return _host.Execute("tap startVM_signin");
+        }
+
+        private string Until(string shown, string screen)
+        {
+            for (int i = 0; i < 10 && !screen.Contains(shown); i++)
+            {
+                screen = _host.Execute("screen");
+            }
+            return screen;
+        }
+
+        /// <summary>
+        /// A parent signs in and goes from the account screen, past the first sign-in's intro, to
+        /// the shelf, where the books are in.
+        /// </summary>
+        private string ParentShelf(string email, string password)
+        {
+            File.AppendAllText("/tmp/dbg.txt", SignIn(email, password));
+            File.AppendAllText("/tmp/dbg.txt", _host.Execute("tap image home_blue"));
+            File.AppendAllText("/tmp/dbg.txt", _host.Execute("tap introduction_skip"));
+            var x= Until("\"The Red Hen\"", _host.Execute("tap @Ok"));
+            File.AppendAllText("/tmp/dbg.txt", x);
+            return x;
+        }
+
+        /// <summary>
+        /// Ray opens his own six-page book, the first of level 3.
+        /// </summary>
+        private string OpenLongWalk()
+        {
+            ParentShelf("ray.reader@home.example", "Reader2024");
+            Until("\"The Long Walk\"", _host.Execute("tap 3"));
+            return _host.Execute("tap The Long Walk");
+        }
+
+        /// <summary>
+        /// Taps a view that the host can't name (one of a row of same-looking buttons): the nth on
+        /// the screen that matches.
+        /// </summary>
+        private string Tap(Func<View, bool> which, int nth = 0)
+        {
+            var open = new Stack<View>(new[] { Screen.Top.Window.DecorView });
+            while (open.Count > 0)
+            {
+                View view = open.Pop();
+                if (which(view) && nth-- == 0)
+                {
+                    view.PerformClick();
+                    return _host.Execute("screen");
+                }
+                for (int c = (view as ViewGroup)?.ChildCount - 1 ?? -1; c >= 0; c--)
+                {
+                    open.Push(((ViewGroup)view).GetChildAt(c));
+                }
+            }
+            throw new InvalidOperationException("nothing to tap");
+        }
+
+        private static DefaultSettings Stored => SQLiteDAC.ReadDefaultSettings(new DefaultSettings { UserID = 1 });
+
+        [Fact]
+        public void AdultSettings_ColoursFontFadesTimestampSwitchEmailAndLogout()
+        {
+            SignIn("ray.reader@home.example", "Reader2024");
+            string screen = _host.Execute("tap sidebarVM_Settings");
+            Assert.StartsWith("== SettingsView ==", screen);
+            Assert.Contains("\"Fade Out Time\"", screen);
+
+            string colour = Colors.HighLightColors.First(c => c != Settings.HighlightWordColor);
+            Tap(v => v.Tag?.ToString() == "0;" + colour);
+            Assert.Equal(colour, Stored.HighlightWordColor);
+
+            _host.Execute("pick 3");
+            Assert.Equal("ABeeZee-Regular", Stored.Font);
+
+            // While the times are equal, the fade-out's plus sets both.
+            double fade = Settings.FadeInTime;
+            Tap(v => (v as global::Android.Widget.TextView)?.Text == "+", 1);
+            Assert.Equal((fade + 100, fade + 100), (Stored.FadeInTime, Stored.FadeOutTime));
+
+            bool edit = Settings.EditTimestamps;
+            _host.Execute("tap Edit Timestamps");
+            Assert.Equal(!edit, Stored.EditTimestamps);
+
+            Assert.Contains("asked another app: android.intent.action.CHOOSER", _host.Execute("tap Email Log"));
+
+            _host.Execute("tap logout");
+            Assert.StartsWith("== SettingsView ==", _host.Execute("tap baseVM_OKAlert"));
+            _host.Execute("tap logout");
+            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_cancelalert"));
+        }
+
+        [Fact]
+        public void Parent_DeletesTheFamilyAccount_OnTheServer()
+        {
+            SignIn("gus.leaving@home.example", "Leaving2024");
+            _host.Execute("tap sidebarVM_Settings");
+            _host.Execute("tap userVM_deleteAccountButton");
+            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_cancelalert"));
+            lock (Store.Lock)
+            {
+                Assert.False(Store.Accounts.ContainsKey(603));
+            }
+        }
+
+        [Fact]
+        public void TimestampEditor_OnALongPress_RefusesABadRange_SavesAGoodOneOnTheDeviceAndServer()
+        {
+            SignIn("ray.reader@home.example", "Reader2024");
+            _host.Execute("tap sidebarVM_Settings");
+            if (!Settings.EditTimestamps)
+            {
+                _host.Execute("tap Edit Timestamps");
+            }
+            Assert.StartsWith("== GenericActivity BookView ==", OpenLongWalk());
+
+            string screen = _host.Execute("longtap Walk");
+            Assert.Contains("@tv_spelling \"Walk\"", screen);
+            _host.Execute("type @tbx_start 2");
+            Assert.Contains("\"Invalid Values Entered\"", _host.Execute("tap @btn1"));
+            _host.Execute("tap OK");
+
+            _host.Execute("type @tbx_start 1.2");
+            _host.Execute("tap @btn1");
+            Assert.Contains("\"Start\":1.2", File.ReadAllText(belveDex.Android.Activities.MainActivity.Self.DocumentsFilePath + BaseViewModel.CurrentBookVM.MetadataRelativeFile));
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Books[600].Pages[0].Words[2].Start == 1.2; }, 5000));
+        }
+
+        [Fact]
+        public void Subscriptions_PlansShown_AnUnpaidPurchaseEndsWithNothing_APaidOneAssignsASeat()
+        {
+            ParentShelf("kim.buyer@home.example", "Buyer2024");
+            string screen = _host.Execute("tap Sam and the Cat");
+            Assert.StartsWith("== SubChooserView ==", screen);
+            Assert.Contains("\"subChooserVM_BuyNow\"", screen);
+
+            _host.Execute("tap subChooserVM_BuyNow");
+            lock (Store.Lock)
+            {
+                Assert.DoesNotContain(Store.Transactions, t => t.PrivateAccountID == 602);
+            }
+
+            BillingClient.ReportPurchaseForTest("belvedex_family_1month", "4.99", "EUR", 4990000);
+            screen = _host.Execute("tap subChooserVM_BuyNow");
+            Assert.StartsWith("== AssignmentView ==", screen);
+            _host.Execute("tap Max Buyer");
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.SubscriptionUsers.Any(s => s.UserID == 605); }, 5000));
+        }
+
+        [Fact]
+        public void SubscriptionWarning_ShowsOnTheSixthPage_ForAnUnpaidReader()
+        {
+            Assert.StartsWith("== GenericActivity BookView ==", OpenLongWalk());
+            string screen = "";
+            for (int page = 0; page < 5; page++)
+            {
+                screen = _host.Execute("tap image btn_next");
+            }
+            Assert.Contains("SubscriptionWarning", screen);
+        }
+
+        [Fact]
+        public void SchoolTrial_AClasslessSchoolsAdmin_StartsIt()
+        {
+            SignIn("olive.admin@meadow.example", "Meadow2024");
+            _host.Execute("tap Meadow Lane School");
+            _host.Execute("tap @btnOk");
+            _host.Execute("tap introduction_skip");
+            string screen = Until("schoolsFreeTrialSuccess", _host.Execute("tap @Ok"));
+            Assert.Contains("schoolsFreeTrialSuccess", screen);
+            lock (Store.Lock)
+            {
+                Assert.Contains(Store.Schools[600].Subscriptions, s => ((SchoolSubscription)s).Is30DayFree);
+            }
+        }
+
+        [Fact]
+        public void InformationPage_OpensFromTheSideMenu()
+        {
+            SignIn("emma.teacher@hillside.example", "Reading2024");
+            _host.Execute("tap Hillside Primary");
+            _host.Execute("tap @btnOk");
+            _host.Execute("tap @770000001");
+            Assert.StartsWith("== InformationView ==", _host.Execute("tap SIDEBARVM_FAQS"));
+        }
+
+        [Fact]
+        public void PushToken_FromTheMessagingService_ReachesTheServer_ForTheSignedInAccount()
+        {
+            ParentShelf("ray.reader@home.example", "Reader2024");
+            File.AppendAllText("/tmp/dbg3.txt", PushNotificationsVM.DeviceToken.Token + " " + PushNotificationsVM.DeviceToken.AccountID+ " " + PushNotificationsVM.DeviceToken.ID + string.Join(",", Store.DeviceTokens.Select(t => t.Token + ":" + t.AccountID)));
+            string token = PushNotificationsVM.DeviceToken.Token;
+            Assert.StartsWith("device-", token);
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.DeviceTokens.Any(t => t.Token == token && t.AccountID == 600); }, 5000));
+        }
+    }
+}
