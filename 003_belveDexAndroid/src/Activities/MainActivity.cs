@@ -215,6 +215,13 @@ namespace belveDex.Android.Activities
 
             Settings.Platform = Common.Enums.Platform.Android;
             BaseViewModel.Reachability = Reachability;
+            // The side menu's icons, as the theme names them.
+            Settings.User = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_ChildProgress), "drawable", PackageName);
+            Settings.MenuSwichtUsers_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_Switch), "drawable", PackageName);
+            Settings.MenuManagement_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_accounts), "drawable", PackageName);
+            Settings.MenuInfo_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_FAQs), "drawable", PackageName);
+            Settings.MenuSubs_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_Subs), "drawable", PackageName);
+            Settings.MenuSettings_Icon = Resources.GetIdentifier(BaseViewModel.GetIcon(ThemesKeys.SideBar_Settings), "drawable", PackageName);
 
             var displayMetrics = new DisplayMetrics();
             WindowManager.DefaultDisplay.GetMetrics(displayMetrics);
