@@ -126,7 +126,7 @@ namespace belveDex.Tests
         {
             BaseViewModel.CurrentLanguage = Language.English;
             var chooser = new BookChooserViewModel(BaseViewModel.FilePath, new belveDex.Android.Helpers.File(), 1920, 1080, Net);
-            Assert.True(WaitFor(() => chooser.GetBookChoiceVMListForLevel(1).Count == 2));
+            Assert.True(WaitFor(() => chooser.GetBookChoiceVMListForLevel(1).Count == 4));
             return chooser;
         }
 
@@ -169,12 +169,12 @@ namespace belveDex.Tests
             Settings.Logout2();
             SignInTeacher();
             var chooser = Chooser();
-            Assert.Equal(new[] { 101, 102 }, chooser.GetBookChoiceVMListForLevel(1).Select(b => b.ID));
-            Assert.Equal(103, Assert.Single(chooser.GetBookChoiceVMListForLevel(2)).ID);
+            Assert.Equal(new[] { 101, 102, 301, 303 }, chooser.GetBookChoiceVMListForLevel(1).Select(b => b.ID));
+            Assert.Equal(new[] { 103, 304 }, chooser.GetBookChoiceVMListForLevel(2).Select(b => b.ID));
 
             // Without a subscription only the first book of each level opens, and only it is fetched.
             Assert.False(BaseViewModel.IsUserSubscribedByLanguage(Language.English));
-            Assert.Equal(new[] { true, false }, chooser.GetBookChoiceVMListForLevel(1).Select(b => b.IsAccessible));
+            Assert.Equal(new[] { true, false, false, false }, chooser.GetBookChoiceVMListForLevel(1).Select(b => b.IsAccessible));
             Assert.False(chooser.AddBookForImmediateDownload(102));
 
             var book = OpenHen(BaseViewModel.CurrentUser);
@@ -292,11 +292,11 @@ namespace belveDex.Tests
             }
             book.CurrentQuestionsVM.UserAnswer(new List<int> { 10111 });
 
-            // Mia's report (ReportView): one of the two level-1 books read, its questions right;
+            // Mia's report (ReportView): one of the three level-1 reading books read, its questions right;
             // nothing in German.
             var report = new ReportViewModel(1, 1, Net, BaseViewModel.CurrentUserViewModel);
             report.ChangeLanguage((int)Language.English);
-            Assert.True(WaitFor(() => { report.RefreshProgress(); return report.GetPercentRead(1, false) == 50 && report.GetPercentQuestionsCorrectlyAnswered(1) == 100; }));
+            Assert.True(WaitFor(() => { report.RefreshProgress(); return report.GetPercentRead(1, false) == 33 && report.GetPercentQuestionsCorrectlyAnswered(1) == 100; }));
             report.ChangeLanguage((int)Language.German);
             report.RefreshProgress();
             Assert.Empty(((BelveDexUser)report.User).BooksProgress);
@@ -314,7 +314,7 @@ namespace belveDex.Tests
                 row.ChangeLanguage((int)class1A.Language, true);
                 return (row.GetPercentRead(1, false), row.GetPercentQuestionsCorrectlyAnswered(1));
             });
-            Assert.Equal((50, 100), read[mia.ID]);
+            Assert.Equal((33, 100), read[mia.ID]);
             Assert.Equal((0, 0), read[12]);
         }
 

@@ -168,7 +168,7 @@ namespace belveDex.Tests
             _host.Execute("type @tbx_start 1.2");
             _host.Execute("tap @btn1");
             Assert.Contains("\"Start\":1.2", File.ReadAllText(belveDex.Android.Activities.MainActivity.Self.DocumentsFilePath + BaseViewModel.CurrentBookVM.MetadataRelativeFile));
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Books[600].Pages[0].Words[2].Start == 1.2; }, 5000));
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Books[302].Pages[0].Words[2].Start == 1.2; }, 5000));
         }
 
         [Fact]
