@@ -138,6 +138,8 @@ namespace belveDex.Tests
             Assert.True(WaitFor(() => BookChooserViewModel.GetBookChoiceVMsForBookID(101).IsDownloaded));
             var book = new BookViewModel(false, new belveDex.Android.Helpers.File(), BookChooserViewModel.GetBookChoiceVMsForBookID(101), _speaker, Net, owner);
             BaseViewModel.CurrentBookVM = book;
+            // The layout that BookView opens a book in.
+            BookViewModel.BookViewState = BookViewState.Both;
             return book;
         }
 
