@@ -348,10 +348,19 @@ namespace Server
             return true;
         }
 
+        /// <summary>
+        /// The user as the server holds it, with its progress in its books.
+        /// </summary>
         public static BelveDexUser GetUserFromServer(BelveDexUser user, BelveDexUser surrogate)
         {
             var stored = Store.User(user.ID);
-            return stored == null ? Store.Fail<BelveDexUser>("unknown user") : Store.Clone(stored);
+            if (stored == null)
+            {
+                return Store.Fail<BelveDexUser>("unknown user");
+            }
+            var copy = Store.Clone(stored);
+            copy.BooksProgress = Store.Progress.Where(p => p.UserID == user.ID).ToDictionary(p => p.BookID);
+            return copy;
         }
 
         /// <summary>

@@ -80,9 +80,10 @@ namespace Server
         }
 
         /// <summary>
-        /// The stand-in has no speech recognition: a recording's result says it is not processed.
+        /// The stand-in has no speech recognition: a recording's result is the one it holds from
+        /// the seed, else one that says it is not processed.
         /// </summary>
-        private static belveDexASR Unprocessed(RecMetaData rec) => new belveDexASR { RecID64 = rec.ID64, BookID = rec.BookID, PageIndex = rec.PageIndex, SearchLanguageID = rec.LanguageID };
+        private static belveDexASR Unprocessed(RecMetaData rec) => Store.Asrs.GetValueOrDefault(rec.ID64) ?? new belveDexASR { RecID64 = rec.ID64, BookID = rec.BookID, PageIndex = rec.PageIndex, SearchLanguageID = rec.LanguageID };
 
         public static belveDexASR GetASRForRecord(BelveDexUser user, long recordingID)
         {

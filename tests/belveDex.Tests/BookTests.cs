@@ -250,5 +250,27 @@ namespace belveDex.Tests
                 Assert.Contains(Store.User(304).Languages, l => l.LanguageID == 1 && l.AssessedLevel == 2 && !l.IsAssessmentTestNeeded);
             }
         }
+
+        [Fact]
+        public void AIFeedback_TheTestBooksResultsFromTheServer_LeadToItsQuestionsAgain_AndTheImprovement()
+        {
+            Child("tara.teacher@brookside.example", "Brookside Primary", "Ava Lane", "NICEMARS");
+            _host.Execute("tap Pip the Pup");
+            // Her recordings' results: read well and fast enough, but no question answered right.
+            string screen = _host.Execute("tap image quani_bluetoolbar_activelistentest1_blue");
+            Assert.Contains("TextView \"96%\"", screen);
+            Assert.Contains("TextView \"0%\"", screen);
+            Assert.StartsWith("== OnboardingViewF ==", _host.Execute("tap feedbackAI_ButtonLabel"));
+            _host.Execute("tap @SSkipLable");
+            Assert.StartsWith("== ConfirmDlg ==", _host.Execute("tap @SMessage"));
+            Assert.StartsWith("== GenericActivity QuestionView ==", _host.Execute("tap baseVM_OKAlert"));
+            _host.Execute("tap in the mud");
+            _host.Execute("tap image icon_arrow_next");
+            _host.Execute("tap in the sun");
+            screen = _host.Execute("tap image icon_arrow_next");
+            Assert.StartsWith("== FeedbackResultView ==", screen);
+            Assert.Contains("\"feedbackAI_Gr01YouHaveImproved\"", screen);
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 303 && a.BookID == 303 && a.IsCorrect) == 2; }, 10000));
+        }
     }
 }
