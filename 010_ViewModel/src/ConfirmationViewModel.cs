@@ -84,8 +84,8 @@ namespace ViewModel
         public int CheckCode(string code)
         {
             RegistrationStatus status = RegistrationStatus.Finalized;
-            // Only parents with no schools are sent on to pick a school. Other users with no
-            // schools keep the Finalized status.
+            // A parent's own (private) account is its institution. Other users with no schools are
+            // sent on to pick a school.
             bool institutionIdentified = CurrentUser.UserEnumType == Common.Enums.UserType.Parent;
 
             LogMessage("CheckCode currentuser.enPW set: " + !string.IsNullOrEmpty(CurrentUser.EncryptedPassword), Common.LogVerbosity.MANDATORY);
@@ -130,7 +130,7 @@ namespace ViewModel
                         status = RegistrationStatus.SelectAccount;
                     }
                 }
-                else if (institutionIdentified)
+                else if (!institutionIdentified)
                 {
                     status = RegistrationStatus.SelectSchool;
                 }

@@ -15,7 +15,8 @@ namespace belveDex.Android.Activities.Registration
 {
     /// <summary>
     /// A school the finder does not know is entered by name and address; once the server
-    /// recognises the address the adult joins that school and signs in.
+    /// recognises the address the adult joins that school and signs in. Its country is chosen in
+    /// CountryChooserView, which opens a new AddSchoolView with it.
     /// </summary>
     [Activity(Label = "AddSchoolView", ScreenOrientation = ScreenOrientation.Sensor, WindowSoftInputMode = SoftInput.AdjustPan)]
     public class AddSchoolView : BaseActivity
@@ -23,7 +24,7 @@ namespace belveDex.Android.Activities.Registration
         private AddSchoolViewModel _viewModel;
         private EditText _tbxName, _tbxAddress, _tbxCity, _tbxState;
         private TextView _lblError;
-        private Button _btnCheckAddress;
+        private Button _btnCheckAddress, _btnCountry;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -40,9 +41,8 @@ namespace belveDex.Android.Activities.Registration
             root.AddView(_tbxCity, LP.MW);
             _tbxState = new EditText(this) { Hint = _viewModel.StrStatePlaceholder };
             root.AddView(_tbxState, LP.MW);
-            var country = new TextView(this) { Text = _viewModel.StrCountry };
-            country.SetTextColor(Color.White);
-            root.AddView(country, LP.MW);
+            _btnCountry = new Button(this) { Text = _viewModel.StrCountry };
+            root.AddView(_btnCountry, LP.MW);
 
             _lblError = new TextView(this) { Visibility = ViewStates.Gone };
             _lblError.SetTextColor(Color.Red);
@@ -57,11 +57,18 @@ namespace belveDex.Android.Activities.Registration
         protected override void RegisterEvents()
         {
             _btnCheckAddress.Click += BtnCheckAddress_Click;
+            _btnCountry.Click += BtnCountry_Click;
         }
 
         protected override void UnregisterEvents()
         {
             _btnCheckAddress.Click -= BtnCheckAddress_Click;
+            _btnCountry.Click -= BtnCountry_Click;
+        }
+
+        private void BtnCountry_Click(object sender, EventArgs e)
+        {
+            StartFragmentActivity<CountryChooserView>(false, BaseView.enViews.AddSchoolView);
         }
 
         private void BtnCheckAddress_Click(object sender, EventArgs e)

@@ -56,7 +56,7 @@ namespace belveDex.Android.Activities.Registration
             foreach (var c in BaseViewModel.Countries.OrderBy(x => x.Name2).ToList())
 			{
                 countries.Add(c.Name2);
-                if (c.ID.Equals(BaseViewModel.CurrentCountry.ID))
+                if (c.ID.Equals(BaseViewModel.CurrentCountry?.ID))
                 {
                     index = i;
                 }
@@ -104,7 +104,9 @@ namespace belveDex.Android.Activities.Registration
             }
             else if (_parrentView == enViews.SchoolChooserView.ToString())
             {
-                Intent i = new Intent(this.Activity, typeof(SchoolChooserView));
+                // The school finder is a page, which GenericActivity hosts.
+                Intent i = new Intent(this.Activity, typeof(GenericActivity));
+                i.PutExtra("fragmentName", typeof(SchoolChooserView).FullName);
                 i.AddFlags(ActivityFlags.NoHistory);
                 StartActivity(i);
             }

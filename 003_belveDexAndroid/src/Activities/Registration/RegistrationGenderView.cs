@@ -149,8 +149,8 @@ namespace belveDex.Android.Activities.Registration
             {
                 HideLoadingOverlay();
 
-                // ValidateGenderRegister returns "0" when the choice is valid; any other string is
-                // the message shown as the alert title.
+                // ValidateGenderRegister returns "0" when the choice is valid, and registration goes
+                // on to the e-mail step; any other string is the message shown as the alert title.
                 if(res != "0")
                 {
                     // The activity may be gone or closing by the time this runs, and building a
@@ -167,7 +167,7 @@ namespace belveDex.Android.Activities.Registration
                     }
                 }
                 else
-                    return;
+                    StartActivity(new Intent(Activity, typeof(RegistrationEmailView)));
             });
         }
 

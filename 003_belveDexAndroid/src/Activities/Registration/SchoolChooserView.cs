@@ -17,14 +17,15 @@ namespace belveDex.Android.Activities.Registration
 {
     /// <summary>
     /// The school finder: an adult without a school searches the schools of the country and picks
-    /// its own, which SchoolConfirmView confirms; a school that is not found can be added.
+    /// its own, which SchoolConfirmView confirms; a school that is not found can be added. The
+    /// country is chosen in CountryChooserView, which opens a new finder for it.
     /// </summary>
     public class SchoolChooserView : BaseView, IAccountsViewController
     {
         private FindSchoolViewModel _viewModel;
         private EditText _tbxSearch;
         private LinearLayout _llSchools;
-        private Button _btnAddSchool;
+        private Button _btnAddSchool, _btnCountry;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -39,6 +40,8 @@ namespace belveDex.Android.Activities.Registration
             title.SetTextSize(global::Android.Util.ComplexUnitType.Sp, 24);
             root.AddView(title, LP.MW);
 
+            _btnCountry = new Button(Context) { Text = _viewModel.StrBtnCountry };
+            root.AddView(_btnCountry, LP.MW);
             _tbxSearch = new EditText(Context) { Hint = _viewModel.StrSearchBarPH, InputType = InputTypes.ClassText };
             root.AddView(_tbxSearch, LP.MW);
 
@@ -61,6 +64,7 @@ namespace belveDex.Android.Activities.Registration
             FindSchoolViewModel.Searched += FindSchoolViewModel_Searched;
             _tbxSearch.TextChanged += TbxSearch_TextChanged;
             _btnAddSchool.Click += BtnAddSchool_Click;
+            _btnCountry.Click += BtnCountry_Click;
             FindSchoolViewModel.Search(_tbxSearch.Text);
         }
 
@@ -69,6 +73,12 @@ namespace belveDex.Android.Activities.Registration
             FindSchoolViewModel.Searched -= FindSchoolViewModel_Searched;
             _tbxSearch.TextChanged -= TbxSearch_TextChanged;
             _btnAddSchool.Click -= BtnAddSchool_Click;
+            _btnCountry.Click -= BtnCountry_Click;
+        }
+
+        private void BtnCountry_Click(object sender, EventArgs e)
+        {
+            StartFragmentActivity<CountryChooserView>(false, enViews.SchoolChooserView);
         }
 
         private void TbxSearch_TextChanged(object sender, TextChangedEventArgs e)

@@ -19,7 +19,8 @@ namespace belveDex.Android.Activities.SignIn
 {
     /// <summary>
     /// Sign-in of an adult with e-mail and password, and of a partner user arriving by a link with
-    /// a partner code. The answer is routed as UserLoginView routes it.
+    /// a partner code. The answer is routed as UserLoginView routes it. A forgotten password is
+    /// reset in ResetPasswordDlg; register starts the registration (RegistrationTypeView).
     /// </summary>
     [Activity(Label = "LoginView", ScreenOrientation = ScreenOrientation.Sensor, WindowSoftInputMode = SoftInput.AdjustPan)]
     public class LoginView : BaseActivity
@@ -29,6 +30,8 @@ namespace belveDex.Android.Activities.SignIn
         private EditText _tbxPassword;
         private TextView _lblError;
         private Button _btnSignIn;
+        private Button _btnResetPassword;
+        private Button _btnRegister;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -49,6 +52,14 @@ namespace belveDex.Android.Activities.SignIn
             _btnSignIn = new Button(this) { Text = LocalizedString("startVM_signin") };
             root.AddView(_btnSignIn, LP.MW);
 
+            var lblResetPassword = new TextView(this) { Text = LocalizedString("startVM_forgotPW") };
+            lblResetPassword.SetTextColor(Color.White);
+            root.AddView(lblResetPassword, LP.MW);
+            _btnResetPassword = new Button(this) { Text = LocalizedString("startVM_reset") };
+            root.AddView(_btnResetPassword, LP.MW);
+            _btnRegister = new Button(this) { Text = LocalizedString("startVM_reg") };
+            root.AddView(_btnRegister, LP.MW);
+
             SetContentView(root);
 
             // A partner link (…/ixnofen/?code=…) signs in with its code at once.
@@ -63,11 +74,15 @@ namespace belveDex.Android.Activities.SignIn
         protected override void RegisterEvents()
         {
             _btnSignIn.Click += BtnSignIn_Click;
+            _btnResetPassword.Click += BtnResetPassword_Click;
+            _btnRegister.Click += BtnRegister_Click;
         }
 
         protected override void UnregisterEvents()
         {
             _btnSignIn.Click -= BtnSignIn_Click;
+            _btnResetPassword.Click -= BtnResetPassword_Click;
+            _btnRegister.Click -= BtnRegister_Click;
         }
 
         private void BtnSignIn_Click(object sender, EventArgs e)
@@ -76,6 +91,18 @@ namespace belveDex.Android.Activities.SignIn
             var email = _tbxEmail.Text.Trim();
             var password = _tbxPassword.Text.Trim();
             Attempt(new BelveDexUser { Email = email, Username = email }, vm => vm.SignInAttempt(password));
+        }
+
+        private void BtnResetPassword_Click(object sender, EventArgs e)
+        {
+            var intent = new Intent(this, typeof(ResetPasswordDlg));
+            intent.PutExtra(ResetPasswordDlg.PARAM_EMAIL, _tbxEmail.Text.Trim());
+            StartActivity(intent);
+        }
+
+        private void BtnRegister_Click(object sender, EventArgs e)
+        {
+            StartActivity(new Intent(this, typeof(RegistrationTypeView)));
         }
 
         /// <summary>
