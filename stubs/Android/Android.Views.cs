@@ -120,7 +120,6 @@ namespace Android.Views
 	{
 		static int nextId = 1;
 		ViewStates visibility;
-		IOnClickListener clickListener;
 		IOnTouchListener touchListener;
 
 		public View (Context context)
@@ -164,7 +163,6 @@ namespace Android.Views
 		public int Top { get; set; }
 		public int Right { get => Left + Width; set { } }
 		public int Bottom => Top + Height;
-		public bool FocusableInTouchMode { get; set; }
 		public Android.Views.InputMethods.IBinder WindowToken => null;
 
 		public ViewStates Visibility {
@@ -213,16 +211,14 @@ namespace Android.Views
 		public event EventHandler<ScrollChangeEventArgs> ScrollChange;
 		public event EventHandler<KeyEventArgs> KeyPress;
 
-		public void SetOnClickListener (IOnClickListener l) => clickListener = l;
 		public void SetOnTouchListener (IOnTouchListener l) => touchListener = l;
 
 		// A tap: the click listeners run.
 		public virtual bool PerformClick ()
 		{
-			if (Click == null && clickListener == null)
+			if (Click == null)
 				return false;
 			Click?.Invoke (this, EventArgs.Empty);
-			clickListener?.OnClick (this);
 			return true;
 		}
 
@@ -316,11 +312,6 @@ namespace Android.Views
 			if (this is ViewGroup g)
 				foreach (View c in g.Children)
 					c.Attached (attached);
-		}
-
-		public interface IOnClickListener : IJavaObject
-		{
-			void OnClick (View v);
 		}
 
 		public interface IOnTouchListener : IJavaObject
@@ -650,7 +641,6 @@ namespace Android.Views.Animations
 	public class Animation : Java.Lang.Object
 	{
 		public long Duration { get; set; }
-		public bool FillAfter { get; set; }
 		public int RepeatCount { get; set; }
 		public RepeatMode RepeatMode { get; set; }
 		public void Cancel () { }

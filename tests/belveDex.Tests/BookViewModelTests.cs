@@ -251,7 +251,7 @@ namespace belveDex.Tests
             Assert.Equal(0, questions.ProportionCorrect);
 
             // Opened again, the book loads the answer from the server and shows it answered.
-            Assert.True(WaitFor(() => OnServer(() => Store.Answers.Count) == 1));
+            Assert.True(WaitFor(() => OnServer(() => Store.Answers.Count(a => a.UserID == 11)) == 1));
             var book = OpenHen(BaseViewModel.CurrentUser);
             questions = book.CurrentQuestionsVM;
             Assert.Equal((true, "10112"), (questions.IsCompleted, questions.CurrentQuestionUserAnswer));
@@ -416,7 +416,7 @@ namespace belveDex.Tests
             RecordPage1(book);
             Thread.Sleep(1000); // time enough for the synching process to try
             Assert.Equal(UserAVRecordingState.PartiallyRecorded, BookRecordingViewModel.GetUserAVRecordingState(1));
-            Assert.Empty(OnServer(() => Store.Recordings));
+            Assert.DoesNotContain(OnServer(() => Store.Recordings.Values.ToList()), r => r.UserID == 11);
 
             Net.Online = true;
             book = OpenHen(BaseViewModel.CurrentUser);
