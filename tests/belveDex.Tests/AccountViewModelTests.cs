@@ -253,7 +253,7 @@ namespace belveDex.Tests
             confirm.CodeCracked += status.Add;
             Assert.Equal(0, confirm.CheckCode("000000"));
             Assert.Equal(1, confirm.CheckCode(MailedCode("robin.reed@home.example")));
-            Assert.Equal(ConfirmationViewModel.RegistrationStatus.SelectSchool, Assert.Single(status));
+            Assert.Equal(ConfirmationViewModel.RegistrationStatus.Finalized, Assert.Single(status));
             Assert.Equal(StartResponse.BookChooser, DashboardViewModel.Start(BaseViewModel.FilePath, true));
             Assert.Equal(LoginResponse.OK, SignIn("robin.reed@home.example", "Garden2024", out _));
         }
