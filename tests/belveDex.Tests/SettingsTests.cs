@@ -172,7 +172,7 @@ namespace belveDex.Tests
         }
 
         [Fact]
-        public void Subscriptions_PlansShown_AnUnpaidPurchaseEndsWithNothing()
+        public void Subscriptions_AnUnpaidPurchaseEndsWithNothing_APaidOneAsksForItsSeats()
         {
             ParentShelf("kim.buyer@home.example", "Buyer2024");
             string screen = _host.Execute("tap Sam and the Cat");
@@ -185,6 +185,16 @@ namespace belveDex.Tests
                 Assert.DoesNotContain(Store.Transactions, t => t.PrivateAccountID == 602);
             }
 
+            // The test's own call: the store offers the plan and bills it.
+            global::Android.BillingClient.Api.BillingClient.ReportPurchaseForTest("belvedex_family_1month", "£4.99", "GBP", 4990000);
+            ParentShelf("kim.buyer@home.example", "Buyer2024");
+            Assert.Contains("@lblMonthlyPrice \"£4.99\"", _host.Execute("tap Sam and the Cat"));
+            screen = Until("subChooserVM_AllocateSubscription", _host.Execute("tap subChooserVM_BuyNow"));
+            Assert.StartsWith("== SubPurchaseDlg ==", screen);
+            Assert.StartsWith("== AssignmentView ==", _host.Execute("tap @btnOk"));
+            _host.Execute("tap Max Buyer");
+            _host.Execute("tap subAssignmentsVM_Accept");
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.SubscriptionUsers.Any(s => s.UserID == 605 && s.PrivateAccountID == 602); }, 5000));
         }
 
         [Fact]

@@ -200,6 +200,13 @@ namespace belveDex.Android.Activities
 
             // Replaces any earlier store instance, so it is bound to this activity instance.
             BaseViewModel.AppStore = new global::StoreAndroid.StoreAndroid(this);
+            // A purchase whose seats are not all given yet asks the parent to give them.
+            ((global::StoreAndroid.StoreAndroid)BaseViewModel.AppStore).SubscriptionPurchased += () => RunOnUiThread(() =>
+            {
+                var intent = new Intent(this, typeof(Subscriptions.Controls.SubPurchaseDlg));
+                intent.PutExtra(Subscriptions.Controls.SubPurchaseDlg.PARAM_PLANID, BaseViewModel.SubscriptionsMissingAssignments[0].PlanID.ToString());
+                StartActivity(intent);
+            });
             // register the main screen receiver to detect the app close event
             if (this._sr != null)
             {
