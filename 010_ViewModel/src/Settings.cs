@@ -479,6 +479,9 @@ namespace ViewModel
             CurrentSchool = null;
             CurrentClassViewModel = null;
             ClassesViewModel.Clear();
+            // The next user on the device gets none of this one's subscriptions.
+            PrivateTransactions = null;
+            RefreshUserSubscriptionsByLanguage();
             EvdeLixServers.DeleteConstellation();
         }
 

@@ -185,16 +185,30 @@ namespace belveDex.Tests
                 Assert.DoesNotContain(Store.Transactions, t => t.PrivateAccountID == 602);
             }
 
-            // The test's own call: the store offers the plan and bills it.
+            // The test's own call: the store offers the plan and bills it. The app reads the offers
+            // once a run, maybe before it; here they are read again.
             global::Android.BillingClient.Api.BillingClient.ReportPurchaseForTest("belvedex_family_1month", "£4.99", "GBP", 4990000);
             ParentShelf("kim.buyer@home.example", "Buyer2024");
+            BaseViewModel.AppStore.RequestProductData(SubscriptionChooserVM.Identifiers);
             Assert.Contains("@lblMonthlyPrice \"£4.99\"", _host.Execute("tap Sam and the Cat"));
-            screen = Until("subChooserVM_AllocateSubscription", _host.Execute("tap subChooserVM_BuyNow"));
-            Assert.StartsWith("== SubPurchaseDlg ==", screen);
+            _host.Execute("tap subChooserVM_BuyNow");
+            Assert.True(SpinWait.SpinUntil(() => _host.Execute("screen").StartsWith("== SubPurchaseDlg =="), 5000));
             Assert.StartsWith("== AssignmentView ==", _host.Execute("tap @btnOk"));
             _host.Execute("tap Max Buyer");
             _host.Execute("tap subAssignmentsVM_Accept");
             Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.SubscriptionUsers.Any(s => s.UserID == 605 && s.PrivateAccountID == 602); }, 5000));
+        }
+
+        [Fact]
+        public void SubscriptionWarning_OnTheSixthPage_ForAnUnsubscribedParent()
+        {
+            Assert.StartsWith("== GenericActivity BookView ==", OpenLongWalk());
+            for (int i = 0; i < 4; i++)
+            {
+                Assert.DoesNotContain("subWarningVM_AdultPrompt", _host.Execute("tap image btn_next"));
+            }
+            Assert.Contains("@textView_WarningCaption \"subWarningVM_AdultPrompt\"", _host.Execute("tap image btn_next"));
+            Assert.StartsWith("== SubChooserView ==", _host.Execute("tap @buttonOK"));
         }
 
         [Fact]
