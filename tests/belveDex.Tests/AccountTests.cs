@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using AndroidHost;
 using Common.Enums;
 using Model;
@@ -20,7 +21,7 @@ namespace belveDex.Tests
     [Collection("Server")]
     public class AccountTests
     {
-        private readonly Host _host = new Host();
+        private readonly Host _host = new Host { QuietMillis = 500 };
 
         public AccountTests(ServerFixture server)
         {
@@ -46,7 +47,7 @@ namespace belveDex.Tests
             }
             _host.Execute("type startVM_email " + email);
             _host.Execute("type startVM_PW " + password);
-            return _host.Execute("tap startVM_signin");
+            return Without("== LoginView ==", _host.Execute("tap startVM_signin"));
         }
 
         /// <summary>
@@ -54,7 +55,7 @@ namespace belveDex.Tests
         /// </summary>
         private string Until(string shown, string screen)
         {
-            for (int i = 0; i < 10 && !screen.Contains(shown); i++)
+            for (int i = 0; i < 20 && !screen.Contains(shown); i++)
             {
                 screen = _host.Execute("screen");
             }
@@ -63,7 +64,7 @@ namespace belveDex.Tests
 
         private string Without(string hidden, string screen)
         {
-            for (int i = 0; i < 10 && screen.Contains(hidden); i++)
+            for (int i = 0; i < 20 && screen.Contains(hidden); i++)
             {
                 screen = _host.Execute("screen");
             }
@@ -85,7 +86,7 @@ namespace belveDex.Tests
         /// </summary>
         private string Rita()
         {
-            SignIn("rita.teacher@riverside.example", "Reading2024");
+            Until("Riverside Primary", SignIn("rita.teacher@riverside.example", "Reading2024"));
             _host.Execute("tap Riverside Primary");
             SkipIntroduction(_host.Execute("tap @btnOk"));
             _host.Execute("tap @770000001");
@@ -94,12 +95,17 @@ namespace belveDex.Tests
 
         private static BelveDexUser User(int id) => OnServer(() => Store.User(id));
 
+        /// <summary>
+        /// What the app sends in the background reaches the server.
+        /// </summary>
+        private static bool OnServerSoon(Func<bool> holds) => SpinWait.SpinUntil(() => OnServer(holds), 10000);
+
         [Fact]
         public void Parent_AddsTwoChildren_RenamesOne_DeletesOne_AnEmptyNameIsRefused()
         {
             Assert.StartsWith("== AccountManagementPrivateView ==", SignIn("paul.parent@home.example", "Family2024"));
             _host.Execute("tap image ic_plus_circle");
-            Assert.Contains("\"userVM_Badfirstname\"", _host.Execute("tap userVM_SaveChanges"));
+            Assert.Contains("\"userVM_Badfirstname\"", Until("userVM_Badfirstname", _host.Execute("tap userVM_SaveChanges")));
             _host.Execute("tap baseVM_OKAlert");
             foreach (string name in new[] { "Anna", "Max" })
             {
@@ -110,7 +116,7 @@ namespace belveDex.Tests
                 _host.Execute("pick 2019");
                 _host.Execute("tap regCountryVM_Select");
                 // Saved, the child is offered a subscription.
-                Assert.Contains("subWarningVM_AdultPrompt", _host.Execute("tap userVM_SaveChanges"));
+                Assert.Contains("subWarningVM_AdultPrompt", Until("subWarningVM_AdultPrompt", _host.Execute("tap userVM_SaveChanges")));
                 _host.Execute("tap introduction_skip");
             }
             // A child is listed by its first name (it has no last name).
@@ -118,11 +124,11 @@ namespace belveDex.Tests
 
             _host.Execute("tap Anna");
             _host.Execute("type userVM_firstname Hanna");
-            Assert.Contains("\"Hanna ", _host.Execute("tap image back"));
+            Assert.Contains("\"Hanna ", Until("\"Hanna ", _host.Execute("tap image back")));
             _host.Execute("tap Max");
             _host.Execute("tap userVM_Delete");
             Assert.Contains("\"Hanna ", Without("\"Max ", _host.Execute("tap baseVM_OKAlert")));
-            Assert.Equal(new[] { "Hanna" }, OnServer(() => Store.Users.Where(u => u.PrivateAccountID == 511 && u.UserEnumType == UserType.Child).Select(u => u.Firstname).ToArray()));
+            Assert.True(OnServerSoon(() => Store.Users.Where(u => u.PrivateAccountID == 511 && u.UserEnumType == UserType.Child).Select(u => u.Firstname).SequenceEqual(new[] { "Hanna" })));
 
             // The parent's own profile: its account button shows the new name.
             _host.Execute("tap Paul Parent");
@@ -136,7 +142,7 @@ namespace belveDex.Tests
             Rita();
             _host.Execute("tap image ic_plus_circle");
             _host.Execute("type classVM_ClassName Class R3");
-            Assert.Contains("accountVM_GenerateStudents", _host.Execute("tap userVM_SaveChangesShort"));
+            Assert.Contains("accountVM_GenerateStudents", Until("accountVM_GenerateStudents", _host.Execute("tap userVM_SaveChangesShort")));
             Assert.Contains("classVM_ClassSetup", Until("classVM_ClassSetup", _host.Execute("tap baseVM_OKAlert")));
             _host.Execute("tap image sign_plus");
             Assert.Contains("\"userVM_Student 1\"", Until("userVM_Student 1", _host.Execute("tap classVM_Generate")));
@@ -145,11 +151,11 @@ namespace belveDex.Tests
             // The new class is the current one: a long press edits it.
             _host.Execute("longtap Class R3");
             _host.Execute("type classVM_ClassName Class R4");
-            Assert.Equal("Class R4", OnServer(() => Store.Classes[id].ClassName));
+            Assert.True(OnServerSoon(() => Store.Classes[id].ClassName == "Class R4"));
             // Zoe, of Class R2, is taken into this class from its unassigned pupils.
             Assert.Matches("classVM_Unassigned\"(\\s+\\S+)+?\\s+ImageView \"Zoe River\"", _host.Execute("tap classVM_Children"));
             Assert.Matches("classVM_Assigned\"(\\s+\\S+)+?\\s+ImageView \"Zoe River\"(\\s+\\S+)+?\\s+TextView \"classVM_Unassigned", _host.Execute("tap Zoe River"));
-            Assert.True(OnServer(() => Store.Classes[id].Members.ContainsKey(532)));
+            Assert.True(OnServerSoon(() => Store.Classes[id].Members.ContainsKey(532)));
 
             // The class list: each pupil with its home-access code, and the QR codes printed.
             string screen = _host.Execute("tap image backbtn");
@@ -174,12 +180,12 @@ namespace belveDex.Tests
             _host.Execute("tap classVM_Teachers");
             _host.Execute("tap +");
             _host.Execute("type regEmailVM_email ron.new@riverside.example");
-            Assert.Contains("\"ron.new@riverside.example\"", _host.Execute("tap baseVM_OKAlert"));
-            Assert.Equal((int)Common.IBelvedexUser.TeacherStatus.INVITED, OnServer(() => Store.ByEmail("ron.new@riverside.example").User.Schools.Single().Status));
+            Assert.Contains("\"ron.new@riverside.example\"", Until("ron.new@riverside.example", _host.Execute("tap baseVM_OKAlert")));
+            Assert.True(OnServerSoon(() => Store.ByEmail("ron.new@riverside.example")?.User.Schools.Single().Status == (int)Common.IBelvedexUser.TeacherStatus.INVITED));
 
             _host.Execute("tap userVM_Delete");
             Assert.Contains("Class R1", Without("Class R4", _host.Execute("tap baseVM_OKAlert")));
-            Assert.False(OnServer(() => Store.Classes.ContainsKey(id)));
+            Assert.True(OnServerSoon(() => !Store.Classes.ContainsKey(id)));
         }
 
         [Fact]
@@ -196,10 +202,10 @@ namespace belveDex.Tests
             _host.Execute("type confirmVM_confirmcode 000000");
             _host.Execute("type userVM_Password Garden2024");
             _host.Execute("type resetPWVM_confirmPW Garden2024");
-            Assert.Contains("acceptUserVM_incorrectcCodeOrEmail", _host.Execute("tap baseVM_OKAlert"));
+            Assert.Contains("acceptUserVM_incorrectcCodeOrEmail", Until("acceptUserVM_incorrectcCodeOrEmail", _host.Execute("tap baseVM_OKAlert")));
             _host.Execute("type confirmVM_confirmcode " + OnServer(() => Store.ByEmail("mo.mentor@home.example").Code));
-            Assert.DoesNotContain("ACCOUNTSELECTVM_INVITED", _host.Execute("tap baseVM_OKAlert"));
-            Assert.True(OnServer(() => Store.ByEmail("mo.mentor@home.example").User.IsConfirmed));
+            Assert.DoesNotContain("ACCOUNTSELECTVM_INVITED", Without("ACCOUNTSELECTVM_INVITED", _host.Execute("tap baseVM_OKAlert")));
+            Assert.True(OnServerSoon(() => Store.ByEmail("mo.mentor@home.example").User.IsConfirmed));
 
             _host.Execute("tap image ic_plus_circle #2");
             _host.Execute("type userVM_firstname Pia");
@@ -207,7 +213,7 @@ namespace belveDex.Tests
             _host.Execute("pick 2018");
             _host.Execute("tap regCountryVM_Select");
             _host.Execute("tap userVM_SaveChanges");
-            Assert.True(OnServer(() => Store.Users.Any(u => u.Firstname == "Pia" && u.PrivateAccountID == 510)));
+            Assert.True(OnServerSoon(() => Store.Users.Any(u => u.Firstname == "Pia" && u.PrivateAccountID == 510)));
             // The partner's screens, closed as the app ends, keep its users on the device.
             _host.Start();
         }
@@ -219,12 +225,12 @@ namespace belveDex.Tests
             _host.Execute("tap Pete Pending");
             string screen = _host.Execute("tap accountsVM_Accept");
             Assert.Contains("\"Pete Pending\"", screen);
-            Assert.Equal(1, User(521).Schools.Single().Status);
+            Assert.True(OnServerSoon(() => Store.User(521).Schools.Single().Status == 1));
 
             _host.Execute("tap Bill Asking");
             Assert.Contains("\"accountsVM_Block Bill Asking ?\"", _host.Execute("tap accountsVM_Block"));
-            Assert.DoesNotContain("Bill Asking", _host.Execute("tap baseVM_OKAlert"));
-            Assert.Equal((int)Common.IBelvedexUser.TeacherStatus.DEACTIVATED, User(522).Schools.Single().Status);
+            Assert.DoesNotContain("Bill Asking", Without("Bill Asking", _host.Execute("tap baseVM_OKAlert")));
+            Assert.True(OnServerSoon(() => Store.User(522).Schools.Single().Status == (int)Common.IBelvedexUser.TeacherStatus.DEACTIVATED));
         }
 
         [Fact]
@@ -237,7 +243,7 @@ namespace belveDex.Tests
                 return Store.CreativeBooks[writing] = new CreativeBook { ID64 = writing, Title = "Leo writes", UserID = 531, BookID = 102, LanguageID = 1, BookStatus = BookStatus.published };
             });
             Rita();
-            _host.Execute("tap Class R1");
+            Until("Leo River", _host.Execute("tap Class R1"));
             _host.Execute("tap Leo River");
             _host.Execute("tap regGenderVM_boy");
             _host.Execute("tap userVM_Password");
@@ -255,6 +261,7 @@ namespace belveDex.Tests
             _host.Execute("type userVM_firstname Leon");
             _host.Execute("tap image back");
 
+            Assert.True(OnServerSoon(() => Store.User(531).Firstname == "Leon"));
             var leo = User(531);
             Assert.Equal(("Leon", 0, (int)Language.German, 2, UserViewModel.ChildAvatars[1].ID), (leo.Firstname, leo.GenderID, leo.InstructionLanguageID, leo.GetReadingLevelForLanguage(Language.English), leo.AvatarID));
             Assert.NotEqual("BLUESKY", leo.ChildPassword);
@@ -271,7 +278,7 @@ namespace belveDex.Tests
             Assert.StartsWith("== OnboardingView ==", Until("== OnboardingView ==", _host.Execute("tap image ok")));
 
             Rita();
-            _host.Execute("tap Class R1");
+            Until("Ava River", _host.Execute("tap Class R1"));
             _host.Execute("tap Ava River");
             Assert.Matches("\"reportVM_daysactive\"\\s+TextView \"1\"", _host.Execute("tap userVM_Progress"));
             Assert.Contains("\"reportVM_daysactiveprefix 1 ", _host.Execute("tap @btnProgress"));
