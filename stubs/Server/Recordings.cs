@@ -80,17 +80,33 @@ namespace Server
         }
 
         /// <summary>
-        /// The stand-in has no speech recognition: a recording's result is the one it holds from
-        /// the seed, else one that says it is not processed.
+        /// The stand-in has no speech recognition: a recording's result is the one the seed holds
+        /// for a reading of its page, else one that says it is not processed.
         /// </summary>
-        private static belveDexASR Unprocessed(RecMetaData rec) => Store.Asrs.GetValueOrDefault(rec.ID64) ?? new belveDexASR { RecID64 = rec.ID64, BookID = rec.BookID, PageIndex = rec.PageIndex, SearchLanguageID = rec.LanguageID };
+        private static belveDexASR Unprocessed(RecMetaData rec)
+        {
+            var seeded = Store.Asrs.FirstOrDefault(a => a.BookID == rec.BookID && a.PageIndex == rec.PageIndex);
+            var asr = seeded == null ? new belveDexASR { BookID = rec.BookID, PageIndex = rec.PageIndex, SearchLanguageID = rec.LanguageID } : Store.Clone(seeded);
+            asr.RecID64 = rec.ID64;
+            return asr;
+        }
 
         public static belveDexASR GetASRForRecord(BelveDexUser user, long recordingID)
         {
             return Store.Recordings.TryGetValue(recordingID, out var rec) && rec.IsComplete ? Unprocessed(rec) : Store.Fail<belveDexASR>("unknown recording");
         }
 
-        public static List<belveDexASR> GetBookASRs(BelveDexUser user, int bookID) => Store.Recordings.Values.Where(r => r.UserID == user.ID && r.BookID == bookID && r.IsComplete && !r.IsDeleted).Select(Unprocessed).ToList();
+        /// <summary>
+        /// The results of the user's recordings of the book; the best is the processed one read
+        /// most accurately.
+        /// </summary>
+        public static List<belveDexASR> GetBookASRs(BelveDexUser user, int bookID)
+        {
+            var results = Store.Recordings.Values.Where(r => r.UserID == user.ID && r.BookID == bookID && r.IsComplete && !r.IsDeleted).Select(Unprocessed).ToList();
+            var best = results.Where(a => a.RecognizedState > 0).OrderByDescending(a => a.PercentCorrectReadingWords).FirstOrDefault();
+            results.ForEach(a => a.BestResult = best?.RecID64 ?? long.MinValue);
+            return results;
+        }
 
         /// <summary>
         /// A complete recording's bytes, AES-encrypted with the recording's own key.

@@ -35,18 +35,6 @@ namespace Server
         public List<Partner> Partners { get; set; }
     }
 
-    /// <summary>
-    /// data/results.json: what pupils have done before the start (recordings, their speech
-    /// results, progress, answers).
-    /// </summary>
-    public class ResultsSeed
-    {
-        public List<RecMetaData> Recordings { get; set; }
-        public List<belveDexASR> Asrs { get; set; }
-        public List<UserBookProgress> Progress { get; set; }
-        public List<UserAnswer> Answers { get; set; }
-    }
-
     public static class Store
     {
         public static readonly object Lock = new object();
@@ -71,7 +59,7 @@ namespace Server
         public static Dictionary<string, int> Tokens;
         public static Dictionary<long, RecMetaData> Recordings;
         public static Dictionary<long, SortedDictionary<int, byte[]>> Chunks;
-        public static Dictionary<long, belveDexASR> Asrs;
+        public static List<belveDexASR> Asrs;
         public static List<UserBookProgress> Progress;
         public static List<UserAnswer> Answers;
         public static List<UserActivity> Activities;
@@ -94,6 +82,9 @@ namespace Server
             Svg = File.ReadAllText(Path.Combine(folder, "blank.svg"));
             Mp3 = File.ReadAllBytes(Path.Combine(folder, "blank.mp3"));
             Tokens = new Dictionary<string, int>();
+            Recordings = new Dictionary<long, RecMetaData>();
+            Chunks = new Dictionary<long, SortedDictionary<int, byte[]>>();
+            Answers = new List<UserAnswer>();
             Activities = new List<UserActivity>();
             CreativeBooks = new Dictionary<long, CreativeBook>();
             Transactions = new List<PrivateTransaction>();
@@ -101,12 +92,9 @@ namespace Server
             DeviceTokens = new List<DeviceToken>();
             Installations = new List<Installation>();
             Logs = new List<DeviceLog>();
-            var results = Read<ResultsSeed>("results.json");
-            Recordings = results.Recordings.ToDictionary(r => r.ID64);
-            Chunks = results.Recordings.ToDictionary(r => r.ID64, r => new SortedDictionary<int, byte[]> { [0] = Mp3 });
-            Asrs = results.Asrs.ToDictionary(a => a.RecID64);
-            Progress = results.Progress;
-            Answers = results.Answers;
+            // What speech recognition makes of a pupil's reading of a page: the stand-in has none.
+            Asrs = Read<List<belveDexASR>>("results.json");
+            Progress = new List<UserBookProgress>();
             _lastID = 1000;
             Server.Books.Prepare();
         }

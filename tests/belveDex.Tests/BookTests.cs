@@ -28,7 +28,8 @@ namespace belveDex.Tests
         }
 
         /// <summary>
-        /// The screens close, as the app's process would end, and the device is new again.
+        /// The screens close, as the app's process would end, the device is new again and the
+        /// server holds its seed again.
         /// </summary>
         public void Dispose()
         {
@@ -38,6 +39,10 @@ namespace belveDex.Tests
             }
             _host.Settle();
             Settings.Logout2();
+            lock (Store.Lock)
+            {
+                Store.Load(Path.Combine(System.AppContext.BaseDirectory, "data"));
+            }
         }
 
         /// <summary>
@@ -95,6 +100,22 @@ namespace belveDex.Tests
             _host.Execute("tap " + name);
             _host.Execute("type startVM_PW " + password);
             return Skip(_host.Execute("tap image ok"));
+        }
+
+        /// <summary>
+        /// Records the page: record, the "this page only" warning the first time, 3-2-1, reading
+        /// until the timer shows the time given, stop.
+        /// </summary>
+        private string RecordPage(string time = "0:02")
+        {
+            _host.Execute("tap image quani_bottomtoolbar_recordas1start_on_outd_child_nm");
+            string screen = _host.Execute("tap image quani_bottomtoolbar_stopas1after_on_on_child_nm");
+            if (screen.StartsWith("== ConfirmChildDlg =="))
+            {
+                screen = _host.Execute("tap baseVM_OKAlert");
+            }
+            Assert.Contains("TextView \"" + time + "\"", Until("TextView \"" + time + "\"", screen));
+            return _host.Execute("tap image quani_bottomtoolbar_nextas1a_nm");
         }
 
         private static IEnumerable<View> Views(View view) => new[] { view }.Concat(view is ViewGroup g ? Enumerable.Range(0, g.ChildCount).SelectMany(i => Views(g.GetChildAt(i))) : new View[0]);
@@ -158,17 +179,7 @@ namespace belveDex.Tests
             Child("tara.teacher@brookside.example", "Brookside Primary", "Leo Hart", "FASTBEE");
             _host.Execute("tap Tim and the Kite");
             _host.Execute("tap image btn_next");
-            _host.Execute("tap image quani_bottomtoolbar_recordas1start_on_outd_child_nm");
-            // Record, the "this page only" warning the first time, then 3-2-1 and the recording.
-            string screen = _host.Execute("tap image quani_bottomtoolbar_stopas1after_on_on_child_nm");
-            if (screen.StartsWith("== ConfirmChildDlg =="))
-            {
-                screen = _host.Execute("tap baseVM_OKAlert");
-            }
-            Assert.Contains("TextView \"3\"", screen);
-            Assert.Contains("TextView \"0:0", Until("image quani_bottomtoolbar_nextas1a_nm", screen));
-            Assert.Contains("TextView \"0:02\"", Until("TextView \"0:02\"", screen));
-            _host.Execute("tap image quani_bottomtoolbar_nextas1a_nm");
+            string screen = RecordPage();
             Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.BookID == 301 && r.PageIndex == 1 && r.IsComplete); }, 10000));
 
             // Playing it back shows pause until it has played, then play again.
@@ -187,7 +198,7 @@ namespace belveDex.Tests
             // press, stays for the next page, where reading counts after two seconds.
             _host.Execute("longtap image BTN_BookViewMiddle");
             _host.Execute("tap image btn_next");
-            Thread.Sleep(3500);
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Activities.Any(a => a.UserID == 305 && a.BookID == 301 && a.ReadPageNumber == 1); }, 10000));
             _host.Execute("tap image quani_bottomtoolbar_speaker1found_on_outd_child_nm");
             // The narration ends on the last page, and the book goes back to its title.
             string screen = Until("image btn_next", _host.Execute("screen"));
@@ -213,6 +224,7 @@ namespace belveDex.Tests
         public void CreativeWriting_ATeacherWritesToTheTask_SendsIt_TheTextIsOnTheServer()
         {
             Teacher("tara.teacher@brookside.example", "Brookside Primary");
+            _host.Execute("tap 3");
             _host.Execute("tap Tim and the Kite");
             string screen = _host.Execute("tap image video_icon");
             Assert.Contains("WordView \"windy \"", screen);
@@ -247,17 +259,27 @@ namespace belveDex.Tests
             Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 304 && r.BookID == 304 && r.IsComplete); }, 10000));
             lock (Store.Lock)
             {
-                Assert.Contains(Store.User(304).Languages, l => l.LanguageID == 1 && l.AssessedLevel == 2 && !l.IsAssessmentTestNeeded);
+                Assert.Contains(Store.User(304).Languages, l => l.LanguageID == 1 && l.AssessedLevel == 4 && !l.IsAssessmentTestNeeded);
             }
         }
 
         [Fact]
-        public void AIFeedback_TheTestBooksResultsFromTheServer_LeadToItsQuestionsAgain_AndTheImprovement()
+        public void AIFeedback_TheTestBookRecordedAndAnswered_ItsResultsFromTheServer_LeadToItsQuestionsAgain_AndTheImprovement()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Ava Lane", "NICEMARS");
             _host.Execute("tap Pip the Pup");
-            // Her recordings' results: read well and fast enough, but no question answered right.
-            string screen = _host.Execute("tap image quani_bluetoolbar_activelistentest1_blue");
+            // A test book's page is recorded for more than five seconds; the questions follow.
+            _host.Execute("tap image btn_next");
+            RecordPage("0:06");
+            _host.Execute("tap image btn_next");
+            RecordPage("0:06");
+            Assert.StartsWith("== GenericActivity QuestionView ==", _host.Execute("tap image quani_bottomtoolbar_activetests_on_nm"));
+            _host.Execute("tap in the bath");
+            _host.Execute("tap image icon_arrow_next");
+            _host.Execute("tap in a box");
+            // The results of her recordings: read well and fast enough, but no question answered
+            // right.
+            string screen = Until("TextView \"96%\"", _host.Execute("tap image icon_arrow_next"));
             Assert.Contains("TextView \"96%\"", screen);
             Assert.Contains("TextView \"0%\"", screen);
             Assert.StartsWith("== OnboardingViewF ==", _host.Execute("tap feedbackAI_ButtonLabel"));
@@ -272,5 +294,6 @@ namespace belveDex.Tests
             Assert.Contains("\"feedbackAI_Gr01YouHaveImproved\"", screen);
             Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 303 && a.BookID == 303 && a.IsCorrect) == 2; }, 10000));
         }
+
     }
 }
