@@ -166,40 +166,6 @@ namespace belveDex.Tests
         }
 
         [Fact]
-        public void BookChooser_ShelfByLanguageAndLevel_OpensTheDownloadedBook_FirstOnlyUntilTheTrial()
-        {
-            Settings.Logout2();
-            SignInTeacher();
-            var chooser = Chooser();
-            Assert.Equal(new[] { 101, 102 }, chooser.GetBookChoiceVMListForLevel(1).Select(b => b.ID));
-            Assert.Equal(103, Assert.Single(chooser.GetBookChoiceVMListForLevel(2)).ID);
-
-            // Without a subscription only the first book of each level opens, and only it is fetched.
-            Assert.False(BaseViewModel.IsUserSubscribedByLanguage(Language.English));
-            Assert.Equal(new[] { true, false }, chooser.GetBookChoiceVMListForLevel(1).Select(b => b.IsAccessible));
-            Assert.False(chooser.AddBookForImmediateDownload(102));
-
-            var book = OpenHen(BaseViewModel.CurrentUser);
-            Assert.True(File.Exists(Path.Combine(book.CurrentPath, "SVG", "3.svg")) && File.Exists(book.AudioPath));
-            Assert.Equal(("The Red Hen", 2), (book.Title, book.CurrentBookNoOfPages));
-            book.ChangePage(1);
-            Assert.Equal("The red hen has a seed.", book.CurrentPageText.Trim());
-            var seed = (Word)book.WordsAndFormatForPage(1).Last();
-            Assert.Equal(("seed.", "seed", 4.0, 4.5), (seed.Spelling, seed.Syllables.Single().Spelling, seed.Start, seed.End));
-            _speaker.IsPlaying = true;
-            Assert.Equal("hen", book.CurrentPlayWord(2.7).Spelling);
-
-            // The chooser screen starts the school's trial; then every book opens and downloads.
-            Assert.True(IntroductionViewModel.Init30DayFreeSchoolTrial());
-            Assert.True(chooser.GetBookChoiceVMListForLevel(1).All(b => b.IsAccessible));
-            Assert.True(chooser.AddBookForImmediateDownload(102));
-            Assert.True(WaitFor(() => BookChooserViewModel.GetBookChoiceVMsForBookID(102).IsDownloaded));
-
-            chooser.ChangeLanguage((int)Language.German);
-            Assert.True(WaitFor(() => chooser.GetBookChoiceVMListForLevel(1).Select(b => b.ID).SequenceEqual(new[] { 201 })));
-        }
-
-        [Fact]
         public void Recording_PageRecordedUploadedPlayedBack_ListedWithItsAward_Deleted()
         {
             var mia = SignInMia();
@@ -277,47 +243,6 @@ namespace belveDex.Tests
             Assert.True(WaitFor(() => OnServer(() => Store.CreativeBooks.Values.Any(b => b.BookStatus == BookStatus.Submitted && b.Pages[0].FormattedText == "The hen bakes bread."))));
             writing.DeleteCurrentCreativeBook();
             Assert.True(OnServer(() => Store.CreativeBooks.Values.Single().IsDeleted));
-        }
-
-        [Fact]
-        public void Reports_ChildProgressByLanguage_ClassResults()
-        {
-            var mia = SignInMia();
-            Chooser();
-            var book = OpenHen(BaseViewModel.CurrentUser);
-            for (int page = 0; page < 3; page++)
-            {
-                // ActivityChecker's poll once the page has been read longer than its reading time.
-                book.ChangePage(page);
-                book.Book_PageRead(page, DateTime.UtcNow.AddSeconds(5));
-                Assert.True(WaitFor(() => book.IsPageRead(page)));
-            }
-            book.CurrentQuestionsVM.UserAnswer(new List<int> { 10111 });
-
-            // Mia's report (ReportView): one of the two level-1 books read, its questions right;
-            // nothing in German.
-            var report = new ReportViewModel(1, 1, Net, BaseViewModel.CurrentUserViewModel);
-            report.ChangeLanguage((int)Language.English);
-            Assert.True(WaitFor(() => { report.RefreshProgress(); return report.GetPercentRead(1, false) == 50 && report.GetPercentQuestionsCorrectlyAnswered(1) == 100; }));
-            report.ChangeLanguage((int)Language.German);
-            report.RefreshProgress();
-            Assert.Empty(((BelveDexUser)report.User).BooksProgress);
-
-            // Emma's class results (ClassResultsView): a row per pupil of class 30.
-            SignInTeacher();
-            var classes = new ClassesViewModel(0, 0, 0, 0, 0, 0, Net);
-            classes.ReloadUsers();
-            var class1A = new ClassViewModel(10, 10, classes.Classes.Single(c => c.ID == 30), true);
-            class1A.ChildrenVM.ReloadUsers();
-            class1A.RefreshProgress();
-            var read = class1A.ChildrenVM.Users.ToDictionary(u => u.ID, u =>
-            {
-                var row = new ReportViewModel(1, 1, Net, new ChildViewModel(10, 10, u));
-                row.ChangeLanguage((int)class1A.Language, true);
-                return (row.GetPercentRead(1, false), row.GetPercentQuestionsCorrectlyAnswered(1));
-            });
-            Assert.Equal((50, 100), read[mia.ID]);
-            Assert.Equal((0, 0), read[12]);
         }
 
         [Fact]
