@@ -216,7 +216,8 @@ namespace belveDex.Tests
         {
             SignIn("olive.admin@meadow.example", "Meadow2024");
             _host.Execute("tap Meadow Lane School");
-            _host.Execute("tap @btnOk");
+            // The introduction shows once the books are in.
+            Until("== IntroductionDlg ==", _host.Execute("tap @btnOk"));
             _host.Execute("tap introduction_skip");
             string screen = Until("schoolsFreeTrialSuccess", _host.Execute("tap @Ok"));
             Assert.Contains("schoolsFreeTrialSuccess", screen);
