@@ -28,10 +28,9 @@ namespace belveDex.Tests
         }
 
         /// <summary>
-        /// The screens close, as the app's process would end, the device is new again and the
-        /// server holds its seed again.
+        /// The screens close, as the app's process would end, and the device is new again.
         /// </summary>
-        public void Dispose()
+        private void NewDevice()
         {
             foreach (var activity in Screen.Activities.Reverse().ToList())
             {
@@ -39,6 +38,14 @@ namespace belveDex.Tests
             }
             _host.Settle();
             Settings.Logout2();
+        }
+
+        /// <summary>
+        /// A new device, and the server holds its seed again.
+        /// </summary>
+        public void Dispose()
+        {
+            NewDevice();
             lock (Store.Lock)
             {
                 Store.Load(Path.Combine(System.AppContext.BaseDirectory, "data"));
@@ -80,7 +87,7 @@ namespace belveDex.Tests
         /// </summary>
         private string Teacher(string email, string school)
         {
-            Dispose();
+            NewDevice();
             _host.Start();
             _host.Execute("type startVM_email " + email);
             _host.Execute("type startVM_PW Reading2024");
@@ -174,7 +181,7 @@ namespace belveDex.Tests
         }
 
         [Fact]
-        public void Record_APageStopPlayBack_TheUploadReachesTheServer()
+        public void Record_APageStopPlayBack_TheUploadReachesTheServer_ATeacherGivesItAnAward()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Leo Hart", "FASTBEE");
             _host.Execute("tap Tim and the Kite");
@@ -186,6 +193,19 @@ namespace belveDex.Tests
             screen = _host.Execute("tap image quani_bottomtoolbar_replayas1found_on_on_child_nm");
             Assert.Contains("image quani_bottomtoolbar_replayas1found_on_outd_child_nm", screen);
             Assert.Contains("image quani_bottomtoolbar_replayas1found_on_on_child_nm", Until("image quani_bottomtoolbar_replayas1found_on_on_child_nm", screen));
+
+            // The teacher finds it in the pupil's recordings and gives it an award.
+            Teacher("tara.teacher@brookside.example", "Brookside Primary");
+            _host.Execute("tap @770000001");
+            Until("Brook Class", _host.Execute("tap SIDEBARVM_ACCOUNT"));
+            Until("Leo Hart", _host.Execute("tap Brook Class"));
+            _host.Execute("tap Leo Hart");
+            Until("Tim and the Kite", _host.Execute("tap userVM_Recordings"));
+            _host.Execute("tap Tim and the Kite");
+            _host.Execute("tap image btn_next");
+            _host.Execute("tap image ek_b_award_open");
+            _host.Execute("tap image ek_b_award_greatjob");
+            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.PageIndex == 1 && r.Awards.Any(a => a.MentorID == 300 && a.AwardID == 1)); }, 10000));
         }
 
 
