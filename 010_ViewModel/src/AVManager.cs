@@ -117,6 +117,11 @@ namespace ViewModel
             // Clears the cached page recording so AudioRecording reloads metadata for the new book
             // and user.
             _audioRecording = null;
+            // Nor does the former user's or book's recorder state carry over, unless it is recording.
+            if (RecordingStatus != RecordingStatus.Recording)
+            {
+                SetStatus(RecordingStatus.Uninitialized);
+            }
 
             try
             {

@@ -210,6 +210,32 @@ namespace belveDex.Tests
 
 
         [Fact]
+        public void Sync_APageRecordedWhileTheServerIsUnreachable_UploadsWhenABookOpensAgain()
+        {
+            Child("tara.teacher@brookside.example", "Brookside Primary", "Leo Hart", "FASTBEE");
+            _host.Execute("tap Tim and the Kite");
+            _host.Execute("tap image btn_next");
+            string server = System.Environment.GetEnvironmentVariable("BELVEDEX_SERVER");
+            System.Environment.SetEnvironmentVariable("BELVEDEX_SERVER", "http://127.0.0.1:9/");
+            try
+            {
+                RecordPage();
+                Thread.Sleep(3000);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("BELVEDEX_SERVER", server);
+            }
+            lock (Store.Lock)
+            {
+                Assert.DoesNotContain(Store.Recordings.Values, r => r.UserID == 302);
+            }
+            _host.Execute("back");
+            _host.Execute("tap Tim and the Kite");
+            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.BookID == 301 && r.PageIndex == 1 && r.IsComplete); }, 15000));
+        }
+
+        [Fact]
         public void Questions_OnceReadAndListenedAsRequired_ARightAndAWrongAnswer_TheResults_TheAnswersOnTheServer()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Kim Moss", "NICEMARS");

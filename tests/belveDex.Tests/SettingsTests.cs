@@ -136,6 +136,33 @@ namespace belveDex.Tests
         }
 
         [Fact]
+        public void ChildSettings_LanguageTabs_SyllableColoursAndFont_SavedOnTheServer_SendLog_NoLogout()
+        {
+            SignIn("ray.reader@home.example", "Reader2024");
+            Until("Zoe Reader", _host.Start());
+            _host.Execute("tap Zoe Reader");
+            _host.Execute("type startVM_PW BLUEFOX");
+            _host.Execute("tap image ok");
+            _host.Execute("tap introduction_skip");
+            _host.Execute("tap @LblTitle");
+            string screen = _host.Execute("tap image menu_settings");
+            Assert.StartsWith("== SettingsChildView ==", screen);
+            // Zoe reads English and Spanish: their tabs only; English has no syllable colours.
+            Assert.Contains("TextView \"languageCode2\"\n                TextView \"languageCode1\"\n          LinearLayout\n            TextView \"settingsVM_font\"", screen);
+            Assert.DoesNotContain("languageCode3", screen);
+            Assert.DoesNotContain("\"logout\"", screen);
+
+            Assert.Contains("settingsVM_syllables", _host.Execute("tap languageCode2"));
+            _host.Execute("tap image fc3");
+            _host.Execute("tap image font2");
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Accounts[602].User.GetLanguages().Any(l => l.LanguageID == 2 && l.SyllablesColorTypeID == (int)Common.Enums.SyllablesColorType.BlueGreen && l.FontID == (int)Common.Enums.Font.Memimas); }, 5000));
+
+            _host.Execute("tap settingsVM_version 1.0.0, settingslVM_build 0");
+            _host.Execute("tap OK");
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Logs.Any(); }, 15000));
+        }
+
+        [Fact]
         public void Parent_DeletesTheFamilyAccount_OnTheServer()
         {
             SignIn("gus.leaving@home.example", "Leaving2024");
