@@ -236,7 +236,7 @@ namespace belveDex.Tests
         }
 
         [Fact]
-        public void Questions_OnceReadAndListenedAsRequired_ARightAndAWrongAnswer_TheResults_TheAnswersOnTheServer()
+        public void Questions_OnceReadAndListenedAsRequired_ARightAndAWrongAnswer_TheResults_TheAnswersOnTheServer_TheStoreReviewPrompt()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Kim Moss", "NICEMARS");
             _host.Execute("tap Tim and the Kite");
@@ -263,6 +263,10 @@ namespace belveDex.Tests
             {
                 Assert.Equal(new[] { false, true }, Store.Answers.Where(a => a.UserID == 305 && a.BookID == 301).OrderBy(a => a.QuestionID).Select(a => a.IsCorrect).ToArray());
             }
+
+            // The last question's answer brings the store-review prompt; OK opens the store page.
+            Assert.Contains("baseVM_RateDlgTitle", Until("baseVM_RateDlgTitle", screen));
+            Assert.Contains("market://details?id=", _host.Execute("tap baseVM_OKAlert"));
         }
 
 
