@@ -19,13 +19,11 @@ namespace belveDex.Tests
     /// Class R2 with Zoe), Paul a parent and Paula a home-delivery partner.
     /// </summary>
     [Collection("Server")]
-    public class AccountTests
+    public class AccountTests : HostTests
     {
-        private readonly Host _host = new Host { QuietMillis = 500 };
-
         public AccountTests(ServerFixture server)
         {
-            BaseViewModel.File = new belveDex.Android.Helpers.File();
+            _host.QuietMillis = 500;
         }
 
         private static T OnServer<T>(Func<T> read)
@@ -36,30 +34,9 @@ namespace belveDex.Tests
             }
         }
 
-        private string SignIn(string email, string password)
+        private new string SignIn(string email, string password)
         {
-            // A new device: the screens of a former run may still keep their users as they close.
-            string screen = "";
-            for (int i = 0; i < 3 && !screen.StartsWith("== LoginView =="); i++)
-            {
-                Settings.Logout2();
-                screen = _host.Start();
-            }
-            _host.Execute("type startVM_email " + email);
-            _host.Execute("type startVM_PW " + password);
-            return Without("== LoginView ==", _host.Execute("tap startVM_signin"));
-        }
-
-        /// <summary>
-        /// The screen, looked at again until it shows what comes in the background.
-        /// </summary>
-        private string Until(string shown, string screen)
-        {
-            for (int i = 0; i < 20 && !screen.Contains(shown); i++)
-            {
-                screen = _host.Execute("screen");
-            }
-            return screen;
+            return Without("== LoginView ==", base.SignIn(email, password));
         }
 
         private string Without(string hidden, string screen)

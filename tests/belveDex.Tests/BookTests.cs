@@ -18,26 +18,10 @@ namespace belveDex.Tests
     /// recording and awards, questions, writing and the assessment, from a school device.
     /// </summary>
     [Collection("Server")]
-    public class BookTests : System.IDisposable
+    public class BookTests : HostTests, System.IDisposable
     {
-        private readonly Host _host = new Host();
-
         public BookTests(ServerFixture server)
         {
-            BaseViewModel.File = new belveDex.Android.Helpers.File();
-        }
-
-        /// <summary>
-        /// The screens close, as the app's process would end, and the device is new again.
-        /// </summary>
-        private void NewDevice()
-        {
-            foreach (var activity in Screen.Activities.Reverse().ToList())
-            {
-                activity.Finish();
-            }
-            _host.Settle();
-            Settings.Logout2();
         }
 
         /// <summary>
@@ -45,23 +29,11 @@ namespace belveDex.Tests
         /// </summary>
         public void Dispose()
         {
-            NewDevice();
+            EndRun();
             lock (Store.Lock)
             {
                 Store.Load(Path.Combine(System.AppContext.BaseDirectory, "data"));
             }
-        }
-
-        /// <summary>
-        /// The screen, looked at again until it shows what comes in the background.
-        /// </summary>
-        private string Until(string shown, string screen)
-        {
-            for (int i = 0; i < 15 && !screen.Contains(shown); i++)
-            {
-                screen = _host.Execute("screen");
-            }
-            return screen;
         }
 
         /// <summary>
@@ -87,11 +59,7 @@ namespace belveDex.Tests
         /// </summary>
         private string Teacher(string email, string school)
         {
-            NewDevice();
-            _host.Start();
-            _host.Execute("type startVM_email " + email);
-            _host.Execute("type startVM_PW Reading2024");
-            _host.Execute("tap startVM_signin");
+            SignIn(email, "Reading2024");
             _host.Execute("tap " + school);
             return Skip(Until("== IntroductionDlg ==", _host.Execute("tap @btnOk")));
         }

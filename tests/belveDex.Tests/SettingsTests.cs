@@ -19,36 +19,10 @@ namespace belveDex.Tests
     /// in the host, from a new device.
     /// </summary>
     [Collection("Server")]
-    public class SettingsTests
+    public class SettingsTests : HostTests
     {
-        private readonly Host _host = new Host();
-
         public SettingsTests(ServerFixture server)
         {
-            BaseViewModel.File = new belveDex.Android.Helpers.File();
-        }
-
-        private string SignIn(string email, string password)
-        {
-            // A new device, once the former run's work in the background has ended.
-            Settings.Logout2();
-            if (!_host.Start().StartsWith("== LoginView =="))
-            {
-                Settings.Logout2();
-                _host.Start();
-            }
-            _host.Execute("type startVM_email " + email);
-            _host.Execute("type startVM_PW " + password);
-            return _host.Execute("tap startVM_signin");
-        }
-
-        private string Until(string shown, string screen)
-        {
-            for (int i = 0; i < 10 && !screen.Contains(shown); i++)
-            {
-                screen = _host.Execute("screen");
-            }
-            return screen;
         }
 
         /// <summary>
@@ -61,6 +35,18 @@ namespace belveDex.Tests
             _host.Execute("tap image home_blue");
             _host.Execute("tap introduction_skip");
             return Until("\"The Red Hen\"", _host.Execute("tap @Ok"));
+        }
+
+        /// <summary>
+        /// Emma signs in and chooses her school: past the first sign-in's intro, its shelf.
+        /// </summary>
+        private string TeacherShelf()
+        {
+            SignIn("emma.teacher@hillside.example", "Reading2024");
+            _host.Execute("tap Hillside Primary");
+            Until("== IntroductionDlg ==", _host.Execute("tap @btnOk"));
+            _host.Execute("tap introduction_skip");
+            return _host.Execute("tap @Ok");
         }
 
         /// <summary>
@@ -136,7 +122,7 @@ namespace belveDex.Tests
         }
 
         [Fact]
-        public void ChildSettings_LanguageTabs_SyllableColoursAndFont_SavedOnTheServer_SendLog_NoLogout()
+        public void ChildSettings_LanguageTabs_SyllableColoursAndFont_SavedOnTheServer_SendLog_LogoutForAdultsOnly()
         {
             SignIn("ray.reader@home.example", "Reader2024");
             Until("Zoe Reader", _host.Start());
@@ -160,6 +146,13 @@ namespace belveDex.Tests
             _host.Execute("tap settingsVM_version 1.0.0, settingslVM_build 0");
             _host.Execute("tap OK");
             Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Logs.Any(); }, 15000));
+
+            // An adult's settings on this screen have logout; the button labelled cancel confirms,
+            // as every caller of ConfirmDlg sets it.
+            TeacherShelf();
+            Assert.Contains("TextView \"logout\"", _host.Execute("tap image menu_settings"));
+            _host.Execute("tap logout");
+            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_cancelalert"));
         }
 
         [Fact]
@@ -257,11 +250,7 @@ namespace belveDex.Tests
         [Fact]
         public void InformationPage_OpensFromTheSideMenu()
         {
-            SignIn("emma.teacher@hillside.example", "Reading2024");
-            _host.Execute("tap Hillside Primary");
-            Until("== IntroductionDlg ==", _host.Execute("tap @btnOk"));
-            _host.Execute("tap introduction_skip");
-            _host.Execute("tap @Ok");
+            TeacherShelf();
             _host.Execute("tap @770000001");
             Assert.StartsWith("== InformationView ==", _host.Execute("tap SIDEBARVM_FAQS"));
         }

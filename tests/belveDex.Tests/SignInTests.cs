@@ -14,43 +14,10 @@ namespace belveDex.Tests
     /// user tries them (the jobs that StartTests does not already try).
     /// </summary>
     [Collection("Server")]
-    public class SignInTests
+    public class SignInTests : HostTests
     {
-        private readonly Host _host = new Host();
-
         public SignInTests(ServerFixture server)
         {
-            BaseViewModel.File = new belveDex.Android.Helpers.File();
-        }
-
-        /// <summary>
-        /// The former run ends (its activities finish, and what they still write is written) before
-        /// the device is cleared.
-        /// </summary>
-        private string NewDevice(string link = null)
-        {
-            foreach (var old in Screen.Activities.Reverse())
-                old.Finish();
-            _host.Settle();
-            Settings.Logout2();
-            return _host.Start(link);
-        }
-
-        private string SignIn(string email, string password)
-        {
-            NewDevice();
-            _host.Execute("type startVM_email " + email);
-            _host.Execute("type startVM_PW " + password);
-            return _host.Execute("tap startVM_signin");
-        }
-
-        private string Until(string shown, string screen)
-        {
-            for (int i = 0; i < 10 && !screen.Contains(shown); i++)
-            {
-                screen = _host.Execute("screen");
-            }
-            return screen;
         }
 
         /// <summary>

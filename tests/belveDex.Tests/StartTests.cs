@@ -17,42 +17,13 @@ namespace belveDex.Tests
     /// a host command and the screen that it prints.
     /// </summary>
     [Collection("Server")]
-    public class StartTests
+    public class StartTests : HostTests
     {
         private readonly ServerFixture _server;
-        private readonly Host _host = new Host();
 
         public StartTests(ServerFixture server)
         {
             _server = server;
-            BaseViewModel.File = new belveDex.Android.Helpers.File();
-        }
-
-        private string NewDevice(string link = null)
-        {
-            Settings.Logout2();
-            return _host.Start(link);
-        }
-
-        private string SignIn(string email, string password)
-        {
-            NewDevice();
-            _host.Execute("type startVM_email " + email);
-            _host.Execute("type startVM_PW " + password);
-            return _host.Execute("tap startVM_signin");
-        }
-
-        /// <summary>
-        /// The screen, looked at again until it shows what a list brings from the server in the
-        /// background.
-        /// </summary>
-        private string Until(string shown, string screen)
-        {
-            for (int i = 0; i < 10 && !screen.Contains(shown); i++)
-            {
-                screen = _host.Execute("screen");
-            }
-            return screen;
         }
 
         /// <summary>
