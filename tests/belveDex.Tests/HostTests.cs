@@ -43,7 +43,12 @@ namespace belveDex.Tests
 
         protected string SignIn(string email, string password)
         {
-            NewDevice();
+            // What the former run still did in the background may have signed its user in again.
+            string screen = NewDevice();
+            for (int i = 0; i < 2 && !screen.StartsWith("== LoginView =="); i++)
+            {
+                screen = NewDevice();
+            }
             _host.Execute("type startVM_email " + email);
             _host.Execute("type startVM_PW " + password);
             return _host.Execute("tap startVM_signin");
