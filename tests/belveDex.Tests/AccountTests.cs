@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using AndroidHost;
 using Common.Enums;
 using Model;
 using Language = Common.Enums.Language;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using Android.StandIn;
 using Android.Views;
-using AndroidHost;
 using belveDex.Android.Activities.Books;
 using MobileDAL;
 using ViewModel;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using Android.StandIn;
 using Android.Views;
-using AndroidHost;
 using Model;
 using MobileDAL;
 using ViewModel;

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using Android.StandIn;
-using AndroidHost;
 using ViewModel;
 using Xunit;
 using Store = Server.Store;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading;
-using AndroidHost;
 using MobileDAL;
 using ViewModel;
 using Xunit;
