@@ -192,7 +192,8 @@ namespace belveDex.Tests
             _host.Execute("tap Pat Parent");
             _host.Execute("type startVM_PW Family2024");
             Assert.StartsWith("== AccountManagementPrivateView ==", _host.Execute("tap image ok"));
-            Assert.StartsWith("== UserChooserPrivateView UserChooserView ==", Inactive());
+            // The chooser brings its list of users down again.
+            Assert.StartsWith("== UserChooserPrivateView UserChooserView ==", Until("\"Ben Parent\"", Inactive()));
 
             _host.Execute("tap Ben Parent");
             _host.Execute("type startVM_PW LIEBREH");
