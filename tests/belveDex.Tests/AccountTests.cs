@@ -103,7 +103,7 @@ namespace belveDex.Tests
             Assert.Contains("\"Hanna ", Until("\"Hanna ", _host.Execute("tap image back")));
             _host.Execute("tap Max");
             _host.Execute("tap userVM_Delete");
-            Assert.Contains("\"Hanna ", Without("\"Max ", _host.Execute("tap baseVM_OKAlert")));
+            Assert.Contains("\"Hanna ", Without("\"Max ", Until("== AccountManagementPrivateView ==", _host.Execute("tap baseVM_OKAlert"))));
             Assert.True(OnServerSoon(() => Store.Users.Where(u => u.PrivateAccountID == 511 && u.UserEnumType == UserType.Child).Select(u => u.Firstname).SequenceEqual(new[] { "Hanna" })));
 
             // The parent's own profile: its account button shows the new name.
