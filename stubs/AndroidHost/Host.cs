@@ -97,7 +97,7 @@ namespace AndroidHost
 			string rest = words.Length > 1 ? words [1].Trim () : "";
 			switch (words [0]) {
 			case "tap":
-				View view = Find (rest);
+				View view = Shown (() => Find (rest));
 				if (view == null)
 					return "nothing to tap: " + rest;
 				// As on Android, a touch that the view does not take goes to the views around it.
@@ -126,8 +126,8 @@ namespace AndroidHost
 				break;
 			case "type":
 				// The field is named by @id, or by its hint (the longest that starts the rest); the text follows.
-				EditText field = Views ().OfType<EditText> ().Where (e => rest.StartsWith ("@") ? rest.StartsWith ("@" + IdName (e) + " ") : !string.IsNullOrEmpty (e.Hint) && rest.StartsWith (e.Hint))
-					.OrderByDescending (e => e.Hint?.Length ?? 0).FirstOrDefault ();
+				EditText field = Shown (() => Views ().OfType<EditText> ().Where (e => rest.StartsWith ("@") ? rest.StartsWith ("@" + IdName (e) + " ") : !string.IsNullOrEmpty (e.Hint) && rest.StartsWith (e.Hint))
+					.OrderByDescending (e => e.Hint?.Length ?? 0).FirstOrDefault ());
 				if (field == null)
 					return "no field: " + rest;
 				field.Text = rest.StartsWith ("@") ? rest.Split (' ', 2) [1] : rest.Substring (field.Hint.Length).Trim ();
@@ -145,6 +145,17 @@ namespace AndroidHost
 			}
 			Settle ();
 			return Print ();
+		}
+
+		// As a user waits for it, a view that background work still has to show is waited for (at most five seconds).
+		static T Shown<T> (Func<T> find) where T : class
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds (5);
+			T found;
+			while ((found = find ()) == null && DateTime.UtcNow < end)
+				if (UiLoop.RunDue () == 0)
+					UiLoop.WaitForWork (50);
+			return found;
 		}
 
 		// Runs the UI loop until the screen has stayed the same for QuietMillis (at most half a minute); timers that
