@@ -36,34 +36,6 @@ namespace belveDex.Tests
         }
 
         /// <summary>
-        /// A first sign-in's introduction or a child's onboarding, skipped to its end and closed.
-        /// </summary>
-        private string Skip(string screen)
-        {
-            if (screen.StartsWith("== IntroductionDlg =="))
-            {
-                _host.Execute("tap introduction_skip");
-                return _host.Execute("tap @Ok");
-            }
-            if (screen.StartsWith("== OnboardingView =="))
-            {
-                _host.Execute("tap introduction_skip");
-                return _host.Execute("tap @LblTitle");
-            }
-            return screen;
-        }
-
-        /// <summary>
-        /// A teacher signs in on a new device and chooses the school: its book chooser.
-        /// </summary>
-        private string Teacher(string email, string school)
-        {
-            SignIn(email, "Reading2024");
-            _host.Execute("tap " + school);
-            return Skip(Until("== IntroductionDlg ==", _host.Execute("tap @btnOk")));
-        }
-
-        /// <summary>
         /// The device started again shows the school's children; the child signs in with its
         /// picture password: its shelf.
         /// </summary>

@@ -54,6 +54,34 @@ namespace belveDex.Tests
             return _host.Execute("tap startVM_signin");
         }
 
+        /// <summary>
+        /// A first sign-in's introduction or a child's onboarding, skipped to its end and closed.
+        /// </summary>
+        protected string Skip(string screen)
+        {
+            if (screen.StartsWith("== IntroductionDlg =="))
+            {
+                _host.Execute("tap introduction_skip");
+                return _host.Execute("tap @Ok");
+            }
+            if (screen.StartsWith("== OnboardingView =="))
+            {
+                _host.Execute("tap introduction_skip");
+                return _host.Execute("tap @LblTitle");
+            }
+            return screen;
+        }
+
+        /// <summary>
+        /// A teacher signs in on a new device and chooses the school: its book chooser.
+        /// </summary>
+        protected string Teacher(string email, string school)
+        {
+            SignIn(email, "Reading2024");
+            _host.Execute("tap " + school);
+            return Skip(Until("== IntroductionDlg ==", _host.Execute("tap @btnOk")));
+        }
+
         protected string Until(string shown, string screen)
         {
             for (int i = 0; i < 20 && !screen.Contains(shown); i++)

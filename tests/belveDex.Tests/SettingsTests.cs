@@ -37,18 +37,6 @@ namespace belveDex.Tests
         }
 
         /// <summary>
-        /// Emma signs in and chooses her school: past the first sign-in's intro, its shelf.
-        /// </summary>
-        private string TeacherShelf()
-        {
-            SignIn("emma.teacher@hillside.example", "Reading2024");
-            _host.Execute("tap Hillside Primary");
-            Until("== IntroductionDlg ==", _host.Execute("tap @btnOk"));
-            _host.Execute("tap introduction_skip");
-            return _host.Execute("tap @Ok");
-        }
-
-        /// <summary>
         /// Ray opens his own six-page book, the first of level 3.
         /// </summary>
         private string OpenLongWalk()
@@ -148,7 +136,7 @@ namespace belveDex.Tests
 
             // An adult's settings on this screen have logout; the button labelled cancel confirms,
             // as every caller of ConfirmDlg sets it.
-            TeacherShelf();
+            Teacher("emma.teacher@hillside.example", "Hillside Primary");
             Assert.Contains("TextView \"logout\"", _host.Execute("tap image menu_settings"));
             _host.Execute("tap logout");
             Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_cancelalert"));
@@ -249,7 +237,7 @@ namespace belveDex.Tests
         [Fact]
         public void InformationPage_OpensFromTheSideMenu()
         {
-            TeacherShelf();
+            Teacher("emma.teacher@hillside.example", "Hillside Primary");
             _host.Execute("tap @770000001");
             Assert.StartsWith("== InformationView ==", _host.Execute("tap SIDEBARVM_FAQS"));
         }
