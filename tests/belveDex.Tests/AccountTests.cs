@@ -172,7 +172,11 @@ namespace belveDex.Tests
             Assert.StartsWith("== GenericActivity AccountManagementView ==", _host.Execute("tap SIDEBARVM_ACCOUNT"));
             _host.Execute("tap image ic_plus_circle");
             _host.Execute("type regEmailVM_email mo.mentor@home.example");
-            Assert.Contains("ACCOUNTSELECTVM_INVITED", Until("ACCOUNTSELECTVM_INVITED", _host.Execute("tap baseVM_OKAlert")));
+            _host.Execute("tap baseVM_OKAlert");
+            // The account screen, opened again, lists the invitee from the server.
+            _host.Execute("back");
+            _host.Execute("tap @770000001");
+            Assert.Contains("ACCOUNTSELECTVM_INVITED", Until("ACCOUNTSELECTVM_INVITED", _host.Execute("tap SIDEBARVM_ACCOUNT")));
 
             _host.Execute("tap mo.mentor@home.example");
             _host.Execute("type confirmVM_confirmcode 000000");
