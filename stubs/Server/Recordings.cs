@@ -123,7 +123,8 @@ namespace Server
 
         /// <summary>
         /// Deletes the recordings the app deleted offline, then gives the user's recordings by
-        /// language.
+        /// language: a book's pages as one overview (PageIndex -1), with the book's page count,
+        /// the pages recorded and their awards.
         /// </summary>
         public static Dictionary<int, List<RecMetaData>> GetProfileRecordings(BelveDexUser user, HashSet<long> deleted)
         {
@@ -134,17 +135,32 @@ namespace Server
                     Delete(rec);
                 }
             }
-            return Store.Recordings.Values.Where(r => r.UserID == user.ID && !r.IsDeleted).GroupBy(r => r.LanguageID).ToDictionary(g => g.Key, g => g.ToList());
+            return Store.Recordings.Values.Where(r => r.UserID == user.ID && r.IsComplete && !r.IsDeleted).GroupBy(r => r.BookID).Select(Overview)
+                .GroupBy(r => r.LanguageID).ToDictionary(g => g.Key, g => g.ToList());
         }
 
+        private static RecMetaData Overview(IEnumerable<RecMetaData> pages)
+        {
+            var overview = Store.Clone(pages.OrderBy(r => r.EndDT).Last());
+            overview.PageIndex = -1;
+            overview.PageCount = Store.Books.TryGetValue(overview.BookID, out var book) ? book.PageCount : overview.PageCount;
+            overview.PagesComplete = pages.Select(r => r.PageIndex).Distinct().Count();
+            overview.Awards = pages.SelectMany(r => r.Awards ?? new List<RecordingAward>()).ToList();
+            return overview;
+        }
+
+        /// <summary>
+        /// Deletes a recording; an overview (PageIndex below 0) stands for all the user's
+        /// recordings of its book.
+        /// </summary>
         public static bool DeleteRecMetaData(BelveDexUser user, RecMetaData rec)
         {
-            var stored = Find(rec);
-            if (stored == null || !Own(stored))
+            var stored = rec?.PageIndex < 0 ? Store.Recordings.Values.Where(r => r.UserID == rec.UserID && r.BookID == rec.BookID && !r.IsDeleted).ToList() : new List<RecMetaData> { Find(rec) };
+            if (stored.Count == 0 || stored.Any(r => r == null || !Own(r)))
             {
                 return false;
             }
-            Delete(stored);
+            stored.ForEach(Delete);
             return true;
         }
 

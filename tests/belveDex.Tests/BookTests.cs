@@ -145,6 +145,18 @@ namespace belveDex.Tests
             _host.Execute("tap image ek_b_award_open");
             _host.Execute("tap image ek_b_award_greatjob");
             Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.PageIndex == 1 && r.Awards.Any(a => a.MentorID == 300 && a.AwardID == 1)); }, 10000));
+
+            // Deleting the book's recording from the tab: cancel keeps it, OK deletes it.
+            _host.Execute("back");
+            _host.Execute("tap image delete_red");
+            _host.Execute("tap baseVM_cancelalert");
+            lock (Store.Lock)
+            {
+                Assert.False(Store.Recordings.Values.Single(r => r.UserID == 302).IsDeleted);
+            }
+            _host.Execute("tap image delete_red");
+            _host.Execute("tap baseVM_OKAlert");
+            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Recordings.Values.Single(r => r.UserID == 302).IsDeleted; }, 10000));
         }
 
 

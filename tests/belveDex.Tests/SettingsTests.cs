@@ -103,9 +103,9 @@ namespace belveDex.Tests
             Assert.Contains("asked another app: android.intent.action.CHOOSER", _host.Execute("tap Email Log"));
 
             _host.Execute("tap logout");
-            Assert.StartsWith("== SettingsView ==", _host.Execute("tap baseVM_OKAlert"));
+            Assert.StartsWith("== SettingsView ==", _host.Execute("tap baseVM_cancelalert"));
             _host.Execute("tap logout");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_cancelalert"));
+            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_OKAlert"));
         }
 
         [Fact]
@@ -134,12 +134,11 @@ namespace belveDex.Tests
             _host.Execute("tap OK");
             Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Logs.Any(); }, 15000));
 
-            // An adult's settings on this screen have logout; the button labelled cancel confirms,
-            // as every caller of ConfirmDlg sets it.
+            // An adult's settings on this screen have logout.
             Teacher("emma.teacher@hillside.example", "Hillside Primary");
             Assert.Contains("TextView \"logout\"", _host.Execute("tap image menu_settings"));
             _host.Execute("tap logout");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_cancelalert"));
+            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_OKAlert"));
         }
 
         [Fact]
@@ -148,7 +147,13 @@ namespace belveDex.Tests
             SignIn("gus.leaving@home.example", "Leaving2024");
             _host.Execute("tap sidebarVM_Settings");
             _host.Execute("tap userVM_deleteAccountButton");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_cancelalert"));
+            Assert.StartsWith("== SettingsView ==", _host.Execute("tap baseVM_cancelalert"));
+            lock (Store.Lock)
+            {
+                Assert.True(Store.Accounts.ContainsKey(603));
+            }
+            _host.Execute("tap userVM_deleteAccountButton");
+            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_OKAlert"));
             lock (Store.Lock)
             {
                 Assert.False(Store.Accounts.ContainsKey(603));

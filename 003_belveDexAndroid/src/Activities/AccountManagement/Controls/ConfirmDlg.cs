@@ -38,7 +38,9 @@ namespace belveDex.Android.Activities.AccountManagement.Controls
         public static string PARAM_ADDITIONAL_BACKOK = "backOk";
         public static string PARAM_ADDITIONAL_BACKCANCEL = "backCancel";
         /// <summary>
-        /// Puts OK on the left and Cancel on the right.
+        /// Puts OK on the left and Cancel on the right, and swaps their roles: the button that
+        /// carries PARAM_CANCEL's text returns Result.Ok, the one that carries PARAM_OK's text
+        /// returns Result.Canceled.
         /// </summary>
         public static string PARAM_ADDITIONAL_REVERTBTNS = "revertBtns";
         /// <summary>
@@ -130,6 +132,8 @@ namespace belveDex.Android.Activities.AccountManagement.Controls
                 llButtons.AddView(BtnOk, lpButton);
             }
             ViewContainer.AddView(llButtons, LP.MW);
+            if (Intent.GetBooleanExtra(PARAM_ADDITIONAL_REVERTBTNS, false))
+                (BtnOk, BtnCancel) = (BtnCancel, BtnOk);
 
             SetContentView(ViewContainer);
         }
