@@ -93,7 +93,7 @@ namespace belveDex.Tests
         }
 
         [Fact]
-        public void Read_PagesTurnBothWays_InTheChildsFontAndSyllableColours_NarrationFromThePagesStartHighlightsAndCounts_BackToTheShelf()
+        public void Read_PagesTurnBothWays_InTheChildsFontAndSyllableColours_NarrationFromThePagesStartHighlightsAndCounts_BackToTheShelf_NarrationGoesOnAcrossItsOwnPageTurns()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Zoe Reed", "REDKITE");
             _host.Execute("tap Tim and the Kite");
@@ -117,6 +117,12 @@ namespace belveDex.Tests
 
             Assert.Contains("WordView \"Kite \"", _host.Execute("tap image btn_back"));
             Assert.StartsWith("== GenericActivity BookChooser ==", _host.Execute("back"));
+
+            // Narration goes on across the page turns that it makes itself.
+            Until("== GenericActivity BookView ==", _host.Execute("tap The Long Walk"));
+            _host.Execute("tap image btn_next");
+            _host.Execute("tap image quani_bottomtoolbar_speaker1found_on_outd_child_nm");
+            Assert.Contains("wood. \"", Until("wood. \"", Until("hill. \"", _host.Execute("screen"))));
         }
 
         [Fact]

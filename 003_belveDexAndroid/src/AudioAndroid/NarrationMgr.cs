@@ -100,14 +100,12 @@ namespace AudioAndroid
         }
 
         /// <summary>
-        /// The play button: stops what plays, unless isForcePLay, else plays from the book's
-        /// current position.
+        /// The play button: plays from the book's current position; unless isForcePLay, narration
+        /// that plays already goes on as it is.
         /// </summary>
         public void btnPlayClick(AudioControllerType type = AudioControllerType.Book, bool isForcePLay = true)
         {
-            if (IsPlaying && !isForcePLay)
-                Stopnarration();
-            else if (_bookVM != null)
+            if (_bookVM != null && (isForcePLay || !IsPlaying))
                 InvokeAudio(true, _bookVM.CurrentPlaybackTime);
         }
 
