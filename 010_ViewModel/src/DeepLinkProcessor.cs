@@ -157,9 +157,10 @@ namespace ViewModel
                                     }
                                         try
                                     {
-                                        if ((UniLinkVar)value == UniLinkVar.code)
+                                        if ((UniLinkVar)value == UniLinkVar.code || (UniLinkVar)value == UniLinkVar.homeaccess)
                                         {
-                                            // A code parameter signs in straight away using the
+                                            // A code (or the home-access link's homeaccess)
+                                            // parameter signs in straight away using the
                                             // upper-cased code, and the out result is not used; a
                                             // failure is logged and the loop goes on.
                                             HomeAccessViewModel.SignIn(uniVar1[1].Trim().ToUpper(), out var s);

@@ -167,7 +167,7 @@ namespace belveDex.Tests
         {
             Settings.Logout2();
             Assert.Equal((-1, null), HomeAccessViewModel.SignIn("00000000", out _));
-            DeepLinkProcessor.ReferralURL = "https://www.learning.example/mobile/?code=7f3a9c21";
+            DeepLinkProcessor.ReferralURL = new HomeAccessViewModel().GetAccessCodeDeepLinkForCode("7f3a9c21");
             Assert.Equal(11, BaseViewModel.CurrentUser.ID);
             Assert.Equal(10, SQLiteDAC.ReadSchool().ID);
             Assert.True(HomeAccessViewModel.IsHAActive);

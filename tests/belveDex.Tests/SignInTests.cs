@@ -119,16 +119,22 @@ namespace belveDex.Tests
             _host.Execute("type startVM_PW Garden2025");
             Assert.StartsWith("== AccountManagementPrivateView ==", _host.Execute("tap startVM_signin"));
 
-            Until("[startVM_PW]", NewDevice("https://www.learning.example/mobile/?code=7f3a9c21"));
+            Until("[startVM_PW]", NewDevice(HomeAccessLink("7f3a9c21")));
             string screen = _host.Execute("tap startVM_reset");
             Assert.StartsWith("== ChildResetPasswordDlg ==", screen);
             Assert.Contains("\"Mia Brook\"", screen);
         }
 
+        /// <summary>
+        /// The link that a class list's QR code holds for a pupil's home-access code.
+        /// </summary>
+        private static string HomeAccessLink(string code) => new HomeAccessViewModel().GetAccessCodeDeepLinkForCode(code);
+
         [Fact]
-        public void HomeAccessCode_SignsTheChildInOnANewDevice_AndAgainOnItsNextStart()
+        public void HomeAccessCode_SignsTheChildInOnANewDevice_AndAgainOnItsNextStart_AWrongCodeSignsNoOneIn()
         {
-            string screen = Until("[startVM_PW]", NewDevice("https://www.learning.example/mobile/?code=7f3a9c21"));
+            Assert.StartsWith("== LoginView ==", NewDevice(HomeAccessLink("00000000")));
+            string screen = Until("[startVM_PW]", NewDevice(HomeAccessLink("7f3a9c21")));
             Assert.StartsWith("== GenericActivity UserChooserView ==", screen);
             _host.Execute("type startVM_PW WARMCHEESE");
             screen = Shelf(_host.Execute("tap image ok"));

@@ -55,12 +55,12 @@ namespace belveDex.Android.Activities
        DataScheme = "http",
        Categories = new[] { Intent.CategoryBrowsable, Intent.CategoryDefault })]
 
-    // The home-access link (/mobile/?code=...) that DeepLinkProcessor reads, on the host of the
-    // links HomeAccessViewModel builds.
+    // The home-access link (//mobile/?homeaccess=...) as HomeAccessViewModel builds it, which
+    // DeepLinkProcessor reads.
     [IntentFilter(new[] { Intent.ActionView },
        AutoVerify = true,
        DataHost = "www.learning.example",
-       DataPathPrefix = "/mobile",
+       DataPathPrefix = "//mobile",
        DataScheme = "https",
        Categories = new[] { Intent.CategoryBrowsable, Intent.CategoryDefault })]
     
