@@ -251,7 +251,8 @@ namespace Android.Content
 		void Apply ();
 	}
 
-	// Preferences in a file of key=value lines under this user's local application data.
+	// Preferences in a file of key=value lines in the device's home ($HOME, whose Documents holds its store), as
+	// Android keeps them in the app's data.
 	class SharedPreferences : Java.Lang.Object, ISharedPreferences, ISharedPreferencesEditor
 	{
 		readonly string file;
@@ -259,7 +260,7 @@ namespace Android.Content
 
 		internal SharedPreferences (string name)
 		{
-			file = Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.LocalApplicationData), "belvedex.android", "shared_prefs", name);
+			file = Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.UserProfile), "belvedex.android", "shared_prefs", name);
 			if (File.Exists (file))
 				foreach (string line in File.ReadAllLines (file))
 					values [line.Substring (0, line.IndexOf ('='))] = line.Substring (line.IndexOf ('=') + 1);

@@ -588,6 +588,8 @@ namespace Android.Views
 			string id = (string) e.Attribute (XName.Get ("id", AndroidNs));
 			if (id != null)
 				view.Id = Resources.IdOf ("id", id.Substring (id.IndexOf ('/') + 1));
+			if (view is Android.Widget.TextView label && e.Attribute (XName.Get ("text", AndroidNs)) is XAttribute text)
+				label.Text = text.Value;
 			if (view is LinearLayout linear && (string) e.Attribute (XName.Get ("orientation", AndroidNs)) == "vertical")
 				linear.Orientation = Android.Widget.Orientation.Vertical;
 			if (view is ViewGroup group)

@@ -452,8 +452,8 @@ namespace Server
         }
 
         /// <summary>
-        /// An adult saves another user of its school or private account: a new one joins it (a
-        /// child gets a picture password when it has none).
+        /// An adult saves another user of its school or private account: a new one joins it,
+        /// active (a child gets a picture password when it has none).
         /// </summary>
         public static BelveDexUser SaveSecondaryUser(BelveDexUser admin, BelveDexUser user)
         {
@@ -468,6 +468,7 @@ namespace Server
             {
                 saved.ID = Store.NewID();
                 saved.IsConfirmed = true;
+                saved.Status = 1;
                 saved.PrivateAccountID = caller.PrivateAccountID;
                 saved.InstitutionID = caller.InstitutionID;
                 if (saved.UserEnumType == Enums.UserType.Child && saved.ChildPassword == "")

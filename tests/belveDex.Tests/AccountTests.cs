@@ -77,7 +77,7 @@ namespace belveDex.Tests
         private static bool OnServerSoon(Func<bool> holds) => SpinWait.SpinUntil(() => OnServer(holds), 10000);
 
         [Fact]
-        public void Parent_AddsTwoChildren_RenamesOne_DeletesOne_AnEmptyNameIsRefused()
+        public void Parent_AddsTwoChildren_RenamesOne_DeletesOne_AnEmptyNameIsRefused_TheChildSignsIn()
         {
             Assert.StartsWith("== AccountManagementPrivateView ==", SignIn("paul.parent@home.example", "Family2024"));
             _host.Execute("tap image ic_plus_circle");
@@ -110,6 +110,13 @@ namespace belveDex.Tests
             _host.Execute("tap Paul Parent");
             _host.Execute("type userVM_lastname Parents");
             Assert.Contains("Button \"Paul Parents\"", _host.Execute("tap image back"));
+
+            // On the family device's chooser the child that was added signs in with its password.
+            string password = OnServer(() => Store.Users.Single(u => u.PrivateAccountID == 511 && u.Firstname == "Hanna").ChildPassword);
+            Until("Hanna", _host.Start());
+            _host.Execute("tap Hanna");
+            _host.Execute("type startVM_PW " + password);
+            Assert.StartsWith("== OnboardingView ==", _host.Execute("tap image ok"));
         }
 
         [Fact]

@@ -145,7 +145,8 @@ namespace belveDex.Tests
             Until("Brook Class", _host.Execute("tap SIDEBARVM_ACCOUNT"));
             Until("Leo Hart", _host.Execute("tap Brook Class"));
             _host.Execute("tap Leo Hart");
-            Until("Tim and the Kite", _host.Execute("tap userVM_Recordings"));
+            // The book's recording: the pages recorded of the book's pages.
+            Assert.Contains("\"1/2\"", Until("Tim and the Kite", _host.Execute("tap userVM_Recordings")));
             _host.Execute("tap Tim and the Kite");
             _host.Execute("tap image btn_next");
             _host.Execute("tap image ek_b_award_open");

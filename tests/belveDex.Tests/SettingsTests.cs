@@ -174,11 +174,11 @@ namespace belveDex.Tests
             string screen = _host.Execute("longtap Walk");
             Assert.Contains("@tv_spelling \"Walk\"", screen);
             _host.Execute("type @tbx_start 2");
-            Assert.Contains("\"Invalid Values Entered\"", _host.Execute("tap @btn1"));
+            Assert.Contains("\"Invalid Values Entered\"", _host.Execute("tap userVM_SaveChangesShort"));
             _host.Execute("tap OK");
 
             _host.Execute("type @tbx_start 1.2");
-            _host.Execute("tap @btn1");
+            _host.Execute("tap userVM_SaveChangesShort");
             Assert.Contains("\"Start\":1.2", File.ReadAllText(belveDex.Android.Activities.MainActivity.Self.DocumentsFilePath + BaseViewModel.CurrentBookVM.MetadataRelativeFile));
             Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Books[302].Pages[0].Words[2].Start == 1.2; }, 5000));
         }

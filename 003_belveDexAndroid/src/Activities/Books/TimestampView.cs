@@ -760,6 +760,7 @@ namespace belveDex.Android.Activities.Books
 
             Button btn1 = view.FindViewById<Button>(Resource.Id.btn1);
             btn1.SetTextSize(ComplexUnitType.Px, _fonttSize);
+            btn1.Text = BaseViewModel.LocalizedString("userVM_SaveChangesShort");
             btn1.Click += (s, e) => {
                 StopAudio();
                 // CheckForManualChange copies the text boxes into the view model and returns false
@@ -781,6 +782,7 @@ namespace belveDex.Android.Activities.Books
 
             Button btn2 = view.FindViewById<Button>(Resource.Id.btn2);
             btn2.SetTextSize(ComplexUnitType.Px, _fonttSize);
+            btn2.Text = BaseViewModel.LocalizedString("userVM_SendEmail");
             btn2.Click += (s, e) =>
             {
                 StopAudio();
@@ -817,6 +819,7 @@ namespace belveDex.Android.Activities.Books
 
             Button btn4 = view.FindViewById<Button>(Resource.Id.btn4);
             btn4.SetTextSize(ComplexUnitType.Px, _fonttSize);
+            btn4.Text = BaseViewModel.LocalizedString("baseVM_cancelalert");
             btn4.Click += (s, e) =>
             {
                 StopAudio();
