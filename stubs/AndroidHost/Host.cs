@@ -23,6 +23,8 @@ namespace AndroidHost
 	{
 		// How long the UI loop stays idle (while a server answers on another thread, say) before the screen counts as settled.
 		public int QuietMillis { get; set; } = 1000;
+		// How long a user waits for what background work still has to show, however busy the machine: every wait's ceiling.
+		public static readonly TimeSpan Ceiling = TimeSpan.FromMinutes (1);
 		int toastsShown, requestsShown;
 
 		public static void Main (string[] args)
@@ -147,10 +149,10 @@ namespace AndroidHost
 			return Print ();
 		}
 
-		// As a user waits for it, a view that background work still has to show is waited for (at most five seconds).
+		// As a user waits for it, a view that background work still has to show is waited for (at most Ceiling).
 		static T Shown<T> (Func<T> find) where T : class
 		{
-			DateTime end = DateTime.UtcNow.AddSeconds (5);
+			DateTime end = DateTime.UtcNow + Ceiling;
 			T found;
 			while ((found = find ()) == null && DateTime.UtcNow < end)
 				if (UiLoop.RunDue () == 0)

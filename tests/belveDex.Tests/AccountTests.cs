@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Common.Enums;
 using Model;
 using Language = Common.Enums.Language;
@@ -38,14 +37,7 @@ namespace belveDex.Tests
             return Without("== LoginView ==", base.SignIn(email, password));
         }
 
-        private string Without(string hidden, string screen)
-        {
-            for (int i = 0; i < 20 && screen.Contains(hidden); i++)
-            {
-                screen = _host.Execute("screen");
-            }
-            return screen;
-        }
+        private string Without(string hidden, string screen) => Until(s => !s.Contains(hidden), screen);
 
         /// <summary>
         /// The first sign-in's introduction, skipped to its end and closed: the book chooser.
@@ -54,7 +46,7 @@ namespace belveDex.Tests
         {
             Assert.StartsWith("== IntroductionDlg ==", Until("== IntroductionDlg ==", screen));
             _host.Execute("tap introduction_skip");
-            return _host.Execute("tap @Ok");
+            return Shows("== GenericActivity BookChooser ==", "tap @Ok");
         }
 
         /// <summary>
@@ -66,7 +58,7 @@ namespace belveDex.Tests
             _host.Execute("tap Riverside Primary");
             SkipIntroduction(_host.Execute("tap @btnOk"));
             _host.Execute("tap @770000001");
-            return Until("Rita Rivers", _host.Execute("tap SIDEBARVM_ACCOUNT"));
+            return Shows("Rita Rivers", "tap SIDEBARVM_ACCOUNT");
         }
 
         private static BelveDexUser User(int id) => OnServer(() => Store.User(id));
@@ -74,14 +66,14 @@ namespace belveDex.Tests
         /// <summary>
         /// What the app sends in the background reaches the server.
         /// </summary>
-        private static bool OnServerSoon(Func<bool> holds) => SpinWait.SpinUntil(() => OnServer(holds), 10000);
+        private static bool OnServerSoon(Func<bool> holds) => Soon(() => OnServer(holds));
 
         [Fact]
         public void Parent_AddsTwoChildren_RenamesOne_DeletesOne_AnEmptyNameIsRefused_TheChildSignsIn()
         {
             Assert.StartsWith("== AccountManagementPrivateView ==", SignIn("paul.parent@home.example", "Family2024"));
             _host.Execute("tap image ic_plus_circle");
-            Assert.Contains("\"userVM_Badfirstname\"", Until("userVM_Badfirstname", _host.Execute("tap userVM_SaveChanges")));
+            Shows("\"userVM_Badfirstname\"", "tap userVM_SaveChanges");
             _host.Execute("tap baseVM_OKAlert");
             foreach (string name in new[] { "Anna", "Max" })
             {
@@ -92,7 +84,7 @@ namespace belveDex.Tests
                 _host.Execute("pick 2019");
                 _host.Execute("tap regCountryVM_Select");
                 // Saved, the child is offered a subscription.
-                Assert.Contains("subWarningVM_AdultPrompt", Until("subWarningVM_AdultPrompt", _host.Execute("tap userVM_SaveChanges")));
+                Shows("subWarningVM_AdultPrompt", "tap userVM_SaveChanges");
                 _host.Execute("tap introduction_skip");
             }
             // A child is listed by its first name (it has no last name).
@@ -100,7 +92,7 @@ namespace belveDex.Tests
 
             _host.Execute("tap Anna");
             _host.Execute("type userVM_firstname Hanna");
-            Assert.Contains("\"Hanna ", Until("\"Hanna ", _host.Execute("tap image back")));
+            Shows("\"Hanna ", "tap image back");
             _host.Execute("tap Max");
             _host.Execute("tap userVM_Delete");
             Assert.Contains("\"Hanna ", Without("\"Max ", Until("== AccountManagementPrivateView ==", _host.Execute("tap baseVM_OKAlert"))));
@@ -109,14 +101,14 @@ namespace belveDex.Tests
             // The parent's own profile: its account button shows the new name.
             _host.Execute("tap Paul Parent");
             _host.Execute("type userVM_lastname Parents");
-            Assert.Contains("Button \"Paul Parents\"", _host.Execute("tap image back"));
+            Shows("Button \"Paul Parents\"", "tap image back");
 
             // On the family device's chooser the child that was added signs in with its password.
             string password = OnServer(() => Store.Users.Single(u => u.PrivateAccountID == 511 && u.Firstname == "Hanna").ChildPassword);
             Until("Hanna", _host.Start());
             _host.Execute("tap Hanna");
             _host.Execute("type startVM_PW " + password);
-            Assert.StartsWith("== OnboardingView ==", _host.Execute("tap image ok"));
+            Shows("== OnboardingView ==", "tap image ok");
         }
 
         [Fact]
@@ -125,10 +117,10 @@ namespace belveDex.Tests
             Rita();
             _host.Execute("tap image ic_plus_circle");
             _host.Execute("type classVM_ClassName Class R3");
-            Assert.Contains("accountVM_GenerateStudents", Until("accountVM_GenerateStudents", _host.Execute("tap userVM_SaveChangesShort")));
-            Assert.Contains("classVM_ClassSetup", Until("classVM_ClassSetup", _host.Execute("tap baseVM_OKAlert")));
+            Shows("accountVM_GenerateStudents", "tap userVM_SaveChangesShort");
+            Shows("classVM_ClassSetup", "tap baseVM_OKAlert");
             _host.Execute("tap image sign_plus");
-            Assert.Contains("\"userVM_Student 1\"", Until("userVM_Student 1", _host.Execute("tap classVM_Generate")));
+            Shows("\"userVM_Student 1\"", "tap classVM_Generate");
             int id = OnServer(() => Store.Classes.Values.Single(c => c.ClassName == "Class R3").ID);
 
             // The new class is the current one: a long press edits it.
@@ -136,14 +128,13 @@ namespace belveDex.Tests
             _host.Execute("type classVM_ClassName Class R4");
             Assert.True(OnServerSoon(() => Store.Classes[id].ClassName == "Class R4"));
             // Zoe, of Class R2, is taken into this class from its unassigned pupils.
-            Assert.Matches("classVM_Unassigned\"(\\s+\\S+)+?\\s+ImageView \"Zoe River\"", _host.Execute("tap classVM_Children"));
-            Assert.Matches("classVM_Assigned\"(\\s+\\S+)+?\\s+ImageView \"Zoe River\"(\\s+\\S+)+?\\s+TextView \"classVM_Unassigned", _host.Execute("tap Zoe River"));
+            Assert.Matches("classVM_Unassigned\"(\\s+\\S+)+?\\s+ImageView \"Zoe River\"", Shows("ImageView \"Zoe River\"", "tap classVM_Children"));
+            const string assigned = "classVM_Assigned\"(\\s+\\S+)+?\\s+ImageView \"Zoe River\"(\\s+\\S+)+?\\s+TextView \"classVM_Unassigned";
+            Assert.Matches(assigned, Until(screen => System.Text.RegularExpressions.Regex.IsMatch(screen, assigned), _host.Execute("tap Zoe River")));
             Assert.True(OnServerSoon(() => Store.Classes[id].Members.ContainsKey(532)));
 
             // The class list: each pupil with its home-access code, and the QR codes printed.
-            string screen = _host.Execute("tap image backbtn");
-            Assert.Contains("\"GREENTREE\"", screen);
-            Assert.Contains("\"userVM_Student 1\"", screen);
+            Assert.Contains("\"userVM_Student 1\"", Shows("\"GREENTREE\"", "tap image backbtn"));
             _host.Execute("tap image ic_print");
             var said = new StringWriter();
             var error = Console.Error;
@@ -158,12 +149,13 @@ namespace belveDex.Tests
             }
             Assert.Contains("asked to print \"QR-Code\"", said.ToString());
             // Back on the class, its screen once.
-            Assert.Single(System.Text.RegularExpressions.Regex.Matches(_host.Execute("back"), "classVM_ClassProfile"));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(Shows("classVM_ClassProfile", "back"), "classVM_ClassProfile"));
 
-            _host.Execute("tap classVM_Teachers");
+            // The class's teachers are listed before another is invited.
+            Shows("Rita Rivers", "tap classVM_Teachers");
             _host.Execute("tap +");
             _host.Execute("type regEmailVM_email ron.new@riverside.example");
-            Assert.Contains("\"ron.new@riverside.example\"", Until("ron.new@riverside.example", _host.Execute("tap baseVM_OKAlert")));
+            Shows("\"ron.new@riverside.example\"", "tap baseVM_OKAlert");
             Assert.True(OnServerSoon(() => Store.ByEmail("ron.new@riverside.example")?.User.Schools.Single().Status == (int)Common.IBelvedexUser.TeacherStatus.INVITED));
 
             _host.Execute("tap userVM_Delete");
@@ -176,20 +168,20 @@ namespace belveDex.Tests
         {
             SkipIntroduction(SignIn("paula.partner@home.example", "Family2024"));
             _host.Execute("tap @770000001");
-            Assert.StartsWith("== GenericActivity AccountManagementView ==", _host.Execute("tap SIDEBARVM_ACCOUNT"));
+            Shows("== GenericActivity AccountManagementView ==", "tap SIDEBARVM_ACCOUNT");
             _host.Execute("tap image ic_plus_circle");
             _host.Execute("type regEmailVM_email mo.mentor@home.example");
             _host.Execute("tap baseVM_OKAlert");
             // The account screen, opened again, lists the invitee from the server.
             _host.Execute("back");
             _host.Execute("tap @770000001");
-            Assert.Contains("ACCOUNTSELECTVM_INVITED", Until("ACCOUNTSELECTVM_INVITED", _host.Execute("tap SIDEBARVM_ACCOUNT")));
+            Shows("ACCOUNTSELECTVM_INVITED", "tap SIDEBARVM_ACCOUNT");
 
             _host.Execute("tap mo.mentor@home.example");
             _host.Execute("type confirmVM_confirmcode 000000");
             _host.Execute("type userVM_Password Garden2024");
             _host.Execute("type resetPWVM_confirmPW Garden2024");
-            Assert.Contains("acceptUserVM_incorrectcCodeOrEmail", Until("acceptUserVM_incorrectcCodeOrEmail", _host.Execute("tap baseVM_OKAlert")));
+            Shows("acceptUserVM_incorrectcCodeOrEmail", "tap baseVM_OKAlert");
             _host.Execute("type confirmVM_confirmcode " + OnServer(() => Store.ByEmail("mo.mentor@home.example").Code));
             Assert.DoesNotContain("ACCOUNTSELECTVM_INVITED", Without("ACCOUNTSELECTVM_INVITED", _host.Execute("tap baseVM_OKAlert")));
             Assert.True(OnServerSoon(() => Store.ByEmail("mo.mentor@home.example").User.IsConfirmed));
@@ -210,12 +202,11 @@ namespace belveDex.Tests
         {
             Assert.Contains("ACCOUNTSELECTVM_PENDING", Rita());
             _host.Execute("tap Pete Pending");
-            string screen = _host.Execute("tap accountsVM_Accept");
-            Assert.Contains("\"Pete Pending\"", screen);
+            Shows("\"Pete Pending\"", "tap accountsVM_Accept");
             Assert.True(OnServerSoon(() => Store.User(521).Schools.Single().Status == 1));
 
             _host.Execute("tap Bill Asking");
-            Assert.Contains("\"accountsVM_Block Bill Asking ?\"", _host.Execute("tap accountsVM_Block"));
+            Shows("\"accountsVM_Block Bill Asking ?\"", "tap accountsVM_Block");
             Assert.DoesNotContain("Bill Asking", Without("Bill Asking", _host.Execute("tap baseVM_OKAlert")));
             Assert.True(OnServerSoon(() => Store.User(522).Schools.Single().Status == (int)Common.IBelvedexUser.TeacherStatus.DEACTIVATED));
         }
@@ -230,7 +221,7 @@ namespace belveDex.Tests
                 return Store.CreativeBooks[writing] = new CreativeBook { ID64 = writing, Title = "Leo writes", UserID = 531, BookID = 102, LanguageID = 1, BookStatus = BookStatus.published };
             });
             Rita();
-            Until("Leo River", _host.Execute("tap Class R1"));
+            Shows("Leo River", "tap Class R1");
             _host.Execute("tap Leo River");
             _host.Execute("tap regGenderVM_boy");
             _host.Execute("tap userVM_Password");
@@ -242,8 +233,8 @@ namespace belveDex.Tests
             _host.Execute("tap 2");
             _host.Execute("tap @imgAvatar");
             _host.Execute("tap image avatar_placeholder #2");
-            Assert.Contains("\"The Red Hen\"", Until("The Red Hen", _host.Execute("tap userVM_Recordings")));
-            Assert.Contains("\"Sam and the Cat\"", Until("Sam and the Cat", _host.Execute("tap userVM_Writings")));
+            Shows("\"The Red Hen\"", "tap userVM_Recordings");
+            Shows("\"Sam and the Cat\"", "tap userVM_Writings");
             _host.Execute("tap userVM_Profile");
             _host.Execute("type userVM_firstname Leon");
             _host.Execute("tap image back");
@@ -262,23 +253,22 @@ namespace belveDex.Tests
             Until("Ava River", _host.Start());
             _host.Execute("tap Ava River");
             _host.Execute("type startVM_PW REDSUN");
-            Assert.StartsWith("== OnboardingView ==", Until("== OnboardingView ==", _host.Execute("tap image ok")));
+            Shows("== OnboardingView ==", "tap image ok");
 
             Rita();
-            Until("Ava River", _host.Execute("tap Class R1"));
+            Shows("Ava River", "tap Class R1");
             _host.Execute("tap Ava River");
-            Assert.Matches("\"reportVM_daysactive\"\\s+TextView \"1\"", _host.Execute("tap userVM_Progress"));
-            Assert.Contains("\"reportVM_daysactiveprefix 1 ", _host.Execute("tap @btnProgress"));
+            Assert.Matches("\"reportVM_daysactive\"\\s+TextView \"1\"", Shows("\"reportVM_daysactive\"", "tap userVM_Progress"));
+            Shows("\"reportVM_daysactiveprefix 1 ", "tap @btnProgress");
             _host.Execute("back");
             _host.Execute("back");
 
-            string screen = _host.Execute("tap classResultsVM_ClassResults");
-            Assert.Matches("\"Ava River\"(\\s+\\S+)+?\\s+TextView \"1\"", Until("Leo River", screen));
+            Assert.Matches("\"Ava River\"(\\s+\\S+)+?\\s+TextView \"1\"", Shows("Leo River", "tap classResultsVM_ClassResults"));
 
             _host.Execute("back");
             _host.Execute("back");
             _host.Execute("tap @770000001");
-            Assert.StartsWith("== GenericActivity ReportView ==", _host.Execute("tap USERVM_PROGRESS"));
+            Shows("== GenericActivity ReportView ==", "tap USERVM_PROGRESS");
         }
     }
 }

@@ -105,10 +105,7 @@ namespace belveDex.Tests
         private static T Eventually<T>(Func<T> read, Func<T, bool> done)
         {
             T value = OnServer(read);
-            for (int i = 0; i < 100 && !done(value); i++, Thread.Sleep(50))
-            {
-                value = OnServer(read);
-            }
+            SpinWait.SpinUntil(() => done(value = OnServer(read)), AndroidHost.Host.Ceiling);
             return value;
         }
 
@@ -126,7 +123,7 @@ namespace belveDex.Tests
 
             Settings.Version = "4." + Guid.NewGuid().ToString("N");
             InstallationVM.InitInstallation("device-start");
-            var held = Eventually(() => Store.Installations.FirstOrDefault(n => n.Version == Settings.Version), n => n != null);
+            var held = Eventually(() => Store.Installations.FirstOrDefault(n => n.Version == Settings.Version), n => n != null && n.ID == InstallationVM.InstallationID);
             Assert.True(held.ID > 0);
             Assert.Equal(held.ID, InstallationVM.InstallationID);
         }

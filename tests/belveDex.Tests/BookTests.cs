@@ -17,22 +17,10 @@ namespace belveDex.Tests
     /// recording and awards, questions, writing and the assessment, from a school device.
     /// </summary>
     [Collection("Server")]
-    public class BookTests : HostTests, System.IDisposable
+    public class BookTests : HostTests
     {
         public BookTests(ServerFixture server)
         {
-        }
-
-        /// <summary>
-        /// A new device, and the server holds its seed again.
-        /// </summary>
-        public void Dispose()
-        {
-            EndRun();
-            lock (Store.Lock)
-            {
-                Store.Load(Path.Combine(System.AppContext.BaseDirectory, "data"));
-            }
         }
 
         /// <summary>
@@ -45,7 +33,7 @@ namespace belveDex.Tests
             Until("\"" + name + "\"", _host.Start());
             _host.Execute("tap " + name);
             _host.Execute("type startVM_PW " + password);
-            return Skip(_host.Execute("tap image ok"));
+            return Skip(Until(s => !s.StartsWith("== GenericActivity UserChooserView =="), _host.Execute("tap image ok")));
         }
 
         /// <summary>
@@ -71,7 +59,7 @@ namespace belveDex.Tests
         [Fact]
         public void MiasShelf_LevelsAndLocksFromTheEndedSubscription_BooksDownloadAndUnpack_ABookOpens()
         {
-            string screen = Child("emma.teacher@hillside.example", "Hillside Primary", "Mia Brook", "WARMCHEESE");
+            string screen = Until("\"Sam and the Cat\"", Child("emma.teacher@hillside.example", "Hillside Primary", "Mia Brook", "WARMCHEESE"));
             Assert.StartsWith("== GenericActivity BookChooser ==", screen);
             Assert.Contains("TextView \"1\"", screen);
             Assert.Contains("TextView \"3\"", screen);
@@ -79,28 +67,25 @@ namespace belveDex.Tests
             string locked = screen.Substring(screen.IndexOf("\"The Red Hen\""));
             Assert.Contains("image svgLock", locked.Substring(0, locked.IndexOf("\"Sam and the Cat\"")));
             Assert.DoesNotContain("image svgLock", screen.Substring(0, screen.IndexOf("\"The Red Hen\"")));
-            Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(SQLiteDAC.Filepath, "books", "english", "101", "101.txt")), 10000));
+            Assert.True(Soon(() => File.Exists(Path.Combine(SQLiteDAC.Filepath, "books", "english", "101", "101.txt"))));
 
             // A locked book stays shut; the open one opens on its title page.
             Assert.StartsWith("== GenericActivity BookChooser ==", _host.Execute("tap Sam and the Cat"));
-            screen = _host.Execute("tap The Red Hen");
-            Assert.StartsWith("== GenericActivity BookView ==", screen);
-            Assert.Contains("WordView \"Hen \"", screen);
+            Assert.Contains("WordView \"Hen \"", OpenBook("The Red Hen", 101));
 
             // Level 3's first book is open too.
             _host.Execute("back");
-            Assert.Contains("\"The Long Walk\"", _host.Execute("tap 3"));
+            Shows("\"The Long Walk\"", "tap 3");
         }
 
         [Fact]
         public void Read_PagesTurnBothWays_InTheChildsFontAndSyllableColours_NarrationFromThePagesStartHighlightsAndCounts_BackToTheShelf_NarrationGoesOnAcrossItsOwnPageTurns()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Zoe Reed", "REDKITE");
-            _host.Execute("tap Tim and the Kite");
+            OpenBook("Tim and the Kite", 301);
             Assert.All(Words(), w => Assert.EndsWith("OpenDyslexic-Regular.otf", w.Typeface.Name));
 
-            string screen = _host.Execute("tap image btn_next");
-            Assert.Contains("WordView \"kite. \"", screen);
+            string screen = Shows("kite. \"", "tap image btn_next");
             Assert.Contains("image btn_back", screen);
             Assert.DoesNotContain("image btn_next", screen);
             // Her blue-red syllable colours are drawn as coloured spans, not by the word view.
@@ -112,58 +97,57 @@ namespace belveDex.Tests
             var narration = BookViewModel.AudioController.NarrationMgr;
             Assert.InRange(narration.CurrentTime, 2.0, 4.5);
             // The word being read has a background of its own.
-            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); return Words().Select(w => w.Background).Distinct().Count() == 2; }, 5000));
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Activities.Any(a => a.UserID == 301 && a.BookID == 301 && a.ListenedPageNumber == 1); }, 10000));
+            Assert.True(Soon(() => Words().Select(w => w.Background).Distinct().Count() == 2));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Activities.Any(a => a.UserID == 301 && a.BookID == 301 && a.ListenedPageNumber == 1); }));
 
-            Assert.Contains("WordView \"Kite \"", _host.Execute("tap image btn_back"));
-            Assert.StartsWith("== GenericActivity BookChooser ==", _host.Execute("back"));
+            Shows("WordView \"Kite \"", "tap image btn_back");
+            Shows("== GenericActivity BookChooser ==", "back");
 
             // Narration goes on across the page turns that it makes itself.
-            Until("== GenericActivity BookView ==", _host.Execute("tap The Long Walk"));
-            _host.Execute("tap image btn_next");
-            _host.Execute("tap image quani_bottomtoolbar_speaker1found_on_outd_child_nm");
-            Assert.Contains("wood. \"", Until("wood. \"", Until("hill. \"", _host.Execute("screen"))));
+            OpenBook("The Long Walk", 302);
+            Shows("gate. \"", "tap image btn_next");
+            Shows("hill. \"", "tap image quani_bottomtoolbar_speaker1found_on_outd_child_nm");
+            Assert.Contains("wood. \"", Until("wood. \"", _host.Execute("screen")));
         }
 
         [Fact]
         public void Record_APageStopPlayBack_TheUploadReachesTheServer_ATeacherGivesItAnAward()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Leo Hart", "FASTBEE");
-            _host.Execute("tap Tim and the Kite");
-            _host.Execute("tap image btn_next");
-            string screen = RecordPage();
-            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.BookID == 301 && r.PageIndex == 1 && r.IsComplete); }, 10000));
+            OpenBook("Tim and the Kite", 301);
+            Shows("kite. \"", "tap image btn_next");
+            RecordPage();
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.BookID == 301 && r.PageIndex == 1 && r.IsComplete); }));
 
             // Playing it back shows pause until it has played, then play again.
-            screen = _host.Execute("tap image quani_bottomtoolbar_replayas1found_on_on_child_nm");
-            Assert.Contains("image quani_bottomtoolbar_replayas1found_on_outd_child_nm", screen);
+            string screen = Shows("image quani_bottomtoolbar_replayas1found_on_outd_child_nm", "tap image quani_bottomtoolbar_replayas1found_on_on_child_nm");
             Assert.Contains("image quani_bottomtoolbar_replayas1found_on_on_child_nm", Until("image quani_bottomtoolbar_replayas1found_on_on_child_nm", screen));
 
             // The teacher finds it in the pupil's recordings and gives it an award.
             Teacher("tara.teacher@brookside.example", "Brookside Primary");
             _host.Execute("tap @770000001");
-            Until("Brook Class", _host.Execute("tap SIDEBARVM_ACCOUNT"));
-            Until("Leo Hart", _host.Execute("tap Brook Class"));
+            Shows("Brook Class", "tap SIDEBARVM_ACCOUNT");
+            Shows("Leo Hart", "tap Brook Class");
             _host.Execute("tap Leo Hart");
             // The book's recording: the pages recorded of the book's pages.
-            Assert.Contains("\"1/2\"", Until("Tim and the Kite", _host.Execute("tap userVM_Recordings")));
+            Shows("\"1/2\"", "tap userVM_Recordings");
             _host.Execute("tap Tim and the Kite");
             _host.Execute("tap image btn_next");
             _host.Execute("tap image ek_b_award_open");
             _host.Execute("tap image ek_b_award_greatjob");
-            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.PageIndex == 1 && r.Awards.Any(a => a.MentorID == 300 && a.AwardID == 1)); }, 10000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.PageIndex == 1 && r.Awards.Any(a => a.MentorID == 300 && a.AwardID == 1)); }));
 
             // Deleting the book's recording from the tab: cancel keeps it, OK deletes it.
             _host.Execute("back");
             _host.Execute("tap image delete_red");
-            _host.Execute("tap baseVM_cancelalert");
+            Shows("== GenericActivityP UserView ==", "tap baseVM_cancelalert");
             lock (Store.Lock)
             {
                 Assert.False(Store.Recordings.Values.Single(r => r.UserID == 302).IsDeleted);
             }
             _host.Execute("tap image delete_red");
             _host.Execute("tap baseVM_OKAlert");
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Recordings.Values.Single(r => r.UserID == 302).IsDeleted; }, 10000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Recordings.Values.Single(r => r.UserID == 302).IsDeleted; }));
         }
 
 
@@ -171,52 +155,58 @@ namespace belveDex.Tests
         public void Sync_APageRecordedWhileTheServerIsUnreachable_UploadsWhenABookOpensAgain()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Leo Hart", "FASTBEE");
-            _host.Execute("tap Tim and the Kite");
-            _host.Execute("tap image btn_next");
+            OpenBook("Tim and the Kite", 301);
+            Shows("kite. \"", "tap image btn_next");
             string server = System.Environment.GetEnvironmentVariable("BELVEDEX_SERVER");
             System.Environment.SetEnvironmentVariable("BELVEDEX_SERVER", "http://127.0.0.1:9/");
+            // The server is tried, in vain, once the recording is kept on the device.
+            int tried = 0;
+            System.Action unreachable = () => tried += Directory.GetFiles(AVManager.PendingDirectory).Any(f => new FileInfo(f).Length > 0) ? 1 : 0;
+            EvdeLixClient.NoConnection += unreachable;
             try
             {
                 RecordPage();
-                Thread.Sleep(3000);
+                Assert.True(Soon(() => tried > 0));
             }
             finally
             {
+                EvdeLixClient.NoConnection -= unreachable;
                 System.Environment.SetEnvironmentVariable("BELVEDEX_SERVER", server);
             }
             lock (Store.Lock)
             {
                 Assert.DoesNotContain(Store.Recordings.Values, r => r.UserID == 302);
             }
-            _host.Execute("back");
-            _host.Execute("tap Tim and the Kite");
-            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.BookID == 301 && r.PageIndex == 1 && r.IsComplete); }, 15000));
+            Shows("== GenericActivity BookChooser ==", "back");
+            OpenBook("Tim and the Kite", 301);
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 302 && r.BookID == 301 && r.PageIndex == 1 && r.IsComplete); }));
         }
 
         [Fact]
         public void Questions_OnceReadAndListenedAsRequired_ARightAndAWrongAnswer_TheResults_TheAnswersOnTheServer_TheStoreReviewPrompt()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Kim Moss", "NICEMARS");
-            _host.Execute("tap Tim and the Kite");
+            OpenBook("Tim and the Kite", 301);
             // Kim must read and listen to the book. The picture and text layout, held by a long
             // press, stays for the next page, where reading counts after two seconds.
             _host.Execute("longtap image BTN_BookViewMiddle");
             _host.Execute("tap image btn_next");
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Activities.Any(a => a.UserID == 305 && a.BookID == 301 && a.ReadPageNumber == 1); }, 10000));
-            _host.Execute("tap image quani_bottomtoolbar_speaker1found_on_outd_child_nm");
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Activities.Any(a => a.UserID == 305 && a.BookID == 301 && a.ReadPageNumber == 1); }));
             // The narration ends on the last page, and the book goes back to its title.
-            string screen = Until("image btn_next", _host.Execute("screen"));
+            Shows("image btn_next", "tap image quani_bottomtoolbar_speaker1found_on_outd_child_nm");
 
-            screen = _host.Execute("tap image quani_bottomtoolbar_activetests_on_nm");
-            Assert.StartsWith("== GenericActivity QuestionView ==", screen);
-            Assert.Contains("WordView \"What does Tim have?\"", screen);
+            Assert.StartsWith("== GenericActivity QuestionView ==", Shows("WordView \"What does Tim have?\"", "tap image quani_bottomtoolbar_activetests_on_nm"));
             _host.Execute("tap a cat");
-            Assert.Contains("WordView \"What colour is the kite?\"", _host.Execute("tap image icon_arrow_next"));
+            Shows("WordView \"What colour is the kite?\"", "tap image icon_arrow_next");
             _host.Execute("tap red");
-            screen = _host.Execute("tap image icon_arrow_next");
+            // The last answer goes to the server in the background while the results screen is
+            // built, which looks once for the store-review request that the server's answer
+            // brings: the screen is built here once the server holds the answers.
+            System.Func<bool> answered = () => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 305 && a.BookID == 301) == 2; };
+            UiLoop.Post(() => SpinWait.SpinUntil(answered, AndroidHost.Host.Ceiling));
+            string screen = Shows("\"resultsVM_keepGoing\"", "tap image icon_arrow_next");
             Assert.StartsWith("== GenericActivity ResultsView ==", screen);
-            Assert.Contains("\"resultsVM_keepGoing\"", screen);
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 305 && a.BookID == 301) == 2; }, 10000));
+            Assert.True(answered());
             lock (Store.Lock)
             {
                 Assert.Equal(new[] { false, true }, Store.Answers.Where(a => a.UserID == 305 && a.BookID == 301).OrderBy(a => a.QuestionID).Select(a => a.IsCorrect).ToArray());
@@ -224,7 +214,7 @@ namespace belveDex.Tests
 
             // The last question's answer brings the store-review prompt; OK opens the store page.
             Assert.Contains("baseVM_RateDlgTitle", Until("baseVM_RateDlgTitle", screen));
-            Assert.Contains("market://details?id=", _host.Execute("tap baseVM_OKAlert"));
+            Shows("market://details?id=", "tap baseVM_OKAlert");
         }
 
 
@@ -232,15 +222,14 @@ namespace belveDex.Tests
         public void CreativeWriting_ATeacherWritesToTheTask_SendsIt_TheTextIsOnTheServer()
         {
             Teacher("tara.teacher@brookside.example", "Brookside Primary");
-            _host.Execute("tap 3");
-            _host.Execute("tap Tim and the Kite");
-            string screen = _host.Execute("tap image video_icon");
-            Assert.Contains("WordView \"windy \"", screen);
-            Assert.StartsWith("== GenericActivity CreativeTaskView ==", _host.Execute("tap image btnWriteTask"));
+            Shows("\"Tim and the Kite\"", "tap 3");
+            OpenBook("Tim and the Kite", 301);
+            Shows("WordView \"windy \"", "tap image video_icon");
+            Shows("== GenericActivity CreativeTaskView ==", "tap image btnWriteTask");
             _host.Execute("type bookVM_Writing_AddText The wind took my hat.");
-            Assert.StartsWith("== AccessRequestDlg ==", _host.Execute("tap image cross_icon"));
+            Shows("== AccessRequestDlg ==", "tap image cross_icon");
             _host.Execute("tap subWarningVM_Yes");
-            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.CreativeBooks.Values.Any(b => b.UserID == 300 && b.BookID == 301 && b.Pages.Values.Any(p => p.FormattedText == "The wind took my hat.")); }, 10000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.CreativeBooks.Values.Any(b => b.UserID == 300 && b.BookID == 301 && b.Pages.Values.Any(p => p.FormattedText == "The wind took my hat.")); }));
         }
 
         [Fact]
@@ -250,21 +239,17 @@ namespace belveDex.Tests
             Until("\"Max Fox\"", _host.Start());
             _host.Execute("tap Max Fox");
             _host.Execute("type startVM_PW WARMCHEESE");
-            string screen = _host.Execute("tap image ok");
-            Assert.StartsWith("== OnboardingViewA ==", screen);
-            Assert.Contains("\"testbookintroVM_FindYourLevel\"", screen);
-            Assert.Contains("\"testbookintroVM_QuietPlace\"", _host.Execute("tap @imgNext"));
-            Assert.Contains("\"testbookintroVM_FindYourLevel\"", _host.Execute("tap @imgBack"));
-            Assert.Contains("\"testbookintroVM_StartRecording\"", _host.Execute("tap @tvSkip"));
+            Assert.StartsWith("== OnboardingViewA ==", Shows("\"testbookintroVM_FindYourLevel\"", "tap image ok"));
+            Shows("\"testbookintroVM_QuietPlace\"", "tap @imgNext");
+            Shows("\"testbookintroVM_FindYourLevel\"", "tap @imgBack");
+            Shows("\"testbookintroVM_StartRecording\"", "tap @tvSkip");
 
             // The test book opens on a page it has chosen and records it after 3-2-1.
-            screen = _host.Execute("tap @lblTitle");
-            Assert.StartsWith("== GenericActivity BookView ==", screen);
-            Assert.Contains("hill", Until("hill", screen));
-            Assert.Contains("TextView \"0:02\"", Until("TextView \"0:02\"", screen));
+            Assert.StartsWith("== GenericActivity BookView ==", Shows("hill", "tap @lblTitle"));
+            Assert.Contains("TextView \"0:02\"", Until("TextView \"0:02\"", _host.Execute("screen")));
             _host.Execute("tap image quani_bottomtoolbar_nextas1a_nm");
             _host.Execute("tap image icon_arrow");
-            Assert.True(SpinWait.SpinUntil(() => { UiLoop.RunDue(); lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 304 && r.BookID == 304 && r.IsComplete); }, 10000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Recordings.Values.Any(r => r.UserID == 304 && r.BookID == 304 && r.IsComplete); }));
             lock (Store.Lock)
             {
                 Assert.Contains(Store.User(304).Languages, l => l.LanguageID == 1 && l.AssessedLevel == 4 && !l.IsAssessmentTestNeeded);
@@ -275,32 +260,28 @@ namespace belveDex.Tests
         public void AIFeedback_TheTestBookRecordedAndAnswered_ItsResultsFromTheServer_LeadToItsQuestionsAgain_AndTheImprovement()
         {
             Child("tara.teacher@brookside.example", "Brookside Primary", "Ava Lane", "NICEMARS");
-            _host.Execute("tap Pip the Pup");
+            OpenBook("Pip the Pup", 303);
             // A test book's page is recorded for more than five seconds; the questions follow.
             _host.Execute("tap image btn_next");
             RecordPage("0:06");
             _host.Execute("tap image btn_next");
             RecordPage("0:06");
-            Assert.StartsWith("== GenericActivity QuestionView ==", _host.Execute("tap image quani_bottomtoolbar_activetests_on_nm"));
+            Shows("== GenericActivity QuestionView ==", "tap image quani_bottomtoolbar_activetests_on_nm");
             _host.Execute("tap in the bath");
             _host.Execute("tap image icon_arrow_next");
             _host.Execute("tap in a box");
             // The results of her recordings: read well and fast enough, but no question answered
             // right.
-            string screen = Until("TextView \"96%\"", _host.Execute("tap image icon_arrow_next"));
-            Assert.Contains("TextView \"96%\"", screen);
-            Assert.Contains("TextView \"0%\"", screen);
-            Assert.StartsWith("== OnboardingViewF ==", _host.Execute("tap feedbackAI_ButtonLabel"));
+            Assert.Contains("TextView \"0%\"", Shows("TextView \"96%\"", "tap image icon_arrow_next"));
+            Shows("== OnboardingViewF ==", "tap feedbackAI_ButtonLabel");
             _host.Execute("tap @SSkipLable");
-            Assert.StartsWith("== ConfirmDlg ==", _host.Execute("tap @SMessage"));
-            Assert.StartsWith("== GenericActivity QuestionView ==", _host.Execute("tap baseVM_OKAlert"));
+            Shows("== ConfirmDlg ==", "tap @SMessage");
+            Shows("== GenericActivity QuestionView ==", "tap baseVM_OKAlert");
             _host.Execute("tap in the mud");
             _host.Execute("tap image icon_arrow_next");
             _host.Execute("tap in the sun");
-            screen = _host.Execute("tap image icon_arrow_next");
-            Assert.StartsWith("== FeedbackResultView ==", screen);
-            Assert.Contains("\"feedbackAI_Gr01YouHaveImproved\"", screen);
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 303 && a.BookID == 303 && a.IsCorrect) == 2; }, 10000));
+            Assert.StartsWith("== FeedbackResultView ==", Shows("\"feedbackAI_Gr01YouHaveImproved\"", "tap image icon_arrow_next"));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 303 && a.BookID == 303 && a.IsCorrect) == 2; }));
         }
 
     }

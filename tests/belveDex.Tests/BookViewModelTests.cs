@@ -78,14 +78,7 @@ namespace belveDex.Tests
             }
         }
 
-        private static bool WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 200 && !done(); i++)
-            {
-                Thread.Sleep(50);
-            }
-            return done();
-        }
+        private static bool WaitFor(Func<bool> done) => SpinWait.SpinUntil(done, AndroidHost.Host.Ceiling);
 
         /// <summary>
         /// Emma signs in on the same device (LoginView) and, the first time, picks her school
@@ -339,8 +332,7 @@ namespace belveDex.Tests
             var book = OpenHen(BaseViewModel.CurrentUser);
             Net.Online = false;
             RecordPage1(book);
-            Thread.Sleep(1000); // time enough for the synching process to try
-            Assert.Equal(UserAVRecordingState.PartiallyRecorded, BookRecordingViewModel.GetUserAVRecordingState(1));
+            Assert.True(WaitFor(() => BookRecordingViewModel.GetUserAVRecordingState(1) == UserAVRecordingState.PartiallyRecorded));
             Assert.DoesNotContain(OnServer(() => Store.Recordings.Values.ToList()), r => r.UserID == 11);
 
             Net.Online = true;

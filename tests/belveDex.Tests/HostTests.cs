@@ -1,21 +1,37 @@
+using System;
+using System.IO;
 using System.Linq;
 using Android.StandIn;
 using AndroidHost;
 using ViewModel;
+using Xunit;
+using Store = Server.Store;
 
 namespace belveDex.Tests
 {
     /// <summary>
     /// What the host tests share: the host (stubs/AndroidHost), a new device for each run, the
-    /// sign-in, and the screen looked at again until it shows what comes in the background.
+    /// sign-in, and the waits for what comes in the background, each up to the host's ceiling.
     /// </summary>
-    public abstract class HostTests
+    public abstract class HostTests : IDisposable
     {
         protected readonly Host _host = new Host();
 
         protected HostTests()
         {
             BaseViewModel.File = new belveDex.Android.Helpers.File();
+        }
+
+        /// <summary>
+        /// The run ends, and the server holds its seed again: the next test starts from it.
+        /// </summary>
+        public void Dispose()
+        {
+            EndRun();
+            lock (Store.Lock)
+            {
+                Store.Load(Path.Combine(AppContext.BaseDirectory, "data"));
+            }
         }
 
         /// <summary>
@@ -43,12 +59,7 @@ namespace belveDex.Tests
 
         protected string SignIn(string email, string password)
         {
-            // What the former run still did in the background may have signed its user in again.
-            string screen = NewDevice();
-            for (int i = 0; i < 2 && !screen.StartsWith("== LoginView =="); i++)
-            {
-                screen = NewDevice();
-            }
+            NewDevice();
             _host.Execute("type startVM_email " + email);
             _host.Execute("type startVM_PW " + password);
             return _host.Execute("tap startVM_signin");
@@ -79,16 +90,58 @@ namespace belveDex.Tests
         {
             SignIn(email, "Reading2024");
             _host.Execute("tap " + school);
-            return Skip(Until("== IntroductionDlg ==", _host.Execute("tap @btnOk")));
+            return Skip(Shows("== IntroductionDlg ==", "tap @btnOk"));
         }
 
-        protected string Until(string shown, string screen)
+        /// <summary>
+        /// The screen once it shows what is looked for, looked at again while background work goes
+        /// on; the last one looked at when the ceiling has passed.
+        /// </summary>
+        protected string Until(string shown, string screen) => Until(s => s.Contains(shown), screen);
+
+        protected string Until(Func<string, bool> shows, string screen)
         {
-            for (int i = 0; i < 20 && !screen.Contains(shown); i++)
+            for (DateTime end = DateTime.UtcNow + Host.Ceiling; !shows(screen) && DateTime.UtcNow < end;)
             {
                 screen = _host.Execute("screen");
             }
             return screen;
+        }
+
+        /// <summary>
+        /// A command, and the screen that it leads to, which shows what is looked for.
+        /// </summary>
+        protected string Shows(string shown, string command)
+        {
+            string screen = Until(shown, _host.Execute(command));
+            Assert.True(screen.Contains(shown), "not shown: " + shown + "\n" + screen);
+            return screen;
+        }
+
+        /// <summary>
+        /// A book on the shelf, opened once it is downloaded (a tap opens no book before).
+        /// </summary>
+        protected string OpenBook(string title, int bookID)
+        {
+            Assert.True(Soon(() => BookChooserViewModel.GetBookChoiceVMsForBookID(bookID)?.IsDownloaded == true));
+            return Shows("== GenericActivity BookView ==", "tap " + title);
+        }
+
+        /// <summary>
+        /// Whether what the app does in the background comes to hold, the UI loop running
+        /// meanwhile, within the ceiling.
+        /// </summary>
+        protected static bool Soon(Func<bool> holds)
+        {
+            for (DateTime end = DateTime.UtcNow + Host.Ceiling; !holds(); UiLoop.WaitForWork(50))
+            {
+                if (DateTime.UtcNow > end)
+                {
+                    return false;
+                }
+                UiLoop.RunDue();
+            }
+            return true;
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Android.StandIn;
 using Android.Views;
 using Model;
@@ -33,22 +32,17 @@ namespace belveDex.Tests
             SignIn(email, password);
             _host.Execute("tap image home_blue");
             _host.Execute("tap introduction_skip");
-            return Until("\"The Red Hen\"", _host.Execute("tap @Ok"));
+            return Shows("\"The Red Hen\"", "tap @Ok");
         }
 
         /// <summary>
-        /// Ray opens his own six-page book, the first of level 3.
+        /// Ray opens his own six-page book, the first of level 3, once it is downloaded.
         /// </summary>
         private string OpenLongWalk()
         {
             ParentShelf("ray.reader@home.example", "Reader2024");
-            Until("\"The Long Walk\"", _host.Execute("tap 3"));
-            string screen = _host.Execute("tap The Long Walk");
-            for (int i = 0; i < 10 && screen.StartsWith("== GenericActivity BookChooser =="); i++)
-            {
-                screen = _host.Execute("tap The Long Walk");
-            }
-            return screen;
+            Shows("\"The Long Walk\"", "tap 3");
+            return OpenBook("The Long Walk", 302);
         }
 
         /// <summary>
@@ -80,9 +74,7 @@ namespace belveDex.Tests
         public void AdultSettings_ColoursFontFadesTimestampSwitchEmailAndLogout()
         {
             SignIn("ray.reader@home.example", "Reader2024");
-            string screen = _host.Execute("tap sidebarVM_Settings");
-            Assert.StartsWith("== SettingsView ==", screen);
-            Assert.Contains("\"Fade Out Time\"", screen);
+            Assert.StartsWith("== SettingsView ==", Shows("\"Fade Out Time\"", "tap sidebarVM_Settings"));
 
             string colour = Colors.HighLightColors.First(c => c != Settings.HighlightWordColor);
             Tap(v => v.Tag?.ToString() == "0;" + colour);
@@ -100,12 +92,12 @@ namespace belveDex.Tests
             _host.Execute("tap Edit Timestamps");
             Assert.Equal(!edit, Stored.EditTimestamps);
 
-            Assert.Contains("asked another app: android.intent.action.CHOOSER", _host.Execute("tap Email Log"));
+            Shows("asked another app: android.intent.action.CHOOSER", "tap Email Log");
 
             _host.Execute("tap logout");
-            Assert.StartsWith("== SettingsView ==", _host.Execute("tap baseVM_cancelalert"));
+            Shows("== SettingsView ==", "tap baseVM_cancelalert");
             _host.Execute("tap logout");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_OKAlert"));
+            Shows("== LoginView ==", "tap baseVM_OKAlert");
         }
 
         [Fact]
@@ -118,27 +110,26 @@ namespace belveDex.Tests
             _host.Execute("tap image ok");
             _host.Execute("tap introduction_skip");
             _host.Execute("tap @LblTitle");
-            string screen = _host.Execute("tap image menu_settings");
-            Assert.StartsWith("== SettingsChildView ==", screen);
+            string screen = Shows("== SettingsChildView ==", "tap image menu_settings");
             // Zoe reads English and Spanish: their tabs only; English has no syllable colours.
             Assert.Contains("TextView \"languageCode2\"\n                TextView \"languageCode1\"\n          LinearLayout\n            TextView \"settingsVM_font\"", screen);
             Assert.DoesNotContain("languageCode3", screen);
             Assert.DoesNotContain("\"logout\"", screen);
 
-            Assert.Contains("settingsVM_syllables", _host.Execute("tap languageCode2"));
+            Shows("settingsVM_syllables", "tap languageCode2");
             _host.Execute("tap image fc3");
             _host.Execute("tap image font2");
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Accounts[602].User.GetLanguages().Any(l => l.LanguageID == 2 && l.SyllablesColorTypeID == (int)Common.Enums.SyllablesColorType.BlueGreen && l.FontID == (int)Common.Enums.Font.Memimas); }, 5000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Accounts[602].User.GetLanguages().Any(l => l.LanguageID == 2 && l.SyllablesColorTypeID == (int)Common.Enums.SyllablesColorType.BlueGreen && l.FontID == (int)Common.Enums.Font.Memimas); }));
 
             _host.Execute("tap settingsVM_version 1.0.0, settingslVM_build 0");
             _host.Execute("tap OK");
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Logs.Any(); }, 15000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Logs.Any(); }));
 
             // An adult's settings on this screen have logout.
             Teacher("emma.teacher@hillside.example", "Hillside Primary");
-            Assert.Contains("TextView \"logout\"", _host.Execute("tap image menu_settings"));
+            Shows("TextView \"logout\"", "tap image menu_settings");
             _host.Execute("tap logout");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_OKAlert"));
+            Shows("== LoginView ==", "tap baseVM_OKAlert");
         }
 
         [Fact]
@@ -147,13 +138,13 @@ namespace belveDex.Tests
             SignIn("gus.leaving@home.example", "Leaving2024");
             _host.Execute("tap sidebarVM_Settings");
             _host.Execute("tap userVM_deleteAccountButton");
-            Assert.StartsWith("== SettingsView ==", _host.Execute("tap baseVM_cancelalert"));
+            Shows("== SettingsView ==", "tap baseVM_cancelalert");
             lock (Store.Lock)
             {
                 Assert.True(Store.Accounts.ContainsKey(603));
             }
             _host.Execute("tap userVM_deleteAccountButton");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_OKAlert"));
+            Shows("== LoginView ==", "tap baseVM_OKAlert");
             lock (Store.Lock)
             {
                 Assert.False(Store.Accounts.ContainsKey(603));
@@ -169,27 +160,24 @@ namespace belveDex.Tests
             {
                 _host.Execute("tap Edit Timestamps");
             }
-            Assert.StartsWith("== GenericActivity BookView ==", OpenLongWalk());
+            OpenLongWalk();
 
-            string screen = _host.Execute("longtap Walk");
-            Assert.Contains("@tv_spelling \"Walk\"", screen);
+            Shows("@tv_spelling \"Walk\"", "longtap Walk");
             _host.Execute("type @tbx_start 2");
-            Assert.Contains("\"Invalid Values Entered\"", _host.Execute("tap userVM_SaveChangesShort"));
+            Shows("\"Invalid Values Entered\"", "tap userVM_SaveChangesShort");
             _host.Execute("tap OK");
 
             _host.Execute("type @tbx_start 1.2");
             _host.Execute("tap userVM_SaveChangesShort");
             Assert.Contains("\"Start\":1.2", File.ReadAllText(belveDex.Android.Activities.MainActivity.Self.DocumentsFilePath + BaseViewModel.CurrentBookVM.MetadataRelativeFile));
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Books[302].Pages[0].Words[2].Start == 1.2; }, 5000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Books[302].Pages[0].Words[2].Start == 1.2; }));
         }
 
         [Fact]
         public void Subscriptions_AnUnpaidPurchaseEndsWithNothing_APaidOneAsksForItsSeats()
         {
             ParentShelf("kim.buyer@home.example", "Buyer2024");
-            string screen = _host.Execute("tap Sam and the Cat");
-            Assert.StartsWith("== SubChooserView ==", screen);
-            Assert.Contains("\"subChooserVM_BuyNow\"", screen);
+            Assert.StartsWith("== SubChooserView ==", Shows("\"subChooserVM_BuyNow\"", "tap Sam and the Cat"));
 
             _host.Execute("tap subChooserVM_BuyNow");
             lock (Store.Lock)
@@ -202,25 +190,24 @@ namespace belveDex.Tests
             global::Android.BillingClient.Api.BillingClient.ReportPurchaseForTest("belvedex_family_1month", "£4.99", "GBP", 4990000);
             ParentShelf("kim.buyer@home.example", "Buyer2024");
             BaseViewModel.AppStore.RequestProductData(SubscriptionChooserVM.Identifiers);
-            Assert.Contains("@lblMonthlyPrice \"£4.99\"", _host.Execute("tap Sam and the Cat"));
-            _host.Execute("tap subChooserVM_BuyNow");
-            Assert.True(SpinWait.SpinUntil(() => _host.Execute("screen").StartsWith("== SubPurchaseDlg =="), 5000));
-            Assert.StartsWith("== AssignmentView ==", _host.Execute("tap @btnOk"));
+            Shows("@lblMonthlyPrice \"£4.99\"", "tap Sam and the Cat");
+            Shows("== SubPurchaseDlg ==", "tap subChooserVM_BuyNow");
+            Shows("== AssignmentView ==", "tap @btnOk");
             _host.Execute("tap Max Buyer");
             _host.Execute("tap subAssignmentsVM_Accept");
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.SubscriptionUsers.Any(s => s.UserID == 605 && s.PrivateAccountID == 602); }, 5000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.SubscriptionUsers.Any(s => s.UserID == 605 && s.PrivateAccountID == 602); }));
         }
 
         [Fact]
         public void SubscriptionWarning_OnTheSixthPage_ForAnUnsubscribedParent()
         {
-            Assert.StartsWith("== GenericActivity BookView ==", OpenLongWalk());
+            OpenLongWalk();
             for (int i = 0; i < 4; i++)
             {
                 Assert.DoesNotContain("subWarningVM_AdultPrompt", _host.Execute("tap image btn_next"));
             }
-            Assert.Contains("@textView_WarningCaption \"subWarningVM_AdultPrompt\"", _host.Execute("tap image btn_next"));
-            Assert.StartsWith("== SubChooserView ==", _host.Execute("tap @buttonOK"));
+            Shows("@textView_WarningCaption \"subWarningVM_AdultPrompt\"", "tap image btn_next");
+            Shows("== SubChooserView ==", "tap @buttonOK");
         }
 
         [Fact]
@@ -229,10 +216,9 @@ namespace belveDex.Tests
             SignIn("olive.admin@meadow.example", "Meadow2024");
             _host.Execute("tap Meadow Lane School");
             // The introduction shows once the books are in.
-            Until("== IntroductionDlg ==", _host.Execute("tap @btnOk"));
+            Shows("== IntroductionDlg ==", "tap @btnOk");
             _host.Execute("tap introduction_skip");
-            string screen = Until("schoolsFreeTrialSuccess", _host.Execute("tap @Ok"));
-            Assert.Contains("schoolsFreeTrialSuccess", screen);
+            Shows("schoolsFreeTrialSuccess", "tap @Ok");
             lock (Store.Lock)
             {
                 Assert.Contains(Store.Schools[600].Subscriptions, s => ((SchoolSubscription)s).Is30DayFree);
@@ -244,7 +230,7 @@ namespace belveDex.Tests
         {
             Teacher("emma.teacher@hillside.example", "Hillside Primary");
             _host.Execute("tap @770000001");
-            Assert.StartsWith("== InformationView ==", _host.Execute("tap SIDEBARVM_FAQS"));
+            Shows("== InformationView ==", "tap SIDEBARVM_FAQS");
         }
 
         [Fact]
@@ -253,7 +239,7 @@ namespace belveDex.Tests
             ParentShelf("ray.reader@home.example", "Reader2024");
             string token = PushNotificationsVM.DeviceToken.Token;
             Assert.StartsWith("device-", token);
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.DeviceTokens.Any(t => t.Token == token && t.AccountID == PushNotificationsVM.DeviceToken.AccountID && t.AccountID > 0); }, 5000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.DeviceTokens.Any(t => t.Token == token && t.AccountID == PushNotificationsVM.DeviceToken.AccountID && t.AccountID > 0); }));
         }
     }
 }

@@ -24,12 +24,9 @@ namespace belveDex.Tests
         /// </summary>
         private string Shelf(string screen)
         {
-            for (int i = 0; i < 10 && !screen.StartsWith("== OnboardingView ==") && !screen.StartsWith("== IntroductionDlg =="); i++)
-            {
-                screen = _host.Execute("screen");
-            }
+            screen = Until(s => s.StartsWith("== OnboardingView ==") || s.StartsWith("== IntroductionDlg =="), screen);
             _host.Execute("tap introduction_skip");
-            return _host.Execute(screen.StartsWith("== OnboardingView ==") ? "tap @LblTitle" : "tap @Ok");
+            return Shows("== GenericActivity BookChooser ==", screen.StartsWith("== OnboardingView ==") ? "tap @LblTitle" : "tap @Ok");
         }
 
         private static string MailedCode(string email)
@@ -45,7 +42,7 @@ namespace belveDex.Tests
         /// </summary>
         private string FamilyDevice()
         {
-            Assert.StartsWith("== AccountManagementPrivateView ==", SignIn("pat.parent@home.example", "Family2024"));
+            Assert.StartsWith("== AccountManagementPrivateView ==", Until("== AccountManagementPrivateView ==", SignIn("pat.parent@home.example", "Family2024")));
             return Until("\"Ben Parent\"", _host.Start());
         }
 
@@ -64,11 +61,11 @@ namespace belveDex.Tests
         [Fact]
         public void AdultSignIn_LockedAccountRefused_PendingTeachersSchoolNotYetOpen()
         {
-            Assert.Contains("\"regPasswordVM_pwBlockedWarning\"", SignIn("tom.locked@hillside.example", "Reading2024"));
+            Assert.Contains("\"regPasswordVM_pwBlockedWarning\"", Until("\"regPasswordVM_pwBlockedWarning\"", SignIn("tom.locked@hillside.example", "Reading2024")));
 
-            Assert.StartsWith("== AccountSelectView ==", SignIn("sam.newcomer@hillside.example", "Reading2024"));
+            Assert.StartsWith("== AccountSelectView ==", Until("== AccountSelectView ==", SignIn("sam.newcomer@hillside.example", "Reading2024")));
             _host.Execute("tap Hillside Primary");
-            Assert.Contains("\"confirmVM_error\"", _host.Execute("tap @btnOk"));
+            Shows("\"confirmVM_error\"", "tap @btnOk");
         }
 
         [Fact]
@@ -77,32 +74,28 @@ namespace belveDex.Tests
             FamilyDevice();
             _host.Execute("tap Ben Parent");
             _host.Execute("type startVM_PW LIEBREH");
-            string screen = Shelf(_host.Execute("tap image ok"));
-            Assert.StartsWith("== GenericActivity BookChooser ==", screen);
-            Assert.Contains("\"Der kleine Hund\"", Until("\"Der kleine Hund\"", screen));
+            Assert.Contains("\"Der kleine Hund\"", Until("\"Der kleine Hund\"", Shelf(_host.Execute("tap image ok"))));
         }
 
         [Fact]
         public void RegisterParent_EmptyNamesRefused_ConfirmedWithTheMailedCode_ToItsAccount()
         {
             NewDevice();
-            Assert.StartsWith("== RegistrationTypeView ==", _host.Execute("tap startVM_reg"));
-            Assert.Contains("asked another app: android.intent.action.VIEW http", _host.Execute("tap IxnoFen"));
+            Shows("== RegistrationTypeView ==", "tap startVM_reg");
+            Shows("asked another app: android.intent.action.VIEW http", "tap IxnoFen");
             _host.Execute("tap regTypeVM_family");
-            Assert.Contains("\"regNameVM_firstlastwarning\"", _host.Execute("tap regNameVM_next"));
+            Shows("\"regNameVM_firstlastwarning\"", "tap regNameVM_next");
             _host.Execute("type regNameVM_first Nora");
             _host.Execute("type regNameVM_last New");
-            Assert.StartsWith("== GenericActivity RegistrationGenderView ==", _host.Execute("tap regNameVM_next"));
+            Shows("== GenericActivity RegistrationGenderView ==", "tap regNameVM_next");
             _host.Execute("tap @rFemale");
-            Assert.StartsWith("== RegistrationEmailView ==", _host.Execute("tap regGenderVM_next"));
+            Shows("== RegistrationEmailView ==", "tap regGenderVM_next");
             _host.Execute("type regEmailVM_email nora.new@home.example");
             _host.Execute("type regEmailVM_password Garden2024");
-            Assert.StartsWith("== ConfirmationCodeView ==", _host.Execute("tap regEmailVM_next"));
+            Shows("== ConfirmationCodeView ==", "tap regEmailVM_next");
 
             _host.Execute("type confirmVM_confirmcode " + MailedCode("nora.new@home.example"));
-            string screen = _host.Execute("tap confirmVM_signin");
-            Assert.StartsWith("== AccountManagementPrivateView ==", screen);
-            Assert.Contains("\"Nora New\"", screen);
+            Assert.StartsWith("== AccountManagementPrivateView ==", Shows("\"Nora New\"", "tap confirmVM_signin"));
         }
 
         [Fact]
@@ -110,19 +103,18 @@ namespace belveDex.Tests
         {
             NewDevice();
             _host.Execute("type startVM_email rick.reset@home.example");
-            Assert.StartsWith("== ResetPasswordDlg ==", _host.Execute("tap startVM_reset"));
+            Shows("== ResetPasswordDlg ==", "tap startVM_reset");
             _host.Execute("tap resetPWVM_reqReset");
+            Assert.True(Soon(() => MailedCode("rick.reset@home.example") != ""));
             _host.Execute("type resetPWVM_resetCode " + MailedCode("rick.reset@home.example"));
             _host.Execute("type resetPWVM_PW Garden2025");
             _host.Execute("type resetPWVM_confirmPW Garden2025");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap resetPWVM_resetPW"));
+            Shows("== LoginView ==", "tap resetPWVM_resetPW");
             _host.Execute("type startVM_PW Garden2025");
-            Assert.StartsWith("== AccountManagementPrivateView ==", _host.Execute("tap startVM_signin"));
+            Shows("== AccountManagementPrivateView ==", "tap startVM_signin");
 
             Until("[startVM_PW]", NewDevice(HomeAccessLink("7f3a9c21")));
-            string screen = _host.Execute("tap startVM_reset");
-            Assert.StartsWith("== ChildResetPasswordDlg ==", screen);
-            Assert.Contains("\"Mia Brook\"", screen);
+            Assert.StartsWith("== ChildResetPasswordDlg ==", Shows("\"Mia Brook\"", "tap startVM_reset"));
         }
 
         /// <summary>
@@ -134,25 +126,20 @@ namespace belveDex.Tests
         public void HomeAccessCode_SignsTheChildInOnANewDevice_AndAgainOnItsNextStart_AWrongCodeSignsNoOneIn()
         {
             Assert.StartsWith("== LoginView ==", NewDevice(HomeAccessLink("00000000")));
-            string screen = Until("[startVM_PW]", NewDevice(HomeAccessLink("7f3a9c21")));
-            Assert.StartsWith("== GenericActivity UserChooserView ==", screen);
+            Assert.StartsWith("== GenericActivity UserChooserView ==", Until("[startVM_PW]", NewDevice(HomeAccessLink("7f3a9c21"))));
             _host.Execute("type startVM_PW WARMCHEESE");
-            screen = Shelf(_host.Execute("tap image ok"));
-            Assert.StartsWith("== GenericActivity BookChooser ==", screen);
-            Assert.Contains("\"Mia\"", screen);
+            Assert.Contains("\"Mia\"", Until("\"Mia\"", Shelf(_host.Execute("tap image ok"))));
 
             Until("[startVM_PW]", _host.Start());
             _host.Execute("type startVM_PW WARMCHEESE");
-            screen = _host.Execute("tap image ok");
-            Assert.StartsWith("== GenericActivity BookChooser ==", screen);
-            Assert.Contains("\"Mia\"", screen);
+            Assert.StartsWith("== GenericActivity BookChooser ==", Shows("\"Mia\"", "tap image ok"));
         }
 
         [Fact]
         public void AccessRequest_OfAStatus2User_GoesOnWithItsPrivateAccount()
         {
-            Assert.StartsWith("== GenericActivity AccessRequestView ==", SignIn("rosa.return@hillside.example", "Reading2024"));
-            Assert.StartsWith("== AccountManagementPrivateView ==", _host.Execute("tap accessRequestVM_LoginAsPrivate"));
+            Assert.StartsWith("== GenericActivity AccessRequestView ==", Until("== GenericActivity AccessRequestView ==", SignIn("rosa.return@hillside.example", "Reading2024")));
+            Shows("== AccountManagementPrivateView ==", "tap accessRequestVM_LoginAsPrivate");
         }
 
         [Fact]
@@ -160,16 +147,16 @@ namespace belveDex.Tests
         {
             SignIn("sam.newcomer@hillside.example", "Reading2024");
             _host.Execute("tap accountSelectVM_SchoolFinder");
-            Assert.Contains("\"Hillside Primary, ", Until("Hillside Primary, ", _host.Execute("type findSchoolVM_SearchBarPH hill")));
+            Shows("\"Hillside Primary, ", "type findSchoolVM_SearchBarPH hill");
 
             _host.Execute("tap findSchoolVM_addSchool");
-            Assert.StartsWith("== GenericActivity CountryChooserView ==", _host.Execute("tap United Kingdom"));
+            Shows("== GenericActivity CountryChooserView ==", "tap United Kingdom");
             _host.Execute("pick @np 0");
-            Assert.Contains("Button \"Germany\"", _host.Execute("tap regCountryVM_Select"));
+            Shows("Button \"Germany\"", "tap regCountryVM_Select");
             _host.Execute("type addSchoolVM_name Linden Schule");
             _host.Execute("type addSchoolVM_address Lindenweg 3");
             _host.Execute("type addSchoolVM_city Bonn");
-            Assert.StartsWith("== IntroductionDlg ==", Until("== IntroductionDlg ==", _host.Execute("tap Check Address")));
+            Shows("== IntroductionDlg ==", "tap Check Address");
             lock (Store.Lock)
             {
                 Assert.Equal(1, Store.Schools.Values.Single(s => s.SchoolName == "Linden Schule").CountryID);
@@ -179,16 +166,14 @@ namespace belveDex.Tests
         [Fact]
         public void AdultsSignOutInSettings_TheTeacherFromTheMenu_TheParentFromItsAccount()
         {
-            Assert.StartsWith("== AccountSelectView ==", SignIn("emma.teacher@hillside.example", "Reading2024"));
-            _host.Execute("tap Hillside Primary");
-            Shelf(_host.Execute("tap @btnOk"));
+            Teacher("emma.teacher@hillside.example", "Hillside Primary");
             _host.Execute("tap @770000001");
-            Assert.StartsWith("== SettingsView ==", _host.Execute("tap SIDEBARVM_SETTINGS"));
+            Shows("== SettingsView ==", "tap SIDEBARVM_SETTINGS");
 
             SignIn("pat.parent@home.example", "Family2024");
-            Assert.StartsWith("== SettingsView ==", _host.Execute("tap sidebarVM_Settings"));
+            Shows("== SettingsView ==", "tap sidebarVM_Settings");
             _host.Execute("tap logout");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap baseVM_cancelalert"));
+            Shows("== LoginView ==", "tap baseVM_OKAlert");
         }
 
         [Fact]
@@ -197,14 +182,14 @@ namespace belveDex.Tests
             FamilyDevice();
             _host.Execute("tap Pat Parent");
             _host.Execute("type startVM_PW Family2024");
-            Assert.StartsWith("== AccountManagementPrivateView ==", _host.Execute("tap image ok"));
+            Shows("== AccountManagementPrivateView ==", "tap image ok");
             // The chooser brings its list of users down again.
             Assert.StartsWith("== UserChooserPrivateView UserChooserView ==", Until("\"Ben Parent\"", Inactive()));
 
             _host.Execute("tap Ben Parent");
             _host.Execute("type startVM_PW LIEBREH");
-            Assert.StartsWith("== GenericActivity BookChooser ==", Shelf(_host.Execute("tap image ok")));
-            Assert.StartsWith("== UserChooserPrivateView UserChooserView ==", Inactive());
+            Shelf(_host.Execute("tap image ok"));
+            Assert.StartsWith("== UserChooserPrivateView UserChooserView ==", Until("== UserChooserPrivateView UserChooserView ==", Inactive()));
         }
     }
 }

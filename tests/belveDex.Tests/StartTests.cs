@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Threading;
 using MobileDAL;
 using ViewModel;
 using Xunit;
@@ -31,11 +30,11 @@ namespace belveDex.Tests
         /// </summary>
         private string SchoolAdmin()
         {
-            Assert.StartsWith("== AccountSelectView ==", SignIn("emma.teacher@hillside.example", "Reading2024"));
+            Assert.StartsWith("== AccountSelectView ==", Until("== AccountSelectView ==", SignIn("emma.teacher@hillside.example", "Reading2024")));
             _host.Execute("tap Hillside Primary");
-            Assert.StartsWith("== IntroductionDlg ==", Until("== IntroductionDlg ==", _host.Execute("tap @btnOk")));
+            Shows("== IntroductionDlg ==", "tap @btnOk");
             _host.Execute("tap introduction_skip");
-            return _host.Execute("tap @Ok");
+            return Shows("\"The Red Hen\"", "tap @Ok");
         }
 
         [Fact]
@@ -43,21 +42,17 @@ namespace belveDex.Tests
         {
             Assert.StartsWith("== LoginView ==", NewDevice());
             Assert.True(File.Exists(SQLiteDAC.DatabasePath));
-            Assert.True(SpinWait.SpinUntil(() => { lock (Store.Lock) return Store.Installations.Any(n => n.ID == InstallationVM.InstallationID && n.PlatformID == (int)Common.Enums.Platform.Android); }, 10000));
+            Assert.True(Soon(() => { lock (Store.Lock) return Store.Installations.Any(n => n.ID == InstallationVM.InstallationID && n.PlatformID == (int)Common.Enums.Platform.Android); }));
         }
 
         [Fact]
         public void AdultSignIn_WrongPasswordStays_SchoolAdminReachesBookChooser_ParentItsAccounts()
         {
-            string screen = SignIn("emma.teacher@hillside.example", "Reading2025");
-            Assert.StartsWith("== LoginView ==", screen);
-            Assert.Contains("\"userSignInVM_adulterr\"", screen);
+            Assert.StartsWith("== LoginView ==", Until("\"userSignInVM_adulterr\"", SignIn("emma.teacher@hillside.example", "Reading2025")));
 
-            screen = SchoolAdmin();
-            Assert.StartsWith("== GenericActivity BookChooser ==", screen);
-            Assert.Contains("\"The Red Hen\"", screen);
+            Assert.StartsWith("== GenericActivity BookChooser ==", SchoolAdmin());
 
-            Assert.StartsWith("== AccountManagementPrivateView ==", SignIn("pat.parent@home.example", "Family2024"));
+            Assert.StartsWith("== AccountManagementPrivateView ==", Until("== AccountManagementPrivateView ==", SignIn("pat.parent@home.example", "Family2024")));
         }
 
         [Fact]
@@ -71,20 +66,16 @@ namespace belveDex.Tests
             _host.Execute("tap Mia Brook");
             _host.Execute("type startVM_PW WARMCHEESE");
             // The first sign-in's onboarding, skipped to its last page and closed.
-            Assert.StartsWith("== OnboardingView ==", Until("== OnboardingView ==", _host.Execute("tap image ok")));
+            Shows("== OnboardingView ==", "tap image ok");
             _host.Execute("tap introduction_skip");
-            screen = _host.Execute("tap @LblTitle");
-            Assert.StartsWith("== GenericActivity BookChooser ==", screen);
-            Assert.Contains("\"Mia\"", screen);
+            Assert.StartsWith("== GenericActivity BookChooser ==", Shows("\"Mia\"", "tap @LblTitle"));
 
             // A downloaded book opens on its title page over the shelf, and back returns to the shelf.
-            screen = _host.Execute("tap The Red Hen");
-            Assert.StartsWith("== GenericActivity BookView ==", screen);
-            Assert.Contains("WordView \"Red \"", screen);
-            Assert.StartsWith("== GenericActivity BookChooser ==", _host.Execute("back"));
+            Assert.Contains("WordView \"Red \"", OpenBook("The Red Hen", 101));
+            Shows("== GenericActivity BookChooser ==", "back");
 
             // A pupil's menu button signs out, back to the chooser.
-            Assert.StartsWith("== GenericActivity UserChooserView ==", _host.Execute("tap @770000001"));
+            Shows("== GenericActivity UserChooserView ==", "tap @770000001");
         }
 
         [Fact]
@@ -92,7 +83,7 @@ namespace belveDex.Tests
         {
             SchoolAdmin();
             _host.Execute("tap @770000001");
-            Assert.StartsWith("== LoginView ==", _host.Execute("tap SIDEBARVM_SWITHCHUSER"));
+            Shows("== LoginView ==", "tap SIDEBARVM_SWITHCHUSER");
         }
 
         [Fact]
@@ -102,9 +93,7 @@ namespace belveDex.Tests
             string link = (await http.GetAsync(_server.Url + "ixnofen/authorize")).Headers.Location.ToString();
             Assert.StartsWith("http://webapp-eu.example/ixnofen/?code=", link);
 
-            string screen = NewDevice(link);
-            Assert.StartsWith("== AccountManagementPrivateView ==", screen);
-            Assert.Contains("\"Ida Ixnofen\"", screen);
+            Assert.StartsWith("== AccountManagementPrivateView ==", Until("\"Ida Ixnofen\"", NewDevice(link)));
         }
     }
 }
