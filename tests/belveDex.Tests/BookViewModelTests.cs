@@ -152,7 +152,8 @@ namespace belveDex.Tests
             Assert.True(manager.InitRecording());
             manager.StartRecording();
             Assert.Equal(RecordingStatus.Recording, manager.RecordingStatus);
-            Thread.Sleep(2500);
+            // Mia reads until the page's recording, by its own start, is 2.5 seconds long.
+            Assert.True(WaitFor(() => DateTime.UtcNow - BookRecordingViewModel.GetPageRecMetaData(1).StartedDT >= TimeSpan.FromSeconds(2.5)));
             manager.SwitchRecording();
             Assert.Equal(RecordingStatus.Uninitialized, manager.RecordingStatus);
             return manager;
