@@ -263,7 +263,9 @@ namespace belveDex.Tests
             _host.Execute("back");
             _host.Execute("back");
 
-            Assert.Matches("\"Ava River\"(\\s+\\S+)+?\\s+TextView \"1\"", Shows("Leo River", "tap classResultsVM_ClassResults"));
+            // Ava's row, once her day active is listed (Leo, of the same class, may have another name by now).
+            const string avaActive = "\"Ava River\"(\\s+\\S+)+?\\s+TextView \"1\"";
+            Assert.Matches(avaActive, Until(screen => System.Text.RegularExpressions.Regex.IsMatch(screen, avaActive), _host.Execute("tap classResultsVM_ClassResults")));
 
             _host.Execute("back");
             _host.Execute("back");

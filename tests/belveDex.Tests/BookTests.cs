@@ -17,10 +17,22 @@ namespace belveDex.Tests
     /// recording and awards, questions, writing and the assessment, from a school device.
     /// </summary>
     [Collection("Server")]
-    public class BookTests : HostTests
+    public class BookTests : HostTests, System.IDisposable
     {
         public BookTests(ServerFixture server)
         {
+        }
+
+        /// <summary>
+        /// A new device, and the server holds its seed again.
+        /// </summary>
+        public void Dispose()
+        {
+            EndRun();
+            lock (Store.Lock)
+            {
+                Store.Load(Path.Combine(System.AppContext.BaseDirectory, "data"));
+            }
         }
 
         /// <summary>

@@ -1,11 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using Android.StandIn;
 using AndroidHost;
 using ViewModel;
 using Xunit;
-using Store = Server.Store;
 
 namespace belveDex.Tests
 {
@@ -13,25 +11,13 @@ namespace belveDex.Tests
     /// What the host tests share: the host (stubs/AndroidHost), a new device for each run, the
     /// sign-in, and the waits for what comes in the background, each up to the host's ceiling.
     /// </summary>
-    public abstract class HostTests : IDisposable
+    public abstract class HostTests
     {
         protected readonly Host _host = new Host();
 
         protected HostTests()
         {
             BaseViewModel.File = new belveDex.Android.Helpers.File();
-        }
-
-        /// <summary>
-        /// The run ends, and the server holds its seed again: the next test starts from it.
-        /// </summary>
-        public void Dispose()
-        {
-            EndRun();
-            lock (Store.Lock)
-            {
-                Store.Load(Path.Combine(AppContext.BaseDirectory, "data"));
-            }
         }
 
         /// <summary>
