@@ -37,7 +37,7 @@ namespace belveDex.Tests
 
         /// <summary>
         /// The device started again shows the school's children; the child signs in with its
-        /// picture password: its shelf.
+        /// picture password and its first onboarding is skipped: its shelf.
         /// </summary>
         private string Child(string email, string school, string name, string password)
         {
@@ -45,7 +45,7 @@ namespace belveDex.Tests
             Until("\"" + name + "\"", _host.Start());
             _host.Execute("tap " + name);
             _host.Execute("type startVM_PW " + password);
-            return Skip(Until(s => !s.StartsWith("== GenericActivity UserChooserView =="), _host.Execute("tap image ok")));
+            return Skip(Shows("== OnboardingView ==", "tap image ok"));
         }
 
         /// <summary>
