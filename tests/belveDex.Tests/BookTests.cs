@@ -213,9 +213,9 @@ namespace belveDex.Tests
             _host.Execute("tap red");
             // The last answer goes to the server in the background while the results screen is
             // built, which looks once for the store-review request that the server's answer
-            // brings: the screen is built here once the server holds the answers.
+            // brings: the screen is built here once the device holds that request.
             System.Func<bool> answered = () => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 305 && a.BookID == 301) == 2; };
-            UiLoop.Post(() => SpinWait.SpinUntil(answered, AndroidHost.Host.Ceiling));
+            UiLoop.Post(() => SpinWait.SpinUntil(() => answered() && StoreReviewViewModel.Action != null, AndroidHost.Host.Ceiling));
             string screen = Shows("\"resultsVM_keepGoing\"", "tap image icon_arrow_next");
             Assert.StartsWith("== GenericActivity ResultsView ==", screen);
             Assert.True(answered());
