@@ -77,8 +77,6 @@ namespace ViewModel
                 var client = new EvdeLixClient();
                 var inserted = client.SavePrivateTransactions(privateTransactions, CurrentUser);
 
-                RefreshUserSubscriptionsByLanguage(false);
-
                 foreach (var t in inserted)
                 {
                     SQLiteDAC.InsertPrivateTransaction(t);
@@ -86,6 +84,9 @@ namespace ViewModel
 
 
                 PrivateTransactions = null;
+                // The active subscriptions are built again once the device holds the new ones, so
+                // that a check on another thread does not keep them without.
+                RefreshUserSubscriptionsByLanguage(false);
                 SubscriptionChooserVM.UpdatePlans();
 
                 return inserted;

@@ -179,7 +179,13 @@ namespace belveDex.Tests
             ParentShelf("kim.buyer@home.example", "Buyer2024");
             Assert.StartsWith("== SubChooserView ==", Shows("\"subChooserVM_BuyNow\"", "tap Sam and the Cat"));
 
+            // The store's answer ends the purchase; nothing is bought.
+            bool ended = false;
+            SubscriptionChooserVM.PurchaseEndedHandler end = () => ended = true;
+            SubscriptionChooserVM.PurchaseEnded += end;
             _host.Execute("tap subChooserVM_BuyNow");
+            Assert.True(Soon(() => ended));
+            SubscriptionChooserVM.PurchaseEnded -= end;
             lock (Store.Lock)
             {
                 Assert.DoesNotContain(Store.Transactions, t => t.PrivateAccountID == 602);
