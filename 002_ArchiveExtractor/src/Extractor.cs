@@ -78,6 +78,13 @@ namespace ArchiveExtractor
 
                             if (!file.FileExists(extractPath + fullName))
                             {
+                                string parentPath =
+                                    Path.GetDirectoryName(extractPath + fullName);
+                                if (!file.DirectoryExists(parentPath))
+                                {
+                                    file.CreateDirectory(parentPath);
+                                }
+
                                 entry.ExtractToFile(
                                     extractPath + fullName,
                                     overwrite: true);

@@ -35,7 +35,7 @@ namespace belveDex.Tests
             using (var zip = ZipFile.Open(zipPath, ZipArchiveMode.Create))
             {
                 zip.CreateEntry("x/");
-                foreach (string name in new[] { "x/story.txt", "x/song.mp3", "x/Book1.svg", "x/other.svg", "../evil.txt" })
+                foreach (string name in new[] { "x/story.txt", "x/song.mp3", "x/Book1.svg", "x/other.svg", "y/cover.png", "../evil.txt" })
                 {
                     using var w = new StreamWriter(zip.CreateEntry(name).Open());
                     w.Write(name);
@@ -51,6 +51,8 @@ namespace belveDex.Tests
             Assert.Equal(books + "x/song.mp3", mp3);
             Assert.Equal(books + "x/Book1.svg", svg);
             Assert.Equal("x/story.txt", File.ReadAllText(txt));
+            // A folder that has no entry of its own is made for its files.
+            Assert.True(File.Exists(books + "y/cover.png"));
             Assert.False(File.Exists(dir + "/books/evil.txt"));
             Assert.False(File.Exists(zipPath));
         }
