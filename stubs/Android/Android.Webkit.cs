@@ -21,10 +21,23 @@ namespace Android.Webkit
 
 		public WebSettings Settings { get; } = new WebSettings ();
 		public string Html { get; private set; }
+		WebViewClient client;
 
-		public void LoadDataWithBaseURL (string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Html = data;
+		public void SetWebViewClient (WebViewClient client) => this.client = client;
+
+		// As on a device, the page is loaded after the call returns, and then its client is told.
+		public void LoadDataWithBaseURL (string baseUrl, string data, string mimeType, string encoding, string historyUrl)
+		{
+			Html = data;
+			UiLoop.Post (() => client?.OnPageFinished (this, baseUrl));
+		}
 		public void SetInitialScale (int scaleInPercent) { }
 		public Android.Print.PrintDocumentAdapter CreatePrintDocumentAdapter () => new Android.Print.PrintDocumentAdapter (this);
+	}
+
+	public class WebViewClient : Java.Lang.Object
+	{
+		public virtual void OnPageFinished (WebView view, string url) { }
 	}
 
 	public class WebSettings : Java.Lang.Object

@@ -35,6 +35,7 @@ namespace belveDex.Android.Activities.AccountManagement
 		private TextView _tvGG;
 		private LinearLayout _Row;
 		private bool _neededRefreshData;
+		private WebView _printWebView;
 
 		public ClassViewModel _viewModel { get; set; }
 		public UserCollectionViewModel _childrenVM { get; set; }
@@ -169,6 +170,7 @@ namespace belveDex.Android.Activities.AccountManagement
 				if (data != null && data.GetStringExtra("result").Equals("print"))
 				{
 					WebView PrintPageWebView = new WebView(Context);
+					_printWebView = PrintPageWebView;
 					string html = string.Empty;
 
 					// Users are indexed by the same i as _childrenVM.Users below, so card names
@@ -187,12 +189,14 @@ namespace belveDex.Android.Activities.AccountManagement
 						}
 					}
 
-					// The WebView is handed to the print manager right after loading; the print
-					// adapter renders the HTML as it stands in the view.
+					// The WebView is handed to the print manager once the page has finished
+					// loading, so the print adapter renders the complete HTML.
+					PrintPageWebView.SetWebViewClient(new PrintWebViewClient(view =>
+					{
+						PrintManager printManager = (PrintManager)view.Context.GetSystemService(Context.PrintService);
+						printManager.Print("QR-Code", view.CreatePrintDocumentAdapter(), null);
+					}));
 					PrintPageWebView.LoadDataWithBaseURL(null, html, "text/HTML", "UTF-8", null);
-
-					PrintManager printManager = (PrintManager)Activity.GetSystemService(Context.PrintService);
-					printManager.Print("QR-Code", PrintPageWebView.CreatePrintDocumentAdapter(), null);
 				}
 				else
 				{
@@ -734,6 +738,22 @@ namespace belveDex.Android.Activities.AccountManagement
 		protected override void UnregisterEvents()
 		{
 			_btnBack.Click -= BtnBack_Click;
+		}
+
+		internal class PrintWebViewClient : WebViewClient
+		{
+			private readonly Action<WebView> _onFinished;
+
+			public PrintWebViewClient(Action<WebView> onFinished)
+			{
+				_onFinished = onFinished;
+			}
+
+			public override void OnPageFinished(WebView view, string url)
+			{
+				base.OnPageFinished(view, url);
+				_onFinished?.Invoke(view);
+			}
 		}
 
 		/// <summary>
