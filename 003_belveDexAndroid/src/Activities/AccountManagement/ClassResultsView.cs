@@ -706,9 +706,12 @@ namespace belveDex.Android.Activities.AccountManagement
                         html = GenerateHtml(_viewModel.ClassName, _currentPeriod);
                         // A null base URL is enough because every image is inlined as a base64
                         // data URI by GenerateHtml.
+                        webView.SetWebViewClient(new ClassListView.PrintWebViewClient(view =>
+                        {
+                            PrintManager printManager = (PrintManager)view.Context.GetSystemService(global::Android.Content.Context.PrintService);
+                            printManager.Print("Class-Results", view.CreatePrintDocumentAdapter(), null);
+                        }));
                         webView.LoadDataWithBaseURL(null, html, "text/HTML", "UTF-8", null);
-                        PrintManager printManager = (PrintManager)Activity.GetSystemService(global::Android.Content.Context.PrintService);
-                        printManager.Print("Class-Results", webView.CreatePrintDocumentAdapter(), null);
                     }
                     else
                     {
@@ -841,23 +844,23 @@ namespace belveDex.Android.Activities.AccountManagement
             {
                 // Once a flag is false it stays false, so later rows are not checked again for it.
                 if (isAno1)
-                    if (!_usersData[i].Item2.IsReadingRequired)
+                    if (_usersData[i].Item2?.IsReadingRequired != true)
                         isAno1 = false;
 
                 if (isAno2)
-                    if (!_usersData[i].Item2.IsListeningRequired)
+                    if (_usersData[i].Item2?.IsListeningRequired != true)
                         isAno2 = false;
 
                 if (isAno3)
-                    if (!_usersData[i].Item2.IsRecordingRequired)
+                    if (_usersData[i].Item2?.IsRecordingRequired != true)
                         isAno3 = false;
 
                 if (isAno4)
-                    if (!_usersData[i].Item2.IsLevelUp)
+                    if (_usersData[i].Item2?.IsLevelUp != true)
                         isAno4 = false;
 
                 if (isAno5)
-                    if (!_usersData[i].Item2.IsTestBookEnabled)
+                    if (_usersData[i].Item2?.IsTestBookEnabled != true)
                         isAno5 = false;
             }
 
@@ -928,11 +931,11 @@ namespace belveDex.Android.Activities.AccountManagement
                 {
                     if (_isAsc_Type0)
                     {
-                        _usersData = _usersData.OrderBy(x => x.Item2.ReadingLevel).ToList();
+                        _usersData = _usersData.OrderBy(x => x.Item2?.ReadingLevel).ToList();
                     }
                     else
                     {
-                        _usersData = _usersData.OrderByDescending(x => x.Item2.ReadingLevel).ToList();
+                        _usersData = _usersData.OrderByDescending(x => x.Item2?.ReadingLevel).ToList();
                     }
                 }
 
@@ -1068,11 +1071,11 @@ namespace belveDex.Android.Activities.AccountManagement
                 {
                     if (_isAsc_Type1)
                     {
-                        _usersData = _usersData.OrderBy(x => x.Item2.ReadingLevel).ToList();
+                        _usersData = _usersData.OrderBy(x => x.Item2?.ReadingLevel).ToList();
                     }
                     else
                     {
-                        _usersData = _usersData.OrderByDescending(x => x.Item2.ReadingLevel).ToList();
+                        _usersData = _usersData.OrderByDescending(x => x.Item2?.ReadingLevel).ToList();
                     }
                 }
 
@@ -1120,11 +1123,11 @@ namespace belveDex.Android.Activities.AccountManagement
                     {
                         // Bool keys sort false before true, so ascending puts pupils without the
                         // requirement at the top.
-                        _usersData = _usersData.OrderBy(x => x.Item2.IsReadingRequired).ToList();
+                        _usersData = _usersData.OrderBy(x => x.Item2?.IsReadingRequired == true).ToList();
                     }
                     else
                     {
-                        _usersData = _usersData.OrderByDescending(x => x.Item2.IsReadingRequired).ToList();
+                        _usersData = _usersData.OrderByDescending(x => x.Item2?.IsReadingRequired == true).ToList();
                     }
                 }
 
@@ -1132,11 +1135,11 @@ namespace belveDex.Android.Activities.AccountManagement
                 {
                     if (_isAsc_Type1)
                     {
-                        _usersData = _usersData.OrderBy(x => x.Item2.IsListeningRequired).ToList();
+                        _usersData = _usersData.OrderBy(x => x.Item2?.IsListeningRequired == true).ToList();
                     }
                     else
                     {
-                        _usersData = _usersData.OrderByDescending(x => x.Item2.IsListeningRequired).ToList();
+                        _usersData = _usersData.OrderByDescending(x => x.Item2?.IsListeningRequired == true).ToList();
                     }
                 }
 
@@ -1144,11 +1147,11 @@ namespace belveDex.Android.Activities.AccountManagement
                 {
                     if (_isAsc_Type1)
                     {
-                        _usersData = _usersData.OrderBy(x => x.Item2.IsRecordingRequired).ToList();
+                        _usersData = _usersData.OrderBy(x => x.Item2?.IsRecordingRequired == true).ToList();
                     }
                     else
                     {
-                        _usersData = _usersData.OrderByDescending(x => x.Item2.IsRecordingRequired).ToList();
+                        _usersData = _usersData.OrderByDescending(x => x.Item2?.IsRecordingRequired == true).ToList();
                     }
                 }
             }
@@ -1349,24 +1352,25 @@ namespace belveDex.Android.Activities.AccountManagement
             iv10.SetImageResource(Resource.Drawable.level_up);
             // Full alpha 255 means the option is on, and 100 means off. This matches the header
             // toggle style.
-            iv10.SetAlpha(lng.IsLevelUp ? 255 : 100);
+            iv10.SetAlpha(lng != null && lng.IsLevelUp ? 255 : 100);
             ImageView iv11 = new ImageView(Context);
             iv11.SetScaleType(ImageView.ScaleType.CenterInside);
             iv11.SetImageResource(Resource.Drawable.flag_en);
-            iv11.SetAlpha(lng.IsReadingRequired ? 255 : 100);
+            iv11.SetAlpha(lng != null && lng.IsReadingRequired ? 255 : 100);
             ImageView iv12 = new ImageView(Context);
             iv12.SetScaleType(ImageView.ScaleType.CenterInside);
             iv12.SetImageResource(Resource.Drawable.flag2_en);
-            iv12.SetAlpha(lng.IsListeningRequired ? 255 : 100);
+            iv12.SetAlpha(lng != null && lng.IsListeningRequired ? 255 : 100);
             ImageView iv13 = new ImageView(Context);
             iv13.SetScaleType(ImageView.ScaleType.CenterInside);
             iv13.SetImageResource(Resource.Drawable.recordings);
-            iv13.SetAlpha(lng.IsRecordingRequired ? 255 : 100);
+            iv13.SetAlpha(lng != null && lng.IsRecordingRequired ? 255 : 100);
 
             // Flips level-up for this pupil with no limit, saves, and rebuilds rows in period-only
             // mode so the cached data is reused.
             iv10.Click += (s, e) =>
             {
+                if (lng == null) return;
                 ChildViewModel childVM = new ChildViewModel(10, 10, user);
 
                 lng.IsLevelUp = !lng.IsLevelUp;
@@ -1377,6 +1381,7 @@ namespace belveDex.Android.Activities.AccountManagement
             // last one shows a notice and changes nothing.
             iv11.Click += (s, e) =>
             {
+                if (lng == null) return;
                 ChildViewModel childVM = new ChildViewModel(10, 10, user);
                 if (lng.IsReadingRequired && !lng.IsListeningRequired && !lng.IsRecordingRequired)
                 {
@@ -1396,6 +1401,7 @@ namespace belveDex.Android.Activities.AccountManagement
             };
             iv12.Click += (s, e) =>
             {
+                if (lng == null) return;
                 ChildViewModel childVM = new ChildViewModel(10, 10, user);
                 if (lng.IsListeningRequired && !lng.IsReadingRequired && !lng.IsRecordingRequired)
                 {
@@ -1413,6 +1419,7 @@ namespace belveDex.Android.Activities.AccountManagement
             };
             iv13.Click += (s, e) =>
             {
+                if (lng == null) return;
                 ChildViewModel childVM = new ChildViewModel(10, 10, user);
                 if (lng.IsRecordingRequired && !lng.IsReadingRequired && !lng.IsListeningRequired)
                 {
