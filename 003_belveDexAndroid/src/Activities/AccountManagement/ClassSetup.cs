@@ -720,14 +720,24 @@ namespace belveDex.Android.Activities.AccountManagement
                 // the overlay stays responsive.
                 var thread = new Thread(() =>
                 {
+                    try
+                    {
                     var users = (BaseViewModel.CurrentClassViewModel.ChildrenVM as UserCollectionViewModel).Users.Select(x => x.ID);
 
                     BaseViewModel.CurrentClassViewModel.AddDefaultStudents((Language)int.Parse(tvComboI.Tag.ToString()), nBc, nGc, int.Parse(born.Text), edName.Text, tvCombo.Text == BaseViewModel.LocalizedString("classVM_Numbering") ? LastNameVarient.Numbers : LastNameVarient.Letters,
                     int.Parse(tvCountG.Text == "*" ? "0" : tvCountG.Text), _isLevelUp, _isReadReq, _isListReq, _isRecReq);
                     (BaseViewModel.CurrentClassViewModel.ChildrenVM as UserCollectionViewModel).ReloadUsers(true);
-                    // If AddDefaultStudents or ReloadUsers throws, this line is not reached. The
-                    // watcher then waits forever and the overlay stays up.
-                    syncEvent.Set();
+                    }
+                    catch (Exception ex)
+                    {
+                        BaseViewModel.LogMessage("ClassSetup ex: " + ex.Message);
+                    }
+                    finally
+                    {
+                        // Signalled whether or not AddDefaultStudents or ReloadUsers succeeded,
+                        // so the watcher always hides the overlay.
+                        syncEvent.Set();
+                    }
                 });
 
                 thread.Start();
