@@ -77,8 +77,13 @@ namespace belveDex.Android.Activities.AccountManagement
             var _thread = new Thread(() =>
             {
                 bool bret = _classVM.AttemptDelete();
-                this.Activity.RunOnUiThread(() =>
+                var activity = this.Activity;
+                if (activity == null)
+                    return;
+                activity.RunOnUiThread(() =>
                 {
+                    if (Activity == null)
+                        return;
                     // The loading overlay is hidden on both success and failure, so it never stays
                     // on screen after the call returns.
                     HideLoadingOverlay();
@@ -106,8 +111,13 @@ namespace belveDex.Android.Activities.AccountManagement
             var _thread = new Thread(() =>
             {
                 bool bret = _classVM.AttemptSave();
-                this.Activity.RunOnUiThread(() =>
+                var activity = this.Activity;
+                if (activity == null)
+                    return;
+                activity.RunOnUiThread(() =>
                 {
+                    if (Activity == null)
+                        return;
                     HideLoadingOverlay();
                     if (bret)
                     {

@@ -929,8 +929,13 @@ namespace belveDex.Android.Activities.AccountManagement
             new Thread(() =>
             {
                 bool bret = _classVM.AttemptDelete();
-                this.Activity.RunOnUiThread(() =>
+                var activity = this.Activity;
+                if (activity == null)
+                    return;
+                activity.RunOnUiThread(() =>
                 {
+                    if (Activity == null)
+                        return;
                     HideLoadingOverlay();
 
                     if (bret)
@@ -992,8 +997,13 @@ namespace belveDex.Android.Activities.AccountManagement
                 // class counts as existing.
                 bool isNew = this._IsNew;
                 bool bret = _classVM.AttemptSave();
-                this.Activity.RunOnUiThread(() =>
+                var activity = this.Activity;
+                if (activity == null)
+                    return;
+                activity.RunOnUiThread(() =>
                 {
+                    if (Activity == null)
+                        return;
                     HideLoadingOverlay();
 
                     if (bret)
