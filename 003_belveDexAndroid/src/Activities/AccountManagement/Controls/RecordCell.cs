@@ -102,13 +102,13 @@ namespace belveDex.Android.Activities.AccountManagement.Controls
 			tvDate.SetTextSize(global::Android.Util.ComplexUnitType.Px, (float)(CellHeight / 4 * dp));
 			tvDate.SetTextColor(Color.White);
 
-            // The date label compares the formatted day of the raw LastRecordDateTime with today's
-            // and yesterday's UTC day, so the match is by calendar day in UTC, while the time
-            // below is shown in local time.
-            string dateStr = LastRecordDateTime.ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture);
-            if (dateStr.Equals(DateTime.UtcNow.ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture)))
+            // The date label compares the formatted local day of LastRecordDateTime with today's
+            // and yesterday's local day, so the match is by calendar day in local time, like the
+            // time below.
+            string dateStr = DateTime.SpecifyKind(LastRecordDateTime, DateTimeKind.Utc).ToLocalTime().ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture);
+            if (dateStr.Equals(DateTime.Now.ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture)))
                 dateStr = BaseViewModel.LocalizedString("userVM_Today");
-            else if(dateStr.Equals(DateTime.UtcNow.AddDays(-1).ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture)))
+            else if(dateStr.Equals(DateTime.Now.AddDays(-1).ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture)))
 			        dateStr = BaseViewModel.LocalizedString("userVM_Yesterday");
 			tvDate.Text = dateStr;
 			

@@ -100,11 +100,10 @@ namespace belveDex.Android.Activities.AccountManagement.Controls
             txtDate.Typeface = Typeface.CreateFromAsset(Context.Assets, Settings.InstructionsFont);
             txtDate.SetTextSize(global::Android.Util.ComplexUnitType.Px, CellHeight / 4 * dp);
             txtDate.SetTextColor(Color.White);
-            // Compares formatted day strings, so time of day is ignored. The stored time is
-            // compared against UTC "today" and "yesterday" without converting to local time, while
-            // the hour below is converted; near midnight the day label and the shown hour can
-            // refer to different local days.
-            txtDate.Text = LastRecordDateTime.ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture).Equals(DateTime.UtcNow.ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture)) ? BaseViewModel.LocalizedString("userVM_Today") : LastRecordDateTime.ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture).Equals(DateTime.UtcNow.AddDays(-1).ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture)) ? BaseViewModel.LocalizedString("userVM_Yesterday") : LastRecordDateTime.ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture);
+            // Compares formatted day strings, so time of day is ignored. The stored time is taken
+            // as UTC and compared by local day, like the hour below.
+            string dateStr = DateTime.SpecifyKind(LastRecordDateTime, DateTimeKind.Utc).ToLocalTime().ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture);
+            txtDate.Text = dateStr.Equals(DateTime.Now.ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture)) ? BaseViewModel.LocalizedString("userVM_Today") : dateStr.Equals(DateTime.Now.AddDays(-1).ToString("dd MMM, yyyy", BaseViewModel.CurrentCulture)) ? BaseViewModel.LocalizedString("userVM_Yesterday") : dateStr;
             layout3.AddView(txtDate, new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.Right | GravityFlags.Top });
 
             TextView txtHour = new TextView(Context);
