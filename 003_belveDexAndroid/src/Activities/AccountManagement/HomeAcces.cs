@@ -308,14 +308,16 @@ namespace belveDex.Android.Activities.AccountManagement
                     // This uses the same bitmap that is shown on screen, so the printed QR always
                     // matches the one the adult sees.
                     var html = GeneratePrintHtml(bitmap, sCode);
+                    webView.SetWebViewClient(new ClassListView.PrintWebViewClient(view =>
+                    {
+                        var printManager = (PrintManager)view.Context.GetSystemService(Context.PrintService);
+                        string jobName = "QR-Code";
+                        var printAdapter = view.CreatePrintDocumentAdapter();
+                        var printJob = printManager.Print(jobName, printAdapter, null);
+                    }));
                     // A null base URL is enough because both images are embedded as base64 data
                     // URIs and nothing is fetched.
                     webView.LoadDataWithBaseURL(null, html, "text/HTML", "UTF-8", null);
-
-                    var printManager = (PrintManager)Activity.GetSystemService(Context.PrintService);
-                    string jobName = "QR-Code";
-                    var printAdapter = webView.CreatePrintDocumentAdapter();
-                    var printJob = printManager.Print(jobName, printAdapter, null);
                 };
                 llBtnSend.Click += (s, e) =>
                 {
