@@ -250,7 +250,7 @@ namespace belveDex.Android.Activities.AccountManagement
             // recomputed, but GetData has already run by then.
             var lvlT = tvLevelTxt.Text == "*" ? "0" : tvLevelTxt.Text;
 
-            if (string.IsNullOrEmpty(lvlT))
+            if (string.IsNullOrEmpty(lvlT) || _reportViewModel == null)
                 return;
             var lvl = 0;
             // If parsing fails, lvl stays 0 and the percentages are computed for level 0.
@@ -293,7 +293,7 @@ namespace belveDex.Android.Activities.AccountManagement
 
             var lvlT = tvLevelTxt.Text == "*" ? "0" : tvLevelTxt.Text;
 
-            if (string.IsNullOrEmpty(lvlT))
+            if (string.IsNullOrEmpty(lvlT) || _reportViewModel == null)
                 return;
 
             var lvl = 0;
@@ -356,7 +356,7 @@ namespace belveDex.Android.Activities.AccountManagement
                             BaseViewModel.CurrentUser.InstructionLanguageID = l.ID;
                             _viewModel.InitStrings();
                             btnOut.Text = _viewModel.StrSave;
-                            SetClassInfo(tvClassName, tvClassInfo, Language.GERMAN);
+                            SetClassInfo(tvClassName, tvClassInfo, (Language)_curLng);
                             ((_btns[0] as Button)).Text = BaseViewModel.LocalizedString("userVM_Profile");
                             ((_btns[1] as Button)).Text = BaseViewModel.LocalizedString("userVM_Languages");
                             ((_btns[2] as Button)).Text = BaseViewModel.LocalizedString("userVM_Progress");
@@ -409,12 +409,15 @@ namespace belveDex.Android.Activities.AccountManagement
                             // The report strings are rebuilt as well, so the period buttons and
                             // the date label follow the new language. The date label shows StrDate
                             // in place of the date range.
-                            _reportViewModel.InitStrings();
-                            ((btnsTime[0] as Button)).Text = _reportViewModel.StrBtnWeek;
-                            ((btnsTime[1] as Button)).Text = _reportViewModel.StrBtnMonth;
-                            tv1.Text = _reportViewModel.StrLevelTasks;
-                            tvDate.Text = _reportViewModel.StrDate;
-                            tv2.Text = _reportViewModel.StrQuestionsProgress;
+                            if (_reportViewModel != null)
+                            {
+                                _reportViewModel.InitStrings();
+                                ((btnsTime[0] as Button)).Text = _reportViewModel.StrBtnWeek;
+                                ((btnsTime[1] as Button)).Text = _reportViewModel.StrBtnMonth;
+                                tv1.Text = _reportViewModel.StrLevelTasks;
+                                tvDate.Text = _reportViewModel.StrDate;
+                                tv2.Text = _reportViewModel.StrQuestionsProgress;
+                            }
                         }
                     }).Create();
 
@@ -451,10 +454,10 @@ namespace belveDex.Android.Activities.AccountManagement
                 var dlg = new AlertDialog.Builder(Context).
                                     SetItems(entries.ToArray(), delegate (object s, DialogClickEventArgs ev) {
                                         // ev.Which is the row index, not the level value, so the
-                                        // chosen level equals the list position. The last row is
+                                        // level is looked up at that position. The last row is
                                         // the "none" entry, and its index is
                                         // LevelsForLanguage(ln).Count.
-                                        level = ev.Which;
+                                        level = ev.Which < BaseViewModel.LevelsForLanguage(ln).Count() ? BaseViewModel.LevelsForLanguage(ln).ElementAt(ev.Which) : -1;
                                         // A level is saved here only when ln is already the shown
                                         // language. Otherwise the screen just switches to ln, and
                                         // any language other than Spanish falls through to
