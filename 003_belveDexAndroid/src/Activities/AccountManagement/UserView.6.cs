@@ -22,6 +22,9 @@ namespace belveDex.Android.Activities.AccountManagement
     [Activity(Label = "UserView")]
     public partial class UserView : BaseView
     {
+        private bool _genderClickAttached;
+        private bool _childPasswordClickAttached;
+        private bool _levelGermanClickAttached;
         #region constructors
         #endregion
 
@@ -47,11 +50,11 @@ namespace belveDex.Android.Activities.AccountManagement
                     tvUserName.Text = _viewModel.User.DisplayName;
                 }
                 var tvCombo = FindViewById<TextView>(Resource.Id.tvCombo);
-                if (tvCombo != null)
+                if (tvCombo != null && !_genderClickAttached)
                 {
-                    // Handlers are attached with += each time this tab is opened and are never
-                    // detached, so reopening the tab adds another handler to the same view and one
-                    // tap then runs every attached copy.
+                    // This handler is attached only on the first opening of the tab; other
+                    // handlers here are attached with += each time the tab is opened.
+                    _genderClickAttached = true;
                     tvCombo.Click += (ss, ee) =>
                     {
                         // Gender is switched and saved before the label is refreshed, so the text
@@ -111,8 +114,9 @@ namespace belveDex.Android.Activities.AccountManagement
                     llComboP.Background = gradientEnabledP;
                 }
                 var imchPassword = FindViewById<ImageView>(Resource.Id.imchPassword);
-                if (imchPassword != null)
+                if (imchPassword != null && !_childPasswordClickAttached)
                 {
+                    _childPasswordClickAttached = true;
                     imchPassword.Click += delegate
                     {
                         // Toggles the child password: enabling fills in a generated password when
@@ -381,8 +385,9 @@ namespace belveDex.Android.Activities.AccountManagement
                 btnsLng.Add(FindViewById<LinearLayout>(Resource.Id.llSpanish));
                 btnsLng.Add(FindViewById<LinearLayout>(Resource.Id.llUkranian));
                 var imLAG = FindViewById<ImageView>(Resource.Id.imViewLAG);
-                if (imLAG != null)
+                if (imLAG != null && !_levelGermanClickAttached)
                 {
+                    _levelGermanClickAttached = true;
                     imLAG.Click += delegate
                     {
                         LevelUp(Language.German, imLAG);
