@@ -449,20 +449,20 @@ namespace belveDex.Android.Activities.AccountManagement
             btnsLngR = new LinearLayout[4] { llItemRecEnglish, llItemRecGerman, llItemRecSpanish, llItemRecUkranian };
             btnsLngW = new LinearLayout[4] { llItemWritEnglish, llItemWritGerman, llItemWritSpanish, llItemWritUkranian };
 
-            // Language order in every 4-slot array is English, German, Spanish, Ukranian, but the
-            // recording buttons pass their index straight through (index 0 to btnsLng[0]) while
-            // assigning German to slot 0 and English to slot 1, with codes 2, 1, 3, 5. The tab
-            // handlers below look up slots with the same code-to-index pairs (2→0, 1→1, 3→2, 5→3),
+            // Language order in every 4-slot array is English, German, Spanish, Ukranian, and the
+            // recording buttons pass their index straight through (index 0 to btnsLng[0]) with
+            // codes 1, 2, 3, 5. The tab
+            // handlers below look up slots with the same code-to-index pairs (1→0, 2→1, 3→2, 5→3),
             // so the codes here and there must change together.
-            btnsLngR[0].Click += (s, e) => { btnsLng[0].CallOnClick(); _curLngRec = 2; if (_curLngW != _curLngRec) btnsLngW[0].CallOnClick(); _curLngW = _curLngRec; if (_rv != null) { _rv.RecordLanguage = Language.German; try { if (_viewModel.User.ID > 0) _rv.ReloadData(); } catch { } } };
-            btnsLngR[1].Click += (s, e) => { btnsLng[1].CallOnClick(); _curLngRec = 1; if (_curLngW != _curLngRec) btnsLngW[1].CallOnClick(); _curLngW = _curLngRec; if (_rv != null) { _rv.RecordLanguage = Language.English; try { if (_viewModel.User.ID > 0) _rv.ReloadData(); } catch { } } };
+            btnsLngR[0].Click += (s, e) => { btnsLng[0].CallOnClick(); _curLngRec = 1; if (_curLngW != _curLngRec) btnsLngW[0].CallOnClick(); _curLngW = _curLngRec; if (_rv != null) { _rv.RecordLanguage = Language.English; try { if (_viewModel.User.ID > 0) _rv.ReloadData(); } catch { } } };
+            btnsLngR[1].Click += (s, e) => { btnsLng[1].CallOnClick(); _curLngRec = 2; if (_curLngW != _curLngRec) btnsLngW[1].CallOnClick(); _curLngW = _curLngRec; if (_rv != null) { _rv.RecordLanguage = Language.German; try { if (_viewModel.User.ID > 0) _rv.ReloadData(); } catch { } } };
             btnsLngR[2].Click += (s, e) => { btnsLng[2].CallOnClick(); _curLngRec = 3; if (_curLngW != _curLngRec) btnsLngW[2].CallOnClick(); _curLngW = _curLngRec; if (_rv != null) { _rv.RecordLanguage = Language.Spanish; try { if (_viewModel.User.ID > 0) _rv.ReloadData(); } catch { } } };
             btnsLngR[3].Click += (s, e) => { btnsLng[3].CallOnClick(); _curLngRec = 5; if (_curLngW != _curLngRec) btnsLngW[3].CallOnClick(); _curLngW = _curLngRec; if (_rv != null) { _rv.RecordLanguage = Language.Ukranian; try { if (_viewModel.User.ID > 0) _rv.ReloadData(); } catch { } } };
             // Mirror of the recording handlers: the writing button sets _curLngW first and then
             // syncs the recording side only when the codes differ, using the same language codes
             // and slot order.
-            btnsLngW[0].Click += (s, e) => { btnsLng[0].CallOnClick(); _curLngW = 2; if (_curLngW != _curLngRec) btnsLngR[0].CallOnClick(); _curLngRec = _curLngW; if (_wv != null) { _wv.RecordLanguage = Language.German; try { if (_viewModel.User.ID > 0) _wv.ReloadData(); } catch { } } };
-            btnsLngW[1].Click += (s, e) => { btnsLng[1].CallOnClick(); _curLngW = 1; if (_curLngW != _curLngRec) btnsLngR[1].CallOnClick(); _curLngRec = _curLngW; if (_wv != null) { _wv.RecordLanguage = Language.English; try { if (_viewModel.User.ID > 0) _wv.ReloadData(); } catch { } } };
+            btnsLngW[0].Click += (s, e) => { btnsLng[0].CallOnClick(); _curLngW = 1; if (_curLngW != _curLngRec) btnsLngR[0].CallOnClick(); _curLngRec = _curLngW; if (_wv != null) { _wv.RecordLanguage = Language.English; try { if (_viewModel.User.ID > 0) _wv.ReloadData(); } catch { } } };
+            btnsLngW[1].Click += (s, e) => { btnsLng[1].CallOnClick(); _curLngW = 2; if (_curLngW != _curLngRec) btnsLngR[1].CallOnClick(); _curLngRec = _curLngW; if (_wv != null) { _wv.RecordLanguage = Language.German; try { if (_viewModel.User.ID > 0) _wv.ReloadData(); } catch { } } };
             btnsLngW[2].Click += (s, e) => { btnsLng[2].CallOnClick(); _curLngW = 3; if (_curLngW != _curLngRec) btnsLngR[2].CallOnClick(); _curLngRec = _curLngW; if (_wv != null) { _wv.RecordLanguage = Language.Spanish; try { if (_viewModel.User.ID > 0) _wv.ReloadData(); } catch { } } };
             btnsLngW[3].Click += (s, e) => { btnsLng[3].CallOnClick(); _curLngW = 5; if (_curLngW != _curLngRec) btnsLngR[3].CallOnClick(); _curLngRec = _curLngW; if (_wv != null) { _wv.RecordLanguage = Language.Ukranian; try { if (_viewModel.User.ID > 0) _wv.ReloadData(); } catch { } } };
 
@@ -644,10 +644,10 @@ namespace belveDex.Android.Activities.AccountManagement
                 {
                     if (btnsLngR[i].Visibility == ViewStates.Visible && _curLngRec > 0)
                     {
-                        if (_curLngRec == 2 && i == 0)
+                        if (_curLngRec == 1 && i == 0)
                             btnsLngR[i].CallOnClick();
                         else
-                        if (_curLngRec == 1 && i == 1)
+                        if (_curLngRec == 2 && i == 1)
                             btnsLngR[i].CallOnClick();
                         else
                         if (_curLngRec == 3 && i == 2)
@@ -701,15 +701,15 @@ namespace belveDex.Android.Activities.AccountManagement
                     }
                 }
 
-                // Same code-to-slot mapping as on the recordings tab: 2→0, 1→1, 3→2, 5→3.
+                // Same code-to-slot mapping as on the recordings tab: 1→0, 2→1, 3→2, 5→3.
                 for (int i = 0; i < 4; i++)
                 {
                     if (btnsLngW[i].Visibility == ViewStates.Visible && _curLngW > 0)
                     {
-                        if (_curLngW == 2 && i == 0)
+                        if (_curLngW == 1 && i == 0)
                             btnsLngW[i].CallOnClick();
                         else
-                        if (_curLngW == 1 && i == 1)
+                        if (_curLngW == 2 && i == 1)
                             btnsLngW[i].CallOnClick();
                         else
                         if (_curLngW == 3 && i == 2)
