@@ -200,10 +200,16 @@ namespace belveDex.Android.Activities
             if (completedTask == delayTask)
             {
                 showIndicatorAction();
-                // If loadingTask throws here, hideIndicatorAction is never reached.
-                var result = await loadingTask;
-                hideIndicatorAction();
-                return result;
+                // If loadingTask throws here, hideIndicatorAction still runs.
+                try
+                {
+                    var result = await loadingTask;
+                    return result;
+                }
+                finally
+                {
+                    hideIndicatorAction();
+                }
             }
 
             return await loadingTask;
