@@ -220,8 +220,8 @@ namespace belveDex.Android.Activities
             ft.Replace(containerViewId == -1 ? currentView.Id : containerViewId, startedView, name);
             if (!noHistory) ft.AddToBackStack(name);
             // CommitNow runs the transaction at once, which child-fragment callers may depend on;
-            // it fails if the transaction was added to the back stack.
-            ft.CommitNow();
+            // a transaction added to the back stack is committed with Commit instead.
+            if (noHistory) ft.CommitNow(); else ft.Commit();
         }
 
         public static void StartFragmentActivityWithTag(BaseView currentView, BaseView startedView, int containerViewId = -1, bool noHistory = false, string sTag = null)
@@ -337,7 +337,7 @@ namespace belveDex.Android.Activities
                                     // Tiles already present are shown if listed in fragments and
                                     // hidden otherwise; the one matching id gets Refresh(true),
                                     // the rest Refresh(false).
-                                    var g1 = fragments.FirstOrDefault(x => "BookChoiceView_" + (x as BookChoiceView).GetBookID == c.Tag.ToString());
+                                    var g1 = fragments.FirstOrDefault(x => x is BookChoiceView && "BookChoiceView_" + ((BookChoiceView)x).GetBookID == c.Tag.ToString());
                                     if (g1 == null)
                                         ft.Hide(fragment);
                                     else
