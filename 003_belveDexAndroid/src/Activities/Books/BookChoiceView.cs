@@ -98,16 +98,17 @@ namespace belveDex.Android.Activities.Books
         /// <summary>
         /// Moves the side buttons from the collapsed position (_n = 0) out to the resting ring (_n
         /// = maxPoints), one step per 20 ms tick. With maxPoints 10 the move takes about 200 ms.
-        /// All work is posted to the UI thread of _imgDownload, so nothing runs before the download
-        /// image exists.
+        /// All work is posted to the UI thread of _imgDownload, or of _rootImg when there is no
+        /// download image, so nothing runs before the tile exists.
         /// </summary>
         void StartAnimation(int maxPoints)
         {
-            if (_imgDownload == null)
+            View postView = (View)_imgDownload ?? _rootImg;
+            if (postView == null)
             {
                 return;
             }
-            _imgDownload.Post(() =>
+            postView.Post(() =>
             {
                 // Only one timer may drive _n at a time. A second call while one is running would
                 // double the step rate.
@@ -238,10 +239,11 @@ namespace belveDex.Android.Activities.Books
                 int ymFinal = ym - bWidthMini / 2;
                 RelativeLayout.LayoutParams btPam = (RelativeLayout.LayoutParams)bt.LayoutParameters;
                 RelativeLayout.LayoutParams imgPam = (RelativeLayout.LayoutParams)imgView.LayoutParameters;
-                // The third list entry is slot 3. The recording-count badge is placed against that
-                // slot in DrawItems, so it has to move with this button, using the same offsets:
-                // right edge minus wr/1.5, and a third of the way down.
-                if (i == 2)
+                // The recording button is list index 2, or 1 for test books in an IsAI language.
+                // The recording-count badge is placed against that slot in DrawItems, so it has to
+                // move with this button, using the same offsets: right edge minus wr/1.5, and a
+                // third of the way down.
+                if (i == ((IsTestBook() && IsAI()) ? 1 : 2))
                 {
                     int nWidthRecordNumber = bWidth / 4;
                     int xp = xFinal + bWidth - (int)(nWidthRecordNumber / 1.5f);
