@@ -1390,9 +1390,9 @@ namespace ViewModel
                             continue;
                         }
                         // Every page SVG is normalised to a 2224 x 1668 viewbox, which is a 4:3
-                        // landscape frame. ResizeSVG returns null if parsing fails, and that null
-                        // is what gets written.
-                        strFile = ResizeSVG(strFile, 2224, 1668);
+                        // landscape frame. ResizeSVG returns null if parsing fails, and then the
+                        // page is written as it came.
+                        strFile = ResizeSVG(strFile, 2224, 1668) ?? strFile;
                         _fileSystem.WriteAllText(svgFilePath, strFile);
                     }
                 }

@@ -1501,7 +1501,7 @@ namespace belveDex.Android.Activities.Books
                 string end = @"</body></html>";
                 sb = sb.Replace(start, "");
                 sb = sb.Replace(end, "");
-                tmpContent = ResizeSVG(sb, 2048, 1536);
+                tmpContent = ResizeSVG(sb, 2048, 1536) ?? sb;
 
                 // Removing preserveAspectRatio="none" keeps the cover's proportions when it is
                 // scaled to 100%.

@@ -451,7 +451,7 @@ public partial class BookView : BaseView, IAudioController, IRecorderController,
         {
             if (!sb.Contains(@"viewBox=""0 0 600 600"""))
             {
-                sb = ResizeSVG(sb, 2048, 1536);
+                sb = ResizeSVG(sb, 2048, 1536) ?? sb;
             }
         }
 
