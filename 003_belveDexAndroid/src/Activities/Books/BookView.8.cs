@@ -552,19 +552,20 @@ namespace belveDex.Android.Activities.Books
             var fontsizerry = fontSize;
             var fontSize23 = fontSize;
             var fontSizeFull = fontSize;
+            var sync = new object();
             // Three sizes are fitted across every page: text with image, two-thirds mode and full
             // view. Each one keeps the smallest size that fits any page, so all pages share one
             // size.
             Parallel.ForEach(words, (wordsl) =>
             {
                 var fontSizer = DrawTextForCalc(fontSize, wordsl, false, true, false, tf);
-                fontSize = Math.Min(fontSize, fontSizer);
+                lock (sync) fontSize = Math.Min(fontSize, fontSizer);
 
                 var fontSize1 = DrawTextForCalc(fontSize23, wordsl, false, false, false, tf);//TWO_THIRDS_MODE
-                fontSize23 = Math.Min(fontSize23, fontSize1);
+                lock (sync) fontSize23 = Math.Min(fontSize23, fontSize1);
 
                 var fontSizeFullp = DrawTextForCalc(fontSizeFull, wordsl, false, true, true, tf);
-                fontSizeFull = Math.Min(fontSizeFull, fontSizeFullp);
+                lock (sync) fontSizeFull = Math.Min(fontSizeFull, fontSizeFullp);
 
             });
 
@@ -649,10 +650,11 @@ namespace belveDex.Android.Activities.Books
 
             fontSize = fontSize> GetMaxSize() ? GetMaxSize() : (int)(Math.Round(fontSize)); //can not be bigger than the max size
             var fontsizerry = fontSize;
+            var sync = new object();
             Parallel.ForEach(words, (wordsl) =>
             {
                 var fontSizer = DrawTextForCalc(fontSize, wordsl, false, true, true, tf);
-                fontSize = Math.Min(fontSize, fontSizer);
+                lock (sync) fontSize = Math.Min(fontSize, fontSizer);
 
             });
 
@@ -731,8 +733,9 @@ namespace belveDex.Android.Activities.Books
                 if (_IsDrawn)
                     return;
                 _IsDrawn = true;
-                // A fresh layer map replaces the old reference. The old views are no longer
-                // reachable through `_layers` from this point.
+                // The old word views are removed first, then a fresh layer map replaces the old
+                // reference.
+                ClearLayers();
                 _layers = new Dictionary<int, WordView>();
 
                 List<IWord> wordsT = null;
