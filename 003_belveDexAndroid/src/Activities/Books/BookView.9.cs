@@ -692,7 +692,7 @@ namespace belveDex.Android.Activities.Books
 			{
 				return true;
 			}
-			if (word.Length > 2 && word.Substring(word.Length - 3, 2).ToLower() == "\\n")
+			if (word.Length > 2 && word.Substring(word.Length - 2, 2).ToLower() == "\\n")
 			{
 				return true;
 			}

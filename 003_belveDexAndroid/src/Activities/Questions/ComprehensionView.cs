@@ -206,13 +206,11 @@ namespace belveDex.Android.Activities.Questions
         bool EndsWithNewline(string word)
         {
 
-            // The first check compares two characters with the one-character "\n", so it never
-            // matches. Only the literal "\n" before the last character is detected.
-            if ((word.Length > 1) && (word.Substring(word.Length - 2, 2).ToLower() == "\n"))
+            if ((word.Length > 1) && (word.Substring(word.Length - 1, 1).ToLower() == "\n"))
             {
                 return true;
             }
-            if ((word.Length > 2) && (word.Substring(word.Length - 3, 2).ToLower() == "\\n"))
+            if ((word.Length > 2) && (word.Substring(word.Length - 2, 2).ToLower() == "\\n"))
             {
                 return true;
             }
