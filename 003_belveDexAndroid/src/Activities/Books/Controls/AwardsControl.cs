@@ -379,7 +379,7 @@ public class AwardsControl : RelativeLayout
         }
 
         // Counts cover every recording of the book, not just the current page.
-        var recs = BookRecordingViewModel.Recordings.SelectMany(r => r.Value.IAwards).ToList();
+        var recs = new[] { BookRecordingViewModel.Recordings }.Where(d => d != null).SelectMany(d => d).SelectMany(r => r.Value.IAwards).ToList();
         var countAwarded = recs.Where(a => a.AwardID > 0).ToList().Count();
 
         // With no award anywhere in the book, a child's view hides the control entirely. An adult
