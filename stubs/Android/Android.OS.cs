@@ -39,8 +39,8 @@ namespace Android.OS
 
 	public class Handler : Java.Lang.Object
 	{
-		// What it posted that has not run yet.
-		readonly List<Action> posted = new List<Action> ();
+		// What it posted that has not run yet, with the runnable or action it was posted as.
+		readonly List<(object what, Action run)> posted = new List<(object, Action)> ();
 
 		public Handler ()
 		{
@@ -51,28 +51,38 @@ namespace Android.OS
 		}
 
 		public bool Post (Action action) => PostDelayed (action, 0);
-		public bool Post (Java.Lang.IRunnable r) => Post (r.Run);
-		public bool PostDelayed (Java.Lang.IRunnable r, long delayMillis) => PostDelayed (r.Run, delayMillis);
+		public bool Post (Java.Lang.IRunnable r) => PostDelayed (r, 0);
+		public bool PostDelayed (Java.Lang.IRunnable r, long delayMillis) => Schedule (r, r.Run, delayMillis);
+		public bool PostDelayed (Action action, long delayMillis) => Schedule (action, action, delayMillis);
 
-		public bool PostDelayed (Action action, long delayMillis)
+		bool Schedule (object what, Action action, long delayMillis)
 		{
 			Action run = null;
 			run = () => {
 				lock (posted)
-					posted.Remove (run);
+					posted.Remove ((what, run));
 				action ();
 			};
 			lock (posted)
-				posted.Add (run);
+				posted.Add ((what, run));
 			UiLoop.PostDelayed (run, delayMillis);
 			return true;
+		}
+
+		public void RemoveCallbacks (Java.Lang.IRunnable r)
+		{
+			lock (posted)
+				foreach (var p in posted.FindAll (p => p.what == r)) {
+					UiLoop.Remove (p.run);
+					posted.Remove (p);
+				}
 		}
 
 		public void RemoveCallbacksAndMessages (Java.Lang.Object token)
 		{
 			lock (posted) {
-				foreach (Action work in posted)
-					UiLoop.Remove (work);
+				foreach (var p in posted)
+					UiLoop.Remove (p.run);
 				posted.Clear ();
 			}
 		}

@@ -55,6 +55,7 @@ namespace belveDex.Android.Activities.Books.Controls
             IsEnable = true;
             try
             {
+                H.RemoveCallbacks(this);
                 H.Post(this);
 
             }
