@@ -724,8 +724,8 @@ namespace belveDex.Android.Activities.Books
 				{
 					belveDex.Android.Activities.SignIn.UserCell uv = new belveDex.Android.Activities.SignIn.UserCell(Context, child);
 					// Cell height is in layout units, so the pixel value is divided by lu. The
-					// cast truncates lu, so an lu below 1 gives a division by zero.
-					uv.CellHeight = (Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 14 / (int)lu);
+					// cast truncates lu, so an lu below 1 counts as 1.
+					uv.CellHeight = (Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 14 / Math.Max(1, (int)lu));
 					uv.BGColor = Color.Transparent;
 					uv.ForBookList = true;
 					uv.TxtColor = Color.White;

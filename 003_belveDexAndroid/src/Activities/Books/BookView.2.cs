@@ -400,7 +400,7 @@ namespace belveDex.Android.Activities.Books
                     {
                         _userView = new UserCell(Context, _bookOwner);
                         _userView.CellHeight = Math.Min(Context.Resources.DisplayMetrics.HeightPixels,
-                                                        Context.Resources.DisplayMetrics.WidthPixels) / 14 / (int)lu;
+                                                        Context.Resources.DisplayMetrics.WidthPixels) / 14 / Math.Max(1, (int)lu);
                         _userView.BGColor = Color.Transparent;
                         _userView.ForBookList = true;
                         _userView.TxtColor = ColorExtensions.ToColor(Resource.Color.colorBlack, Context);

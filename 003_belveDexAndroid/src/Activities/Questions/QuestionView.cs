@@ -252,7 +252,7 @@ namespace belveDex.Android.Activities.Questions
             if (BaseViewModel.CurrentBookVM.BookOwner.ID != BaseViewModel.CurrentUser.ID)
             {
                 var bookOwner = new UserCell(Context, BaseViewModel.CurrentBookVM.BookOwner);
-                bookOwner.CellHeight = (Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 14) / (int)lu;
+                bookOwner.CellHeight = (Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 14) / Math.Max(1, (int)lu);
                 bookOwner.BGColor = Color.Transparent;
                 bookOwner.ForBookList = true;
                 bookOwner.TxtColor = Resource.Color.white.ToColor(Context);

@@ -40,6 +40,7 @@ namespace belveDex.Android.Activities.Books.CreativeTask
         float Scale => lu;
         bool _isChildAndOwner;
         public CreativeBookViewModel _bookViewModel;
+        Task<bool> _closeSave;
 
         // View
         EditText TbxText;
@@ -70,13 +71,12 @@ namespace belveDex.Android.Activities.Books.CreativeTask
                 }
 
                 // This runs right after the exit prompt is started, before the child answers it,
-                // so a changed page text is already saved by the time the dialog result comes
-                // back.
+                // so saving a changed page text starts before the dialog result comes back.
                 if (_bookViewModel.IsCurrentPageTextChanged)
                 {
-                    // The save is awaited with .Result, which blocks the UI thread until it
+                    // The save runs off the UI thread, so the screen stays responsive while it
                     // finishes.
-                    var saved = _bookViewModel.SaveCreativeBook().Result;
+                    _closeSave = Task.Run(_bookViewModel.SaveCreativeBook);
                 }
             }
             else
@@ -133,10 +133,10 @@ namespace belveDex.Android.Activities.Books.CreativeTask
             #endregion
 
             #region titleTaskControl
-            // Divided by the integer part of Scale, which throws DivideByZeroException when Scale
-            // is below 1. For example, a 1080 px short side at Scale 3 gives 1080/14 = 77, then
+            // Divided by the integer part of Scale, taken as 1 when Scale is below 1. For
+            // example, a 1080 px short side at Scale 3 gives 1080/14 = 77, then
             // 77/3 = 25.
-            var sizeOfCell2 = (int)Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 14 / (int)Scale;
+            var sizeOfCell2 = (int)Math.Min(Context.Resources.DisplayMetrics.HeightPixels, Context.Resources.DisplayMetrics.WidthPixels) / 14 / Math.Max(1, (int)Scale);
             #endregion
 
             #region titleStudentControl
@@ -502,14 +502,32 @@ namespace belveDex.Android.Activities.Books.CreativeTask
         #endregion
 
         #region "OnActivityResult"
+        void SaveThenFinish(Func<Task<bool>> save)
+        {
+            ShowLoadingOverlay();
+            Task.Run(async () =>
+            {
+                try
+                {
+                    if (_closeSave != null)
+                        await _closeSave;
+                    await save();
+                }
+                finally
+                {
+                    Activity?.RunOnUiThread(() => Activity?.Finish());
+                }
+            });
+        }
+
         public override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
             // Request code 2 is the exit prompt from ShowExitAlert. "block" keeps the screen open,
             // "reject" saves without sending and closes, and "accept" saves, sends and closes.
-            // Each save is awaited with .Result on the UI thread, so the screen blocks until it
-            // finishes.
+            // Each save runs off the UI thread once the save begun on closing has ended, and the
+            // screen closes when it finishes.
             if (requestCode == 2 && (int)resultCode == (int)Result.Ok && data != null)
             {
                 Java.IO.ISerializable res = data.GetSerializableExtra(AccessRequestDlg.PARAM_RESULT);
@@ -521,12 +539,10 @@ namespace belveDex.Android.Activities.Books.CreativeTask
                         case "block":
                             break;
                         case "reject":
-                            var successReject = _bookViewModel.SaveCreativeBook().Result;
-                            Activity.Finish();
+                            SaveThenFinish(_bookViewModel.SaveCreativeBook);
                             break;
                         case "accept":
-                            var successAccept = _bookViewModel.SaveAndSendCreativeBook().Result;
-                            Activity.Finish();
+                            SaveThenFinish(_bookViewModel.SaveAndSendCreativeBook);
                             break;
                     }
                 }
@@ -536,10 +552,23 @@ namespace belveDex.Android.Activities.Books.CreativeTask
             // button strip to match the new BookStatus.
             if (requestCode == 3 && (int)resultCode == (int)Result.Ok)
             {
-                var success = _bookViewModel.SaveAndSendCreativeBook().Result;
-
-                CreativeBookControlStatusChanged();
-                InitMainStrip();
+                ShowLoadingOverlay();
+                Task.Run(async () =>
+                {
+                    try
+                    {
+                        var success = await _bookViewModel.SaveAndSendCreativeBook();
+                    }
+                    finally
+                    {
+                        Activity?.RunOnUiThread(() =>
+                        {
+                            CreativeBookControlStatusChanged();
+                            InitMainStrip();
+                            HideLoadingOverlay();
+                        });
+                    }
+                });
             }
             if (requestCode == 4 && (int)resultCode == (int)Result.Ok)
             {
