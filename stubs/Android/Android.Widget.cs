@@ -99,7 +99,12 @@ namespace Android.Widget
 		public void SetAllCaps (bool allCaps) { }
 		public void SetSingleLine () { }
 		public void SetSingleLine (bool singleLine) { }
-		public void SetWidth (int pixels) => LayoutParameters = new ViewGroup.LayoutParams (pixels, LayoutParameters?.Height ?? ViewGroup.LayoutParams.WrapContent);
+		public int MaxWidth { get; private set; } = -1;
+		public void SetWidth (int pixels)
+		{
+			MaxWidth = pixels;
+			LayoutParameters = new ViewGroup.LayoutParams (pixels, LayoutParameters?.Height ?? ViewGroup.LayoutParams.WrapContent);
+		}
 		public void SetHeight (int pixels) => LayoutParameters = new ViewGroup.LayoutParams (LayoutParameters?.Width ?? ViewGroup.LayoutParams.WrapContent, pixels);
 		public int TotalPaddingLeft => PaddingLeft;
 		public int TotalPaddingTop => PaddingTop;

@@ -97,7 +97,7 @@ public class WordView : TextView
                     // Adds one average character width, e.g. 200 over 5 characters gives 240, to
                     // make room for the slanted or heavier glyphs.
                     w += w / (float)text.Length;
-                    if (Width != (int)(w))
+                    if (MaxWidth != (int)(w))
                     {
                         SetWidth((int)(w));
                     }
