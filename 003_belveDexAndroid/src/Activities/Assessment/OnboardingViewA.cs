@@ -324,10 +324,9 @@ namespace belveDex.Android.Activities.Assessment
                                 (sender as View).CallOnClick();
                             else
                             {
-                                // The tap side is judged against half of the longer screen edge,
-                                // which is the width in landscape. In portrait this midpoint sits
-                                // past the screen width, so a tap there always goes back a page.
-                                if (_xup < (System.Math.Max(this.Resources.DisplayMetrics.HeightPixels, this.Resources.DisplayMetrics.WidthPixels) / 2))
+                                // The tap side is judged against half of the touched container's
+                                // width.
+                                if (_xup < (sender as View).Width / 2)
                                     SPLeft_Click();
                                 else
                                     SPRight_Click();

@@ -354,10 +354,9 @@ namespace belveDex.Android.Activities.Feedback
                         }
                         else
                         {
-                            // The tap is compared with half of the longer display side. On a
-                            // 1080x1920 portrait screen that half is 960, which is wider than the
-                            // view, so almost every tap goes back.
-                            if (_xup < Math.Max(Resources.DisplayMetrics.HeightPixels, Resources.DisplayMetrics.WidthPixels) / 2)
+                            // The tap is compared with half of the touched view's width. A tap
+                            // in the left half goes back, and one in the right half goes forward.
+                            if (_xup < view.Width / 2)
                             {
                                 SPLeft_Click();
                             }

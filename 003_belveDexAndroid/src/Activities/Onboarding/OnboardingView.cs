@@ -308,13 +308,13 @@ namespace belveDex.Android.Activities.Onboarding
                     }
                     else if (sender is View)
                     {
-                        // Taps on the containers go back or forward by which half of the screen
+                        // Taps on the containers go back or forward by which half of the container
                         // was touched; any other view gets its own click instead.
                         if (BaseContainer != sender && TopContainer != sender)
                         {
                             (sender as View).CallOnClick();
                         }
-                        else if (_xup < Math.Max(Resources.DisplayMetrics.HeightPixels, Resources.DisplayMetrics.WidthPixels) / 2)
+                        else if (_xup < (sender as View).Width / 2)
                         {
 
                             SPLeft_Click();
