@@ -159,7 +159,7 @@ namespace belveDex.Android.Activities
                             (f as Activities.AccountManagement.ClassViewEdit)._isBackInProcess = false;
                             return;
                         }
-                        else if (f is Activities.Books.BookView && !(f as Activities.Books.BookView).IsPaused) (f as Activities.Books.BookView).CloseView();
+                        else if (f is Activities.Books.BookView && !(f as Activities.Books.BookView).IsPaused && (f as Activities.Books.BookView).CloseView()) return;
                         else if (f is Activities.Questions.QuestionView && !(f as Activities.Questions.QuestionView).IsPaused && (f as Activities.Questions.QuestionView).CloseView()) return;
                         else if (f is Activities.Books.CreativeTask.CreativeTaskView && !(f as Activities.Books.CreativeTask.CreativeTaskView).IsPaused && (f as Activities.Books.CreativeTask.CreativeTaskView).CloseView()) return;
                     }
@@ -168,7 +168,7 @@ namespace belveDex.Android.Activities
                 {
                     foreach (Fragment f in _fragment.FragmentManager.Fragments)
                     {
-                        if (f is Activities.Books.BookView && !(f as Activities.Books.BookView).IsPaused) (f as Activities.Books.BookView).CloseView();
+                        if (f is Activities.Books.BookView && !(f as Activities.Books.BookView).IsPaused && (f as Activities.Books.BookView).CloseView()) return;
                         else if (f is Activities.Questions.QuestionView && !(f as Activities.Questions.QuestionView).IsPaused && (f as Activities.Questions.QuestionView).CloseView()) return;
                         else if (f is Activities.Books.CreativeTask.CreativeTaskView && !(f as Activities.Books.CreativeTask.CreativeTaskView).IsPaused && (f as Activities.Books.CreativeTask.CreativeTaskView).CloseView()) return;
                     }
@@ -177,7 +177,7 @@ namespace belveDex.Android.Activities
                 {
                     foreach (Fragment f in _fragment.FragmentManager.Fragments)
                     {
-                        if (f is Activities.Books.BookView && !(f as Activities.Books.BookView).IsPaused) (f as Activities.Books.BookView).CloseView();
+                        if (f is Activities.Books.BookView && !(f as Activities.Books.BookView).IsPaused && (f as Activities.Books.BookView).CloseView()) return;
                         else if (f is Activities.Questions.QuestionView && !(f as Activities.Questions.QuestionView).IsPaused && (f as Activities.Questions.QuestionView).CloseView()) return;
                         else if (f is Activities.Books.CreativeTask.CreativeTaskView && !(f as Activities.Books.CreativeTask.CreativeTaskView).IsPaused && (f as Activities.Books.CreativeTask.CreativeTaskView).CloseView()) return;
                     }
@@ -186,7 +186,7 @@ namespace belveDex.Android.Activities
                 {
                     foreach (Fragment f in _fragment.FragmentManager.Fragments)
                     {
-                        if (f is Activities.Books.BookView && !(f as Activities.Books.BookView).IsPaused) (f as Activities.Books.BookView).CloseView();
+                        if (f is Activities.Books.BookView && !(f as Activities.Books.BookView).IsPaused && (f as Activities.Books.BookView).CloseView()) return;
                         else if (f is Activities.Questions.QuestionView && !(f as Activities.Questions.QuestionView).IsPaused && (f as Activities.Questions.QuestionView).CloseView()) return;
                         else if (f is Activities.Books.CreativeTask.CreativeTaskView && !(f as Activities.Books.CreativeTask.CreativeTaskView).IsPaused && (f as Activities.Books.CreativeTask.CreativeTaskView).CloseView()) return;
                     }
