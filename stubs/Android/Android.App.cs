@@ -172,6 +172,7 @@ namespace Android.App
 		protected virtual void OnStop () { }
 		protected virtual void OnDestroy () { }
 		protected virtual void OnNewIntent (Intent intent) { }
+		protected virtual void OnSaveInstanceState (Bundle outState) { }
 		protected virtual void OnActivityResult (int requestCode, Result resultCode, Intent data) { }
 		public virtual void OnRequestPermissionsResult (int requestCode, string[] permissions, Permission[] grantResults) { }
 		public virtual bool DispatchTouchEvent (MotionEvent ev) => true;
@@ -420,6 +421,7 @@ namespace Android.App
 		public IList<Fragment> Fragments => added.ToList ();
 		public FragmentTransaction BeginTransaction () => new FragmentTransaction (this);
 		public Fragment FindFragmentByTag (string tag) => added.LastOrDefault (f => f.Tag == tag);
+		public Fragment FindFragmentById (int id) => added.LastOrDefault (f => f.Id == id);
 
 		public bool PopBackStackImmediate ()
 		{

@@ -22,6 +22,10 @@ namespace Android.OS
 			values.TryGetValue (key, out object value);
 			return value as Java.Lang.Object ?? (value == null ? null : new Java.Lang.Value (value));
 		}
+
+		public bool ContainsKey (string key) => values.ContainsKey (key);
+		public int GetInt (string key) => values.TryGetValue (key, out object value) ? (int) value : 0;
+		public void PutInt (string key, int value) => values [key] = value;
 	}
 
 	public interface IParcelable : Android.Runtime.IJavaObject

@@ -28,6 +28,7 @@ namespace belveDex.Android.Activities
 
 		ScreenOffReceiver _sr;
 		public Fragment _fragment = null;
+		int _containerId;
 		
 
 		/// <summary>
@@ -86,12 +87,22 @@ namespace belveDex.Android.Activities
 				Type type = Type.GetType(fragmentName);
 				_fragment = (Fragment)Activator.CreateInstance(type);
 				// The random id only has to differ from other view ids in this window. It can be
-				// any value from 0 to int.MaxValue - 1.
-				FrameLayout layout = new FrameLayout(this) { Id = _rnd.Next(0, int.MaxValue) };
+				// any value from 0 to int.MaxValue - 1. On recreation the saved id is reused so
+				// restored fragments find their container.
+				_containerId = savedInstanceState != null && savedInstanceState.ContainsKey("containerId") ? savedInstanceState.GetInt("containerId") : _rnd.Next(0, int.MaxValue);
+				FrameLayout layout = new FrameLayout(this) { Id = _containerId };
 				SetContentView(layout);
-				var ft = FragmentManager.BeginTransaction();
-				ft.Add(layout.Id, _fragment);
-				ft.Commit();
+				Fragment restored = savedInstanceState != null ? FragmentManager.FindFragmentById(layout.Id) : null;
+				if (restored != null)
+				{
+					_fragment = restored;
+				}
+				else
+				{
+					var ft = FragmentManager.BeginTransaction();
+					ft.Add(layout.Id, _fragment);
+					ft.Commit();
+				}
 
 				// The most recently created activity becomes the review target, replacing any
 				// earlier one.
@@ -207,6 +218,13 @@ namespace belveDex.Android.Activities
             // Any exception in routing is swallowed, so back then falls through to the default,
             // which finishes the activity.
             base.OnBackPressed();
+        }
+
+        protected override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            if (_containerId != 0)
+                outState.PutInt("containerId", _containerId);
         }
 
         protected override void OnDestroy()

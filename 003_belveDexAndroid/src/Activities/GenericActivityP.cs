@@ -26,6 +26,7 @@ namespace belveDex.Android.Activities
 
 		ScreenOffReceiver _sr;
 		Fragment _fragment = null;
+		int _containerId;
 		
 		/// <summary>
 		/// Forwards screen-off broadcasts to the owning activity. A null action makes the Equals
@@ -75,11 +76,21 @@ namespace belveDex.Android.Activities
 				Type type = Type.GetType(fragmentName);
 				_fragment = (Fragment)Activator.CreateInstance(type);
 				// The random id only needs to be unique among the views in this window.
-				FrameLayout layout = new FrameLayout(this) { Id = _rnd.Next(0, int.MaxValue) };
+				// On recreation the saved id is reused so restored fragments find their container.
+				_containerId = savedInstanceState != null && savedInstanceState.ContainsKey("containerId") ? savedInstanceState.GetInt("containerId") : _rnd.Next(0, int.MaxValue);
+				FrameLayout layout = new FrameLayout(this) { Id = _containerId };
 				SetContentView(layout);
-				var ft = FragmentManager.BeginTransaction();
-				ft.Add(layout.Id, _fragment);
-				ft.Commit();
+				Fragment restored = savedInstanceState != null ? FragmentManager.FindFragmentById(layout.Id) : null;
+				if (restored != null)
+				{
+					_fragment = restored;
+				}
+				else
+				{
+					var ft = FragmentManager.BeginTransaction();
+					ft.Add(layout.Id, _fragment);
+					ft.Commit();
+				}
 
 				// The most recently created activity becomes the review target.
 				StoreReviewViewModel.StoreReview = this;
@@ -173,6 +184,13 @@ namespace belveDex.Android.Activities
 
             // Exceptions in routing are swallowed, and default back still runs.
             base.OnBackPressed();
+        }
+
+        protected override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            if (_containerId != 0)
+                outState.PutInt("containerId", _containerId);
         }
 
         protected override void OnDestroy()
