@@ -108,11 +108,11 @@ namespace belveDex.Android.Activities.Introduction
             // visibility and the page 4 title are chosen below. All three read these flags.
             if (ViewModel.BaseViewModel.CurrentSchool == null)
             {
-                ViewModel.MentorNotificationViewModel.NotificationStatus = Common.Enums.MentorNotificationResult.None;
                 if (ViewModel.MentorNotificationViewModel.NotificationStatus == Common.Enums.MentorNotificationResult.PinConfirmed)
                 {
                     IsHasChildren = false;
                 }
+                ViewModel.MentorNotificationViewModel.NotificationStatus = Common.Enums.MentorNotificationResult.None;
 
                 // A non-admin private user always ends with IsHasChildren = true, whatever
                 // happened above. That means such a user never gets the create-child path in
@@ -353,11 +353,10 @@ namespace belveDex.Android.Activities.Introduction
                         }
                         else
                         {
-                            // A tap on the background is split at half of the larger screen side.
-                            // For example, on a 1080x2400 screen the split is at x = 1200, so any
-                            // tap with x below 1200 goes back.
-                            if (_xup < Math.Max(Resources.DisplayMetrics.HeightPixels,
-                                    Resources.DisplayMetrics.WidthPixels) / 2)
+                            // A tap on the background is split at half of the background's width.
+                            // For example, on a 1080 pixel wide background the split is at x = 540,
+                            // so any tap with x below 540 goes back.
+                            if (_xup < BaseContainer.Width / 2)
                             {
                                 SPLeft.CallOnClick();
                                 return;
