@@ -328,10 +328,10 @@ namespace belveDex.Android.Activities.Onboarding
                             }
                             else
                             {
-                                // The midpoint is half of the longer screen side, not half of the
-                                // current width. In portrait, for example, a 1080x1920 screen
-                                // splits at 960, so taps up to that X page back.
-                                if (_xup < Math.Max(Resources.DisplayMetrics.HeightPixels, Resources.DisplayMetrics.WidthPixels) / 2)
+                                // The midpoint is half of the current screen width. In portrait,
+                                // for example, a 1080x1920 screen splits at 540, so taps left of
+                                // that X page back.
+                                if (_xup < Resources.DisplayMetrics.WidthPixels / 2)
                                 {
                                     SPLeft_Click();
                                 }
