@@ -82,13 +82,13 @@ namespace belveDex.Android.Activities.Questions
             mainLayout.AddView(imgBack, laybackbtnLayout);
 
             // The owner's cell is shown only when the book belongs to someone other than the
-            // signed-in user. This check reads CurrentBookVM before the null check further down.
-            if (BaseViewModel.CurrentBookVM.BookOwner.ID != BaseViewModel.CurrentUser.ID)
+            // signed-in user, and only when a current book view model is set.
+            if (BaseViewModel.CurrentBookVM != null && BaseViewModel.CurrentBookVM.BookOwner.ID != BaseViewModel.CurrentUser.ID)
             {
                 var cell = new UserCell(this, BaseViewModel.CurrentBookVM.BookOwner);
                 // Pixels are converted to dp by dividing by the integer density, because
                 // CellHeight is multiplied by the density again inside the cell.
-                cell.CellHeight = Math.Min(Resources.DisplayMetrics.HeightPixels, Resources.DisplayMetrics.WidthPixels) / 14 / (int)dp;
+                cell.CellHeight = Math.Min(Resources.DisplayMetrics.HeightPixels, Resources.DisplayMetrics.WidthPixels) / 14 / Math.Max(1, (int)dp);
                 cell.BGColor = Color.Transparent;
                 cell.ForBookList = true;
                 cell.TxtColor = 2131034146.ToColor(this);
@@ -145,7 +145,7 @@ namespace belveDex.Android.Activities.Questions
 
             int _fsize = (Math.Min(Resources.DisplayMetrics.HeightPixels, Resources.DisplayMetrics.WidthPixels) - (_bookMargin * 2)) / 20;
             // The font size never drops below 14 dp worth of pixels, even on small screens.
-            if (_fsize < 14 / (int)dp) _fsize = 14 / (int)dp;
+            if (_fsize < (int)(14 * dp)) _fsize = (int)(14 * dp);
 
             // The Verwoerd font is drawn at double size, presumably because it renders small; with
             // SetFont always choosing ABeeZee, this branch is never taken.
