@@ -1009,7 +1009,7 @@ namespace belveDex.Android.Activities.Questions
                             // change.
                             var lTmp = (ad_.Key.GetChildAt(1) as WordView);
 
-                            lTmp.SetTextColor(b_a ? Color.White : Color.Black);
+                            lTmp.SetTextColor((b_a && _questionsVM.QuestionState != 0) ? Color.White : Color.Black);
                             if (_questionsVM.QuestionState == 0)
                             {
                                 ImageView imgInd = (ad_.Key.GetChildAt(2) as ImageView);
