@@ -608,6 +608,8 @@ namespace Android.App
 		// what is above it), as on Android.
 		FragmentTransaction shownBy;
 
+		public void DismissAllowingStateLoss () => Dismiss ();
+
 		public virtual void Dismiss ()
 		{
 			if (Dialog != null && Dialog.IsShowing)

@@ -97,6 +97,11 @@ namespace belveDex.Android.Activities.Books
             LoadData();
         }
 
+        // A dialog recreated by the system has none of the constructor's data, so it closes.
+        public TimestampView()
+        {
+        }
+
         public static TimestampView NewInstance(Bundle bundle, ICaptionContainerView view,ICaptionContainer model, int id, string filePath)
         {
             TimestampView fragment = new TimestampView(view, model, id, filePath)                
@@ -111,6 +116,11 @@ namespace belveDex.Android.Activities.Books
         public override global::Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+            if (bvm == null)
+            {
+                DismissAllowingStateLoss();
+                return null;
+            }
 
             _timer = new Timer();
             _timer.Interval = 100;

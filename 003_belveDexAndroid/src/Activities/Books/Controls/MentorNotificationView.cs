@@ -23,11 +23,15 @@ namespace belveDex.Android.Activities.Books.Controls
 
         /// <summary>
         /// The view model is held only in this field. It is not stored in Arguments, so a fragment
-        /// recreated by the system through a parameterless constructor would not have it.
+        /// recreated by the system through the parameterless constructor does not have it, and closes.
         /// </summary>
         public MentorNotificationView(MentorNotificationViewModel vm)
         {
             _viewModel = vm;
+        }
+
+        public MentorNotificationView()
+        {
         }
 
         public static MentorNotificationView NewInstance(Bundle bundle, MentorNotificationViewModel vm)
@@ -42,6 +46,11 @@ namespace belveDex.Android.Activities.Books.Controls
             // Window and Dialog are used here, so this fragment must be shown as a dialog and not
             // embedded.
             base.OnCreateView(inflater, container, savedInstanceState);
+            if (_viewModel == null)
+            {
+                DismissAllowingStateLoss();
+                return null;
+            }
             View view = inflater.Inflate(Resource.Layout.MentorNotificationView, container, false);
 
             dp = new UIHelpers.Dp(Context, 1);

@@ -32,6 +32,18 @@ namespace belveDex.Android.Activities.Registration.Controls
         IAccountsViewController _con;
         EditText _tbxCode;
         TextView _lblError;
+        public SchoolConfirmView() : this(null, null, null)
+        {
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            // A dialog recreated by the system has no controller to report to, so it is closed.
+            if (_con == null)
+                DismissAllowingStateLoss();
+        }
+
         public SchoolConfirmView(IAccountsViewController con, AccountSelectViewModel vm, ISchool school)
         {
             _con = con;
