@@ -335,12 +335,12 @@ namespace belveDex.Android.Activities.SignIn
 
                 _layout.AddView(internalLayout, nameParams);
 
-                // When both flags are set, the same ImageView is added twice and Android throws
-                // because it already has a parent. Only one of ShowArrow and CheckBox may be true.
+                // When both flags are set, the check box is shown and the arrow is not, so the
+                // ImageView is added to the layout only once.
                 if (ShowArrow || CheckBox)
                 {
                     _RightImage = new ImageView(Context);
-                    if (ShowArrow)
+                    if (ShowArrow && !CheckBox)
                     {
                         _RightImage.SetScaleType(ImageView.ScaleType.FitXy);
                         _RightImage.SetImageResource(Resource.Drawable.LocationArrow);
