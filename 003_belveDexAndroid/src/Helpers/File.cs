@@ -217,7 +217,7 @@ namespace belveDex.Android.Helpers
             {
                 // Opening the FileOutputStream creates or truncates the file before FileWriter
                 // writes through a second handle. Write errors in the inner block are logged and
-                // not rethrown. Only failures to open reach the caller.
+                // rethrown to the caller.
                 Java.IO.File f = new Java.IO.File(filePath);
 
                 var stream = new global::Java.IO.FileOutputStream(f);
@@ -231,6 +231,7 @@ namespace belveDex.Android.Helpers
                 catch (System.Exception e)
                 {
                     LogWriter.LogMessage("File.WriteAllText error: " + e.Message, LogVerbosity.ERROR);
+                    throw;
                 }
                 finally
                 {
@@ -255,8 +256,7 @@ namespace belveDex.Android.Helpers
             {
                 Java.IO.File f = new Java.IO.File(filePath);
 
-                // Write errors in the inner block are logged and not rethrown. Only a failure to
-                // open the stream reaches the caller.
+                // Write errors in the inner block are logged and rethrown to the caller.
                 var stream = new global::Java.IO.FileOutputStream(f);
                 try
                 {
@@ -266,6 +266,7 @@ namespace belveDex.Android.Helpers
                 catch (System.Exception e)
                 {
                     LogWriter.LogMessage("File.WriteAllBytes error: " + e.Message, LogVerbosity.ERROR);
+                    throw;
                 }
                 finally
                 {
