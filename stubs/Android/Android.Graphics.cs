@@ -186,6 +186,7 @@ namespace Android.Graphics
 		public string Text { get; internal set; }
 		public int Width { get; private set; }
 		public int Height { get; private set; }
+		public int ByteCount => Width * Height * 4;
 
 		public static Bitmap CreateBitmap (int width, int height, Config config) => new Bitmap { Width = width, Height = height, pixels = new int [width * height] };
 		public Bitmap Copy (Config config, bool isMutable) => new Bitmap { Width = Width, Height = Height, pixels = (int[]) pixels.Clone () };

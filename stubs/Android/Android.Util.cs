@@ -56,6 +56,7 @@ namespace Android.Util
 		}
 
 		public Java.Lang.Object Get (Java.Lang.Object key) => entries.TryGetValue (key, out var value) ? value : null;
+		protected virtual int SizeOf (Java.Lang.Object key, Java.Lang.Object value) => 1;
 		public Java.Lang.Object Put (Java.Lang.Object key, Java.Lang.Object value)
 		{
 			entries.TryGetValue (key, out var old);

@@ -41,7 +41,10 @@ namespace belveDex.Android.Helpers
             // Rgb565 uses 2 bytes per pixel and has no alpha channel.
             options.InPreferredConfig = Bitmap.Config.Rgb565;
             var result = BitmapFactory.DecodeResource(res, resId, options);
-            CacheImage.Put(cacheKey, result);
+            if (result != null)
+            {
+                CacheImage.Put(cacheKey, result);
+            }
             return result;
         }
         /// <summary>
@@ -74,7 +77,19 @@ namespace belveDex.Android.Helpers
         /// <summary>
         /// Shared by every caller. Capacity is a quarter of the runtime's maximum memory value.
         /// </summary>
-        public static global::Android.Util.LruCache CacheImage = new global::Android.Util.LruCache((int)(Java.Lang.Runtime.GetRuntime().MaxMemory() / 4));
+        public static global::Android.Util.LruCache CacheImage = new BitmapLruCache((int)(Java.Lang.Runtime.GetRuntime().MaxMemory() / 4));
+
+        private class BitmapLruCache : global::Android.Util.LruCache
+        {
+            public BitmapLruCache(int maxSize) : base(maxSize)
+            {
+            }
+
+            protected override int SizeOf(Java.Lang.Object key, Java.Lang.Object value)
+            {
+                return value.JavaCast<Bitmap>().ByteCount;
+            }
+        }
     }
 
     public static class TypeHelper
