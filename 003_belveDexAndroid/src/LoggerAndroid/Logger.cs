@@ -23,6 +23,7 @@ namespace LoggerAndroid
         private static Queue<string> _logQueue;
         private static string logTitle;
         private static IFile _file;
+        private static readonly object _sync = new object();
 
         public static string LogfilePath { set { _logfilePath = value; } }
         public LogVerbosity Verbosity { get; set; } = LogVerbosity.ERROR;
@@ -81,7 +82,8 @@ namespace LoggerAndroid
 
                 // Each entry looks like "message|2024-01-31 14:05:09.123", using the local time
                 // when it was queued.
-                LogQueue.Enqueue(message + "|" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
+                lock (_sync)
+                    LogQueue.Enqueue(message + "|" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
 
                 // A writer thread starts only when none is running. Writer checks isRunning again
                 // itself.
@@ -105,10 +107,13 @@ namespace LoggerAndroid
         }
         public void Writer()
         {
-            if (isRunning)
-                return;
+            lock (_sync)
+            {
+                if (isRunning)
+                    return;
 
-            isRunning = true;
+                isRunning = true;
+            }
 
             System.Threading.Thread.Sleep(59);
 
@@ -128,7 +133,16 @@ namespace LoggerAndroid
             // With a path of "\\" no stream is opened. The inner loop then takes one message per
             // pass and leaves without writing it.
             if (logFilePath != "\\")
-                sw = File.AppendText(logFilePath);
+            {
+                try
+                {
+                    sw = File.AppendText(logFilePath);
+                }
+                catch (Exception)
+                {
+                    sw = null;
+                }
+            }
 
             // This loop has no exit other than the _isLocked check. The thread drains the queue
             // and then polls once a second.
@@ -136,19 +150,26 @@ namespace LoggerAndroid
             {
                 try
                 {
-                    while (LogQueue.Count > 0)
+                    while (true)
                     {
-                        String message = LogQueue.Dequeue();
+                        String message;
+                        lock (_sync)
+                        {
+                            if (LogQueue.Count == 0)
+                                break;
+                            // GetLog sets this flag so the writer releases the file. The thread
+                            // disposes the stream and ends.
+                            if (_isLocked && sw != null)
+                            {
+                                sw.Dispose();
+                                isRunning = false;
+                                return;
+                            }
+                            message = LogQueue.Dequeue();
+                        }
                         System.Threading.Thread.Sleep(0);
                         if (sw == null)
                             break;
-                        // GetLog sets this flag so the writer releases the file. The thread
-                        // disposes the stream and ends.
-                        if (_isLocked)
-                        {
-                            sw.Dispose();
-                            return;
-                        }
                         lock (sw)
                         {
                             if (message != null)
@@ -184,7 +205,7 @@ namespace LoggerAndroid
                 _isLocked = false;
 
                 //restart writer (just in case it was paused)
-                Writer();
+                new Thread(new ThreadStart(() => { Writer(); })).Start();
                 return log;
             }
             catch (Exception e)
