@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Numerics;
 
 namespace Common
 {
@@ -59,8 +60,8 @@ public class AlphaNumericComparer : IComparer<string>
             int result;
             if (char.IsDigit(space1[0]) && char.IsDigit(space2[0]))
             {
-                int firstNum = int.Parse(str1);
-                int secondNum = int.Parse(str2);
+                BigInteger firstNum = BigInteger.Parse(new string(space1, 0, loc1));
+                BigInteger secondNum = BigInteger.Parse(new string(space2, 0, loc2));
                 result = firstNum.CompareTo(secondNum);
             }
             else

@@ -112,9 +112,9 @@ namespace belveDex.Tests
         [Fact]
         public void AlphaNumericComparer_SortsNumbersByValue()
         {
-            var names = new List<string> { "Klasse 10", "b", "Klasse 9", "a2", "a10", "a1" };
+            var names = new List<string> { "Klasse 10", "b", "Klasse 9", "a2", "a10", "a1", "a123456789012" };
             names.Sort(new AlphaNumericComparer());
-            Assert.Equal(new[] { "a1", "a2", "a10", "b", "Klasse 9", "Klasse 10" }, names);
+            Assert.Equal(new[] { "a1", "a2", "a10", "a123456789012", "b", "Klasse 9", "Klasse 10" }, names);
         }
 
         private class ListLog : ILogWriter
