@@ -50,18 +50,18 @@ namespace Model
                 get
                 {
                     // Sentence numbers start at 0 and go up by one after each word ending in '.',
-                    // '!' or '?'. A page's total word count is stored under the sentence number
-                    // reached at the page's end, and only if that key is not yet taken. The result
-                    // is therefore one entry per page boundary, not true words per sentence.
+                    // '!' or '?'. Each sentence's word count is stored under its sentence number;
+                    // sentences may span pages, and trailing words without an ending count as one
+                    // last sentence.
                     if (this._wordsPerSentence == null)
                     {
                         int sNo = 0;
+                        int wordCount = 0;
 
                         this._wordsPerSentence = new Dictionary<int, int>();
 
                         foreach (Page page in this._book.Pages)
                         {
-                            int wordCount = 0;
                             foreach (Word word in page.Words)
                             {
                                 wordCount++;
@@ -72,17 +72,17 @@ namespace Model
                                     string lastChar = word.Spelling.Trim().Substring(noOfChars - 1, 1);
                                     if (lastChar == "." || lastChar == "!" || lastChar == "?" || lastChar == ".")
                                     {
+                                        this._wordsPerSentence.Add(sNo, wordCount);
+                                        wordCount = 0;
                                         sNo++;
                                     }
                                 }
 
                             }
-                            if (wordCount != 0 && !this._wordsPerSentence.ContainsKey(sNo))
-                            {
-                                this._wordsPerSentence.Add(sNo, wordCount);
-                            }
-
-                            wordCount = 0;
+                        }
+                        if (wordCount != 0 && !this._wordsPerSentence.ContainsKey(sNo))
+                        {
+                            this._wordsPerSentence.Add(sNo, wordCount);
                         }
 
                     }
@@ -296,9 +296,12 @@ namespace Model
                                                 word.DictionarySpellingOffset = this.WordDictionary[valR.WordDictionaryID].IDXa;
                                             }
 
-                                            // Indexes [0] even when the list is empty; that
-                                            // exception is also swallowed.
-                                            word.AddWordAtomMap(wordAtomMaps[0]);
+                                            // Only the first atom map is attached; an empty list
+                                            // attaches nothing.
+                                            if (wordAtomMaps.Count > 0)
+                                            {
+                                                word.AddWordAtomMap(wordAtomMaps[0]);
+                                            }
                                         }
 
 
