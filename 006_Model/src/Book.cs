@@ -371,7 +371,7 @@ namespace Model
             get { return _privtitle; }
             set
             {
-                _privtitle = value.Trim();
+                _privtitle = (value ?? "").Trim();
             }
         }
         private string _privtitle = "";
@@ -385,15 +385,15 @@ namespace Model
             {
                 // If no directory name is set, it is derived from the title; "My Book" becomes
                 // "mybook".
-                if (this._privdirectoryname.Trim() == "")
+                if ((this._privdirectoryname ?? "").Trim() == "")
                 {
-                    return this.Title.Trim().ToLower().Replace(" ", "");
+                    return (this.Title ?? "").Trim().ToLower().Replace(" ", "");
                 }
                 return this._privdirectoryname.Trim();
             }
             set
             {
-                this._privdirectoryname = value.Trim();
+                this._privdirectoryname = (value ?? "").Trim();
             }
         }
         private string _privdirectoryname = "";
@@ -437,7 +437,7 @@ namespace Model
             get { return _privwritingtask; }
             set
             {
-                _privwritingtask = value.Trim();
+                _privwritingtask = (value ?? "").Trim();
             }
         }
         [DataMember(Name = "WritingTaskStart")]
@@ -603,7 +603,7 @@ namespace Model
         public string WritingInstructions
         {
             get { return this._privwritinginstructions; }
-            set { this._privwritinginstructions = value.Trim(); }
+            set { this._privwritinginstructions = (value ?? "").Trim(); }
         }
         private string _privwritinginstructions = "";
         private string _privwritingtask = "";

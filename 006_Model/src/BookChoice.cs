@@ -14,9 +14,9 @@ namespace Model
     public class BookChoice : ModelBase
     {
         [DataMember(Name = "Title")]
-        public string Title { get { return _privtitle; } set { _privtitle = value.Trim(); } }        
+        public string Title { get { return _privtitle; } set { _privtitle = (value ?? "").Trim(); } }        
         [DataMember(Name = "WritingTask")]
-        public string WritingTask { get { return _privwritingtask; } set { _privwritingtask = value.Trim(); } }
+        public string WritingTask { get { return _privwritingtask; } set { _privwritingtask = (value ?? "").Trim(); } }
         [DataMember(Name = "WritingTaskStart")]
         public double WritingTaskStart { get; set; } = double.MinValue;
         [DataMember(Name = "WritingTaskEnd")]
@@ -26,9 +26,9 @@ namespace Model
                 // Falls back to the title with spaces removed and lower-cased when no directory
                 // name is set, e.g. "My Big Book" gives "mybigbook". Other whitespace such as tabs
                 // is kept.
-                return ( _privdirectoryname.Trim() == "" ? Title.Trim().ToLower().Replace(" ","") : _privdirectoryname.Trim() );
+                return ( (_privdirectoryname ?? "").Trim() == "" ? (Title ?? "").Trim().ToLower().Replace(" ","") : _privdirectoryname.Trim() );
             }
-            set { _privdirectoryname = value.Trim(); }
+            set { _privdirectoryname = (value ?? "").Trim(); }
         }
 
         [DataMember(Name = "LanguageID")]
