@@ -15,11 +15,11 @@ namespace Model
         // This is deliberately not set - to be set courtesy of the school record's data
         private int _privcountryid = int.MinValue;
         /// <summary>
-        /// Has no setter, so its value comes only from the field initialiser or from
-        /// deserialization writing the backing field.
+        /// Has only a private setter, so its value comes only from the field initialiser or from
+        /// deserialization writing it through that setter.
         /// </summary>
         [DataMember(Name = "CountryID")]
-        public int CountryID { get { return _privcountryid; } }
+        public int CountryID { get { return _privcountryid; } private set { _privcountryid = value; } }
 
         private int _privschoolcount = int.MinValue;
         public int SchoolCount { get { return _privschoolcount; } }
