@@ -24,7 +24,7 @@ namespace Model
         public byte[] ImageFile { get; set; }
         private string _privformattedtext = "";
         [DataMember(Name = "FormattedText")]
-        public string FormattedText { get { return _privformattedtext; } set { _privformattedtext = value.Trim(); } }
+        public string FormattedText { get { return _privformattedtext; } set { _privformattedtext = (value ?? "").Trim(); } }
 
         [DataMember(Name = "UserID")] 
         public int UserID { get; set; } = int.MinValue;
@@ -33,7 +33,7 @@ namespace Model
 
         private string _privincorrectwords = "";
         [DataMember(Name = "IncorrectWords")] 
-        public string IncorrectWords { get { return _privincorrectwords; } set { _privincorrectwords = value.Trim(); } }
+        public string IncorrectWords { get { return _privincorrectwords; } set { _privincorrectwords = (value ?? "").Trim(); } }
 
         [DataMember(Name = "ImageSize")]
         public int ImageSize { get; set; } = int.MinValue;
