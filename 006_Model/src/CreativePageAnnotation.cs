@@ -24,11 +24,11 @@ namespace Model
 
         private string _privcomments = "";
         [DataMember(Name = "Comments")]
-        public string Comments { get { return _privcomments; } set { _privcomments = value.Trim(); } }
+        public string Comments { get { return _privcomments; } set { _privcomments = (value ?? "").Trim(); } }
 
         private string _privjson = "";
         [DataMember(Name = "JSON")]
-        public string JSON { get { return _privjson; } set { _privjson = value.Trim(); } }
+        public string JSON { get { return _privjson; } set { _privjson = (value ?? "").Trim(); } }
 
         /// <summary>
         /// Not a DataMember, so the creation time does not travel in the data contract.
