@@ -38,11 +38,12 @@ namespace Model
                 }
                 return _hashList;
             }
-            // Rebuilds the set from the given list and drops duplicates, but leaves the cached
-            // list untouched, so a later get still returns the older snapshot. A null list throws.
+            // Rebuilds the set from the given list and drops duplicates, and clears the cached
+            // list so the next get rebuilds it from the new set. A null list throws.
             set
             {
                 _hashSet = new HashSet<long>();
+                _hashList = null;
                 foreach (long v in value)
                 {
                     if (! _hashSet.Contains(v))
