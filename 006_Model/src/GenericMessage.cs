@@ -67,7 +67,7 @@ namespace  Model
                     if (RemoteVersion != null && RemoteVersion != "")
                     {
                         // SECEKIDZ-7925
-                        if (Convert.ToInt32(RemoteVersion.Replace(".", "")) < 3439)
+                        if (Convert.ToInt32(RemoteVersion.Replace(".", "")) < 3439 && Convert.ToInt32(RemoteVersion.Replace(".", "")).ToString().Length > 3)
                         {
                             _cannotHandleUkr = true;
                         }

@@ -29,6 +29,10 @@ namespace belveDex.Tests
             var toOldClient = new GenericMessage { RemoteInstallation = new Installation { Version = "3.4.3.0" } };
             toOldClient.Add("User", (IBelvedexUser)user);
             Assert.Equal((int)Language.English, user.InstructionLanguageID);
+            // A client with a three-part version such as 3.5.0 is not an old one.
+            user.InstructionLanguageID = (int)Language.Ukrainian;
+            new GenericMessage { RemoteInstallation = new Installation { Version = "3.5.0" } }.Add("User", (IBelvedexUser)user);
+            Assert.Equal((int)Language.Ukrainian, user.InstructionLanguageID);
         }
 
         [Fact]
