@@ -14,8 +14,8 @@ namespace Model
         public int PartnerID { get; set; } = int.MinValue;
 
         /// <summary>
-        /// SubPartnerID has no setter, so this field keeps int.MinValue unless changed inside the
-        /// class.
+        /// SubPartnerID has a private setter, so this field keeps int.MinValue unless changed inside the
+        /// class or by deserialization.
         /// </summary>
         private int _privsubpartnerid = int.MinValue;
 
@@ -25,6 +25,10 @@ namespace Model
             get
             {
                 return _privsubpartnerid;
+            }
+            private set
+            {
+                _privsubpartnerid = value;
             }
         }
 
