@@ -27,6 +27,7 @@ namespace Model
         /// This member has no DataMember attribute and no DataContract; keep the token out of any
         /// data-contract output.
         /// </summary>
+        [field: NonSerialized]
         public string SecurityToken { get; set; } = "";
     }
 }
