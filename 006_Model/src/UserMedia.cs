@@ -104,10 +104,13 @@ namespace Model
                 }
 
                 // For books, the SVG is written beside the archive under the same name, with
-                // ".zip" replaced by ".svg".
+                // ".zip" replaced by ".svg", or ".svg" appended when the name has no ".zip".
                 if (svg != null && folder == "books")
                 {
-                    owner.StorageBroker.WriteFileFromString(folder.ToLower(), filename.Replace(".zip", ".svg").ToLower(), 
+                    var svgName = filename.ToLower().Replace(".zip", ".svg");
+                    if (svgName == filename.ToLower())
+                        svgName += ".svg";
+                    owner.StorageBroker.WriteFileFromString(folder.ToLower(), svgName, 
                         svg, false);
                 }
             }
