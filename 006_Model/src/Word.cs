@@ -248,6 +248,7 @@ namespace Model
             for (int i = 0; i < syllables.Count; i++)
             {
                 string syllable = syllables[i].Spelling.ToLower().Normalize();
+                int prevend = endpos;
                 // Each search begins at the end of the last match, which keeps the syllables in
                 // order.
                 int foundpos = spellingLower.IndexOf(syllable, endpos);
@@ -282,6 +283,8 @@ namespace Model
                 }
                 else // because of typos, and wonky parentheses, just pass through
                 {
+                    if (endpos > prevend)
+                        DisplaySyllables.Add(new Tuple<string, bool>(AllFormatting.Substring(prevend, endpos - prevend), false));
                     // The piece is cut from the original-case text, using the lowercase length of
                     // the syllable.
                     var sylstr = AllFormatting.Substring(endpos, syllable.Length);
