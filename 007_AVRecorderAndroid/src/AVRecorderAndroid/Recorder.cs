@@ -156,8 +156,12 @@ namespace AVRecorderAndroid
         private void OnFinishedRecording()
         {
             // Finish requires an active recorder; calling it after StopRecording or a previous
-            // Finish throws because _recorder is null. Unlike StopRecording, it neither resets nor
+            // Finish throws because _recorder is null. Unlike StopRecording, it does not reset the
+            // recorder, but it releases the recorder and
             // releases the camera.
+            ReleaseCamera();
+
+            _recorder.Release();
             _recorder.Dispose();
             _recorder = null;
 
