@@ -705,8 +705,8 @@ namespace MobileDAL
             if (list.Count > 0)
             {
                 user = SQLiteTable.ReadRow(user, list[0]) as BelveDexUser;
+                user.EncryptedLoginPassword = dectoken(user);
             }
-            user.EncryptedLoginPassword = dectoken(user);
             LogWriter.LogMessage("ReadUser2: " + user.ID.ToString(), LogVerbosity.Min);
             user = ReadUserLanguages(user) as BelveDexUser;
 
@@ -2047,8 +2047,12 @@ namespace MobileDAL
 
                 string qry = "select  ID64,GroupID ,FileContextID, PageIndex,Title,UserID,BookID,SampleRate,BitDepth,BitRatekps,Channels,FileType,CompressionType,ChunkCount,ChunkSize,UpChunks,StartedDT,EndDT,IsComplete,ProcessedState,ByteSize,UploadedFilePosition,TargetText from RecMetaDataSQLite WHERE UserID=" + userID.ToString();
                 qry += " AND BookID=" + bookID.ToString();
+                // A file context below 1 stands for every context.
+                string contextFilter = fileContextID > 0 ? " AND FileContextID=?" : "";
+                object[] contextArgs = fileContextID > 0 ? new object[] { fileContextID } : new object[0];
+                qry += contextFilter;
                 bool foundRec = false;
-                List<RecMetaDataSQLite> list = Connection.Query<RecMetaDataSQLite>(qry);
+                List<RecMetaDataSQLite> list = Connection.Query<RecMetaDataSQLite>(qry, contextArgs);
                 Common.LogWriter.LogMessage("GetCurrentRecMetaData res:" + (list != null ? list.Count.ToString() : "null"), Common.LogVerbosity.Min);
                 if (list != null && list.Count > 0)
                 {
@@ -2079,7 +2083,8 @@ namespace MobileDAL
                     dict.Clear();
                     qry = "delete from RecMetaDataSQLite WHERE UserID=" + userID.ToString();
                     qry += " AND BookID=" + bookID.ToString();
-                    Connection.Query<RecMetaDataSQLite>(qry);
+                    qry += contextFilter;
+                    Connection.Query<RecMetaDataSQLite>(qry, contextArgs);
                     Common.LogWriter.LogMessage("GetCurrentRecMetaData DeleteRecordingAwards", Common.LogVerbosity.Min);
                     DeleteRecordingAwards(userID, bookID);
                 }
@@ -2328,7 +2333,7 @@ namespace MobileDAL
                 List<RecMetaData> lstCollectedRes = new List<RecMetaData>();
 
                 DateTime dtTwoWeeksBefore = DateTime.UtcNow.AddDays(-14);
-                string qry = "select * from RecMetaDataSQLite WHERE (PageIndex>-1 AND ID64>0 AND IsComplete=1 AND LastAccessedTicks > " + dtTwoWeeksBefore.Ticks.ToString() + ")";
+                string qry = "select * from RecMetaDataSQLite WHERE (PageIndex>-1 AND ID64>0 AND IsComplete=1 AND LastAccessedTicks < " + dtTwoWeeksBefore.Ticks.ToString() + ")";
 
                 List<RecMetaDataSQLite> list = Connection.Query<RecMetaDataSQLite>(qry);
                 if (list != null && list.Count > 0)
@@ -2721,8 +2726,8 @@ namespace MobileDAL
                     List<CreativePageSQLite> pgs = Connection.Query<CreativePageSQLite>("select *  from CreativePageSQLite WHERE CreativeGroupID=" + page.CreativeGroupID.ToString() + " AND PageIndex=" + page.PageIndex.ToString());
                     if (pgs.Count > 0)
                     {
-                        page.FormattedText = page.FormattedText.Replace("'", "''");
-                        Connection.Execute("update CreativePageSQLite SET ID64 = " + (page.ID64).ToString() + ", FormattedText='" + page.FormattedText + "' WHERE CreativeGroupID=" + ((page.CreativeGroupID > -1) ? page.CreativeGroupID : page.CreativeGroupID).ToString() + " AND PageIndex=" + page.PageIndex.ToString());
+                        string escapedText = page.FormattedText.Replace("'", "''");
+                        Connection.Execute("update CreativePageSQLite SET ID64 = " + (page.ID64).ToString() + ", FormattedText='" + escapedText + "' WHERE CreativeGroupID=" + ((page.CreativeGroupID > -1) ? page.CreativeGroupID : page.CreativeGroupID).ToString() + " AND PageIndex=" + page.PageIndex.ToString());
                     }
                     else
                     {

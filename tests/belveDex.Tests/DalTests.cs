@@ -25,6 +25,8 @@ namespace belveDex.Tests
             var read = SQLiteDAC.ReadUser(new BelveDexUser { ID = 9001 });
             Assert.Equal("store@test.example", read.Email);
             Assert.Equal("token-9001", read.EncryptedLoginPassword);
+            // A user the device does not hold keeps the token it has.
+            Assert.Equal("token-9009", SQLiteDAC.ReadUser(new BelveDexUser { ID = 9009, EncryptedLoginPassword = "token-9009" }).EncryptedLoginPassword);
             Assert.Equal(new[] { 1, 2 }, read.Languages.Select(l => l.LanguageID).OrderBy(l => l));
 
             Assert.True(SQLiteDAC.WriteSchoolClass(new SchoolClass { ID = 9002, ClassName = "Store class", SchoolID = 10, LanguageID = 1 }));
