@@ -285,9 +285,9 @@ namespace ViewModel
         {
             CurrentUserViewModel.NewListening();
             LogMessage("RMD PlayRecording: " + _avMgr.AVFile.Title);
-            // Playback waits, checking every 300 ms, for as long as the page's title matches the
-            // one currently being chunked.
-            while (_avMgr.AVFile.Title == AVSynchingProcess.TitleChunking)
+            // Playback waits up to 3 s, checking every 300 ms, while the page's title matches the
+            // one currently being chunked, then stops if it still matches.
+            for (int i = 0; i < 10 && _avMgr.AVFile.Title == AVSynchingProcess.TitleChunking; i++)
             {
                 System.Threading.Thread.Sleep(300);
             }
@@ -379,7 +379,7 @@ namespace ViewModel
                     }
                     break;
                 case RecordingStatus.Initialized: // Can start recording
-                    AVManager.StopRecording();
+                    _avMgr.StartRecording();
                     break;
                 case RecordingStatus.Recording: // Can end recording
                     AVManager.StopRecording();
@@ -599,6 +599,8 @@ namespace ViewModel
             {
                 if (SpaceWarning != null)
                     SpaceWarning();
+                if (_avMgr.RecordingStatus == RecordingStatus.Recording)
+                    _avMgr.SetStatus(RecordingStatus.Uninitialized);
                 return;
             }
 

@@ -609,6 +609,7 @@ namespace ViewModel
             }
             catch (Exception ex)
             {
+                TitleChunking = "";
                 UnlockFile(path);
                 file.IsUploading = false;
                 BookRecordingViewModel.UpdateRecMetaData(file);
