@@ -473,10 +473,11 @@ namespace ViewModel
                     }
                     catch (Exception ex)
                     {
-                        // Rethrowing ends the chunker thread; UploadData can start it only if its
-                        // state allows.
+                        // The error ends the chunker thread; it is dropped so the next RunChunker
+                        // builds a new one.
                         Console.WriteLine(ex);
-                        throw;
+                        LogWriter.LogMessage("RunChunker err: " + ex.Message, LogVerbosity.All);
+                        _chunkingThread = null;
                     }
                 }
                 );
