@@ -228,14 +228,14 @@ namespace ViewModel
                 CurrentSchool = results.Item2;
 
                 List<ISchoolUser> schools = CurrentUser.GetSchools();
-                // The ID is read before the null check below, so a null school from the server
-                // throws here instead of falling back to the stored school.
-                int selectedSchoolId = CurrentSchool.ID;
-
+                // The ID is read after the null check below, so a null school from the server
+                // falls back to the stored school.
                 if (CurrentSchool == null)
                 {
                     CurrentSchool = SQLiteDAC.ReadSchool();
                 }
+
+                int selectedSchoolId = CurrentSchool != null ? CurrentSchool.ID : 0;
 
                 // Subscriptions and books are refreshed only for a real school, one whose ID is
                 // above zero.
