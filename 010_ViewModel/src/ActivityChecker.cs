@@ -42,6 +42,7 @@ namespace ViewModel
                 }
                 
                 _running = true;
+                _stateChanged = StateChanged;
                 // A new thread starts only if none is alive; a live loop keeps running with the
                 // page set here.
                 if ((_thread == null) || (_thread.IsAlive == false)) {
@@ -52,7 +53,7 @@ namespace ViewModel
                             Thread.Sleep(1000);
                             // With StateChanged the loop does not stop on "opened", only on "read"
                             // or once the book view model is gone.
-                            if (BookViewModel == null || (BookViewModel.Book_PageOpened(PageNumber, DateTime.UtcNow) && StateChanged == false))
+                            if (BookViewModel == null || (BookViewModel.Book_PageOpened(PageNumber, DateTime.UtcNow) && _stateChanged == false))
                             {
                                 _running = false;                                
                             }
@@ -102,6 +103,7 @@ namespace ViewModel
         }
 
         private static bool _running;
+        private static bool _stateChanged;
         private static Thread _thread;
     }
 }
