@@ -79,11 +79,13 @@ namespace ViewModel
         {
             _origTimestamps = null;
             _filepath = filePath;
+            _filename = filePath;
+            _timestamps = null;
             if (fileSystem.FileExists(filePath))
                 _timestamps = System.IO.File.ReadAllText(filePath);
             LogMessage("content: " + _timestamps, LogVerbosity.DETAIL);
             // A second read happens only when the first gave nothing or only whitespace.
-            if (string.IsNullOrEmpty(_timestamps) || string.IsNullOrEmpty(_timestamps.Trim()))
+            if (fileSystem.FileExists(filePath) && (string.IsNullOrEmpty(_timestamps) || string.IsNullOrEmpty(_timestamps.Trim())))
             {
                 _timestamps = System.IO.File.ReadAllText(filePath);
                 LogMessage("content: " + _timestamps, LogVerbosity.DETAIL);
