@@ -25,6 +25,7 @@ namespace ViewModel
         /// subscription no matter how many view models are created.
         /// </summary>
         private static bool isSubsNoConnection = false;
+        private bool _ownsNoConnectionSubscription = false;
         private static DateTime _dtSyncDownload = DateTime.Parse("01/01/2000");
         private static int _appStoreID = int.MinValue;
         /// <summary>
@@ -83,17 +84,21 @@ namespace ViewModel
             {
                 EvdeLixClient.NoConnection += EvdeLixClient_NoConnection;
                 isSubsNoConnection = true;
+                _ownsNoConnectionSubscription = true;
             }
         }
 
         /// <summary>
-        /// The finalizer unsubscribes and clears the shared flag, so the next instance that is
-        /// constructed subscribes again.
+        /// The finalizer of the subscribing instance unsubscribes and clears the shared flag, so
+        /// the next instance that is constructed subscribes again.
         /// </summary>
         ~BaseViewModel()
         {
-            EvdeLixClient.NoConnection -= EvdeLixClient_NoConnection;
-            isSubsNoConnection = false;
+            if (_ownsNoConnectionSubscription)
+            {
+                EvdeLixClient.NoConnection -= EvdeLixClient_NoConnection;
+                isSubsNoConnection = false;
+            }
         }
 
         public void EvdeLixClient_NoConnection()
@@ -748,7 +753,7 @@ namespace ViewModel
             {
                 // The user's stored country takes precedence. The device country is used only when
                 // no positive country ID is set, and null is returned when neither finds a match.
-                if (CurrentUserViewModel?.User.CountryID > 0)
+                if (CurrentUserViewModel?.User?.CountryID > 0)
                 {
                     foreach (var country in Countries)
                     {
@@ -1483,7 +1488,7 @@ namespace ViewModel
                 {
                     // The dictionary is loaded once for the instruction language of the first
                     // reader and is not reloaded when that language changes.
-                    _localDict = LocalizationHelper.GetDictionary((Language)CurrentUser.InstructionLanguageID);
+                    _localDict = LocalizationHelper.GetDictionary(CurrentUser != null ? (Language)CurrentUser.InstructionLanguageID : DeviceUserLanguage);
                 }
                 return _localDict;
             }
