@@ -6,6 +6,7 @@ using Model;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -129,14 +130,14 @@ namespace ViewModel
             }
         }
 
-        static ConcurrentDictionary<int, DateTime> _changedStamps = new ConcurrentDictionary<int, DateTime>();
+        ConcurrentDictionary<int, DateTime> _changedStamps = new ConcurrentDictionary<int, DateTime>();
 
         /// <summary>
         /// Throttles change handling per id. A call for the same id within 3 seconds of the last
         /// accepted one returns false. An accepted call stores the current time, so repeated calls
         /// keep being dropped until 3 seconds pass after the last accepted one.
         /// </summary>
-        private static bool IsChangedAllowed(int id)
+        private bool IsChangedAllowed(int id)
         {
             try
             {
@@ -376,11 +377,11 @@ namespace ViewModel
                         }
                         if (attrib.Name == "width")
                         {
-                            attrib.Value = width.ToString();
+                            attrib.Value = width.ToString(CultureInfo.InvariantCulture);
                         }
                         if (attrib.Name == "height")
                         {
-                            attrib.Value = height.ToString();
+                            attrib.Value = height.ToString(CultureInfo.InvariantCulture);
                         }
                         // Matched without regard to case, so both "viewBox" and "viewbox" are
                         // rewritten.
@@ -428,11 +429,11 @@ namespace ViewModel
                     {
                         if (attrib.Name == "width")
                         {
-                            attrib.Value = width.ToString();
+                            attrib.Value = width.ToString(CultureInfo.InvariantCulture);
                         }
                         if (attrib.Name == "height")
                         {
-                            attrib.Value = height.ToString();
+                            attrib.Value = height.ToString(CultureInfo.InvariantCulture);
                         }
                     }
                 }
