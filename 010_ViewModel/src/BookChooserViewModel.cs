@@ -283,7 +283,7 @@ namespace ViewModel
             {
                 CurrentDisplayLevel = BaseViewModel.CurrentUserViewModel.User.ReadingLevelForCurrentLanguage;
             }
-            else
+            else if (BaseViewModel.CurrentUser.State != null)
             {
                 switch ((Language)langID)
                 {
@@ -922,7 +922,7 @@ namespace ViewModel
                     {
                         if (!thisBC.IsDownloaded && ShouldDownloadBook(thisBC) && thisBC.LanguageID == (int)language)
                         {
-                            DownloadBookQueue.AddLast(thisBC);
+                            lock (DownloadBookQueue) { DownloadBookQueue.AddLast(thisBC); }
                             WaitingForDownloadBooks.TryAdd(thisBC.ID, 0);
                         }
                     }
@@ -963,7 +963,7 @@ namespace ViewModel
                     // Immediate requests go to the front of the queue, so the worker takes them
                     // before books queued by the level scan. The same book may still appear later
                     // in the queue; the worker skips it once the cache shows it as downloaded.
-                    DownloadBookQueue.AddFirst(bc);
+                    lock (DownloadBookQueue) { DownloadBookQueue.AddFirst(bc); }
                     WaitingForDownloadBooks.TryAdd(bc.ID, 0);
                     StartDownloads();
                     return true;
@@ -1032,7 +1032,7 @@ namespace ViewModel
                                 BookChoice bc = null;
                                 try
                                 {
-                                    bc = DownloadBookQueue.First();
+                                    lock (DownloadBookQueue) { bc = DownloadBookQueue.First(); }
                                 }
                                 catch
                                 {
@@ -1047,11 +1047,12 @@ namespace ViewModel
                                 {
                                     break;
                                 }
-                                // Removing the head of the queue is not atomic with the First()
-                                // read above. The queue is a plain LinkedList that other threads
+                                // The entry is removed by value under the queue lock, since a new
+                                // head may be added after the First() read above. The queue is a
+                                // plain LinkedList that other threads
                                 // also append to, which is why the read is wrapped in its own try
                                 // block with a sleep-and-retry.
-                                DownloadBookQueue.RemoveFirst();
+                                lock (DownloadBookQueue) { DownloadBookQueue.Remove(bc); }
                                 LogMessage("invoking download ", LogVerbosity.Debug);
                                 bool isDownloaded = false;
                                 bool found = false, foundTest = false;
@@ -1696,7 +1697,7 @@ namespace ViewModel
                 }
 
             }
-            else if ((int)firstLang > 0)
+            else if ((int)firstLang > 0 && !allowedLangs.ContainsKey((int)BaseViewModel.CurrentLanguage))
             {
                 BaseViewModel.CurrentLanguage = firstLang;
             }
@@ -1773,6 +1774,7 @@ namespace ViewModel
         #region Json Methods 
         bool isSavingBookJsonRun;
         List<xWordsJSON> _bookJSONs;
+        Language _bookJSONsLanguage;
         private void SaveBookJSON(DictionaryJSON dictionaryJson)
 
         {
@@ -1783,9 +1785,9 @@ namespace ViewModel
                 return;
             }
 
-            isSavingBookJsonRun = true;
             if (dictionaryJson?.BooksJSON != null)
             {
+                isSavingBookJsonRun = true;
                 // This reuses the in-memory list cached by GetBookJSONs, so new entries are also
                 // added to that cache.
                 List<xWordsJSON> bookJSONs = GetBookJSONs((Language)dictionaryJson.LanguageID);
@@ -1834,10 +1836,12 @@ namespace ViewModel
         {
             try
             {
-                // The cache is not keyed by language. Once it is loaded, later calls return
-                // entries from the first language loaded, whatever language is passed.
-                if (_bookJSONs == null)
+                // The cache is reloaded when the requested language differs from the language
+                // that was loaded.
+                if (_bookJSONs == null || _bookJSONsLanguage != language)
                 {
+                    _bookJSONs = null;
+                    _bookJSONsLanguage = language;
                     string targetpath = _documentsPath + "/books/" + language.ToString().ToLower() + "/" + "xWordsJSON.txt";
                     if (_fileSystem.FileExists(targetpath))
                     {
@@ -1856,6 +1860,7 @@ namespace ViewModel
                         string bookJsons = _fileSystem.ReadAllText(targetpath);
                         _bookJSONs = JsonConvert.DeserializeObject<List<xWordsJSON>>(bookJsons);
                     }
+                    xWordsJson = _bookJSONs?.Find(s => s.BookID == bookID);
                 }
 
 
@@ -1871,8 +1876,10 @@ namespace ViewModel
         {
             try
             {
-                if (_bookJSONs == null)
+                if (_bookJSONs == null || _bookJSONsLanguage != language)
                 {
+                    _bookJSONs = null;
+                    _bookJSONsLanguage = language;
                     string targetpath = _documentsPath + "/books/" + language.ToString().ToLower() + "/" + "xWordsJSON.txt";
                     if (_fileSystem.FileExists(targetpath))
                     {
