@@ -524,14 +524,14 @@ namespace ViewModel
                         string[] remDefTitle = remDef.Title.Split('_');
                         // The leading ticks in the title date the default. For example,
                         // "638000000000000000_5_12_x_1" gives 638000000000000000.
-                        remDefTimeTicks = remDefTitle.Length > 0 ? Convert.ToInt64(remDefTitle[0]) : long.MinValue;
+                        remDefTimeTicks = remDefTitle.Length > 2 && remDefTitle[0] == "c" ? Convert.ToInt64(remDefTitle[2]) : remDefTitle.Length > 0 ? Convert.ToInt64(remDefTitle[0]) : long.MinValue;
                     }
                 }
                 
                 if (locDef != null)
                 {
                     string[] locDefTitle = locDef.Title.Split('_');
-                    locDefTimeTicks = locDefTitle.Length > 0 ? Convert.ToInt64(locDefTitle[0]) : long.MinValue;
+                    locDefTimeTicks = locDefTitle.Length > 2 && locDefTitle[0] == "c" ? Convert.ToInt64(locDefTitle[2]) : locDefTitle.Length > 0 ? Convert.ToInt64(locDefTitle[0]) : long.MinValue;
                 }
 
                 // isNewReset means the local default is newer than the server's: either it has no
@@ -625,7 +625,7 @@ namespace ViewModel
                         
 
                         string[] recTitle = recs.Title.Split('_');
-                        long remRecsTimeTicks = recTitle.Length > 0 ? Convert.ToInt64(recTitle[0]) : long.MinValue;
+                        long remRecsTimeTicks = recTitle.Length > 2 && recTitle[0] == "c" ? Convert.ToInt64(recTitle[2]) : recTitle.Length > 0 ? Convert.ToInt64(recTitle[0]) : long.MinValue;
 
                         // localPage is computed but not read afterwards.
                         bool localPage = def != null && def.Title.Contains(remRecsTimeTicks.ToString());
@@ -1185,6 +1185,7 @@ namespace ViewModel
             try
             {
                 RecMetaData rmd = new RecMetaData();
+                string sourceName = filename;
                 filename = GetSimpleFileName(filename);
                 string[] pnodes = filename.Split('_');
                 rmd.Title = filename;
@@ -1207,7 +1208,7 @@ namespace ViewModel
                 rmd.BookID = Convert.ToInt32(pnodes[2+ addFlag]);
                 // 3 is index "x"
                 rmd.PageIndex = Convert.ToInt32(pnodes[3 + addFlag]);
-                rmd.CompressionTypeEnum = filename.Contains(".aac") ? CompressionType.Aac : filename.Contains(".wav") ? CompressionType.Wav : CompressionType.Unknown;
+                rmd.CompressionTypeEnum = sourceName.Contains(".aac") ? CompressionType.Aac : sourceName.Contains(".wav") ? CompressionType.Wav : CompressionType.Unknown;
                 // Only a ".aac" suffix is stripped before parsing; other extensions reaching here
                 // make Convert throw, which returns null.
                 rmd.FileType = Convert.ToInt32(pnodes[4 + addFlag].EndsWith(".aac") ? pnodes[4 + addFlag].Replace(".aac", "").Replace(".wav", "") : pnodes[4 + addFlag]);
