@@ -56,14 +56,17 @@ namespace ViewModel
 
             // wasEmpty is true when recordings exist, and only then are the workers woken.
             bool wasEmpty = _recordings.Any();
-            DownloadQueue.Clear();
-            foreach (int inx in _recordings.Keys.OrderBy(x => x).ToArray())
+            lock (_downloadLock)
             {
-                // Only pages at or after pageIndex are queued, in ascending order; earlier pages
-                // are not downloaded.
-                if (inx >= pageIndex && _recordings[inx] != null && !_recordings[inx].IsLocal)
+                DownloadQueue.Clear();
+                foreach (int inx in _recordings.Keys.OrderBy(x => x).ToArray())
                 {
-                    DownloadQueue.Enqueue(_recordings[inx]);
+                    // Only pages at or after pageIndex are queued, in ascending order; earlier pages
+                    // are not downloaded.
+                    if (inx >= pageIndex && _recordings[inx] != null && !_recordings[inx].IsLocal)
+                    {
+                        DownloadQueue.Enqueue(_recordings[inx]);
+                    }
                 }
             }
 
@@ -123,6 +126,7 @@ namespace ViewModel
 
         private static Thread _downloadingThread;
         private static bool _downloadingFlag = false;
+        private static readonly object _downloadLock = new object();
         #endregion
 
         public delegate void RecordingDownloadStartedHandler(int bookID, int pageIndex);
@@ -152,19 +156,26 @@ namespace ViewModel
                                     // when full, the loop spins without dequeuing.
                                     if (DownloadingRecords.Count < 3) // only download 3 at a time
                                     {
-                                        RecMetaData rec = DownloadQueue.Dequeue();
+                                        RecMetaData rec;
+                                        lock (_downloadLock)
+                                        {
+                                            rec = DownloadQueue.Count > 0 ? DownloadQueue.Dequeue() : null;
+                                        }
                                         // Records for a different user or book than the latest
                                         // request, or deleted remotely, are dropped from the
                                         // queue.
-                                        if (rec.UserID == DownloadUserID && rec.BookID == DownloadBookID && !AVManager.DeletedRemoteRecords.Contains(rec.ID64))
+                                        if (rec != null && rec.UserID == DownloadUserID && rec.BookID == DownloadBookID && !AVManager.DeletedRemoteRecords.Contains(rec.ID64))
                                         {
                                             // add a start element to be matched in check
+                                            lock (_downloadLock)
+                                            {
                                             if (DownloadingRecords.FirstOrDefault(x => x.Item1.ID64 == rec.ID64) == null)
                                             {
                                                 List<double> dummy = new List<double>();
                                                 dummy.Add(-1);
                                                 DownloadingRecords.Add(new Tuple<RecMetaData, List<double>>(rec, dummy));
                                                 _downloadingFlag = true;
+                                            }
                                             }
 
                                             RecordingDownloadStarted?.Invoke(rec.BookID, rec.PageIndex);
@@ -178,7 +189,7 @@ namespace ViewModel
                                             {
                                                 // A failed fetch is requeued at the back, so it is
                                                 // retried after the rest of the queue.
-                                                DownloadQueue.Enqueue(rec); // stick it back on the queue, and revisit
+                                                lock (_downloadLock) { DownloadQueue.Enqueue(rec); } // stick it back on the queue, and revisit
                                                 LogMessage("BookRecordingVM Download err (GetUserRecording): " + en.Message, LogVerbosity.Minimum);
                                                 continue;
                                             }
@@ -195,6 +206,8 @@ namespace ViewModel
                                                 UpdateRecMetaData(rec);
 
                                                 RecordingStateUpdate?.Invoke(DownloadUserID, DownloadBookID, rec.PageIndex, UserAVRecordingState.Recorded); 
+                                                lock (_downloadLock)
+                                                {
                                                 var d = DownloadingRecords.FirstOrDefault(x => x.Item1.ID64 == rec.ID64);
                                                 if (d != null)
                                                 {
@@ -217,6 +230,7 @@ namespace ViewModel
                                                 if (DownloadingRecords.Any())
                                                 {
                                                     _downloadingFlag = true;
+                                                }
                                                 }
                                             }
                                         }
@@ -261,6 +275,9 @@ namespace ViewModel
                         {
                             try
                             {
+                                List<Tuple<RecMetaData, double>> updates = new List<Tuple<RecMetaData, double>>();
+                                lock (_downloadLock)
+                                {
                                 // check downloading status
                                 if (DownloadingRecords != null && DownloadingRecords.Any())
                                 {
@@ -277,13 +294,17 @@ namespace ViewModel
                                                 // completion is always reported.
                                                 double percent = downloading.Item2.Last() == 100 ? downloading.Item2.Last() : d;
                                                 downloading.Item2.Add(percent);
-                                                RecordingDownloading?.Invoke(rec.BookID, rec.PageIndex, percent);
+                                                updates.Add(new Tuple<RecMetaData, double>(rec, percent));
 
                                                 if (percent >= 100) // completed
                                                 {
                                                     completedRecords.Add(downloading);
                                                 }
                                             }
+                                        }
+                                        else
+                                        {
+                                            completedRecords.Add(downloading); // no longer for the current user and book
                                         }
                                     }        
                                     
@@ -297,6 +318,11 @@ namespace ViewModel
                                 {
                                     _downloadingFlag = false;
                                     continue; // next
+                                }
+                                }
+                                foreach (var u in updates)
+                                {
+                                    RecordingDownloading?.Invoke(u.Item1.BookID, u.Item1.PageIndex, u.Item2);
                                 }
                             }
                             catch (Exception ex)
