@@ -300,6 +300,7 @@ namespace ViewModel
             UpdateButtonState = null;
             UpdatePlayButtonState = null;
             UpdateVolume = null;
+            AudioAccessChanged = null;
 
             UpdatePageState = null;
             UnassignedWarning = null;
