@@ -231,12 +231,12 @@ namespace ViewModel
 
         /// <summary>
         /// Builds a fresh view model, which may read from the database, and returns the first
-        /// sorted class for the language. The filter checks CurrentUser.ID, not userID.
+        /// sorted class for the language that has userID as a member.
         /// </summary>
         public static ISchoolClass GetClassForUserLang(int userID, Language lang)
         {
             var classesView = new ClassesViewModel(0, 0, 0, 0, 0, 0, null);
-            foreach (var aClass in classesView.Classes.Where(c => c.Members.ContainsKey(CurrentUser.ID)).ToArray())
+            foreach (var aClass in classesView.Classes.Where(c => c.Members.ContainsKey(userID)).ToArray())
             {
                 if (aClass.LanguageID == (int)lang)
                 { 
