@@ -135,22 +135,24 @@ namespace ViewModel
             this._currentCreativeBook.ModifiedDT = DateTime.UtcNow;
             this._currentCreativeBook.IsUpdatedOnServer = false;
             bool res = SQLiteDAC.WriteCreativeBook(_currentCreativeBook);
+            this.PreviousSavedPageText = this.CurrentPageText;
             if (Reachability.IsOnline())
             {
-                // The server save runs in the background without being awaited: the value returned
-                // is the local write result, and the later server copy replaces
-                // _currentCreativeBook whenever it arrives.
-                Task task = Task.Run(() =>
+                // The server save runs in the background and is awaited: the value returned
+                // includes the write of the server copy, which replaces _currentCreativeBook only
+                // when the page text has not changed since this save.
+                Model.CreativeBook creativeBook = await Task.Run(() => SaveCurrentCurrentBookOnServer()).ConfigureAwait(false);
+                if (creativeBook != null && creativeBook.ID64 > 0 && this.CurrentPageText == this.PreviousSavedPageText)
                 {
-                    Model.CreativeBook creativeBook = SaveCurrentCurrentBookOnServer();
-                    if (creativeBook != null && creativeBook.ID64 > 0)
-                    {
-                        _currentCreativeBook = creativeBook;
-                        res = SQLiteDAC.WriteCreativeBook(_currentCreativeBook);
-                    }
-                });
+                    _currentCreativeBook = creativeBook;
+                    res = SQLiteDAC.WriteCreativeBook(_currentCreativeBook);
+                }
+                else if (creativeBook != null && creativeBook.ID64 > 0)
+                {
+                    // The newer text stays; it keeps the server's id, so its next save updates that copy.
+                    _currentCreativeBook.ID64 = creativeBook.ID64;
+                }
             }
-            this.PreviousSavedPageText = this.CurrentPageText;
             return  res;
         }
 
@@ -159,7 +161,7 @@ namespace ViewModel
             // Status must be Submitted before saving so that both the local and the server copy
             // carry it.
             this.BookStatus = Common.Enums.BookStatus.Submitted;
-            bool ret = await SaveCreativeBook();
+            bool ret = await SaveCreativeBook().ConfigureAwait(false);
             this.PreviousSavedPageText = this.CurrentPageText;
             this.PreviousSendText = this.CurrentPageText;
             return ret;
