@@ -105,7 +105,7 @@ namespace ViewModel
                     }
                     if (CurrentSchool != null && CurrentSchool.ID > 0)
                     {
-                        var users = SQLiteDAC.ReadAllUsers((int)Enums.UserType.Teacher);
+                        var users = SQLiteDAC.ReadAllUsers(2);
                         // Home access counts as active when exactly one stored user belongs to the
                         // current school, is a student, and has a code.
                         if (users.Count == 1 && users[0].InstitutionID == CurrentSchool.ID && users[0].UserEnumType == Common.Enums.UserType.Student && users[0].EncryptedLoginPassword.Trim() != "")
