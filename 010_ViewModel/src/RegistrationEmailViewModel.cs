@@ -137,8 +137,8 @@ namespace ViewModel
 
             lock (Ec2Object)
             {
-                // The timestamp is set before the server call, so even a failed attempt blocks a
-                // retry for 10 seconds.
+                // The timestamp is set before the server call and cleared again when the attempt
+                // fails, so only a successful attempt blocks a retry for 10 seconds.
                 _finalizeTimeStamp = DateTime.UtcNow;
 
                 if (CurrentUser == null)
@@ -156,12 +156,14 @@ namespace ViewModel
 
                 if (dbUser == null)
                 {
+                    _finalizeTimeStamp = DateTime.MinValue;
                     return RegisterResponse.OtherError;
                 }
 
                 // The server marks an email it refused by sending back an empty Email.
                 if (dbUser.Email.Trim() == "") // error register mail
                 {
+                    _finalizeTimeStamp = DateTime.MinValue;
                     return RegisterResponse.Exists;
                 }
                 else

@@ -241,6 +241,9 @@ namespace belveDex.Tests
             Assert.Equal("regEmailVM_PWWarning", RegistrationEmailViewModel.ValidateEmailRegister("robin.reed@home.example", "Gardening"));
             Assert.Equal("regEmailVM_PWWarning", RegistrationEmailViewModel.ValidateEmailRegister("robin.reed@home.example", "Gard3n"));
             Assert.Equal("regEmailVM_existsWarning", RegistrationEmailViewModel.ValidateEmailRegister("Pat.Parent@home.example", "Garden2024"));
+            // An attempt the server refuses does not hold back the next one.
+            (BaseViewModel.CurrentUser.Email, BaseViewModel.CurrentUser.EncryptedPassword) = ("pat.parent@home.example", "Garden2024");
+            Assert.Equal(RegisterResponse.Exists, RegistrationEmailViewModel.FinalizeRegistration());
             Assert.Equal("0", RegistrationEmailViewModel.ValidateEmailRegister("robin.reed@home.example", "Garden2024"));
             var robin = OnServer(() => Store.Clone(Store.ByEmail("robin.reed@home.example").User));
             Assert.Equal(("Robin", "Reed", 0, 2, UserType.Parent, false), (robin.Firstname, robin.Lastname, robin.GenderID, robin.CountryID, robin.UserEnumType, robin.IsConfirmed));
