@@ -570,8 +570,11 @@ namespace ViewModel
                 }
                 var currentrecord = BookRecordingViewModel.Recordings.FirstOrDefault(r => r.Value.ID64 == recordingID).Value as RecMetaData;
                 // This replaces the recording's local award list with just this award.
-                currentrecord.Awards = new List<RecordingAward>() { recordingAward };
-                SQLiteDAC.UpsertRecordingAwards(currentrecord);
+                if (currentrecord != null)
+                {
+                    currentrecord.Awards = new List<RecordingAward>() { recordingAward };
+                    SQLiteDAC.UpsertRecordingAwards(currentrecord);
+                }
                 return true;
             }
             catch (Exception ex)
@@ -654,7 +657,7 @@ namespace ViewModel
                         if (((BelveDexUser)UserViewModel.User).BooksProgress.ContainsKey(bookid))
                         {
                             var bp = ((BelveDexUser)UserViewModel.User).BooksProgress[bookid];
-                            if (userLang.IsListeningRequired || !checkRequired)
+                            if ((userLang != null && userLang.IsListeningRequired) || !checkRequired)
                             {
                                 if (bp.IsBookListened)
                                 {
@@ -719,7 +722,7 @@ namespace ViewModel
                         if (((BelveDexUser)UserViewModel.User).BooksProgress.ContainsKey(bookid))
                         {
                             var bp = ((BelveDexUser)UserViewModel.User).BooksProgress[bookid];
-                            if (userLang.IsReadingRequired || !checkRequired)
+                            if ((userLang != null && userLang.IsReadingRequired) || !checkRequired)
                             {
                                 if (bp.IsBookRead)
                                 {
@@ -776,15 +779,15 @@ namespace ViewModel
                 var userLang = UserViewModel.User.GetLanguages().FirstOrDefault(s => s.LanguageID == (int)this.SelectedLanguage);
                 foreach (var bookId in BookChooserViewModel.BookChoiceViewModelDictionary[this.SelectedLanguage][readingLevel].Where(s => s.Value.BookType != BookType.WritersWorkshop).Select(a => a.Key))
                 {
-                    if (userLang.IsReadingRequired)
+                    if (userLang?.IsReadingRequired == true)
                     {
                         cnt = cnt + 1;
                     }
-                    if (userLang.IsListeningRequired)
+                    if (userLang?.IsListeningRequired == true)
                     {
                         cnt = cnt + 1;
                     }
-                    if (userLang.IsRecordingRequired)
+                    if (userLang?.IsRecordingRequired == true)
                     {
                         cnt = cnt + 1;
                     }
@@ -793,15 +796,15 @@ namespace ViewModel
                     if (((BelveDexUser)UserViewModel.User).BooksProgress.ContainsKey(bookid))
                     {
                         var bp = ((BelveDexUser)UserViewModel.User).BooksProgress[bookid];
-                        if (userLang.IsReadingRequired && bp.IsBookRead)
+                        if (userLang?.IsReadingRequired == true && bp.IsBookRead)
                         {
                             realCnt = realCnt + 1;
                         }
-                        if (userLang.IsListeningRequired && bp.IsBookListened)
+                        if (userLang?.IsListeningRequired == true && bp.IsBookListened)
                         {
                             realCnt = realCnt + 1;
                         }
-                        if (userLang.IsRecordingRequired && bp.IsBookRecorded)
+                        if (userLang?.IsRecordingRequired == true && bp.IsBookRecorded)
                         {
                             realCnt = realCnt + 1;
                         }
@@ -873,7 +876,7 @@ namespace ViewModel
                     cnt = cnt + 1;
                     if (((BelveDexUser)UserViewModel.User).BooksProgress.ContainsKey(bookid))
                     {
-                        if (userLang.IsRecordingRequired || !checkRequired)
+                        if ((userLang != null && userLang.IsRecordingRequired) || !checkRequired)
                         {
                             if (((BelveDexUser)UserViewModel.User).BooksProgress[bookid].IsBookRecorded)
                             {
