@@ -84,8 +84,8 @@ public abstract class UserCollectionViewModel : BaseViewModel, IUserCollection, 
         return (IBelvedexUser.TeacherStatus)enumTeacherStatus switch
         {
             IBelvedexUser.TeacherStatus.ACTIVE => "",
-            IBelvedexUser.TeacherStatus.PENDING => LocalizedString("accountSelectVM_Invited"),
-            IBelvedexUser.TeacherStatus.INVITED => LocalizedString("accountSelectVM_Pending"),
+            IBelvedexUser.TeacherStatus.PENDING => LocalizedString("accountSelectVM_Pending"),
+            IBelvedexUser.TeacherStatus.INVITED => LocalizedString("accountSelectVM_Invited"),
             _ => "",
         };
     }
