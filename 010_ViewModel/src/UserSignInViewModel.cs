@@ -390,18 +390,22 @@ namespace ViewModel
             if (firstname.Trim().Length < 2)
             {
                 errorStr = LocalizedString("regNameVM_firstwarning");
+                return errorStr;
             }
             else if(lastname.Trim().Length<2)
             {
                 errorStr = LocalizedString("regNameVM_lastwarning");
+                return errorStr;
             }else if(containsNumber==false || password.Length<8) {
                 errorStr = LocalizedString("regEmailVM_PWWarning");
+                return errorStr;
             }
             EvdeLixClient ac = new EvdeLixClient();
             var retVal = ac.CheckCode(CurrentUser, confirmationCode, CurrentSchool);
             if (retVal.Item1 == 1 && retVal.Item2 != null)
             {
                 CurrentUser = retVal.Item2;
+                errorStr = "";
             }
             else
             {
