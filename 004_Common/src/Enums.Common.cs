@@ -125,7 +125,7 @@ namespace Common.Enums
     /// <summary>
     /// The book layout. Each generation of the book screen names the same three layouts: text only
     /// (the picture hidden, the text area full screen), text with picture, picture only (the text
-    /// area folded away, BookView.10); a swipe up steps from the picture to the text.
+    /// area folded away, BookView.LayoutAnimation); a swipe up steps from the picture to the text.
     /// </summary>
     public enum BookViewState
     {

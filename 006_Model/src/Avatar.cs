@@ -70,9 +70,9 @@ namespace Model
             }
         }
         [DataMember(Name = "ID")]
-        public int ID { get; set; } = -2147483648;
+        public int ID { get; set; } = int.MinValue;
         [DataMember(Name = "UserType")]
-        public int UserType { get; set; } = -2147483648;
+        public int UserType { get; set; } = int.MinValue;
         public bool IsDownloaded { get; set; }
         /// <summary>
         /// Title fields start empty rather than null, so the getters never return null unless

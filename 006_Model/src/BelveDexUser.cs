@@ -50,7 +50,7 @@ namespace Model
         /// <summary>
         /// Bytes per megabyte, used to compare MonthlyBW (bytes) with MonthlyMaxMB (megabytes).
         /// </summary>
-        private const int V = 1024 * 1024;
+        private const int BytesPerMegabyte = 1024 * 1024;
         private UserMedia _photo;
         private RegistrationStatus _regStatus;
         private IStorageBroker _storageBroker;
@@ -336,7 +336,7 @@ namespace Model
         /// 1000 gives 0.5. A zero limit divides to infinity or NaN rather than throwing, since this
         /// is float division.
         /// </summary>
-        public float UsageRate { get { return MonthlyBW / (float)(MonthlyMaxMB * V); } }
+        public float UsageRate { get { return MonthlyBW / (float)(MonthlyMaxMB * BytesPerMegabyte); } }
         /// <summary>
         /// Empty when no positive monthly limit is set, so an unset limit (long.MinValue) shows
         /// nothing.
@@ -363,7 +363,7 @@ namespace Model
                     if (nm > 1024 * 1024 * 1024)
                         currstr2 = Math.Round((decimal)(nm * 1.0f / (1024 * 1024 * 1024)), 2).ToString() + " GB of ";
                     else
-                        currstr2 = Math.Round((decimal)(nm * 1.0f / (1024 * 1024)), 2).ToString() + " MB of ";
+                        currstr2 = Math.Round((decimal)(nm * 1.0f / BytesPerMegabyte), 2).ToString() + " MB of ";
                     LogWriter.LogMessage("currstr " + currstr2);
 
                     return "Monthly Usage: " + currstr2 + currstr;

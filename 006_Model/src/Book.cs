@@ -344,10 +344,10 @@ namespace Model
         /// Gets or sets the value of ID.
         /// </summary>
         [DataMember(Name = "ID")]
-        public int ID { get; set; } = -2147483648;
-        public int CreatedBy { get; set; } = -2147483648;
-        public int ModifiedBy { get; set; } = -2147483648;
-        public int LockLevel { get; set; } = -2147483648;
+        public int ID { get; set; } = int.MinValue;
+        public int CreatedBy { get; set; } = int.MinValue;
+        public int ModifiedBy { get; set; } = int.MinValue;
+        public int LockLevel { get; set; } = int.MinValue;
         public BookLockLevel LockLevelEnum
         {
             get
@@ -360,8 +360,8 @@ namespace Model
             }
         }
         [DataMember(Name = "TimestamperID")]
-        public int TimestamperID { get; set; } = -2147483648;
-        public int EditorID { get; set; } = -2147483648;
+        public int TimestamperID { get; set; } = int.MinValue;
+        public int EditorID { get; set; } = int.MinValue;
         /// <summary>
         /// Gets or sets the value of Title.
         /// </summary>
@@ -398,9 +398,9 @@ namespace Model
         }
         private string _privdirectoryname = "";
         [DataMember(Name = "LanguageID")]
-        public int LanguageID { get; set; } = -2147483648;
+        public int LanguageID { get; set; } = int.MinValue;
         [DataMember(Name = "BookTypeID")]
-        public int BookTypeID { get; set; } = -2147483648;
+        public int BookTypeID { get; set; } = int.MinValue;
         public BookType BookType
         {
             get
@@ -420,9 +420,9 @@ namespace Model
             }
         }
         [DataMember(Name = "ReadingLevel")]
-        public int ReadingLevel { get; set; } = -2147483648;
+        public int ReadingLevel { get; set; } = int.MinValue;
         [DataMember(Name = "PageCount")]
-        public int PageCount { get; set; } = -2147483648;
+        public int PageCount { get; set; } = int.MinValue;
         [DataMember(Name = "IsDeleted")]
         public bool IsDeleted { get; set; }
         public bool IsBlocked { get; set; }
@@ -467,11 +467,11 @@ namespace Model
         /// <summary>
         /// The OriginalBookID stores the ID of the parent book if this book is a derivative - e.g. audio only will have the original book ID of the original book.
         /// </summary>
-        public int OriginalBookID { get; set; } = -2147483648;
+        public int OriginalBookID { get; set; } = int.MinValue;
         public bool PublishFlag { get; set; }
         public bool LandscapeIsSetBigSize { get; set; }
         [DataMember(Name = "BookOrder")]
-        public int BookOrder { get; set; } = -2147483648;
+        public int BookOrder { get; set; } = int.MinValue;
         public bool PortraitIsSetBigSize { get; set; }
         [DataMember(Name = "Illustrators")]
         public string Illustrators { get; set; } = "";
@@ -619,7 +619,7 @@ namespace Model
         /// This is the size in bytes of the book plus audio and video files if they exist.
         /// </summary>
         [DataMember(Name = "ZipFileSizeInBytes")]
-        public int ZipFileSizeInBytes { get; set; } = -2147483648;
+        public int ZipFileSizeInBytes { get; set; } = int.MinValue;
 
         /// <summary>
         /// Stores information about the current page of the book.

@@ -66,7 +66,6 @@ namespace  Model
                     // With no remote version the client is assumed able to handle Ukrainian.
                     if (RemoteVersion != null && RemoteVersion != "")
                     {
-                        // SECEKIDZ-7925
                         if (Convert.ToInt32(RemoteVersion.Replace(".", "")) < 3439 && Convert.ToInt32(RemoteVersion.Replace(".", "")).ToString().Length > 3)
                         {
                             _cannotHandleUkr = true;

@@ -100,16 +100,16 @@ namespace Model
                 {
                     // Remaining minutes of the oldest action; example 10080 duration, 2000 minutes
                     // elapsed gives 8080.
-                    int mtnxt = DurationInMinutes - (int)(DateTime.UtcNow - OldestActionDT).TotalMinutes;
+                    int minutesLeft = DurationInMinutes - (int)(DateTime.UtcNow - OldestActionDT).TotalMinutes;
                     // Already overdue resets to a full duration rather than returning zero or a
                     // negative wait.
-                    if (mtnxt <= 0)
+                    if (minutesLeft <= 0)
                     {
                         return DurationInMinutes;
                     }
                     else
                     {
-                        return mtnxt;
+                        return minutesLeft;
                     }
                 }
             }

@@ -18,7 +18,7 @@ namespace Model
         /// </summary>
         public RecMetaData()
         {
-            this.FileType = 1;
+            this.FileType = (int)Enums.FileType.Recording;
         }
 
         /// <summary>
@@ -47,25 +47,25 @@ namespace Model
         /// marker throughout this class.
         /// </summary>
         [DataMember(Name = "ID64")]
-        public Int64 ID64 { get; set; } = -9223372036854775808L;
+        public Int64 ID64 { get; set; } = long.MinValue;
         [DataMember(Name = "Title")]
         public string Title { get; set; } = "";
         [DataMember(Name = "TargetText")]
         public string TargetText { get; set; } = "";
         [DataMember(Name = "UserID")]
-        public int UserID { get; set; } = -2147483648;
+        public int UserID { get; set; } = int.MinValue;
         /// <summary>
         /// Not a DataMember, so this value is lost on data contract serialization.
         /// </summary>
-        public int InstitutionID { get; set; } = -2147483648;
+        public int InstitutionID { get; set; } = int.MinValue;
         [DataMember(Name = "EncryptionKey")]
         public string EncryptionKey { get; set; } = "";
         [DataMember(Name = "BookID")]
-        public int BookID { get; set; } = -2147483648;
+        public int BookID { get; set; } = int.MinValue;
         [DataMember(Name = "LanguageID")]
-        public int LanguageID { get; set; } = -2147483648;
+        public int LanguageID { get; set; } = int.MinValue;
         [DataMember(Name = "PageCount")]
-        public int PageCount { get; set; } = -2147483648;
+        public int PageCount { get; set; } = int.MinValue;
         [DataMember(Name = "PagesComplete")]
         public int PagesComplete
         {
@@ -84,25 +84,25 @@ namespace Model
                 _privpagescomplete = value;
             }
         }
-        private int _privpagescomplete = -2147483648;
+        private int _privpagescomplete = int.MinValue;
         [DataMember(Name = "PageIndex")]
-        public int PageIndex { get; set; } = -2147483648;
+        public int PageIndex { get; set; } = int.MinValue;
         [DataMember(Name = "SampleRate")]
         public double SampleRate { get; set; } = -1.7976931348623157E+308;
         [DataMember(Name = "BitDepth")]
-        public int BitDepth { get; set; } = -2147483648;
+        public int BitDepth { get; set; } = int.MinValue;
         [DataMember(Name = "BitRatekps")]
-        public int BitRatekps { get; set; } = -2147483648;
+        public int BitRatekps { get; set; } = int.MinValue;
         [DataMember(Name = "Channels")]
-        public int Channels { get; set; } = -2147483648;
+        public int Channels { get; set; } = int.MinValue;
         [DataMember(Name = "FileType")]
-        public int FileType { get; set; } = -2147483648;
+        public int FileType { get; set; } = int.MinValue;
         [DataMember(Name = "FileContextID")]
-        public int FileContextID { get; set; } = -2147483648;
+        public int FileContextID { get; set; } = int.MinValue;
         [DataMember(Name = "GroupID")]
-        public Int64 GroupID { get; set; } = -9223372036854775808L;
+        public Int64 GroupID { get; set; } = long.MinValue;
         [DataMember(Name = "Grade")]
-        public int Grade { get; set; } = -2147483648;
+        public int Grade { get; set; } = int.MinValue;
         /// <summary>
         /// Rounded percentage of pages done, for example 3 of 8 pages gives 3 / 0.08 = 37.5, which
         /// rounds to 38 (banker's rounding). It is 0 while PageCount is unset or below 1, and it
@@ -135,7 +135,7 @@ namespace Model
             }
         }
         [DataMember(Name = "CompressionType")]
-        public int CompressionType { get; set; } = -2147483648;
+        public int CompressionType { get; set; } = int.MinValue;
         private DateTime _privstarteddt = DateTime.MinValue;
         public DateTime LastAccessedDT { get; set; } = DateTime.MinValue;
         [DataMember(Name = "StartedDT")]
@@ -178,7 +178,7 @@ namespace Model
         /// Stores the duration of the recording from start to end - NOT the duration of the actual audio portion of the recording
         /// </summary>
         [DataMember(Name = "DurationMS")]
-        public int DurationMS { get; set; } = -2147483648;
+        public int DurationMS { get; set; } = int.MinValue;
         [DataMember(Name = "IsComplete")]
         public bool IsComplete { get; set; }
         [DataMember(Name = "IsDeleted")]
@@ -187,24 +187,24 @@ namespace Model
         /// This value is the size of the Chunk portion of the recording - it does not include the start or end of DARE xml portions of the recording text file
         /// </summary>
         [DataMember(Name = "ChunkSize")]
-        public int ChunkSize { get; set; } = -2147483648;
+        public int ChunkSize { get; set; } = int.MinValue;
         [DataMember(Name = "ByteSize")]
-        public Int64 ByteSize { get; set; } = -9223372036854775808L;
+        public Int64 ByteSize { get; set; } = long.MinValue;
         [DataMember(Name = "UploadedFilePosition")]
-        public Int64 UploadedFilePosition { get; set; } = -9223372036854775808L;
+        public Int64 UploadedFilePosition { get; set; } = long.MinValue;
         [DataMember(Name = "UpChunks")]
         public string UpChunks { get; set; } = "";
         
         [DataMember(Name = "ChunkCount")]
-        public int ChunkCount { get; set; } = -2147483648;
+        public int ChunkCount { get; set; } = int.MinValue;
         [DataMember(Name = "ChildLevel")]
-        public int ChildLevel { get; set; } = -2147483648;
+        public int ChildLevel { get; set; } = int.MinValue;
         [DataMember(Name = "ServerID")]
-        public int ServerID { get; set; } = -2147483648;
+        public int ServerID { get; set; } = int.MinValue;
         [DataMember(Name = "ProcessedState")]
-        public int ProcessedState { get; set; } = -2147483648;
+        public int ProcessedState { get; set; } = int.MinValue;
         [DataMember(Name = "EncType")]
-        public int EncType { get; set; } = -2147483648;
+        public int EncType { get; set; } = int.MinValue;
         public Common.Enums.RecordingEncryption EncTypeEnum
         {
             get
@@ -217,7 +217,7 @@ namespace Model
             }
         }
         [DataMember(Name = "ClassID")]
-        public int ClassID { get; set; } = -2147483648;
+        public int ClassID { get; set; } = int.MinValue;
 
         [DataMember(Name = "Awards")]
         public List<RecordingAward> Awards { get; set; }
