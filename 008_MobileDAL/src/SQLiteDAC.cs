@@ -47,14 +47,14 @@ namespace MobileDAL
 
             try
             {
-                JSONObjectsSQLite sqlInstallation = new JSONObjectsSQLite();
+                JSONObjectsSQLite sqlLastLogins = new JSONObjectsSQLite();
                 
-                sqlInstallation.TypeID = ((int)LocalSettings.CodeType.LastLoginMarkers);
-                sqlInstallation.InstanceID = (int)1;
+                sqlLastLogins.TypeID = ((int)LocalSettings.CodeType.LastLoginMarkers);
+                sqlLastLogins.InstanceID = 1;
 
-                sqlInstallation.JSON = JsonSerializer.Serialize(dict, LastLoginJsonContext.Default.DictionaryInt32TupleDateTimeInt32);
+                sqlLastLogins.JSON = JsonSerializer.Serialize(dict, LastLoginJsonContext.Default.DictionaryInt32TupleDateTimeInt32);
 
-                Connection.Insert(sqlInstallation);
+                Connection.Insert(sqlLastLogins);
                 
                 LogWriter.LogMessage("WriteLastLogins " , LogVerbosity.Min);
 
@@ -96,7 +96,7 @@ namespace MobileDAL
                 JSONObjectsSQLite sqlInstallation = new JSONObjectsSQLite();
 
                 sqlInstallation.TypeID = ((int)LocalSettings.CodeType.Installation);
-                sqlInstallation.InstanceID = (int)1;
+                sqlInstallation.InstanceID = 1;
                 sqlInstallation.JSON = Newtonsoft.Json.JsonConvert.SerializeObject(installation);
                 Connection.Insert(sqlInstallation);
 
@@ -214,7 +214,7 @@ namespace MobileDAL
                 JSONObjectsSQLite sqlRecs= new JSONObjectsSQLite();
 
                 sqlRecs.TypeID = ((int)LocalSettings.CodeType.DeletedIDs);
-                sqlRecs.InstanceID = (int)1;
+                sqlRecs.InstanceID = 1;
                 sqlRecs.JSON = Newtonsoft.Json.JsonConvert.SerializeObject(recs.HashSet);
                 Common.LogWriter.LogMessage("write deleted hs json: " + sqlRecs.JSON, LogVerbosity.Min);
                 Connection.Insert(sqlRecs);
@@ -266,7 +266,7 @@ namespace MobileDAL
                 if (conn == null)
                 {
                     SQLitePCL.Batteries_V2.Init();
-                    SQLitePCL.raw.sqlite3_config(3);
+                    SQLitePCL.raw.sqlite3_config(SQLitePCL.raw.SQLITE_CONFIG_SERIALIZED);
                     conn = new SQLiteConnection(DatabasePath, SQLiteOpenFlags.FullMutex | SQLiteOpenFlags.Create | SQLiteOpenFlags.ReadWrite, false);
                 }
 
@@ -381,138 +381,138 @@ namespace MobileDAL
                     hasDbCreated = true;
                     LogWriter.LogMessage("CreateDB() inserting Avatars", LogVerbosity.Min);
 
-                    AvatarsSQLite newDel = new AvatarsSQLite { ID = 1, TitleCircle = "frogCi.png",TitleSquare= "frogSq.png" ,TitleSleep= "frogSleep.png" , UserType=(int)Common.Enums.AvatarUserType.Child,IsDownloaded=false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 2, TitleCircle = "deerCi.png" , TitleSquare = "deerSq.png" , TitleSleep = "deerSleep.png" , UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 3, TitleCircle = "owlCi.png", TitleSquare = "owlSq.jpg", TitleSleep = "owlSleep.png", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 4, TitleCircle = "rabbitCi.png", TitleSquare = "rabbitSq.png", TitleSleep = "rabbitSleep.png", TitleRunning="" , TitleEx1="" , UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 5, TitleCircle = "baboonCi.png", TitleSquare = "baboonSq.png", TitleSleep = "baboonSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 6, TitleCircle = "beaverCi.png", TitleSquare = "beaverSq.png", TitleSleep = "beaverSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 7, TitleCircle = "birdCi.png", TitleSquare = "birdSq.png", TitleSleep = "birdSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 8, TitleCircle = "dodoCi.png", TitleSquare = "dodoSq.png", TitleSleep = "dodoSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 9, TitleCircle = "flamingoCi.png", TitleSquare = "flamingoSq.png", TitleSleep = "flamingoSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 10, TitleCircle = "leopardCi.png", TitleSquare = "leopardSq.png", TitleSleep = "leopardSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 11, TitleCircle = "lionCi.png", TitleSquare = "lionSq.png", TitleSleep = "lionSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 12, TitleCircle = "lobsterCi.png", TitleSquare = "lobsterSq.png", TitleSleep = "lobsterSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 13, TitleCircle = "vultureCi.png", TitleSquare = "vultureSq.png", TitleSleep = "vultureSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 14, TitleCircle = "armadilloCi.png", TitleSquare = "armadilloSq.png", TitleSleep = "armadilloSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 15, TitleCircle = "chimpCi.png", TitleSquare = "chimpSq.png", TitleSleep = "chimpSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 16, TitleCircle = "chinchillaCi.png", TitleSquare = "chinchillaSq.png", TitleSleep = "chinchillaSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 17, TitleCircle = "dogCi.png", TitleSquare = "dogSq.png", TitleSleep = "dogSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 18, TitleCircle = "giraffeCi.png", TitleSquare = "giraffeSq.png", TitleSleep = "giraffeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 19, TitleCircle = "iguanaCi.png", TitleSquare = "iguanaSq.png", TitleSleep = "iguanaSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 20, TitleCircle = "jellyfishCi.png", TitleSquare = "jellyfishSq.png", TitleSleep = "jellyfishSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 21, TitleCircle = "kangarooCi.png", TitleSquare = "kangarooSq.png", TitleSleep = "kangarooSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 22, TitleCircle = "koalaCi.png", TitleSquare = "koalaSq.png", TitleSleep = "koalaSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 23, TitleCircle = "lemurCi.png", TitleSquare = "lemurSq.png", TitleSleep = "lemurSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 24, TitleCircle = "otterCi.png", TitleSquare = "otterSq.png", TitleSleep = "otterSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 25, TitleCircle = "parrotCi.png", TitleSquare = "parrotSq.png", TitleSleep = "parrotSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 26, TitleCircle = "slothCi.png", TitleSquare = "slothSq.png", TitleSleep = "slothSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 27, TitleCircle = "tarsierCi.png", TitleSquare = "tarsierSq.png", TitleSleep = "tarsierSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 28, TitleCircle = "tigerCi.png", TitleSquare = "tigerSq.png", TitleSleep = "tigerSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 29, TitleCircle = "tucanCi.png", TitleSquare = "tucanSq.png", TitleSleep = "tucanSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 30, TitleCircle = "zebraCi.png", TitleSquare = "zebraSq.png", TitleSleep = "zebraSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
+                    AvatarsSQLite avatar = new AvatarsSQLite { ID = 1, TitleCircle = "frogCi.png",TitleSquare= "frogSq.png" ,TitleSleep= "frogSleep.png" , UserType=(int)Common.Enums.AvatarUserType.Child,IsDownloaded=false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 2, TitleCircle = "deerCi.png" , TitleSquare = "deerSq.png" , TitleSleep = "deerSleep.png" , UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 3, TitleCircle = "owlCi.png", TitleSquare = "owlSq.jpg", TitleSleep = "owlSleep.png", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 4, TitleCircle = "rabbitCi.png", TitleSquare = "rabbitSq.png", TitleSleep = "rabbitSleep.png", TitleRunning="" , TitleEx1="" , UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 5, TitleCircle = "baboonCi.png", TitleSquare = "baboonSq.png", TitleSleep = "baboonSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 6, TitleCircle = "beaverCi.png", TitleSquare = "beaverSq.png", TitleSleep = "beaverSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 7, TitleCircle = "birdCi.png", TitleSquare = "birdSq.png", TitleSleep = "birdSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 8, TitleCircle = "dodoCi.png", TitleSquare = "dodoSq.png", TitleSleep = "dodoSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 9, TitleCircle = "flamingoCi.png", TitleSquare = "flamingoSq.png", TitleSleep = "flamingoSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 10, TitleCircle = "leopardCi.png", TitleSquare = "leopardSq.png", TitleSleep = "leopardSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 11, TitleCircle = "lionCi.png", TitleSquare = "lionSq.png", TitleSleep = "lionSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 12, TitleCircle = "lobsterCi.png", TitleSquare = "lobsterSq.png", TitleSleep = "lobsterSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 13, TitleCircle = "vultureCi.png", TitleSquare = "vultureSq.png", TitleSleep = "vultureSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 14, TitleCircle = "armadilloCi.png", TitleSquare = "armadilloSq.png", TitleSleep = "armadilloSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 15, TitleCircle = "chimpCi.png", TitleSquare = "chimpSq.png", TitleSleep = "chimpSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 16, TitleCircle = "chinchillaCi.png", TitleSquare = "chinchillaSq.png", TitleSleep = "chinchillaSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 17, TitleCircle = "dogCi.png", TitleSquare = "dogSq.png", TitleSleep = "dogSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 18, TitleCircle = "giraffeCi.png", TitleSquare = "giraffeSq.png", TitleSleep = "giraffeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 19, TitleCircle = "iguanaCi.png", TitleSquare = "iguanaSq.png", TitleSleep = "iguanaSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 20, TitleCircle = "jellyfishCi.png", TitleSquare = "jellyfishSq.png", TitleSleep = "jellyfishSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 21, TitleCircle = "kangarooCi.png", TitleSquare = "kangarooSq.png", TitleSleep = "kangarooSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 22, TitleCircle = "koalaCi.png", TitleSquare = "koalaSq.png", TitleSleep = "koalaSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 23, TitleCircle = "lemurCi.png", TitleSquare = "lemurSq.png", TitleSleep = "lemurSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 24, TitleCircle = "otterCi.png", TitleSquare = "otterSq.png", TitleSleep = "otterSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 25, TitleCircle = "parrotCi.png", TitleSquare = "parrotSq.png", TitleSleep = "parrotSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 26, TitleCircle = "slothCi.png", TitleSquare = "slothSq.png", TitleSleep = "slothSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 27, TitleCircle = "tarsierCi.png", TitleSquare = "tarsierSq.png", TitleSleep = "tarsierSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 28, TitleCircle = "tigerCi.png", TitleSquare = "tigerSq.png", TitleSleep = "tigerSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 29, TitleCircle = "tucanCi.png", TitleSquare = "tucanSq.png", TitleSleep = "tucanSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 30, TitleCircle = "zebraCi.png", TitleSquare = "zebraSq.png", TitleSleep = "zebraSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
                 }
                 if (list.Count < 36)
                 {
-                    AvatarsSQLite newDel = new AvatarsSQLite { ID = 31, TitleCircle = "tigerBlueCi.png", TitleSquare = "tigerBlueSq.png", TitleSleep = "tigerBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 32, TitleCircle = "tigerGreenCi.png", TitleSquare = "tigerGreenSq.png", TitleSleep = "tigerGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 33, TitleCircle = "tigerPinkCi.png", TitleSquare = "tigerPinkSq.png", TitleSleep = "tigerPinkSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 34, TitleCircle = "tigerYellowCi.png", TitleSquare = "tigerYellowSq.png", TitleSleep = "tigerYellowSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 35, TitleCircle = "toucanBlueCi.png", TitleSquare = "toucanBlueSq.png", TitleSleep = "toucanBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 36, TitleCircle = "toucanGreenCi.png", TitleSquare = "toucanGreenSq.png", TitleSleep = "toucanGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 37, TitleCircle = "toucanOrangeCi.png", TitleSquare = "toucanOrangeSq.png", TitleSleep = "toucanOrangeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 38, TitleCircle = "toucanPurpleCi.png", TitleSquare = "toucanPurpleSq.png", TitleSleep = "toucanPurpleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
+                    AvatarsSQLite avatar = new AvatarsSQLite { ID = 31, TitleCircle = "tigerBlueCi.png", TitleSquare = "tigerBlueSq.png", TitleSleep = "tigerBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 32, TitleCircle = "tigerGreenCi.png", TitleSquare = "tigerGreenSq.png", TitleSleep = "tigerGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 33, TitleCircle = "tigerPinkCi.png", TitleSquare = "tigerPinkSq.png", TitleSleep = "tigerPinkSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 34, TitleCircle = "tigerYellowCi.png", TitleSquare = "tigerYellowSq.png", TitleSleep = "tigerYellowSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 35, TitleCircle = "toucanBlueCi.png", TitleSquare = "toucanBlueSq.png", TitleSleep = "toucanBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 36, TitleCircle = "toucanGreenCi.png", TitleSquare = "toucanGreenSq.png", TitleSleep = "toucanGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 37, TitleCircle = "toucanOrangeCi.png", TitleSquare = "toucanOrangeSq.png", TitleSleep = "toucanOrangeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 38, TitleCircle = "toucanPurpleCi.png", TitleSquare = "toucanPurpleSq.png", TitleSleep = "toucanPurpleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
                 }
                 if (list.Count < 63)
                 {
-                    AvatarsSQLite newDel = new AvatarsSQLite { ID = 39, TitleCircle = "bisonCi.png", TitleSquare = "bisonSq.png", TitleSleep = "bisonSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 40, TitleCircle = "gazelleCi.png", TitleSquare = "gazelleSq.png", TitleSleep = "gazelleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 41, TitleCircle = "horseCi.png", TitleSquare = "horseSq.png", TitleSleep = "horseSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 42, TitleCircle = "pumaCi.png", TitleSquare = "pumaSq.png", TitleSleep = "pumaSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 43, TitleCircle = "turtleCi.png", TitleSquare = "turtleSq.png", TitleSleep = "turtleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 44, TitleCircle = "dogBlueCi.png", TitleSquare = "dogBlueSq.png", TitleSleep = "dogBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 45, TitleCircle = "dogOrangeCi.png", TitleSquare = "dogOrangeSq.png", TitleSleep = "dogOrangeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 46, TitleCircle = "dogRedCi.png", TitleSquare = "dogRedSq.png", TitleSleep = "dogRedSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 47, TitleCircle = "dogYellowCi.png", TitleSquare = "dogYellowSq.png", TitleSleep = "dogYellowSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 48, TitleCircle = "iguanaBlueCi.png", TitleSquare = "iguanaBlueSq.png", TitleSleep = "iguanaBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 49, TitleCircle = "iguanaPurpleCi.png", TitleSquare = "iguanaPurpleSq.png", TitleSleep = "iguanaPurpleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 50, TitleCircle = "iguanaRedCi.png", TitleSquare = "iguanaRedSq.png", TitleSleep = "iguanaRedSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 51, TitleCircle = "iguanaYellowCi.png", TitleSquare = "iguanaYellowSq.png", TitleSleep = "iguanaYellowSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 52, TitleCircle = "lemurBlueCi.png", TitleSquare = "lemurBlueSq.png", TitleSleep = "lemurBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 53, TitleCircle = "lemurGreenCi.png", TitleSquare = "lemurGreenSq.png", TitleSleep = "lemurGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 54, TitleCircle = "lemurOrangeCi.png", TitleSquare = "lemurOrangeSq.png", TitleSleep = "lemurOrangeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 55, TitleCircle = "lemurRedCi.png", TitleSquare = "lemurRedSq.png", TitleSleep = "lemurRedSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 56, TitleCircle = "rabbitBlueCi.png", TitleSquare = "rabbitBlueSq.png", TitleSleep = "rabbitBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 57, TitleCircle = "rabbitGreenCi.png", TitleSquare = "rabbitGreenSq.png", TitleSleep = "rabbitGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 58, TitleCircle = "rabbitOrangeCi.png", TitleSquare = "rabbitOrangeSq.png", TitleSleep = "rabbitOrangeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 59, TitleCircle = "rabbitPurpleCi.png", TitleSquare = "rabbitPurpleSq.png", TitleSleep = "rabbitPurpleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 60, TitleCircle = "tarsierBlueCi.png", TitleSquare = "tarsierBlueSq.png", TitleSleep = "tarsierBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 61, TitleCircle = "tarsierGreenCi.png", TitleSquare = "tarsierGreenSq.png", TitleSleep = "tarsierGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 62, TitleCircle = "tarsierRedCi.png", TitleSquare = "tarsierRedSq.png", TitleSleep = "tarsierRedSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
-                    newDel = new AvatarsSQLite { ID = 63, TitleCircle = "tarsierYellowCi.png", TitleSquare = "tarsierYellowSq.png", TitleSleep = "tarsierYellowSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
-                    Connection.Insert(newDel);
+                    AvatarsSQLite avatar = new AvatarsSQLite { ID = 39, TitleCircle = "bisonCi.png", TitleSquare = "bisonSq.png", TitleSleep = "bisonSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 40, TitleCircle = "gazelleCi.png", TitleSquare = "gazelleSq.png", TitleSleep = "gazelleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 41, TitleCircle = "horseCi.png", TitleSquare = "horseSq.png", TitleSleep = "horseSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 42, TitleCircle = "pumaCi.png", TitleSquare = "pumaSq.png", TitleSleep = "pumaSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 43, TitleCircle = "turtleCi.png", TitleSquare = "turtleSq.png", TitleSleep = "turtleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Adult, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 44, TitleCircle = "dogBlueCi.png", TitleSquare = "dogBlueSq.png", TitleSleep = "dogBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 45, TitleCircle = "dogOrangeCi.png", TitleSquare = "dogOrangeSq.png", TitleSleep = "dogOrangeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 46, TitleCircle = "dogRedCi.png", TitleSquare = "dogRedSq.png", TitleSleep = "dogRedSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 47, TitleCircle = "dogYellowCi.png", TitleSquare = "dogYellowSq.png", TitleSleep = "dogYellowSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 48, TitleCircle = "iguanaBlueCi.png", TitleSquare = "iguanaBlueSq.png", TitleSleep = "iguanaBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 49, TitleCircle = "iguanaPurpleCi.png", TitleSquare = "iguanaPurpleSq.png", TitleSleep = "iguanaPurpleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 50, TitleCircle = "iguanaRedCi.png", TitleSquare = "iguanaRedSq.png", TitleSleep = "iguanaRedSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 51, TitleCircle = "iguanaYellowCi.png", TitleSquare = "iguanaYellowSq.png", TitleSleep = "iguanaYellowSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 52, TitleCircle = "lemurBlueCi.png", TitleSquare = "lemurBlueSq.png", TitleSleep = "lemurBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 53, TitleCircle = "lemurGreenCi.png", TitleSquare = "lemurGreenSq.png", TitleSleep = "lemurGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 54, TitleCircle = "lemurOrangeCi.png", TitleSquare = "lemurOrangeSq.png", TitleSleep = "lemurOrangeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 55, TitleCircle = "lemurRedCi.png", TitleSquare = "lemurRedSq.png", TitleSleep = "lemurRedSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 56, TitleCircle = "rabbitBlueCi.png", TitleSquare = "rabbitBlueSq.png", TitleSleep = "rabbitBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 57, TitleCircle = "rabbitGreenCi.png", TitleSquare = "rabbitGreenSq.png", TitleSleep = "rabbitGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 58, TitleCircle = "rabbitOrangeCi.png", TitleSquare = "rabbitOrangeSq.png", TitleSleep = "rabbitOrangeSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 59, TitleCircle = "rabbitPurpleCi.png", TitleSquare = "rabbitPurpleSq.png", TitleSleep = "rabbitPurpleSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 60, TitleCircle = "tarsierBlueCi.png", TitleSquare = "tarsierBlueSq.png", TitleSleep = "tarsierBlueSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 61, TitleCircle = "tarsierGreenCi.png", TitleSquare = "tarsierGreenSq.png", TitleSleep = "tarsierGreenSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 62, TitleCircle = "tarsierRedCi.png", TitleSquare = "tarsierRedSq.png", TitleSleep = "tarsierRedSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
+                    avatar = new AvatarsSQLite { ID = 63, TitleCircle = "tarsierYellowCi.png", TitleSquare = "tarsierYellowSq.png", TitleSleep = "tarsierYellowSleep.png", TitleRunning = "", TitleEx1 = "", UserType = (int)Common.Enums.AvatarUserType.Child, IsDownloaded = false };
+                    Connection.Insert(avatar);
                 }
    
                 return hasDbCreated;
@@ -1122,9 +1122,9 @@ namespace MobileDAL
                     return null;
                 }
                 
-                BelveDexUser eli = SQLiteTable.ReadRow(new Model.BelveDexUser(), list[0]) as BelveDexUser;
-                eli.EncryptedLoginPassword = "";
-                return eli;
+                BelveDexUser referenceUser = SQLiteTable.ReadRow(new Model.BelveDexUser(), list[0]) as BelveDexUser;
+                referenceUser.EncryptedLoginPassword = "";
+                return referenceUser;
             }
             catch (Exception ex)
             {
@@ -2435,9 +2435,9 @@ namespace MobileDAL
         {
             try
             {
-                ReviewRequestSQLite testDataSQL = new ReviewRequestSQLite();
-                testDataSQL = SQLiteTable.SyncRow(rr, testDataSQL) as ReviewRequestSQLite;
-                Connection.Insert(testDataSQL);
+                ReviewRequestSQLite sqlReviewRequest = new ReviewRequestSQLite();
+                sqlReviewRequest = SQLiteTable.SyncRow(rr, sqlReviewRequest) as ReviewRequestSQLite;
+                Connection.Insert(sqlReviewRequest);
                 return true;
             }
             catch (System.Exception ex)
@@ -2551,12 +2551,12 @@ namespace MobileDAL
             try
             {
 
-                JSONObjectsSQLite sqlConsetller = new JSONObjectsSQLite();
+                JSONObjectsSQLite sqlConstellation = new JSONObjectsSQLite();
 
-                sqlConsetller.TypeID = ((int)LocalSettings.CodeType.Constellation);
-                sqlConsetller.InstanceID = (int)1;
-                sqlConsetller.JSON = serializedCon;
-                Connection.Insert(sqlConsetller);
+                sqlConstellation.TypeID = ((int)LocalSettings.CodeType.Constellation);
+                sqlConstellation.InstanceID = 1;
+                sqlConstellation.JSON = serializedCon;
+                Connection.Insert(sqlConstellation);
                 Common.LogWriter.LogMessage("insert constellation 2-  ", Common.LogVerbosity.Min);
             }
             catch (System.Exception ex)
@@ -2609,7 +2609,7 @@ namespace MobileDAL
                 JSONObjectsSQLite sqlFontSizes = new JSONObjectsSQLite();
 
                 sqlFontSizes.TypeID = ((int)LocalSettings.CodeType.FontSizes);
-                sqlFontSizes.InstanceID = (int)1;
+                sqlFontSizes.InstanceID = 1;
                 sqlFontSizes.JSON = Newtonsoft.Json.JsonConvert.SerializeObject(font);
 
 

@@ -111,8 +111,6 @@ namespace MobileDAL
                 var objFields = obj.GetType().GetProperties();
                 var rowFields = row.GetType().GetProperties();
                 
-                var commonPropertyNames = rowFields.Select(p => p.Name).ToList().Intersect(objFields.Select(p => p.Name).ToList()).ToList();
-
                 Dictionary<String, System.Reflection.PropertyInfo> rowFieldsDict = new Dictionary<string, System.Reflection.PropertyInfo>();
                 Dictionary<System.Reflection.PropertyInfo, System.Reflection.PropertyInfo> objrowCommonFields = new Dictionary<System.Reflection.PropertyInfo, System.Reflection.PropertyInfo>();
                 foreach (var p in rowFields)
