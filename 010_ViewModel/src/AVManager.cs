@@ -130,9 +130,8 @@ namespace ViewModel
                 // caught here.
                 RunSynching();
             }
-            catch(Exception ex)
+            catch(Exception)
             {
-                string xxx = ex.Message;
             }
 
         }

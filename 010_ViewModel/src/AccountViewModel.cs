@@ -84,12 +84,12 @@ namespace ViewModel
 
 			if (BaseViewModel.CurrentUser.UserEnumType != UserType.Student)
 			{
-				foreach (var pair1 in ClassesViewModel.SchoolUsersDict.Values)
+				foreach (var languageClasses in ClassesViewModel.SchoolUsersDict.Values)
 				{
-					foreach (var pair2 in pair1.Values)
+					foreach (var classRoster in languageClasses.Values)
 					{
-						if (pair2.ContainsKey(BaseViewModel.CurrentUser.ID) &&
-							pair2.ContainsKey(user.ID))
+						if (classRoster.ContainsKey(BaseViewModel.CurrentUser.ID) &&
+							classRoster.ContainsKey(user.ID))
 							return true;
 					}
                 }

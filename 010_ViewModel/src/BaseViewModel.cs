@@ -1435,7 +1435,7 @@ namespace ViewModel
                 }
                 else
                 {
-                    return new List<int>() { (int)0 };
+                    return new List<int>() { 0 };
                 }
             }
             else

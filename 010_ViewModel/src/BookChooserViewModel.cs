@@ -650,23 +650,23 @@ namespace ViewModel
         {
             try
             {
-                foreach(var outcome in BookChoiceViewModelDictionary.Values)
+                foreach(var levels in BookChoiceViewModelDictionary.Values)
                 {
-                    foreach (var outcnt in outcome.Values)
+                    foreach (var booksByID in levels.Values)
                     {
-                        if (outcnt.ContainsKey(bookID))
+                        if (booksByID.ContainsKey(bookID))
                         {
-                            return outcnt[bookID];
+                            return booksByID[bookID];
                         }
                     }
                 }
-                foreach (var outcome in TestBookChoiceViewModelDictionary.Values)
+                foreach (var levels in TestBookChoiceViewModelDictionary.Values)
                 {
-                    foreach (var outcnt in outcome.Values)
+                    foreach (var booksByID in levels.Values)
                     {
-                        if (outcnt.ContainsKey(bookID))
+                        if (booksByID.ContainsKey(bookID))
                         {
-                            return outcnt[bookID];
+                            return booksByID[bookID];
                         }
                     }
                 }

@@ -569,11 +569,11 @@ namespace ViewModel
                     // remove records found locally, but not currently on server
                     foreach (RecMetaData rec in local.Values)
                     {
-                        bool drt = true;
+                        bool shouldDelete = true;
 
                         if (rec.ID64 < 0)
                         {
-                            drt = false;
+                            shouldDelete = false;
                         }
                         else
                         {
@@ -581,12 +581,12 @@ namespace ViewModel
                             {
                                 if (recs.ID64 == rec.ID64)
                                 {
-                                    drt = false; // it was found
+                                    shouldDelete = false; // it was found
                                 }
                             }
                         }
 
-                        if (drt) // it was not found in the server request, now delete it
+                        if (shouldDelete) // it was not found in the server request, now delete it
                         {
                             RemoveRecord(rec);
                             SQLiteDAC.DeleteRecMetaData(rec);

@@ -17,7 +17,7 @@ namespace ViewModel
             // During a task page, indexes are offset by 900000000 to reach task recordings.
             if (CurrentBookVM.CurrentTaskPageIndex > 0)
             {
-                pageIndex = pageIndex + 900000000;
+                pageIndex = pageIndex + Book.WritingTaskPageIndex;
             }
             return Recordings.ContainsKey(pageIndex) && Recordings[pageIndex].IsLocal;
         }

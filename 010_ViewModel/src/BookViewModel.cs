@@ -127,7 +127,7 @@ namespace ViewModel
                     // Task pages and test books are always shown as text only, except for the two
                     // book IDs that IsMentalHealthBook forces into TextImageView. The getter
                     // therefore returns the stored value only when neither override applies.
-                    if (_currentBook.CurrentPageIndex == 900000000 || (_currentBook.IsTestBook && !IsMentalHealthBook))
+                    if (_currentBook.CurrentPageIndex == global::Model.Book.WritingTaskPageIndex || (_currentBook.IsTestBook && !IsMentalHealthBook))
                     {
                         return BookViewState.TextOnly;
                     }
@@ -1405,17 +1405,17 @@ namespace ViewModel
                     string[] arr = s.Split('/');
                     string fName = arr[arr.Length - 1];
 
-                    var temp = fName.ToLower().Replace(".svg", "").Split('_');
+                    var nameParts = fName.ToLower().Replace(".svg", "").Split('_');
 
-                    if (temp != null && int.TryParse(temp[0], out int nKey))
+                    if (nameParts != null && int.TryParse(nameParts[0], out int nKey))
                     {
-                        var keyString = temp[0];
+                        var keyString = nameParts[0];
                         // Keys are converted through Int16, so a number above 32767 throws even
                         // though TryParse to int accepted it.
-                        if (!_dictSVG.ContainsKey((Int16)Convert.ToInt16(keyString)))
+                        if (!_dictSVG.ContainsKey(Convert.ToInt16(keyString)))
                         {
                             var fdata = _fileSystem.ReadAllText(this.SVGPath + "/" + fName);
-                            _dictSVG.Add((Int16)Convert.ToInt16(keyString), fdata);
+                            _dictSVG.Add(Convert.ToInt16(keyString), fdata);
                         }
                     }
 
@@ -1457,8 +1457,8 @@ namespace ViewModel
                     {
                         BaseViewModel.LogMessage("svgDict does not have pageNbr as key");
                         string image = _currentBook.CurrentPage.ImageFile;
-                        var tempvar = image.Split('.');
-                        if (tempvar[tempvar.Length - 1].ToLower().Trim() == "svg")
+                        var imageNameParts = image.Split('.');
+                        if (imageNameParts[imageNameParts.Length - 1].ToLower().Trim() == "svg")
                         {
                             int svgKey = Convert.ToInt32(image.ToLower().Replace(".svg", ""));
 
@@ -1511,8 +1511,8 @@ namespace ViewModel
                         BaseViewModel.LogMessage("svgDict does not have pageNbr as key");
 
                         string image = _currentBook.CurrentPage.ImageFile;
-                        var tempvar = image.Split('.');
-                        if (tempvar[tempvar.Length - 1].ToLower().Trim() == "svg")
+                        var imageNameParts = image.Split('.');
+                        if (imageNameParts[imageNameParts.Length - 1].ToLower().Trim() == "svg")
                         {
                             svgKey = Convert.ToInt32(image.ToLower().Replace(".svg", ""));
                          
@@ -1581,12 +1581,10 @@ namespace ViewModel
                 {
                     DoWordsAndFormat(index);
 
-                int wordFoo = 0;
                 foreach (Word w in _currentBook.Pages[index].Words)
                     {
                         list.Add(w);
                     
-                        wordFoo++;
                     }
             }
             else if (index == WritingTaskPageIndex)
@@ -1715,7 +1713,7 @@ namespace ViewModel
         /// </summary>
         public int WritingTaskPageIndex
         {
-            get { return 900000000; }
+            get { return global::Model.Book.WritingTaskPageIndex; }
         }
 
         /// <summary>
@@ -2485,10 +2483,10 @@ namespace ViewModel
         {
             get
             {
-                if (_currentBook.CurrentPageIndex == 900000000)
+                if (_currentBook.CurrentPageIndex == WritingTaskPageIndex)
                     return WritingTaskPageIndex;
-                else if (_currentBook.CurrentPageIndex > 900000000)
-                    return _currentBook.CurrentPageIndex - 900000000;
+                else if (_currentBook.CurrentPageIndex > WritingTaskPageIndex)
+                    return _currentBook.CurrentPageIndex - WritingTaskPageIndex;
                 else
                     return Int32.MinValue;
             }

@@ -113,17 +113,17 @@ namespace ViewModel
                 // A link with nothing after the marker ends here without raising WakeUp.
                 if (urlPart.Length < 2) { return; }
 
-                string[] uniVars = urlPart[1].Split((char)'&');
+                string[] uniVars = urlPart[1].Split('&');
 
                 for (int i = 0, len = uniVars.Length; i < len; ++i)
                 {
                     // Splitting on '=' means a value that itself holds '=' yields more than two
                     // parts, and that parameter is skipped.
-                    string[] uniVar1 = uniVars[i].Split((char)'=');
+                    string[] nameAndValue = uniVars[i].Split('=');
                     
-                    if (uniVar1.Length == 2)
+                    if (nameAndValue.Length == 2)
                     {
-                        string uniVarName = uniVar1[0].ToLower().Trim();
+                        string uniVarName = nameAndValue[0].ToLower().Trim();
                         
                          if (partnerMode)
                         { 
@@ -132,7 +132,7 @@ namespace ViewModel
                             if (uniVarName == "code")
                             {
                                 UniLinkDict.Add( UniLinkVar.Ixnofen_code, 
-                                                 uniVar1[1].Trim());
+                                                 nameAndValue[1].Trim());
                             }
                         }
                         else
@@ -147,13 +147,13 @@ namespace ViewModel
 
                                     if (UniLinkDict.ContainsKey((UniLinkVar)value) == false)
                                     {
-                                        UniLinkDict.Add((UniLinkVar)value, uniVar1[1].Trim());
+                                        UniLinkDict.Add((UniLinkVar)value, nameAndValue[1].Trim());
                                     }
                                     else
                                     {
                                         // A repeated parameter overwrites the earlier value, so
                                         // the last one in the link wins.
-                                        UniLinkDict[(UniLinkVar)value] = uniVar1[1].Trim();
+                                        UniLinkDict[(UniLinkVar)value] = nameAndValue[1].Trim();
                                     }
                                         try
                                     {
@@ -163,7 +163,7 @@ namespace ViewModel
                                             // parameter signs in straight away using the
                                             // upper-cased code, and the out result is not used; a
                                             // failure is logged and the loop goes on.
-                                            HomeAccessViewModel.SignIn(uniVar1[1].Trim().ToUpper(), out var s);
+                                            HomeAccessViewModel.SignIn(nameAndValue[1].Trim().ToUpper(), out var s);
                                         }
                                     }
                                     catch (Exception ee)

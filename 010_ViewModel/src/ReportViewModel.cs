@@ -933,7 +933,7 @@ namespace ViewModel
 
             var percentQuestionsCorrectlyAnswered = 0;
             if (questionsCounter > 0)
-                percentQuestionsCorrectlyAnswered = Convert.ToInt32(correctlyAnsCounter / (double)(((double)questionsCounter) * 0.01));
+                percentQuestionsCorrectlyAnswered = Convert.ToInt32(correctlyAnsCounter / (questionsCounter * 0.01));
 
             if (percentQuestionsCorrectlyAnswered >= 0)
             {

@@ -174,8 +174,7 @@ namespace ViewModel
         {
             get
             {
-                bool isUnsynched = false;
-                return isUnsynched;
+                return false;
             }
         }
 

@@ -49,38 +49,38 @@ public class TeachersViewModel : UserCollectionViewModel
     /// </summary>
     private List<IBelvedexUser> SortTeachers(List<IBelvedexUser> teacherList)
     {
-        List<IBelvedexUser> denied = new();
         List<IBelvedexUser> pending = new();
         List<IBelvedexUser> invited = new();
         List<IBelvedexUser> active = new();
+        List<IBelvedexUser> others = new();
         foreach (IBelvedexUser tc in teacherList)
         {
             switch (tc.Status)
             {
-                case (int)IBelvedexUser.TeacherStatus.ACTIVE: invited.Add(tc); break;
-                case (int)IBelvedexUser.TeacherStatus.PENDING: denied.Add(tc); break;
-                case (int)IBelvedexUser.TeacherStatus.INVITED: pending.Add(tc); break;
-                default: active.Add(tc); break;
+                case (int)IBelvedexUser.TeacherStatus.ACTIVE: active.Add(tc); break;
+                case (int)IBelvedexUser.TeacherStatus.PENDING: pending.Add(tc); break;
+                case (int)IBelvedexUser.TeacherStatus.INVITED: invited.Add(tc); break;
+                default: others.Add(tc); break;
             }
         }
 
         // First sort by email, if exists. Else sort by last name.
         // Then sort by lastname, if exists
-        denied.Sort((x, y) => (string.Compare(x.Email, y.Email)));
-        denied.Sort((x, y) => (string.Compare(x.Lastname, y.Lastname)));
-
+        pending.Sort((x, y) => (string.Compare(x.Email, y.Email)));
         pending.Sort((x, y) => (string.Compare(x.Lastname, y.Lastname)));
+
         invited.Sort((x, y) => (string.Compare(x.Lastname, y.Lastname)));
         active.Sort((x, y) => (string.Compare(x.Lastname, y.Lastname)));
+        others.Sort((x, y) => (string.Compare(x.Lastname, y.Lastname)));
         // Builds a new list, so the caller's list is left unchanged.
         teacherList = new();
-        foreach (IBelvedexUser tc in denied) { teacherList.Add(tc); }
         foreach (IBelvedexUser tc in pending) { teacherList.Add(tc); }
         foreach (IBelvedexUser tc in invited) { teacherList.Add(tc); }
+        foreach (IBelvedexUser tc in active) { teacherList.Add(tc); }
 
         // Trap DEACTIVATED in the general list.
         // They are kept apart as blocked users.
-        foreach (IBelvedexUser tc in active)
+        foreach (IBelvedexUser tc in others)
         {
             if (tc.Status == (int)IBelvedexUser.TeacherStatus.DEACTIVATED)
             {
