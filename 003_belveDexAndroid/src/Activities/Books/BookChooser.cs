@@ -465,7 +465,7 @@ namespace belveDex.Android.Activities.Books
 			_btnMenu.Visibility = BaseViewModel.CurrentSchool != null && ViewModel.HomeAccessViewModel.IsHAActive && BaseViewModel.CurrentSchool.IsHAPasswordDisabled ? ViewStates.Gone : ViewStates.Visible;
 			if (BaseViewModel.CurrentUser != null && BaseViewModel.CurrentUser.UserEnumType == UserType.Student)
 			{
-				_btnMenu.SetImageResource(2131165572);
+				_btnMenu.SetImageResource(Resource.Drawable.menu_signout);
 			}
 			else
 			{
@@ -647,8 +647,8 @@ namespace belveDex.Android.Activities.Books
 			ImageView ivBtnChildrens1 = new ImageView(Context);
 			ivBtnChildrens1.SetScaleType(ImageView.ScaleType.FitStart);
 			ivBtnChildrens1.SetAdjustViewBounds(true);
-			ivBtnChildrens1.SetImageResource(!bSettingsOpen ? 2131165597 : 2131165570);
-			int addToHeight = (int)((float)(_userView.CellHeight / 1.8f) * lu);
+			ivBtnChildrens1.SetImageResource(!bSettingsOpen ? Resource.Drawable.menu_children : Resource.Drawable.menu_settings);
+			int addToHeight = (int)(_userView.CellHeight / 1.8f * lu);
 			if (bSettingsOpen)
 				addToHeight += (int)(10 * lu);
 			llBtnChildrens.AddView(ivBtnChildrens1, new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.CenterVertical, Height = addToHeight });
@@ -973,7 +973,7 @@ namespace belveDex.Android.Activities.Books
 			for (int i = 0; i < buttons.Count; i++)
 			{
 				var ib = new ImageButton(Context);
-				ib.SetImageResource(i == 0 ? (2131165271) : (2131165269));
+				ib.SetImageResource(i == 0 ? (Resource.Drawable.tab_button_first) : (Resource.Drawable.tab_button));
 				ib.SetScaleType(ImageView.ScaleType.CenterInside);
 				lsControls.Add(ib);
 				if (i == selIndex)
@@ -1259,7 +1259,7 @@ namespace belveDex.Android.Activities.Books
 						var imgTr = new ImageView(Context);
 						imgTr.Tag = string.Format("IB_{0}", i);
 						imgTr.SetScaleType(ImageView.ScaleType.FitCenter);
-						imgTr.SetImageResource(2131165703);
+						imgTr.SetImageResource(Resource.Drawable.level_tab_marker);
 						imgTr.SetPadding(0, 0, 0, (int)(-10 * lu));
 						llsel.AddView(imgTr, new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.Center, Width = tabHeight / 2, Height = 0 });
 						tab.SetTextSize(ComplexUnitType.Px, tabHeight / 2 / 2);

@@ -607,9 +607,9 @@ namespace belveDex.Android.Activities.Books
                     if (BookVM != null)
                         CreateTabsA(BUTTONS_HEIGTH);
 
-                    LinearLayout foo = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Vertical };
-                    foo.SetMinimumWidth((int)(190f * lu));
-                    foo.SetGravity(GravityFlags.Center);
+                    LinearLayout mainStripLayout = new LinearLayout(Context) { Orientation = global::Android.Widget.Orientation.Vertical };
+                    mainStripLayout.SetMinimumWidth((int)(190f * lu));
+                    mainStripLayout.SetGravity(GravityFlags.Center);
 
                     _controlsLayout = new LinearLayout(Context)
                     {
@@ -618,9 +618,9 @@ namespace belveDex.Android.Activities.Books
                     _controlsLayout.SetMinimumWidth((int)(190f * lu));
                     _controlsLayout.SetMinimumHeight((int)(64f * lu));
 
-                    foo.AddView(_controlsLayout, new LinearLayout.LayoutParams((int)(190f * lu), (int)(64f * lu)));
+                    mainStripLayout.AddView(_controlsLayout, new LinearLayout.LayoutParams((int)(190f * lu), (int)(64f * lu)));
 
-                    foo.AddView(_llV, new LinearLayout.LayoutParams(UIHelpers.LP.WW)
+                    mainStripLayout.AddView(_llV, new LinearLayout.LayoutParams(UIHelpers.LP.WW)
                     {
                         Width = (int)(190f * lu),
                         Height = (int)(50f * lu),
@@ -742,10 +742,10 @@ namespace belveDex.Android.Activities.Books
                     bool isToHideMaiStrip = true;
                     if (isToHideMaiStrip)
                     {
-                        foo.Visibility = ViewStates.Gone;
+                        mainStripLayout.Visibility = ViewStates.Gone;
                     }
-                    BookView.AddView(foo, paramsMainStrip);
-                    foo.SetZ(10f);
+                    BookView.AddView(mainStripLayout, paramsMainStrip);
+                    mainStripLayout.SetZ(10f);
 
                     //TEST MARKS
 
@@ -792,10 +792,10 @@ namespace belveDex.Android.Activities.Books
                         BookView.AddView(relGoal, paramGoal);
                     }
 
-                    var test = SPACE_BUTTONS_SIDE - SPACE_BUTTONS_SIDE / 12 * 2;
-                    var test2 = test / 12;
+                    var sideButtonSize = SPACE_BUTTONS_SIDE - SPACE_BUTTONS_SIDE / 12 * 2;
+                    var sideButtonMargin = sideButtonSize / 12;
                     var paramRepport = new RelativeLayout.LayoutParams(UIHelpers.LP.WW);
-                    paramRepport.RightMargin = test2;
+                    paramRepport.RightMargin = sideButtonMargin;
 
                     LinearLayout llDirection = new LinearLayout(Context);
                     llDirection.Orientation = global::Android.Widget.Orientation.Vertical;
@@ -814,16 +814,16 @@ namespace belveDex.Android.Activities.Books
                         _rlT.Visibility = ViewStates.Invisible;
                     }
 
-                    RelativeLayout foo23 = new RelativeLayout(Context);
+                    RelativeLayout leftPanelLayout = new RelativeLayout(Context);
                     _bvc = new BookViewControl(Context, this);
                     _ac = new AwardsControl(Context, this);
 
                     _fvc = new FontViewControl(Context, this);
 
-                    LinearLayout fooo = new LinearLayout(Context);
-                    fooo.Orientation = global::Android.Widget.Orientation.Vertical;
+                    LinearLayout leftControlsLayout = new LinearLayout(Context);
+                    leftControlsLayout.Orientation = global::Android.Widget.Orientation.Vertical;
 
-                    fooo.AddView(_bvc);
+                    leftControlsLayout.AddView(_bvc);
                     {
 
                         if (IsTestBook() || IsAssessment())
@@ -853,24 +853,24 @@ namespace belveDex.Android.Activities.Books
                             if (IsMH() == false && IsAssessment() == false)
                             {
                                 _trp = DrawTestResultProgress(false, CurrentPageIndex);
-                                fooo.AddView(_trp);
+                                leftControlsLayout.AddView(_trp);
                             }
                         }
 
                     }
 
-                    foo23.AddView(fooo, paramLeft);
-                    fooo.SetPadding(test2, 0, 0, 0);
+                    leftPanelLayout.AddView(leftControlsLayout, paramLeft);
+                    leftControlsLayout.SetPadding(sideButtonMargin, 0, 0, 0);
 
 
                     if (_bookOwner.ID != BaseViewModel.CurrentUser.ID && BaseViewModel.CurrentUser.UserEnumType != UserType.Teacher)
                     {
-                        _ac.SetPadding(0, 0, test2, 0);
+                        _ac.SetPadding(0, 0, sideButtonMargin, 0);
                         llDirection.AddView(_ac, new LinearLayout.LayoutParams(UIHelpers.LP.WW));
                     }
                     else
                     {
-                        fooo.AddView(_ac);
+                        leftControlsLayout.AddView(_ac);
                         if (BaseViewModel.CurrentUser.UserEnumType != UserType.Teacher)
                             _ac.Visibility = ViewStates.Gone;
                     }
@@ -987,7 +987,7 @@ namespace belveDex.Android.Activities.Books
 
                         LinearLayout ll0022 = new LinearLayout(Context);
                         ll0022.Orientation = global::Android.Widget.Orientation.Vertical;
-                        ll0022.SetPadding(testSize212, 0, test2 * 2 + 1, testSize212);
+                        ll0022.SetPadding(testSize212, 0, sideButtonMargin * 2 + 1, testSize212);
                         ll0022.SetClipToPadding(false);
                         ll0022.AddView(_btTask, new LinearLayout.LayoutParams(UIHelpers.LP.WW) { Gravity = GravityFlags.Center, BottomMargin = testSize212 });
 
@@ -1045,7 +1045,7 @@ namespace belveDex.Android.Activities.Books
 
                     }
 
-                    fooo.AddView(_fvc);
+                    leftControlsLayout.AddView(_fvc);
 
                     SetChangeFontVisibility();
 
@@ -1133,7 +1133,7 @@ namespace belveDex.Android.Activities.Books
 
 
                     BookView.AddView(_rlT, paramTMarks);
-                    BookView.AddView(foo23, paramPackDesc);
+                    BookView.AddView(leftPanelLayout, paramPackDesc);
 
                     rlRecordSplash.Click += (s, e) =>
                     {

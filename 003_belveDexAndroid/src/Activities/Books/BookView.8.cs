@@ -330,7 +330,7 @@ namespace belveDex.Android.Activities.Books
         /// </summary>
         public void QuestionsSwitch()
         {
-            //EK-6452 crash that fragment is destoyed by the time this code is called they stop the book and bookview of fragment is destoyed by then so better to check if fragment is paused or not.
+            //crash that fragment is destoyed by the time this code is called they stop the book and bookview of fragment is destoyed by then so better to check if fragment is paused or not.
             if (IsPaused)
             {
                 return;
@@ -549,7 +549,6 @@ namespace belveDex.Android.Activities.Books
                 fontSize = (100 - (68f / BaseViewModel.LevelsForLanguage((Common.Enums.Language)_booklanguage).Count * (IsAssessment() ? 4 : BookVM.ReadingLevel))) * fontSize / 100;
 
             fontSize = fontSize > GetMaxSize() ? GetMaxSize() : (int)(Math.Round(fontSize)); //can not be bigger than the max size
-            var fontsizerry = fontSize;
             var fontSize23 = fontSize;
             var fontSizeFull = fontSize;
             var sync = new object();
@@ -606,7 +605,7 @@ namespace belveDex.Android.Activities.Books
                        HideLoadingOverlay();
                    if (_bSetStateAfterReload)
                    {
-                       //EK-5731 task switch, autoswitch, also after the stats reset
+                       //task switch, autoswitch, also after the stats reset
                        if (IsFromProfileWritings && _tsc != null)
                        {
                            // When opened from profile writings, the task view is opened once
@@ -649,7 +648,6 @@ namespace belveDex.Android.Activities.Books
                 fontSize = (100 - (68f / BaseViewModel.LevelsForLanguage((Common.Enums.Language)_booklanguage).Count * (IsAssessment() ? 4 : BookVM.ReadingLevel))) * fontSize / 100; 
 
             fontSize = fontSize> GetMaxSize() ? GetMaxSize() : (int)(Math.Round(fontSize)); //can not be bigger than the max size
-            var fontsizerry = fontSize;
             var sync = new object();
             Parallel.ForEach(words, (wordsl) =>
             {

@@ -807,10 +807,10 @@ namespace belveDex.Android.Activities.Books
 					if (_aiResultsViewModel.FeedbackMode == 1 || _aiResultsViewModel.FeedbackMode == 2)
 					{
 						_oldAiResultsViewModel = _aiResultsViewModel;
-						var fff = ViewModel.BookRecordingViewModel.GetCurrentPageRecMetaData;
-						if (fff != null)
+						var recMetaData = ViewModel.BookRecordingViewModel.GetCurrentPageRecMetaData;
+						if (recMetaData != null)
 						{
-							RecorderMgr.DeletePageRecording(fff);
+							RecorderMgr.DeletePageRecording(recMetaData);
 
 						}
 

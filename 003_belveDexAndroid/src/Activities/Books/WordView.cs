@@ -96,7 +96,7 @@ public class WordView : TextView
                     float w = Paint.MeasureText(Text);
                     // Adds one average character width, e.g. 200 over 5 characters gives 240, to
                     // make room for the slanted or heavier glyphs.
-                    w += w / (float)text.Length;
+                    w += w / text.Length;
                     if (MaxWidth != (int)(w))
                     {
                         SetWidth((int)(w));

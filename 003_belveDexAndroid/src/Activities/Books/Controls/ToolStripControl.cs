@@ -805,16 +805,16 @@ namespace belveDex.Android.Activities.Books.Controls
 						l_ivQuestions.Height = l_ivQuestions.Height - (int)(5 * dp);
 						ivQuestions.LayoutParameters = l_ivQuestions;
 
-						ViewGroup.LayoutParams l_ivQuestions2 = ivRecord.LayoutParameters;
-						l_ivQuestions2.Width = l_ivQuestions2.Width - (int)(5 * dp);
-						l_ivQuestions2.Height = l_ivQuestions2.Height - (int)(5 * dp);
+						ViewGroup.LayoutParams l_ivRecord = ivRecord.LayoutParameters;
+						l_ivRecord.Width = l_ivRecord.Width - (int)(5 * dp);
+						l_ivRecord.Height = l_ivRecord.Height - (int)(5 * dp);
 
-						ViewGroup.LayoutParams l_ivQuestions22 = ivRecordOff.LayoutParameters;
-						l_ivQuestions22.Width = l_ivQuestions22.Width - (int)(5 * dp);
-						l_ivQuestions22.Height = l_ivQuestions22.Height - (int)(5 * dp);
-						ivRecordOff.LayoutParameters = l_ivQuestions22;
+						ViewGroup.LayoutParams l_ivRecordOff = ivRecordOff.LayoutParameters;
+						l_ivRecordOff.Width = l_ivRecordOff.Width - (int)(5 * dp);
+						l_ivRecordOff.Height = l_ivRecordOff.Height - (int)(5 * dp);
+						ivRecordOff.LayoutParameters = l_ivRecordOff;
 
-						ivRecord.LayoutParameters = l_ivQuestions2;
+						ivRecord.LayoutParameters = l_ivRecord;
 
 						ViewGroup.LayoutParams l_rlRecord = rlRecord.LayoutParameters;
 						l_rlRecord.Width = l_rlRecord.Width - (int)(5 * dp);
@@ -939,20 +939,20 @@ namespace belveDex.Android.Activities.Books.Controls
 						l_ivQuestions.Height = l_ivQuestions.Height - (int)(5 * dp);
 						ivQuestions.LayoutParameters = l_ivQuestions;
 
-						ViewGroup.LayoutParams l_ivQuestions2 = ivListen.LayoutParameters;
-						l_ivQuestions2.Width = l_ivQuestions2.Width - (int)(5 * dp);
-						l_ivQuestions2.Height = l_ivQuestions2.Height - (int)(5 * dp);
+						ViewGroup.LayoutParams l_ivListen = ivListen.LayoutParameters;
+						l_ivListen.Width = l_ivListen.Width - (int)(5 * dp);
+						l_ivListen.Height = l_ivListen.Height - (int)(5 * dp);
 
-						ViewGroup.LayoutParams l_ivQuestions22 = ivListenOff.LayoutParameters;
-						l_ivQuestions22.Width = l_ivQuestions22.Width - (int)(5 * dp);
-						l_ivQuestions22.Height = l_ivQuestions22.Height - (int)(5 * dp);
-						ivListenOff.LayoutParameters = l_ivQuestions22;
-						ivListen.LayoutParameters = l_ivQuestions2;
+						ViewGroup.LayoutParams l_ivListenOff = ivListenOff.LayoutParameters;
+						l_ivListenOff.Width = l_ivListenOff.Width - (int)(5 * dp);
+						l_ivListenOff.Height = l_ivListenOff.Height - (int)(5 * dp);
+						ivListenOff.LayoutParameters = l_ivListenOff;
+						ivListen.LayoutParameters = l_ivListen;
 
-						ViewGroup.LayoutParams l_rlRecord = rlListen.LayoutParameters;
-						l_rlRecord.Width = l_rlRecord.Width - (int)(5 * dp);
-						l_rlRecord.Height = l_rlRecord.Height - (int)(5 * dp);
-						rlListen.LayoutParameters = l_rlRecord;
+						ViewGroup.LayoutParams l_rlListen = rlListen.LayoutParameters;
+						l_rlListen.Width = l_rlListen.Width - (int)(5 * dp);
+						l_rlListen.Height = l_rlListen.Height - (int)(5 * dp);
+						rlListen.LayoutParameters = l_rlListen;
 
 						ViewGroup.LayoutParams l_btnQuestions = _btnQuestions.LayoutParameters;
 						qheight = qheight - (int)(5 * dp);
@@ -1758,7 +1758,7 @@ namespace belveDex.Android.Activities.Books.Controls
 						});
 					else
 						ll.AddView(new LinearLayout(Context),
-						new LinearLayout.LayoutParams(1, (int)((float)_outselbtn) * 2)
+						new LinearLayout.LayoutParams(1, _outselbtn * 2)
 						{
 							Gravity = GravityFlags.Center,
 						});
@@ -2089,24 +2089,24 @@ namespace belveDex.Android.Activities.Books.Controls
 				 {
 					 var hit = _width * 3;
 					 var maxSec = BV.GetDuration();
-					 var vvg = e.Event.GetY();
+					 var touchY = e.Event.GetY();
 					 // col is milliseconds per pixel over a drag range of 3 button widths. For
 					 // example, a 90000 ms duration with _width 90 gives hit = 270 and col = 333,
 					 // so a 30 px drag moves about 10 s.
-					 var col = (int)maxSec / hit;
+					 var col = maxSec / hit;
 					 var currSec = (int)_ts.TotalMilliseconds >= 0 ? (int)_ts.TotalMilliseconds : 0;
 					 if (currSec > maxSec)
 						 currSec = maxSec;
 
-					 if (vvg > _yForScroll)
+					 if (touchY > _yForScroll)
 					 {
-						 var mm = vvg - _yForScroll;
+						 var mm = touchY - _yForScroll;
 						 currSec = _currSeekPos + (int)((mm) * col);
 					 }
 					 else
-						 if (vvg < _yForScroll)
+						 if (touchY < _yForScroll)
 					 {
-						 var mm = _yForScroll - vvg;
+						 var mm = _yForScroll - touchY;
 						 currSec = _currSeekPos - (int)((mm) * col);
 					 }
 
@@ -2115,9 +2115,9 @@ namespace belveDex.Android.Activities.Books.Controls
 					 // last valid value.
 					 if (currSec >= 0 && currSec <= maxSec)
 					 {
-						 BV.SetSeekInMilisec((int)currSec);
+						 BV.SetSeekInMilisec(currSec);
 						 _tvTime.Text = _ts.Minutes + ":" + _ts.Seconds.ToString("00");
-						 SetTimeProgress((int)currSec);
+						 SetTimeProgress(currSec);
 					 }
 				 }
 			 };
@@ -2448,14 +2448,14 @@ namespace belveDex.Android.Activities.Books.Controls
 				_textOnTimer = _tvTime.Text;
 				if (!string.IsNullOrEmpty(_textOnTimer) && _textOnTimer.Contains(":"))
 				{
-					var mmin__mins = _textOnTimer.Split(':');
-					if(mmin__mins.Length==2)
+					var timeParts = _textOnTimer.Split(':');
+					if(timeParts.Length==2)
 					{
-						var mmin_ = mmin__mins[0];
-						var mmin_mins = mmin__mins[1];
-						var mmin = int.Parse(mmin_);
-						var mins = int.Parse(mmin_mins);
-						if(mmin == 0 && mins <= 5)
+						var minutesText = timeParts[0];
+						var secondsText = timeParts[1];
+						var minutes = int.Parse(minutesText);
+						var seconds = int.Parse(secondsText);
+						if(minutes == 0 && seconds <= 5)
 						{
 							IsNotHit = true;
 						}
@@ -2474,10 +2474,10 @@ namespace belveDex.Android.Activities.Books.Controls
 			// record again.
 			if (IsNotHit && BV.IsTestBook())
 			{
-				IRecMetaData ipadX = BookRecordingViewModel.GetCurrentPageRecMetaData;
-				if (ipadX != null)
+				IRecMetaData recMetaData = BookRecordingViewModel.GetCurrentPageRecMetaData;
+				if (recMetaData != null)
 				{
-					BV.RecorderMgr.DeletePageRecording(ipadX);
+					BV.RecorderMgr.DeletePageRecording(recMetaData);
 
 					ShowRecordingView(RecordingViewType.None, IsVideo);
 					var intent = new Intent(Context, typeof(ConfirmDlg));
@@ -2566,10 +2566,10 @@ namespace belveDex.Android.Activities.Books.Controls
 				// one starts.
 				if (BV.IsAssessment())
 				{
-					IRecMetaData ipadX = BookRecordingViewModel.GetCurrentPageRecMetaData;
-					if (ipadX != null)
+					IRecMetaData recMetaData = BookRecordingViewModel.GetCurrentPageRecMetaData;
+					if (recMetaData != null)
 					{
-						BV.RecorderMgr.DeletePageRecording(ipadX);
+						BV.RecorderMgr.DeletePageRecording(recMetaData);
 					}
 				}
 			}
