@@ -203,8 +203,7 @@ namespace belveDex.Android.Activities
                 // If loadingTask throws here, hideIndicatorAction still runs.
                 try
                 {
-                    var result = await loadingTask;
-                    return result;
+                    return await loadingTask;
                 }
                 finally
                 {

@@ -189,12 +189,11 @@ namespace belveDex.Android.Activities
             }
 
             StartOptionURL = null; // reset the start url here
-            var startUpliveUrl = uri;
-            if (startUpliveUrl?.Scheme != null)
+            if (uri?.Scheme != null)
             {
-                if (startUpliveUrl.Scheme.ToLower() == "http" || startUpliveUrl.Scheme.ToLower() == "https")
+                if (uri.Scheme.ToLower() == "http" || uri.Scheme.ToLower() == "https")
                 {
-                    StartOptionURL = startUpliveUrl.ToString();
+                    StartOptionURL = uri.ToString();
                 }
             }
 
@@ -455,7 +454,7 @@ namespace belveDex.Android.Activities
 
             BaseViewModel.CurrentUserViewModel.NewSignIn();
 
-            Intent specificBookToOpen;
+            Intent intent;
 
             if (BaseViewModel.CurrentUser.UserEnumType != Common.Enums.UserType.Guest && BaseViewModel.CurrentUser.UserEnumType != Common.Enums.UserType.Child && BaseViewModel.CurrentSchool == null)
             {
@@ -465,28 +464,28 @@ namespace belveDex.Android.Activities
                     ((BaseViewModel.CurrentUser as BelveDexUser).PartnerID > 0 &&
                      (BaseViewModel.CurrentUser as BelveDexUser).PartnerID != 1001))
                 {
-                    specificBookToOpen = new Intent((a != null ? a : this), typeof(AccountManagementPrivateView));
-                    specificBookToOpen.PutExtra(AccountManagementPrivateView.PARAM_ISFIRST_SIGN, isFirstSignin ? "1" : "0");
-                    specificBookToOpen.PutExtra(AccountManagementPrivateView.PARAM_ISFIRST_RUN, "1");
-                    specificBookToOpen.AddFlags(ActivityFlags.NoAnimation);
-                    StartActivity(specificBookToOpen);
+                    intent = new Intent((a != null ? a : this), typeof(AccountManagementPrivateView));
+                    intent.PutExtra(AccountManagementPrivateView.PARAM_ISFIRST_SIGN, isFirstSignin ? "1" : "0");
+                    intent.PutExtra(AccountManagementPrivateView.PARAM_ISFIRST_RUN, "1");
+                    intent.AddFlags(ActivityFlags.NoAnimation);
+                    StartActivity(intent);
                     return;
                 }
             }
 
-            specificBookToOpen = new Intent((a != null ? a : this), typeof(GenericActivity));
-            specificBookToOpen.PutExtra("fragmentName", typeof(BookChooser).FullName);
-            specificBookToOpen.PutExtra(BookChooser.PARAM_ISFIRSTRUN, isFirstSignin ? "1" : "0");
-            specificBookToOpen.AddFlags(ActivityFlags.NoAnimation);
-            specificBookToOpen.AddFlags(ActivityFlags.ClearTop);
-            (a != null ? a : this).StartActivity(specificBookToOpen);
+            intent = new Intent((a != null ? a : this), typeof(GenericActivity));
+            intent.PutExtra("fragmentName", typeof(BookChooser).FullName);
+            intent.PutExtra(BookChooser.PARAM_ISFIRSTRUN, isFirstSignin ? "1" : "0");
+            intent.AddFlags(ActivityFlags.NoAnimation);
+            intent.AddFlags(ActivityFlags.ClearTop);
+            (a != null ? a : this).StartActivity(intent);
         }
 
         public void SignInSchoolFinder()
 		{
-			Intent specificBookToOpen = new Intent(this, typeof(GenericActivity));
-			specificBookToOpen.PutExtra("fragmentName", typeof(SchoolChooserView).FullName);
-			StartActivity(specificBookToOpen);
+			Intent intent = new Intent(this, typeof(GenericActivity));
+			intent.PutExtra("fragmentName", typeof(SchoolChooserView).FullName);
+			StartActivity(intent);
 		}
 
 		#endregion
@@ -529,8 +528,7 @@ namespace belveDex.Android.Activities
                 if (_filePath == null || _filePath.Trim() == "")
                 {
                     // Environment.SpecialFolder.Personal points to {apppath}/files
-                    string pp = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
-                    _filePath = pp;
+                    _filePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
                 }
                 return _filePath;
             }
@@ -544,7 +542,7 @@ namespace belveDex.Android.Activities
             }
         }
 
-        // Truncates the log when it was started over 3 hours ago, despite the variable name. For
+        // Truncates the log when it was started over 3 hours ago. For
         // example, a start at 09:00 is reset at any run after 12:00. It then ensures the file
         // exists before attaching the logger.
         public void StartLogger(IFile file)
@@ -558,9 +556,9 @@ namespace belveDex.Android.Activities
 			var logFile = LogFile;
 
             // Shortened to 3 hours
-            var cutOff3Days = DateTime.UtcNow.AddHours(-3);  
+            var cutOff3Hours = DateTime.UtcNow.AddHours(-3);  
 			// If file is older than 3 hours, truncate, (or it's new)
-            if (Settings.LogStartedDT < cutOff3Days)
+            if (Settings.LogStartedDT < cutOff3Hours)
 			{
 				Settings.LogStartedDT = DateTime.UtcNow;
 				Settings.Save();

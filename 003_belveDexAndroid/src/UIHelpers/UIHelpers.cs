@@ -31,7 +31,7 @@ namespace belveDex.Android.UIHelpers
         /// <summary>
         /// For example, 16 dp at density 3 gives 48 px.
         /// </summary>
-        public float ToPixels() { return (float)(this.Value * this.Density); }
+        public float ToPixels() { return this.Value * this.Density; }
 
         // Adds to Value. Both Dp objects need to have identical densities, result will have the same density.
         private static void CheckDensity(Dp dp1, Dp dp2)
@@ -79,13 +79,12 @@ namespace belveDex.Android.UIHelpers
     public static class LP
     {
         /// <summary>
-        /// These are shared instances, so changing one affects every view using it. -1 is
-        /// MatchParent and -2 is WrapContent.
+        /// These are shared instances, so changing one affects every view using it.
         /// </summary>
-        public static ViewGroup.LayoutParams MM = new ViewGroup.LayoutParams(-1, -1);
-        public static ViewGroup.LayoutParams WW = new ViewGroup.LayoutParams(-2, -2);
-        public static ViewGroup.LayoutParams MW = new ViewGroup.LayoutParams(-1, -2);
-        public static ViewGroup.LayoutParams WM = new ViewGroup.LayoutParams(-2, -1);
+        public static ViewGroup.LayoutParams MM = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+        public static ViewGroup.LayoutParams WW = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+        public static ViewGroup.LayoutParams MW = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+        public static ViewGroup.LayoutParams WM = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent);
         public static int MP = ViewGroup.LayoutParams.MatchParent;
         public static int WC = ViewGroup.LayoutParams.WrapContent;
     }

@@ -661,27 +661,24 @@ namespace belveDex.Android.Activities.AccountManagement
 
         private void Delete()
         {
-            var msgNewUser = _viewModel.StrDeleteConfirm;
             Intent confirmDeleteDlg = new Intent(Activity, typeof(Controls.ConfirmDlg));
-            confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_QUESTION, msgNewUser);
+            confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_QUESTION, _viewModel.StrDeleteConfirm);
             confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_CANCEL, _viewModel.StrCancel);
             StartActivityForResult(confirmDeleteDlg, 2);
         }
 
         private void Delete(string sConfirmMessage)
         {
-            var msgNewUser = sConfirmMessage;
             Intent confirmDeleteDlg = new Intent(Activity, typeof(Controls.ConfirmDlg));
-            confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_QUESTION, msgNewUser);
+            confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_QUESTION, sConfirmMessage);
             confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_CANCEL, _viewModel.StrCancel);
             StartActivityForResult(confirmDeleteDlg, 2);
         }
 
         private void Block(string sConfirmMessage)
         {
-            var msgNewUser = sConfirmMessage;
             Intent confirmDeleteDlg = new Intent(Activity, typeof(Controls.ConfirmDlg));
-            confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_QUESTION, msgNewUser);
+            confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_QUESTION, sConfirmMessage);
             confirmDeleteDlg.PutExtra(Controls.ConfirmDlg.PARAM_CANCEL, _viewModel.StrCancel);
             StartActivityForResult(confirmDeleteDlg, 6);
         }

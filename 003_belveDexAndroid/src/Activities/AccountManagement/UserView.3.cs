@@ -342,7 +342,7 @@ namespace belveDex.Android.Activities.AccountManagement
         {
             bool res = false;
             int lev = 0;
-            var lngG = _viewModel.User.GetLanguages().FirstOrDefault(x => x.LanguageID == (int)(int)Language.German);
+            var lngG = _viewModel.User.GetLanguages().FirstOrDefault(x => x.LanguageID == (int)Language.German);
             if (lngG != null && lngG.IsEnabled)
             {
                 var cloV = ViewModel.BaseViewModel.TargetLanguages.FirstOrDefault(x => x.ID == lngG.LanguageID);

@@ -30,9 +30,9 @@ namespace belveDex.Android.Activities.AccountManagement
             ImageView imPlus, ImageView imMinus, ImageView imView, ImageView imLis, ImageView imRec, ImageView imViewLUp, ImageView imViewT)
         {
             GradientDrawable backDraw = new GradientDrawable();
-            Color blackColor = Color.White;
-            blackColor.A = 20;
-            backDraw.SetColor(blackColor);
+            Color faintWhite = Color.White;
+            faintWhite.A = 20;
+            backDraw.SetColor(faintWhite);
             backDraw.SetCornerRadius(20f * lu);
 
             Color whiteColor = Color.White;
@@ -214,9 +214,9 @@ namespace belveDex.Android.Activities.AccountManagement
         {
 
             GradientDrawable backDraw = new GradientDrawable();
-            Color blackColor = Color.White;
-            blackColor.A = 20;
-            backDraw.SetColor(blackColor);
+            Color faintWhite = Color.White;
+            faintWhite.A = 20;
+            backDraw.SetColor(faintWhite);
             backDraw.SetCornerRadius(20f * lu);
 
             GradientDrawable backDraw2 = new GradientDrawable();
@@ -413,9 +413,9 @@ namespace belveDex.Android.Activities.AccountManagement
                 {
                     _imgCheck.SetImageResource(Resource.Drawable.bg_disabled_language);
                     GradientDrawable backDraw = new GradientDrawable();
-                    Color blackColor = Color.White;
-                    blackColor.A = 20;
-                    backDraw.SetColor(blackColor);
+                    Color faintWhite = Color.White;
+                    faintWhite.A = 20;
+                    backDraw.SetColor(faintWhite);
                     backDraw.SetCornerRadius(20f * lu);
 
                     _ll.Background = backDraw;

@@ -68,9 +68,9 @@ namespace belveDex.Android.Activities.Onboarding
 
             // When the first pager dot is Gone, the index is shifted by one so the highlighted dot
             // lines up with the visible ones; e.g. page 1 (selPos 0) highlights child 1.
-            bool bHasInformation = LlPager.GetChildAt(0).Visibility == ViewStates.Gone;
+            bool isFirstDotHidden = LlPager.GetChildAt(0).Visibility == ViewStates.Gone;
 
-            if (bHasInformation) selPos++;
+            if (isFirstDotHidden) selPos++;
             
             for (int childIdx = 0; childIdx < LlPager.ChildCount; childIdx++)
             {

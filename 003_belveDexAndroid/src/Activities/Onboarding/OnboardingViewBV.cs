@@ -232,18 +232,18 @@ namespace belveDex.Android.Activities.Onboarding
             {
                 selPos++;
             }
-            var red_normal = global::Android.Graphics.Color.ParseColor("#6ECFF6");
+            var dotColor = global::Android.Graphics.Color.ParseColor("#6ECFF6");
             for (int i = 0; i < LlPager.ChildCount; i++)
             {
 
                 GradientDrawable border = new GradientDrawable();
-                border.SetStroke(((int)(2 * dp)), red_normal);
+                border.SetStroke(((int)(2 * dp)), dotColor);
                 border.SetCornerRadius(((float)(30 * dp)));
 
                 View v = LlPager.GetChildAt(i);
                 if (i == selPos)
                 {
-                    border.SetColor((int)red_normal);
+                    border.SetColor((int)dotColor);
                 }
                 else
                 {
@@ -409,12 +409,12 @@ namespace belveDex.Android.Activities.Onboarding
         /// </summary>
         private void SetPageData()
         {
-            global::Android.Graphics.Color orangeColor = global::Android.Graphics.Color.ParseColor("#6ECFF6");
+            global::Android.Graphics.Color skipColor = global::Android.Graphics.Color.ParseColor("#6ECFF6");
             
             TvPage.Visibility = ViewModel.BookRecordingViewModel.IsRecordingEnabled ? ViewStates.Visible: ViewStates.Gone;
 
             this.TvSkip.Text = ViewModel.BaseViewModel.LocalizedString("introduction_skip");
-            this.IvSkip.SetColorFilter(orangeColor);
+            this.IvSkip.SetColorFilter(skipColor);
 
             this.LblTopTitle.Visibility = ViewStates.Invisible;
 

@@ -91,8 +91,8 @@ namespace belveDex.Android.Activities.Questions
                 cell.CellHeight = Math.Min(Resources.DisplayMetrics.HeightPixels, Resources.DisplayMetrics.WidthPixels) / 14 / Math.Max(1, (int)dp);
                 cell.BGColor = Color.Transparent;
                 cell.ForBookList = true;
-                cell.TxtColor = 2131034146.ToColor(this);
-                cell.AvatarBorderColor = 2131034148.ToColor(this);
+                cell.TxtColor = Resource.Color.user_cell_text.ToColor(this);
+                cell.AvatarBorderColor = Resource.Color.user_cell_accent.ToColor(this);
                 cell.ShowArrow = false;
                 cell.SingleControl = true;
                 cell.NewDesign = true;
@@ -172,8 +172,7 @@ namespace belveDex.Android.Activities.Questions
                 var pageMax = BaseViewModel.CurrentBookVM.CurrentBookNoOfPages;
                 for (var p = 1; p <= pageMax; p++)
                 {
-                    var tmp = BaseViewModel.CurrentBookVM.WordsAndFormatForPage(p);
-                    words.Add(tmp);
+                    words.Add(BaseViewModel.CurrentBookVM.WordsAndFormatForPage(p));
                 }
             }
             return words;

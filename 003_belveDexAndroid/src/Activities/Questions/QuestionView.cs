@@ -719,10 +719,10 @@ namespace belveDex.Android.Activities.Questions
 
 
 
-            var maxQuestionsWidth = Math.Min(base.Resources.DisplayMetrics.HeightPixels, base.Resources.DisplayMetrics.WidthPixels) - (headerH * 2) - adjH * 5;
+            var maxQuestionsHeight = Math.Min(base.Resources.DisplayMetrics.HeightPixels, base.Resources.DisplayMetrics.WidthPixels) - (headerH * 2) - adjH * 5;
             // The same even split and 4/10 reduction as in OnCreate. Here it limits each answer
             // row's height to at most hPad*3 + qTextH.
-            var computedQuestionHeightEvenly = maxQuestionsWidth / _questionsVM.AnswersViewModels.Count;
+            var computedQuestionHeightEvenly = maxQuestionsHeight / _questionsVM.AnswersViewModels.Count;
             computedQuestionHeightEvenly -= (computedQuestionHeightEvenly / 10) * 4 ;
             Boolean bAdjustTextView = false;
             var controlBtnSize = Math.Min(this.Context.Resources.DisplayMetrics.HeightPixels, this.Context.Resources.DisplayMetrics.WidthPixels) / 10;
@@ -801,28 +801,28 @@ namespace belveDex.Android.Activities.Questions
                         if (isCorrect)
                         {
                             tvIndicator.SetTextColor(Color.ParseColor(ResultsView.StrCorrectColor));
-                            gTV.SetColor((Color)Color.ParseColor(ResultsView.StrCorrectColor));
+                            gTV.SetColor(Color.ParseColor(ResultsView.StrCorrectColor));
                             gTV.SetStroke(borderIndicator, Color.ParseColor(ResultsView.StrCorrectColor));
                            
                         }
                         else
                         {
                             tvIndicator.SetTextColor(Color.White);
-                            gTV.SetColor((Color)Color.White);
+                            gTV.SetColor(Color.White);
                             gTV.SetStroke(borderIndicator, Resource.Color.greenColor.ToColor(Context));
                            
                         }
                     }
                     else
                     {
-                        gTV.SetColor((Color)Color.White);
+                        gTV.SetColor(Color.White);
                         // UnSelected
                         gTV.SetStroke(borderIndicator, (_questionsVM.IsNeededShowRightAnswer(a) ? Color.ParseColor(ResultsView.StrCorrectColor) : Color.ParseColor("#007CFF")));
                     }
                 }
                 else
                 {
-                    gTV.SetColor((Color)Color.White);
+                    gTV.SetColor(Color.White);
                     // UnSelected 
                     gTV.SetStroke(borderIndicator, (_questionsVM.IsNeededShowRightAnswer(a) ? Color.ParseColor(ResultsView.StrCorrectColor) : Color.ParseColor("#007CFF")));
                 }

@@ -416,9 +416,7 @@ namespace belveDex.Android.Activities.SignIn
                         // The padding casts to int before scaling, so textSize 17 gives 8 * dp on
                         // each side.
                         _tvCount.SetPadding((int)((int)(textSize / 2) * dp), 0, (int)((int)(textSize / 2) * dp), 0);
-                        // Reads the color from a fixed resource id. The value must match the
-                        // generated Resource id for this build.
-                        _tvCount.SetTextColor(ColorExtensions.ToColor(2131034148, Context));
+                        _tvCount.SetTextColor(ColorExtensions.ToColor(Resource.Color.user_cell_accent, Context));
                         _tvCount.Text = string.IsNullOrEmpty(ClassUsersCount) ? "0" : ClassUsersCount;
                         _tvCount.TextSize = textSize / 1.3f;
                         GradientDrawable usersCountBg = new GradientDrawable();

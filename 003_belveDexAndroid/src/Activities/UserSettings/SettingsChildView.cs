@@ -666,11 +666,11 @@ namespace belveDex.Android.Activities.UserSettings
             shape2.SetColor(ColorExtensions.ToColor(Resource.Color.colorPrimary, this));
             shape2.SetCornerRadius((float)(20 * dp));
             ll12.Background = shape2;
-            ImageView iiii = new ImageView(this);
-            iiii.SetScaleType(ImageView.ScaleType.FitStart);
-            iiii.SetAdjustViewBounds(true);
-            iiii.SetImageResource(Resource.Drawable.settingsLogoutImage);
-            ll12.AddView(iiii, new LinearLayout.LayoutParams(LP.WW) { Height = (int)(30 * dp), Gravity = GravityFlags.CenterVertical });
+            ImageView logoutIcon = new ImageView(this);
+            logoutIcon.SetScaleType(ImageView.ScaleType.FitStart);
+            logoutIcon.SetAdjustViewBounds(true);
+            logoutIcon.SetImageResource(Resource.Drawable.settingsLogoutImage);
+            ll12.AddView(logoutIcon, new LinearLayout.LayoutParams(LP.WW) { Height = (int)(30 * dp), Gravity = GravityFlags.CenterVertical });
 
             TextView label = new TextView(this);
             label.Text = BaseViewModel.LocalizedString("logout");
@@ -691,13 +691,13 @@ namespace belveDex.Android.Activities.UserSettings
             shape3.SetColor(Color.Transparent);
             shape3.SetCornerRadius((float)(20 * dp));
             ll13.Background = shape3;
-            ImageView iiii1 = new ImageView(this);
-            iiii1.SetScaleType(ImageView.ScaleType.FitStart);
-            iiii1.SetAdjustViewBounds(true);
-            iiii1.SetImageResource(Resource.Drawable.settingsDeleteImage);
+            ImageView deleteIcon = new ImageView(this);
+            deleteIcon.SetScaleType(ImageView.ScaleType.FitStart);
+            deleteIcon.SetAdjustViewBounds(true);
+            deleteIcon.SetImageResource(Resource.Drawable.settingsDeleteImage);
             if (canDeleteAccount)
             {
-                ll13.AddView(iiii1, new LinearLayout.LayoutParams(LP.WW) { Height = (int)(30 * dp), Gravity = GravityFlags.CenterVertical });
+                ll13.AddView(deleteIcon, new LinearLayout.LayoutParams(LP.WW) { Height = (int)(30 * dp), Gravity = GravityFlags.CenterVertical });
             }
             TextView label1 = new TextView(this);
             label1.Text = BaseViewModel.LocalizedString("userVM_deleteAccountButton");
@@ -720,12 +720,12 @@ namespace belveDex.Android.Activities.UserSettings
             // The delete button is hidden for children, when a school is set, or for the partner
             // condition shown. The logout button is hidden only for children.
             bool hideLabels = BaseViewModel.CurrentUser.UserEnumType == UserType.Child || (BaseViewModel.CurrentSchool != null || ((BaseViewModel.CurrentUser as Model.BelveDexUser).PartnerID > 0 && (BaseViewModel.CurrentUser as Model.BelveDexUser).PartnerID == 1001));
-            bool isPartnerUser = BaseViewModel.CurrentUser.UserEnumType == UserType.Child;
+            bool isChild = BaseViewModel.CurrentUser.UserEnumType == UserType.Child;
             if(hideLabels)
             {
                 ll13.Visibility = ViewStates.Gone;
             }
-            if (isPartnerUser)
+            if (isChild)
             {
                 ll12.Visibility = ViewStates.Gone;
             }

@@ -194,7 +194,7 @@ namespace belveDex.Android.Activities.UserSettings
             LinearLayout delAccountContainer = new LinearLayout(this);
             // Always false here, so the delete icon is never added and the label's right padding
             // stays at 5 dp.
-            bool hide = false;
+            bool canDeleteAccount = false;
             GradientDrawable gd55 = new GradientDrawable();
             gd55.SetStroke((int)(2 * dp), Color.White);
             gd55.SetColor((int)Color.Transparent);
@@ -205,7 +205,7 @@ namespace belveDex.Android.Activities.UserSettings
             ivDeleteAccount.SetScaleType(ImageView.ScaleType.FitStart);
             ivDeleteAccount.SetAdjustViewBounds(true);
             ivDeleteAccount.SetImageResource(Resource.Drawable.delete_account);
-            if (hide)
+            if (canDeleteAccount)
             {
                 delAccountContainer.AddView(ivDeleteAccount, new LinearLayout.LayoutParams(LP.WW) { Gravity = GravityFlags.CenterVertical, Height = (int)(30 * dp) });
             }
@@ -215,7 +215,7 @@ namespace belveDex.Android.Activities.UserSettings
             tvDelAccount.SetAllCaps(false);
             tvDelAccount.SetTextColor(Color.White);
             tvDelAccount.Typeface = Typeface.CreateFromAsset(this.Assets, Settings.InstructionsFont);
-            tvDelAccount.SetPadding((int)(5 * dp), 0, (int)((hide ? 15 : 5) * dp), 0);
+            tvDelAccount.SetPadding((int)(5 * dp), 0, (int)((canDeleteAccount ? 15 : 5) * dp), 0);
             tvDelAccount.SetTextSize(global::Android.Util.ComplexUnitType.Px, headingTxtSize);
             tvDelAccount.Gravity = GravityFlags.Center;
 
