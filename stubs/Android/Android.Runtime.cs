@@ -1,4 +1,4 @@
-// Stand-in for Android.Runtime of Mono.Android: the JNI layer that generated Java bindings (001) call.
+// Stand-in for Android.Runtime of Mono.Android: the JNI layer that generated Java bindings (Com.Callenia.Androidsvg) call.
 // There is no Java VM on this machine, so every call that needs one throws NotSupportedException.
 using System;
 using System.Collections;

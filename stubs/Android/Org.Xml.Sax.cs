@@ -1,4 +1,4 @@
-// Stand-in for Org.Xml.Sax.Ext of Mono.Android: the SAX handler base that 001's SVGParser binding extends.
+// Stand-in for Org.Xml.Sax.Ext of Mono.Android: the SAX handler base that Com.Callenia.Androidsvg's SVGParser binding extends.
 using System;
 using Android.Runtime;
 

@@ -137,7 +137,7 @@ namespace belveDex.Tests
         }
 
         /// <summary>
-        /// The app's recorder (007), as BookView hands it to AVManager.
+        /// The app's recorder (AVRecorderAndroid), as BookView hands it to AVManager.
         /// </summary>
         private static readonly AVRecorderAndroid.Recorder Recorder = new AVRecorderAndroid.Recorder();
 
