@@ -210,12 +210,14 @@ namespace belveDex.Tests
             Assert.StartsWith("== GenericActivity QuestionView ==", Shows("WordView \"What does Tim have?\"", "tap image quani_bottomtoolbar_activetests_on_nm"));
             _host.Execute("tap a cat");
             Shows("WordView \"What colour is the kite?\"", "tap image icon_arrow_next");
+            var lastAnswered = System.DateTime.UtcNow;
             _host.Execute("tap red");
             // The last answer goes to the server in the background while the results screen is
             // built, which looks once for the store-review request that the server's answer
-            // brings: the screen is built here once the device holds that request.
+            // brings: the screen is built here once the device holds that request (not one left
+            // by an earlier test).
             System.Func<bool> answered = () => { lock (Store.Lock) return Store.Answers.Count(a => a.UserID == 305 && a.BookID == 301) == 2; };
-            UiLoop.Post(() => SpinWait.SpinUntil(() => answered() && StoreReviewViewModel.Action != null, AndroidHost.Host.Ceiling));
+            UiLoop.Post(() => SpinWait.SpinUntil(() => answered() && StoreReviewViewModel.Action?.DateTimeVal >= lastAnswered, AndroidHost.Host.Ceiling));
             string screen = Shows("\"resultsVM_keepGoing\"", "tap image icon_arrow_next");
             Assert.StartsWith("== GenericActivity ResultsView ==", screen);
             Assert.True(answered());
