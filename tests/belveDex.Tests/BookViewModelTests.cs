@@ -268,7 +268,8 @@ namespace belveDex.Tests
             Assert.True(WaitFor(() => plan.AppStorePrice == 4.99));
             BaseViewModel.AppStore.PurchaseProduct(plan.Identifier);
             Assert.True(WaitFor(() => BaseViewModel.PrivateTransactions.Any(t => t.PlanID == plan.ID)));
-            Assert.True(BaseViewModel.IsUserSubscribedByLanguage(Language.German));
+            // The device holds the purchase before its active subscriptions are built again.
+            Assert.True(WaitFor(() => BaseViewModel.IsUserSubscribedByLanguage(Language.German)));
             Assert.False(BaseViewModel.IsUserSubscribedByLanguage(Language.English));
 
             // He gives its seat to Ben (AssignmentView); Ben may read German and English stays locked.
