@@ -47,9 +47,10 @@ public static class LocalizationHelperWebStatic
                     break;
             }
 
-            // A second part overrides the first. "de-de" gives 2, "en-GB" gives 1, and "de-AT"
-            // gives 1 because "at" matches no case. Names of four characters or fewer, such as
-            // "de-x", keep the first-part result.
+            // A second part that names a language overrides the first. "de-de" gives 2, "en-GB"
+            // gives 1, and "uk-UA" or "de-AT" keep the first part's language because "ua" and "at"
+            // match no case. Names of four characters or fewer, such as "de-x", keep the first-part
+            // result.
             if (cultureName.Trim().Length > 4 && words.Length > 1)
             {
                 switch (words[1].ToLower())
@@ -75,7 +76,6 @@ public static class LocalizationHelperWebStatic
                         break;
 
                     default:
-                        languageId = 1;
                         break;
                 }
             }

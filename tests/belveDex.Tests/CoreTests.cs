@@ -93,7 +93,9 @@ namespace belveDex.Tests
             Assert.Equal(2, texts.Count);
 
             Assert.StartsWith("Username and/or password incorrect.", LocalizationHelperWeb.GetDictionary(Language.German)["errors"][69]);
+            Assert.Equal("Please provide all data.", LocalizationHelperWeb.GetDictionary(Language.German)["errors"][1]);
             Assert.Equal("ru-ru", LocalizationHelperWeb.LanguageIdToCulture(LocalizationHelperWeb.CultureToLanguageId("ru-RU")));
+            Assert.Equal((int)Language.Ukrainian, LocalizationHelperWeb.CultureToLanguageId(LocalizationHelperWeb.LanguageIdToCulture((int)Language.Ukrainian)));
             Assert.Equal("DE", LocalizationHelperWeb.LanguageIdToShortTitle((int)Language.DE));
 
             // Book folders and the language texts are named by the language's printed name.
