@@ -521,14 +521,10 @@ namespace Model
             foreach (Int32 i in RecordedPagesDict.Keys)
             {
                 
-                    // Task keys, 900000000 and above, are dropped from the stored string. They
-                    // stay in the dictionary until it is rebuilt.
-                    if (i < 900000000)
-                    {
-                        if (s.Trim() != "")
-                            s += ",";
-                        s += i.ToString();
-                    }
+                    // Task keys, 900000000 and above, are kept too, as DeleteRecording keeps them.
+                    if (s.Trim() != "")
+                        s += ",";
+                    s += i.ToString();
             }
 
             // Assigning RecordedPages resets the dedupe cache but not _recordedDict, which already

@@ -105,7 +105,9 @@ namespace belveDex.Tests
             Assert.True(progress.IsBookRead);
             Assert.False(progress.ReadPage(4));
             progress.ListenPage(1);
+            progress.RecordedPagesDict[Book.WritingTaskPageIndex] = true;
             progress.RecordedPage(1);
+            Assert.True(new UserBookProgress(9, book) { RecordedPages = progress.RecordedPages }.IsTaskRecorded);
             Assert.False(progress.IsBookRecorded);
             progress.RecordedPage(2);
             Assert.True(progress.IsBookRecorded);
