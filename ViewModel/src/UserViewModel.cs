@@ -415,7 +415,7 @@ namespace ViewModel
         public string GetLanguageTitle(Language lang)
         {
             string res = "";
-            switch ((int)User.InstructionLanguageID)
+            switch ((int)lang)
             {
                 case 2: res = "german"; break;
                 case 1: res = "english"; break;
@@ -868,11 +868,11 @@ namespace ViewModel
                 }
                 else if (User.GenderID == 1)
                 {
-                    gender = LocalizedString("regGenderVM_mrs");
+                    gender = LocalizedString("regGenderVM_mr");
                 }
                 else
                 {
-                    gender = LocalizedString("regGenderVM_mr");
+                    gender = LocalizedString("regGenderVM_mrs");
                 }
             }
             return gender;
@@ -1374,7 +1374,7 @@ namespace ViewModel
             List<string> listLanguages = new List<string>();
             foreach (ISchoolClass schoolClass in GetClasses(user))
             {
-                listLanguages.Add(LanguageStripViewModel.LanguageCodeByID(schoolClass.ID));
+                listLanguages.Add(LanguageStripViewModel.LanguageCodeByID(schoolClass.LanguageID));
             }
 
             return listLanguages;

@@ -232,6 +232,7 @@ namespace belveDex.Tests
             Assert.Equal("regGenderVM_PleaseSelectSalutation", gender.ValidateGenderRegister());
             BaseViewModel.CurrentUserViewModel.User.GenderID = 0;
             Assert.Equal("0", gender.ValidateGenderRegister());
+            Assert.Equal(gender.StrLblGender, BaseViewModel.CurrentUserViewModel.GetGenderString());
             var names = new RegistrationNamesViewModel(1920, 1080);
             Assert.Equal("regNameVM_firstlastwarning", names.ValidateNameRegister("R", ""));
             Assert.Equal("0", names.ValidateNameRegister("Robin", "Reed"));
