@@ -163,7 +163,7 @@ namespace Model
         public int MigratedID { get; set; } = Int32.MinValue;
 
         [DataMember(Name = "ID")]
-        public int ID { get; set; } = Int32.MinValue;
+        public new int ID { get { return base.ID; } set { base.ID = value; } }
 
         [DataMember(Name = "ConstellationID")]
         public int ConstellationID { get; set; } = Int32.MinValue;
