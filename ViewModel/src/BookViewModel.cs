@@ -1438,7 +1438,7 @@ namespace ViewModel
         public bool IsCurrentPageImageSVG()
         {
             bool isSVG = SVGDictionary.ContainsKey(CurrentPageIndex);
-            return true;
+            return isSVG;
         }
 
         public string CurrentPageSVG
