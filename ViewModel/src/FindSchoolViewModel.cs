@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Common;
 using System.Threading;
@@ -26,11 +27,13 @@ namespace ViewModel
         Dictionary<Controls, VMRectangle> _frames;
 
         static bool _isSearching = false;
+        // Held while the searching flag is tested and set, by the screen and by the worker thread.
+        static readonly object _searchLock = new object();
 
         public delegate void SearchHandler(List<ISchool> results, string prefix);
         public static event SearchHandler Searched;
 
-        static Dictionary<string, List<ISchool>> searchDict { get; set; } = new Dictionary<string, List<ISchool>>();
+        static ConcurrentDictionary<string, List<ISchool>> searchDict { get; set; } = new ConcurrentDictionary<string, List<ISchool>>();
         public delegate void WorkingHandler();
         public static event WorkingHandler Worked;
 
@@ -41,7 +44,7 @@ namespace ViewModel
             InitStrings();
             // Each new screen starts with an empty cache and resets the searching flag. A search
             // thread still running stops at its next check.
-            searchDict = new Dictionary<string, List<ISchool>>();
+            searchDict = new ConcurrentDictionary<string, List<ISchool>>();
             _isSearching = false;
         }
 
@@ -67,15 +70,18 @@ namespace ViewModel
         /// </summary>
         public static void Search(string searchText)
         {
-            _currentSearchText = searchText.ToLower().Trim();
-            if (!_isSearching && (_currentSearchText == "" || _currentSearchText.Length > 2))
+            lock (_searchLock)
             {
-                _isSearching = true;
-                new Thread(() => { Search(); }).Start();
-            }
-            else if (Searched != null)
-            {
-                Searched(null, null);
+                _currentSearchText = searchText.ToLower().Trim();
+                if (!_isSearching && (_currentSearchText == "" || _currentSearchText.Length > 2))
+                {
+                    _isSearching = true;
+                    new Thread(() => { Search(); }).Start();
+                }
+                else if (Searched != null)
+                {
+                    Searched(null, null);
+                }
             }
 
 
@@ -105,11 +111,11 @@ namespace ViewModel
                     {
                         previousSearchText = _currentSearchText;
                         key = previousSearchText + "_" + CurrentCountry.ID.ToString();
-                        if (searchDict.ContainsKey(key))
+                        if (searchDict.TryGetValue(key, out schools))
                         {
                             if (Searched != null)
                             {
-                                Searched(searchDict[key], _currentSearchText);
+                                Searched(schools, _currentSearchText);
                             }
                         }
                         else
@@ -125,7 +131,7 @@ namespace ViewModel
                                 }
                                 else
                                 {
-                                    searchDict.Add(key, schools);
+                                    searchDict.TryAdd(key, schools);
                                 }
                                 if (Searched != null)
                                 {
@@ -150,7 +156,8 @@ namespace ViewModel
                     }
 
                     Thread.Sleep(500);
-                    _isSearching = previousSearchText != _currentSearchText;
+                    lock (_searchLock)
+                        _isSearching = previousSearchText != _currentSearchText;
                 }
                 if (Searched != null)
                 {
