@@ -41,6 +41,7 @@ namespace ViewModel
         public void InitFrames(double screenX, double screenY)
         {
             _frames = new Dictionary<Controls, VMRectangle>();
+            _frames.Add(Controls.lblPickCountry, CalculateFrame(screenX, screenY, 1024, 768, new VMRectangle(262, 140, 500, 50)));
             _frames.Add(Controls.pickerCountry, CalculateFrame(screenX, screenY, 1024, 768, new VMRectangle(262, 200, 500, 500)));
             _frames.Add(Controls.btnSelect, CalculateFrame(screenX, screenY, 1024, 768, new VMRectangle(0, 700, 1024, 50)));
         }

@@ -42,9 +42,9 @@ namespace ViewModel
         {
             get
             {
-                // Only the sets under keys 1 and 3 define a server under key 3; selecting set 2
-                // makes this lookup throw.
-                return CurrentConstellation.Servers[3].FullEndpoint;
+                // Only the sets under keys 1 and 3 define a server under key 3; set 2 uses the
+                // default set's partners server, as EvdeLixServers does.
+                return (CurrentConstellation.Servers.ContainsKey(3) ? CurrentConstellation : ConstellationDict[(int)Constants.DefaultConstellation]).Servers[3].FullEndpoint;
             }
         }
 
