@@ -269,7 +269,7 @@ namespace belveDex.Android.Activities.AccountManagement
                 tv.Text = ln.Title;
                 tv.Typeface = Typeface.CreateFromAsset(this.Activity.Assets, ViewModel.Settings.InstructionsFont);
                 tv.SetTextSize(ComplexUnitType.Px, _fontSizeBig);
-                if (2 == ln.ID)
+                if (_classVM.Class.LanguageID == ln.ID)
                 {
                     tv.SetBackgroundColor(global::Android.Graphics.Color.ParseColor(ViewModel.Settings.LimeBGColor));
                 }
@@ -292,6 +292,7 @@ namespace belveDex.Android.Activities.AccountManagement
         {
             // As with the name, an existing class is saved right away; a new class waits for the
             // Save button.
+            this._classVM.Language = (Language)targetLanguageID;
             if (this._classVM.Class.ID > 0)
             {
                 this._classVM.AttemptSave();
@@ -304,7 +305,7 @@ namespace belveDex.Android.Activities.AccountManagement
 
                 if (view != null)
                 {
-                    if (ViewModel.BaseViewModel.TargetLanguages[i].ID == 2)
+                    if (ViewModel.BaseViewModel.TargetLanguages[i].ID == targetLanguageID)
                     {
                         view.SetBackgroundColor(global::Android.Graphics.Color.ParseColor(ViewModel.Settings.LimeBGColor));
                     }

@@ -49,6 +49,11 @@ namespace belveDex.Android.Activities.AccountManagement
             else 
                 _viewModel = new AdultViewModel(10, 10, user);
         }
+
+        // A screen recreated by the system has no user, so it is closed.
+        public HomeAcces()
+        {
+        }
         public override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -61,6 +66,11 @@ namespace belveDex.Android.Activities.AccountManagement
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             View v = base.OnCreateView(inflater, container, savedInstanceState);
+            if (_viewModel == null)
+            {
+                Activity.FragmentManager.BeginTransaction().Remove(this).Commit();
+                return v;
+            }
             Color colorShadow = Color.White;
             colorShadow.A = 50;
             Color colorShadow2 = Color.White;

@@ -246,9 +246,9 @@ namespace belveDex.Android.Activities.Books.Controls
 
             if (bReload)
             {
-                if (LanguageID == 0 && _languages.Any())
+                if (LanguageID == 0 && languages.Any())
                 {
-                    LanguageID = _languages[0].ID;
+                    LanguageID = languages[0].ID;
                 }
                 _languages = languages;
                 this.DrawItems(_ll, _languages, LanguageID, IsExpanded);
