@@ -43,6 +43,7 @@ namespace ViewModel
         private static List<PrivateTransaction> _privateTransactions;
 
         private static Dictionary<Language, List<PrivateTransaction>> _activeSubscriptionsByLanguage;
+        private static readonly object _activeSubscriptionsLock = new object();
 
         public delegate void FilterSelectionHandler();
         public delegate void FilterStateHandler();
@@ -544,24 +545,29 @@ namespace ViewModel
         {
             get
             {
-                if (_activeSubscriptionsByLanguage == null)
+                // Built and reset under one lock: the screens and a purchase's thread read it at
+                // the same time, and none may see it half built.
+                lock (_activeSubscriptionsLock)
                 {
-                    _activeSubscriptionsByLanguage = new Dictionary<Language, List<PrivateTransaction>>();
-                    foreach (PrivateTransaction trans in PrivateTransactions)
+                    if (_activeSubscriptionsByLanguage == null)
                     {
-                        int duration = trans.DurationInMonths > 0 ? trans.DurationInMonths : 0;
-                        if (trans.IsSandbox ? trans.ActionDT.AddMinutes(duration * 5) > DateTime.UtcNow : trans.ActionDT.AddMonths(duration) > DateTime.UtcNow)
+                        _activeSubscriptionsByLanguage = new Dictionary<Language, List<PrivateTransaction>>();
+                        foreach (PrivateTransaction trans in PrivateTransactions)
                         {
-                            Language lang = (Language)trans.LanguageID;
-                            if (!_activeSubscriptionsByLanguage.ContainsKey(lang))
+                            int duration = trans.DurationInMonths > 0 ? trans.DurationInMonths : 0;
+                            if (trans.IsSandbox ? trans.ActionDT.AddMinutes(duration * 5) > DateTime.UtcNow : trans.ActionDT.AddMonths(duration) > DateTime.UtcNow)
                             {
-                                _activeSubscriptionsByLanguage.Add(lang, new List<PrivateTransaction>());
+                                Language lang = (Language)trans.LanguageID;
+                                if (!_activeSubscriptionsByLanguage.ContainsKey(lang))
+                                {
+                                    _activeSubscriptionsByLanguage.Add(lang, new List<PrivateTransaction>());
+                                }
+                                _activeSubscriptionsByLanguage[lang].Add(trans);
                             }
-                            _activeSubscriptionsByLanguage[lang].Add(trans);
                         }
                     }
+                    return _activeSubscriptionsByLanguage;
                 }
-                return _activeSubscriptionsByLanguage;
             }
         }
         public static event SubscriptionUserHandler SubscriptionUsersChanged;
@@ -583,7 +589,7 @@ namespace ViewModel
             }
             else
             {
-                _activeSubscriptionsByLanguage = null;
+                lock (_activeSubscriptionsLock) _activeSubscriptionsByLanguage = null;
                 SubscriptionUsersByLanguage = new EvdeLixClient().GetSubscriptionUsersByLanguage(CurrentUser,isOnline);
             }
             SubscriptionUsersChanged?.Invoke();
